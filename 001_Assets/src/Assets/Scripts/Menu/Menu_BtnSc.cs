@@ -1,0 +1,64 @@
+using System;
+
+[Serializable]
+public class Menu_BtnSc : UnityEngine.MonoBehaviour
+{
+    private UnityEngine.Camera GuiCam;
+    private UnityEngine.Vector2 MouseStart;
+    private bool MouseMovement;
+    public bool Pressed;
+    public bool Active;
+    public bool ActiveByQuitBtn;
+    public UnityEngine.Camera OverrideCam;
+    public bool InAppMenuBlock;
+    private Gui_InRunInappSc IM;
+    public virtual void Start()
+    {
+        this.GuiCam = UnityEngine.GameObject.Find("Menu Camera").camera;
+        if (this.OverrideCam)
+            this.GuiCam = this.OverrideCam;
+        if (this.InAppMenuBlock)
+            this.IM = (Gui_InRunInappSc)UnityEngine.GameObject.Find("MainM_RunInApp").GetComponent(typeof(Gui_InRunInappSc));
+    }
+    public virtual void Update()
+    {
+        if (this.Active)
+            this.Active = false;
+        if (UnityEngine.Input.GetButtonDown("Fire1"))
+            if (!this.InAppMenuBlock || !IM.menuActive)
+                if (!GameInfo.BtnBlock || (GameInfo.BtnBlock && GameInfo.SessionInProgress))
+                {
+                    UnityEngine.Ray R = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
+                    UnityEngine.RaycastHit H = new UnityEngine.RaycastHit();
+                    if (this.collider.Raycast(R, out H, 100.0f))
+                    {
+                        UnityEngine.Debug.DrawLine(R.origin, H.point);
+                        this.Pressed = true;
+                        this.MouseStart = UnityEngine.Input.mousePosition;
+                        this.MouseMovement = false;
+                    }
+                }
+        if (this.Pressed)
+            if (!((this.MouseStart - (UnityEngine.Vector2)UnityEngine.Input.mousePosition).sqrMagnitude <= 5000))
+                this.MouseMovement = true;
+        if (this.Pressed)
+            if (UnityEngine.Input.GetButtonUp("Fire1"))
+                if (!this.MouseMovement)
+                {
+                    this.Pressed = false;
+                    UnityEngine.Ray R = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
+                    UnityEngine.RaycastHit H = new UnityEngine.RaycastHit();
+                    if (this.collider.Raycast(R, out H, 100.0f))
+                    {
+                        this.Active = true;
+                        Sound.PlayBtnClick();
+                    }
+                }
+        if (this.ActiveByQuitBtn)
+            if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
+            {
+                this.Active = true;
+                Sound.PlayBtnClick();
+            }
+    }
+} // class Menu_BtnSc

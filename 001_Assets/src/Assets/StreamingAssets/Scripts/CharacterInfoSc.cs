@@ -1,0 +1,6 @@
+using System;
+[Serializable]
+public class CharacterInfoSc : UnityEngine.MonoBehaviour
+{
+	public string MorfForm;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+[System.Serializable]
+public class RevardTicket
+{
+	public string TextureS;
+	public string Description;
+	public int Level;
+}

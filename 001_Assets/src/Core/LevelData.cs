@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class LevelData
+{
+	public LevelRewardObject[] LevelReward;
+
+	public Challenge LevelChallange;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Core_TileSetOptionsSc : MonoBehaviour
+{
+    public float Length;
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class IosAppChecker : MonoBehaviour 
+{
+	public static bool IsAppExist(string theAppSCheme, bool defaultValue = false)
+	{
+		return defaultValue;
+	}
+}
