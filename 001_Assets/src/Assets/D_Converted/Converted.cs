@@ -294,15 +294,15 @@ public static LevelRewardObject RewardToLvlRewardObject (RewardInfo rewardInfo)
 {
 	switch (rewardInfo.type)
 	{
-	case RewardInfo.Type.skinCollect:
+	case RewardInfo.Type.REWARD_BoostLevel:
 		return (new LevelRewardBoost());
-	case RewardInfo.Type.bonus:
+	case RewardInfo.Type.REWARD_PickUp:
 		return (new LevelRewardPickUp( (PickUpType)rewardInfo.value));
-	case RewardInfo.Type.multiplier:
+	case RewardInfo.Type.REWARD_Multiplier:
 		return (new LevelRewardMultiplier());
-	case RewardInfo.Type.souls:
+	case RewardInfo.Type.REWARD_CollectedSoulValue:
 		return (new LevelRewardCollectedSoulValue());
-	case RewardInfo.Type.gems:
+	case RewardInfo.Type.REWARD_Gems:
 		return (new LevelRewardGems (rewardInfo.power));
 	default:
 		return (new LevelRewardMultiplier());

@@ -4,6 +4,7 @@ using UnityEngine;
 public class SubTask {
 	public enum Type
 	{
+		TYPE_SUB_INVALID = -1,
 		TYPE_SUB_RUN,
 		TYPE_SUB_JUMP,
 		TYPE_SUB_SLIDE,

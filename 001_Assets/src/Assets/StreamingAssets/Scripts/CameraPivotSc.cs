@@ -45,13 +45,13 @@ public class CameraPivotSc : UnityEngine.MonoBehaviour
 			this.transform.eulerAngles = currentRotation = tempNew1;
 			if (!RuntimeServices.EqualityOperator((object) this.CCs.RefRails, null) && GameInfo.RunPath_Main.Count > 0)
 			{
-				if (((System.Array)(((RunningPath)GameInfo.RunPath_Main[0]).CurrentRails)).Length > 2)
+				if (((System.Array)(((Core_Tile_ControlSc)GameInfo.RunPath_Main[0]).CurrentRails)).Length > 2)
 				{
 					this.YFollowSpeed = UnityEngine.Mathf.Lerp(this.YFollowSpeed, 2.5f, UnityEngine.Time.deltaTime * 4);
 				}
 				else
 				{
-					if (!RuntimeServices.EqualityOperator(((RunningPath)GameInfo.RunPath_Main[0]).CurrentRails_SubL, null) || !RuntimeServices.EqualityOperator(((RunningPath)GameInfo.RunPath_Main[0]).CurrentRails_SubR, null))
+					if (!RuntimeServices.EqualityOperator(((Core_Tile_ControlSc)GameInfo.RunPath_Main[0]).CurrentRails_SubL, null) || !RuntimeServices.EqualityOperator(((Core_Tile_ControlSc)GameInfo.RunPath_Main[0]).CurrentRails_SubR, null))
 					{
 						AngA = UnityEngine.Mathf.Lerp(this.YFollowSpeed, 60f, UnityEngine.Time.deltaTime * this.CornerSmooth.Evaluate(this.CCs.Movment_Pos));
 						if (!(AngA <= this.YFollowSpeed))

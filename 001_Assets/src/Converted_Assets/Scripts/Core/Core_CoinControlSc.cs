@@ -332,19 +332,19 @@ public class Core_CoinControlSc : MonoBehaviour
 			this.LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
 		}
 		MainTask mainTask = null;
-		if (this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[0].type == MainTask.Type.kCollectShards)
+		if (this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[0].type == MainTask.Type.TASK_SHARDS)
 		{
 			mainTask = (MainTask)this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[0];
 		}
 		else
 		{
-			if (this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[1].type == MainTask.Type.kCollectShards)
+			if (this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[1].type == MainTask.Type.TASK_SHARDS)
 			{
 				mainTask = (MainTask)this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[1];
 			}
 			else
 			{
-				if (this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[2].type == MainTask.Type.kCollectShards)
+				if (this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[2].type == MainTask.Type.TASK_SHARDS)
 				{
 					mainTask = (MainTask)this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[2];
 				}

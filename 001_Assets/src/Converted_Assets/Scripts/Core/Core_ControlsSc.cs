@@ -75,7 +75,7 @@ public class Core_ControlsSc : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		if (this.ActiveInput == ControlInput.PC)
+		if (this.ActiveInput == ControlInput.Keyboard)
 		{
 			this.JumpInput = false;
 			this.TurnLInput = false;

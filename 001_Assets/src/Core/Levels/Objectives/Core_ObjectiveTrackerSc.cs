@@ -24,15 +24,15 @@ public class Core_ObjectiveTrackerSc : MonoBehaviour
             LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
         }
         MainTask mainTask = null;
-        if (LC.GetLevelData(LC.PlayerLevel + 1).LevelChallange.tasks[0].type == MainTask.Type.mod_coin)
+        if (LC.GetLevelData(LC.PlayerLevel + 1).LevelChallange.tasks[0].type == MainTask.Type.TASK_SHARDS)
         {
             mainTask = LC.GetLevelData(LC.PlayerLevel + 1).LevelChallange.tasks[0] as MainTask;
         }
-        else if (LC.GetLevelData(LC.PlayerLevel + 1).LevelChallange.tasks[1].type == MainTask.Type.mod_coin)
+        else if (LC.GetLevelData(LC.PlayerLevel + 1).LevelChallange.tasks[1].type == MainTask.Type.TASK_SHARDS)
         {
             mainTask = LC.GetLevelData(LC.PlayerLevel + 1).LevelChallange.tasks[1] as MainTask;
         }
-        else if (LC.GetLevelData(LC.PlayerLevel + 1).LevelChallange.tasks[2].type == MainTask.Type.mod_coin)
+        else if (LC.GetLevelData(LC.PlayerLevel + 1).LevelChallange.tasks[2].type == MainTask.Type.TASK_SHARDS)
         {
             mainTask = LC.GetLevelData(LC.PlayerLevel + 1).LevelChallange.tasks[2] as MainTask;
         }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ChallengeCheckers;
+using static ChallengeCheckers;
 using UnityEngine;
 
 public class ChallengeController : Singleton<ChallengeController>
@@ -62,6 +62,8 @@ public class ChallengeController : Singleton<ChallengeController>
     public override void AfterInitInstance()
     {
         challengeData = default(CheckerData);
+        subHelper = new SubHelper();
+        landShorts = new string[] { null, "Wooden", "Mountain", "Lava", "Snow" };
         LoadTasks();
         if (SPlayerPrefs.GetInt("challengeSaved", 0) == 1)
         {
@@ -101,13 +103,13 @@ public class ChallengeController : Singleton<ChallengeController>
 
     public void RestartData(int difficulty)
     {
-        challengeData = CheckerData.EmptyCheckerData;
+        challengeData = EmptyCheckerData;
         foreach (KeyValuePair<SubTask.Type, CheckerData[]> subDatum in subHelper.subData)
         {
             CheckerData[] value = subDatum.Value;
             for (int i = 0; i < value.Length; i++)
             {
-                value[i] = CheckerData.EmptyCheckerData;
+                value[i] = EmptyCheckerData;
             }
         }
         BuildNextChallenge(difficulty);
@@ -382,7 +384,7 @@ public class ChallengeController : Singleton<ChallengeController>
             challenge.task1.CheckTask();
             challenge.task2.CheckTask();
             challenge.task3.CheckTask();
-            currentData = CheckerData.EmptyCheckerData;
+            currentData = EmptyCheckerData;
         }
     }
 

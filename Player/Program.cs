@@ -1,0 +1,180 @@
+// The example host: plays Unity's part for the game's scripts (builds the scene, runs the frames, feeds typed input).
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string prefs = Path.Combine(Environment.CurrentDirectory, "prefs");
+		for (int i = 0; i < args.Length; i++)
+		{
+			string value = i + 1 < args.Length ? args[i + 1] : "";
+			switch (args[i])
+			{
+				case "--prefs": prefs = value; i++; break;
+				case "--seed": UnityEngine.Random.seed = int.Parse(value); i++; break;
+				case "--lang": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), value); i++; break;
+				case "--dev": Debug.isDebugBuild = true; break;
+				case "--reachability": InternetReachabilityVerifier.CheckUrl = value; i++; break;
+				case "--smtp": Environment.SetEnvironmentVariable("SPIRITRUN_SMTP", value); i++; break;
+				default:
+					Console.Error.WriteLine("usage: Player [--prefs DIR] [--seed N] [--lang LANGUAGE] [--dev] [--reachability URL] [--smtp HOST:PORT]");
+					return 2;
+			}
+		}
+		Start(prefs);
+		string line;
+		while (!Application.isQuitRequested && (line = Console.ReadLine()) != null)
+			if (line.Trim().Length > 0 && !line.TrimStart().StartsWith("#"))
+				Command(line.Trim());
+		PlayerPrefs.Save();
+		return 0;
+	}
+
+	// A new game in this process: the data folders, the scene, its first frame.
+	public static void Start(string prefsFolder)
+	{
+		PlayerLoop.Reset();
+		Directory.CreateDirectory(prefsFolder);
+		Application.SetPaths(FindDataPath(), prefsFolder);
+		PlayerLoop.BeginScene();
+		SceneBuilder.Build();
+		PlayerLoop.EndScene();
+		PlayerLoop.Frame();
+	}
+
+	static string FindDataPath()
+	{
+		for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
+		{
+			string path = Path.Combine(dir, "001_Assets", "src", "Assets");
+			if (Directory.Exists(path))
+				return path;
+		}
+		return Path.Combine(Environment.CurrentDirectory, "001_Assets", "src", "Assets");
+	}
+
+	public static void Command(string line)
+	{
+		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		Console.WriteLine("> " + line);
+		switch (w[0])
+		{
+			case "wait": PlayerLoop.Run(Seconds(w, 1, 1f)); break;
+			case "tap": Tap(string.Join(" ", w.Skip(1))); break;
+			case "key": Hold(Key(w[1]), 0.1f); break;
+			case "hold": Hold(Key(w[1]), Seconds(w, 2, 0.5f)); break;
+			case "swipe": Swipe(w.Length > 1 ? w[1] : "left"); break;
+			case "screen": Console.Write(Screenshot()); break;
+			case "quit": Application.Quit(); break;
+			default: Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, tap OBJECT, key KEY, hold KEY SECONDS, swipe left|right|up|down, screen, quit)"); break;
+		}
+	}
+
+	static float Seconds(string[] w, int i, float fallback)
+	{
+		return w.Length > i ? float.Parse(w[i], System.Globalization.CultureInfo.InvariantCulture) : fallback;
+	}
+
+	static KeyCode Key(string name)
+	{
+		if (name.Length == 1 && char.IsDigit(name[0]))
+			name = "Alpha" + name;
+		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+	}
+
+	static void Hold(KeyCode key, float seconds)
+	{
+		Input.SetKey(key, true);
+		PlayerLoop.Run(Math.Max(seconds, Time.FrameStep));
+		Input.SetKey(key, false);
+		PlayerLoop.Run(0.1f);
+	}
+
+	// A press and release of Fire1 at the object's screen point, through the camera its button raycasts from.
+	static void Tap(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null)
+		{
+			Console.WriteLine("tap: no active object " + name);
+			return;
+		}
+		Camera cam = ButtonCamera(go);
+		Collider col = go.GetComponent<Collider>();
+		Vector3 point = cam.WorldToScreenPoint(col != null ? col.bounds.center : go.transform.position);
+		Input.SetMouse(point, true);
+		PlayerLoop.Frame();
+		PlayerLoop.Frame();
+		Input.SetMouse(point, false);
+		PlayerLoop.Run(0.25f);
+	}
+
+	static Camera ButtonCamera(GameObject go)
+	{
+		foreach (Component c in go.GetComponents<MonoBehaviour>())
+		{
+			FieldInfo f = c.GetType().GetField("OverrideCam", BindingFlags.Instance | BindingFlags.Public);
+			if (f != null && f.GetValue(c) as Camera != null)
+				return (Camera)f.GetValue(c);
+		}
+		return GameObject.Find("Menu Camera").GetComponent<Camera>();
+	}
+
+	// A touch that moves across a third of the screen in the given direction over a few frames.
+	static void Swipe(string direction)
+	{
+		Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		Vector2 d = direction == "left" ? new Vector2(-1f, 0f) : direction == "right" ? Vector2.right : direction == "up" ? Vector2.up : new Vector2(0f, -1f);
+		Vector2 step = d * (Screen.width / 3f / 5f);
+		Input.SetTouches(new Touch(0, from, TouchPhase.Began));
+		PlayerLoop.Frame();
+		for (int i = 1; i <= 5; i++)
+		{
+			Input.SetTouches(new Touch(0, from + step * i, TouchPhase.Moved));
+			PlayerLoop.Frame();
+		}
+		Input.SetTouches(new Touch(0, from + step * 5, TouchPhase.Ended));
+		PlayerLoop.Frame();
+		Input.SetTouches();
+		PlayerLoop.Run(0.25f);
+	}
+
+	// The texts a player sees now: active text objects in front of an enabled camera, and the open popup.
+	public static string Screenshot()
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		Camera[] cams = UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
+		foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>())
+		{
+			string text = c is TextMesh tm ? tm.text : c is GUIText gt ? gt.text : c is UnityEngine.UI.Text ut ? ut.text : null;
+			if (string.IsNullOrEmpty(text) || (c.GetComponent<Renderer>() != null && !c.GetComponent<Renderer>().enabled))
+				continue;
+			if (c is TextMesh && !cams.Any(cam => InView(cam, c.transform.position)))
+				continue;
+			sb.AppendLine(ObjectPath(c.transform) + ": " + text.Replace("\n", " | "));
+		}
+		PopUpControlSc pop = UnityEngine.Object.FindObjectOfType<PopUpControlSc>();
+		if (pop != null && pop.PopUpActive)
+		{
+			Transform open = typeof(PopUpControlSc).GetField("pop_activeTr", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pop) as Transform;
+			sb.AppendLine("popup: " + (open != null ? open.name + " (" + Array.IndexOf(pop.PopUpArray, open) + ")" : "?"));
+		}
+		return sb.ToString();
+	}
+
+	static bool InView(Camera cam, Vector3 p)
+	{
+		Vector3 v = cam.WorldToViewportPoint(p);
+		return v.z > 0f && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
+	}
+
+	static string ObjectPath(Transform t)
+	{
+		return t.parent == null ? t.name : ObjectPath(t.parent) + "/" + t.name;
+	}
+}
