@@ -20,7 +20,7 @@ public static class Program
 				case "--lang": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), value); i++; break;
 				case "--dev": Debug.isDebugBuild = true; break;
 				case "--reachability": InternetReachabilityVerifier.CheckUrl = value; i++; break;
-				case "--smtp": Environment.SetEnvironmentVariable("SPIRITRUN_SMTP", value); i++; break;
+				case "--smtp": Environment.SetEnvironmentVariable("SPIRITRUN_SMTP_HOST", value.Split(':')[0]); Environment.SetEnvironmentVariable("SPIRITRUN_SMTP_PORT", value.Split(':')[1]); i++; break;
 				default:
 					Console.Error.WriteLine("usage: Player [--prefs DIR] [--seed N] [--lang LANGUAGE] [--dev] [--reachability URL] [--smtp HOST:PORT]");
 					return 2;
@@ -47,15 +47,18 @@ public static class Program
 		PlayerLoop.Frame();
 	}
 
+	// The game's Assets folder: beside the program, or in the checkout it was built from.
 	static string FindDataPath()
 	{
-		for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
-		{
-			string path = Path.Combine(dir, "001_Assets", "src", "Assets");
-			if (Directory.Exists(path))
-				return path;
-		}
-		return Path.Combine(Environment.CurrentDirectory, "001_Assets", "src", "Assets");
+		string built = typeof(Program).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "SourceRoot").Value;
+		foreach (string start in new[] { AppContext.BaseDirectory, built })
+			for (string dir = start; dir != null; dir = System.IO.Path.GetDirectoryName(dir))
+			{
+				string path = System.IO.Path.Combine(dir, "001_Assets", "src", "Assets");
+				if (Directory.Exists(path))
+					return path;
+			}
+		return null;
 	}
 
 	public static void Command(string line)
@@ -65,13 +68,16 @@ public static class Program
 		switch (w[0])
 		{
 			case "wait": PlayerLoop.Run(Seconds(w, 1, 1f)); break;
-			case "tap": Tap(string.Join(" ", w.Skip(1))); break;
+			case "tap": Tap(string.Join(" ", w.Skip(1)), Vector2.zero); break;
+			case "drag": Tap(string.Join(" ", w.Skip(1).Take(w.Length - 2)), Direction(w[w.Length - 1]) * (Screen.height / 3f)); break;
 			case "key": Hold(Key(w[1]), 0.1f); break;
 			case "hold": Hold(Key(w[1]), Seconds(w, 2, 0.5f)); break;
 			case "swipe": Swipe(w.Length > 1 ? w[1] : "left"); break;
 			case "screen": Console.Write(Screenshot()); break;
 			case "quit": Application.Quit(); break;
-			default: Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, tap OBJECT, key KEY, hold KEY SECONDS, swipe left|right|up|down, screen, quit)"); break;
+			case "pause": Pause(Seconds(w, 1, 1f)); break;
+			case "send": GameObject.Find(w[1])?.SendMessage(w[2], w.Length < 4 ? null : int.TryParse(w[3], out int n) ? n : (object)w[3]); break;
+			default: Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, tap OBJECT, drag OBJECT up|down|left|right, key KEY, hold KEY SECONDS, swipe left|right|up|down, screen, pause SECONDS, send OBJECT METHOD [ARG], quit)"); break;
 		}
 	}
 
@@ -87,6 +93,19 @@ public static class Program
 		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 	}
 
+	// The player leaves the game and comes back: OnApplicationPause(true), the time away on the wall clock with no frames, OnApplicationPause(false).
+	static void Pause(float seconds)
+	{
+		foreach (bool paused in new[] { true, false })
+		{
+			foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Select(c => c.gameObject).Distinct().ToArray())
+				go.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
+			if (paused)
+				System.Threading.Thread.Sleep((int)(seconds * 1000f));
+		}
+		PlayerLoop.Run(0.25f);
+	}
+
 	static void Hold(KeyCode key, float seconds)
 	{
 		Input.SetKey(key, true);
@@ -95,8 +114,9 @@ public static class Program
 		PlayerLoop.Run(0.1f);
 	}
 
-	// A press and release of Fire1 at the object's screen point, through the camera its button raycasts from.
-	static void Tap(string name)
+	// A press and release of Fire1 at the object's screen point, through the camera its button raycasts from; a drag moves the
+	// pressed mouse by the given offset over a few frames before the release.
+	static void Tap(string name, Vector2 move)
 	{
 		GameObject go = GameObject.Find(name);
 		if (go == null)
@@ -109,8 +129,13 @@ public static class Program
 		Vector3 point = cam.WorldToScreenPoint(col != null ? col.bounds.center : go.transform.position);
 		Input.SetMouse(point, true);
 		PlayerLoop.Frame();
+		for (int i = 1; i <= 5 && move != Vector2.zero; i++)
+		{
+			Input.SetMouse(point + (Vector3)(move * (i / 5f)), true);
+			PlayerLoop.Frame();
+		}
 		PlayerLoop.Frame();
-		Input.SetMouse(point, false);
+		Input.SetMouse(point + (Vector3)move, false);
 		PlayerLoop.Run(0.25f);
 	}
 
@@ -129,8 +154,7 @@ public static class Program
 	static void Swipe(string direction)
 	{
 		Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
-		Vector2 d = direction == "left" ? new Vector2(-1f, 0f) : direction == "right" ? Vector2.right : direction == "up" ? Vector2.up : new Vector2(0f, -1f);
-		Vector2 step = d * (Screen.width / 3f / 5f);
+		Vector2 step = Direction(direction) * (Screen.width / 3f / 5f);
 		Input.SetTouches(new Touch(0, from, TouchPhase.Began));
 		PlayerLoop.Frame();
 		for (int i = 1; i <= 5; i++)
@@ -142,6 +166,11 @@ public static class Program
 		PlayerLoop.Frame();
 		Input.SetTouches();
 		PlayerLoop.Run(0.25f);
+	}
+
+	static Vector2 Direction(string d)
+	{
+		return d == "left" ? new Vector2(-1f, 0f) : d == "right" ? Vector2.right : d == "up" ? Vector2.up : new Vector2(0f, -1f);
 	}
 
 	// The texts a player sees now: active text objects in front of an enabled camera, and the open popup.
@@ -162,7 +191,7 @@ public static class Program
 		if (pop != null && pop.PopUpActive)
 		{
 			Transform open = typeof(PopUpControlSc).GetField("pop_activeTr", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pop) as Transform;
-			sb.AppendLine("popup: " + (open != null ? open.name + " (" + Array.IndexOf(pop.PopUpArray, open) + ")" : "?"));
+			sb.AppendLine("popup: " + (open != null ? open.name + " (" + Array.FindIndex(pop.PopUpArray, p => p.name + "(Clone)" == open.name) + ")" : "?"));
 		}
 		return sb.ToString();
 	}

@@ -1,6 +1,5 @@
 // The Player's scene (the Unity scene that was not shipped), built in code: every object the scripts find by name, the components they get from it, and the Inspector values they read, in their plainest working form; missing art is a blank placeholder.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -13,7 +12,7 @@ public static class SceneBuilder
 	static int gridMenu, gridGui;
 	static Font font;
 
-	public static readonly string[] CharacterNames = { "Ahanu", "Kaya", "Takoda", "Zuperman", "Nayeli" };
+	public static readonly string[] CharacterNames = { "Human", "BEAR_SHAMAN", "TIGER_MONK", "Zuperman", "Panda" };
 
 	// Builds, awakens and starts nothing: call it between PlayerLoop.BeginScene() and PlayerLoop.EndScene() (Load does all three).
 	public static void Load()
@@ -35,6 +34,7 @@ public static class SceneBuilder
 		World();
 		Menu();
 		Popups();
+		MenuCanvas();
 		GameGui();
 		InApp();
 		Prefabs();
@@ -118,22 +118,16 @@ public static class SceneBuilder
 		return O(parent, path).transform;
 	}
 
-	static T[] Arr<T>(object parent, string format, int from, int count) where T : Component
-	{
-		T[] a = new T[count];
-		for (int i = 0; i < count; i++)
-			a[i] = C<T>(parent, string.Format(format, from + i));
-		return a;
-	}
-
 	static GameObject At(this GameObject go, float x, float y, float z = 0f)
 	{
 		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
 	}
 
-	// A button of the menu (Menu Camera) or the game GUI (GuiCamera): placed on its own cell of a grid over the screen, so
-	// that a tap at its screen point reaches it alone through the game's own raycast.
+	// A button of the menu (Menu Camera) or the game GUI (GuiCamera), on its own cell of a 5 x 6 grid over the left three
+	// quarters of the screen, so that a tap at its screen point reaches it alone through the game's own raycast. Kept free:
+	// the right quarter (the sub menus' lists, the mini shops), the bottom row (popups' buttons, sound buttons) and the bands
+	// between the rows (the objective displays and their skip buttons).
 	static GameObject Btn(object parent, string spec, bool gui = false, params Type[] comps)
 	{
 		GameObject go = O(parent, spec + (spec.Contains(":") ? "" : ":K"), comps);
@@ -181,16 +175,20 @@ public static class SceneBuilder
 	static void Singletons()
 	{
 		// Made first: the other scripts' Awake and Start reach them through Singleton<T>.Instance.
-		O(null, "LocalizationController", typeof(LocalizationController));
+		// The texts' font, with its German face (LocalizationController.GetLocalFont).
+		LocalizationController.FontLocal fl = new LocalizationController.FontLocal { font = font, lFont = new[] { new LocalizationController.FontLocal.LFont { language = "German", font = new Font("Placeholder German") } } };
+		typeof(LocalizationController).GetField("fonts", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(O(null, "LocalizationController", typeof(LocalizationController)).GetComponent<LocalizationController>(), new[] { fl });
 		O(null, "Notification", typeof(Notification));
 		ChallengeController cc = O(null, "ChallengeController", typeof(ChallengeController)).GetComponent<ChallengeController>();
 		cc.subTaskChanceFactor = Curve(0, 0.1f, 1, 0.5f);
 		cc.globalTaskChanceFactor = Curve(0, 0.1f, 1, 0.6f);
+		// The generated tasks' limits (level 11 on, difficulty / 100) go on from the predefined ones: x0.33 of each template's limit at 9.
 		cc.challengeGrovFactors = new AnimationCurve[6];
 		for (int i = 0; i < 6; i++)
-			cc.challengeGrovFactors[i] = Curve(0, 0.05f, 1, 1);
+			cc.challengeGrovFactors[i] = Curve(0, 0.25f, 1, 1.2f);
 		cc.subHelper = new ChallengeCheckers.SubHelper();
 		O(null, "Analytics", typeof(AnalyticsSc));
+		O(null, "ExceptionTracker", typeof(ExceptionTracker));
 	}
 
 	static void Cameras()
@@ -235,20 +233,20 @@ public static class SceneBuilder
 		Core_BoostDataSc bd = O(null, "BoostData", typeof(Core_BoostDataSc)).GetComponent<Core_BoostDataSc>();
 		bd.UniversalBoostLength = 10f;
 		bd.DimondBoostLengthBonus = 2f;
-		string[] bn = { "NONE_BOOST", "SOUL_BONUS", "SCORE_BONUS", "SHIELD_BOOST", "MAGNET_BOOST", "SUPER_RUN_BOOST", "BOOST_RECHARGE", "SPEED_DROP" };
+		string[] bn = { "", "BOOST_SOUL_BONUS", "BOOST_SCORE_BONUS", "BOOST_SHIELD", "BOOST_MAGNET", "BOOST_INVI_RUN", "BOOST_RECHARGE", "BOOST_SPEED_DROP" };
 		int[] price = { 0, 500, 750, 1000, 1000, 2, 1500, 1500 };
 		int[] level = { 0, 1, 2, 3, 4, 5, 6, 8 };
 		bd.BoostData = new BoostData[8];
 		for (int i = 0; i < 8; i++)
-			bd.BoostData[i] = new BoostData { Name = bn[i], BoostPower = (BoostPower)i, Discrition = bn[i] + "_DESC", RewardDiscrition = bn[i] + "_REWARD", GemPrice = i == 5, Price = price[i], BoostTexture = i == 0 ? "" : "Boost_" + i, Level = level[i] };
-		string[] pn = { "MAGNET_PICKUP", "SHIELD_PICKUP", "SUPER_RUN_PICKUP", "BOOST_PICKUP", "SOUL_LEVEL", "MULTIPLIER", "GEM_REWARD" };
+			bd.BoostData[i] = new BoostData { Name = bn[i], BoostPower = (BoostPower)i, Discrition = i == 0 ? "" : bn[i] + "_DESC", RewardDiscrition = i == 0 ? "" : bn[i] + "_REWARD", GemPrice = i == 5, Price = price[i], BoostTexture = i == 0 ? "" : "Boost_" + i, Level = level[i] };
+		string[] pn = { "PICKUP_MAGNET", "PICKUP_SHIELD", "PICKUP_SUPER_RUN", "PICKUP_BOOST_BONUS", "PICKUP_COIN_LEVEL", "PICKUP_MULTIPLIER", "PICKUP_GEM_REWARD" };
 		float[][] effect = { new float[] { 5, 2, 2, 2, 2 }, new float[] { 5, 2, 2, 2, 2 }, new float[] { 5, 2, 2, 2, 2 }, new float[] { 20, 10, 10, 10, 10 }, new float[] { 1, 1, 1, 1, 1 }, new float[] { 1, 1, 1, 1, 1 }, new float[] { 1, 1, 1, 1, 1 } };
 		bd.PickUpData = new PickUpData[7];
 		for (int i = 0; i < 7; i++)
 		{
 			PickUpData d = new PickUpData { Name = pn[i], PickupTexture = "PickUp_" + pn[i], RewardRef = (LRevard)(i == 6 ? 7 : i), LevelEffect = effect[i] };
 			for (int l = 0; l < 6; l++)
-				d.LevelDiscr[l] = pn[i] + "_LV" + l;
+				d.LevelDiscr[l] = pn[i] + "_UP";
 			bd.PickUpData[i] = d;
 		}
 		O(null, "ObjectivesTracker", typeof(Core_ObjectiveTrackerSc));
@@ -272,11 +270,11 @@ public static class SceneBuilder
 		O(fx, "Fx_Magnet", typeof(MagnetFx));
 		O(fx, "Fx_Magnet/Fx_Magnet_Spiral:R");
 		O(fx, "Fx_Magnet/Fx_Magnet_Spiral/Fx_Magnet_Spiral_Sub:R");
-		O(fx, "Fx_Magnet").GetComponent<MagnetFx>().Parcticles = new[] { O(fx, "Fx_Magnet/Particles:P").GetComponent<ParticleSystem>() };
+		O(fx, "Fx_Magnet").GetComponent<MagnetFx>().Parcticles = new[] { C<ParticleSystem>(fx, "Fx_Magnet/Particles:P"), C<ParticleSystem>(fx, "Fx_Magnet/Particles2:P") };
 		O(fx, "Fx_Shield", typeof(ShieldFx));
 		O(fx, "Fx_Shield/Shield:RX");
 		SuperRunFx sr = O(fx, "Fx_SuperRun", typeof(SuperRunFx)).GetComponent<SuperRunFx>();
-		sr.TrilesArr = new[] { O(fx, "Fx_SuperRun/Trail_1:LX"), O(fx, "Fx_SuperRun/Trail_2:LX") };
+		sr.TrilesArr = new[] { O(fx, "Fx_SuperRun/Trail_1:LX"), O(fx, "Fx_SuperRun/Trail_2:LX"), O(fx, "Fx_SuperRun/Trail_3:LX") };
 		SoulBoostFx sb = O(fx, "Fx_SoulBoost", typeof(SoulBoostFx)).GetComponent<SoulBoostFx>();
 		sb.SoulCaster = new Transform[3];
 		sb.ScoreCaster = new Transform[3];
@@ -296,8 +294,6 @@ public static class SceneBuilder
 			sb.Particles[i].Free = true;
 			p.SetActive(false);
 		}
-		// The soul particles fly to the souls counter of the game GUI.
-		sb.particleTrgPoint = null;
 		// The altar under the menu character, the pickup master and the morph effect of the character.
 		O(null, "Fx_Altar", typeof(AltarFxSc)).GetComponent<AltarFxSc>().CharChangeAnim = Curve(0, 0, 0.5f, 1, 1, 0);
 		O(null, "Fx_Altar/Fx_AltarLight:R");
@@ -307,7 +303,7 @@ public static class SceneBuilder
 	{
 		// The runner: CharacterController follows the rails, CharacterSubController carries the body (rigidbody, collider) and
 		// the model under CharacterPivot (LoadCharacter puts it there); CameraPivot/CamPivot is where the main camera follows.
-		O(null, "CharacterReader", typeof(Core_CharacteReaderSc)).GetComponent<Core_CharacteReaderSc>().MenuM = null;
+		O(null, "CharacterReader", typeof(Core_CharacteReaderSc));
 		Core_CharacterControllerSc cc = O(null, "CharacterController", typeof(Core_CharacterControllerSc)).GetComponent<Core_CharacterControllerSc>();
 		cc.SpeedIncreaseFactor = Curve(0, 0.1f, 6, 0.02f);
 		cc.SpeedSlowmoDecrease = Curve(0, 1, 6, 1);
@@ -345,10 +341,10 @@ public static class SceneBuilder
 		O(null, "PoolControl", typeof(Core_PoolSc)).transform.position = new Vector3(0f, -500f, 0f);
 		Core_GeneratorSc gen = O(null, "GeneratorControl", typeof(Core_GeneratorSc)).GetComponent<Core_GeneratorSc>();
 		gen.DoubleCleanTileChance = 5;
-		gen.DoubleCleanTileProgress = Curve(0, 6, 60, 3);
-		gen.CornerRate = 6;
-		gen.RockZoneFromM = 1000;
-		gen.LavaZoneFromM = 2000;
+		gen.DoubleCleanTileProgress = Curve(0, 5, 1, 5);
+		gen.CornerRate = 5;
+		gen.RockZoneFromM = 500;
+		gen.LavaZoneFromM = 1500;
 		gen.Skyboxes = new[] { new Material(Shader.Find("Skybox")), new Material(Shader.Find("Skybox")) };
 		Core_CoinControlSc coins = O(null, "CoinControl", typeof(Core_CoinControlSc)).GetComponent<Core_CoinControlSc>();
 		coins.CoinDispence_Distanse = 0.25f;
@@ -380,6 +376,7 @@ public static class SceneBuilder
 		tut.TextPosAnim_1 = Curve(0, 0, 1, 0);
 		tut.TextPosAnim_2 = Curve(0, 0, 1, 0);
 		GameObject ta = O(null, "TutAnims:X");
+		ta.transform.position = guiCam.transform.position + new Vector3(0f, 0.3f, 2f);
 		tut.TutAnimP = ta.transform;
 		tut.TutAnimStuff = new[] { O(ta, "TutText:T").transform, O(ta, "TutArrow:R").transform, O(ta, "TutFinger:R").transform, O(ta, "TutDevice:R").transform };
 		// Sound: the sources the static Sound class finds, and the clip tables (one placeholder clip where a list is drawn from).
@@ -391,7 +388,7 @@ public static class SceneBuilder
 
 	static Transform Bird(string name, int type)
 	{
-		GameObject b = O(null, name, typeof(BirdSc));
+		GameObject b = O(null, name + ":U", typeof(BirdSc));
 		b.GetComponent<BirdSc>().birdType = type;
 		b.GetComponent<BirdSc>().yanim = Curve(0, 0, 1, 1);
 		b.AddComponent<SphereCollider>().isTrigger = true;
@@ -416,6 +413,7 @@ public static class SceneBuilder
 		// 1 upper bar, 2 start button, 3 level and currencies, 4 shop, 5 left side (gem booster), 6 right side.
 		GameObject mc = O(null, "MenuControl", typeof(Menu_MainSc), typeof(Menu_SubMenuSc), typeof(Menu_BackPlateConfigSc), typeof(CountryTest));
 		Menu_MainSc mm = mc.GetComponent<Menu_MainSc>();
+		C<Core_CharacteReaderSc>(null, "CharacterReader").MenuM = mm;
 		GameObject ui = O(null, "MenuUI");
 		ui.transform.position = menuCam.transform.position + new Vector3(0f, 0f, 2f);
 		mm.MenuRootEl = new Transform[7];
@@ -423,7 +421,7 @@ public static class SceneBuilder
 			mm.MenuRootEl[i] = O(ui, "MenuRoot_" + i).transform;
 		Transform top = mm.MenuRootEl[3];
 		O(top, "LevelText:T").At(-1.2f, 0.75f);
-		mm.SoulDisplayElements = new[] { O(top, "SoulsText:T").At(0.9f, 0.9f).GetComponent<TextMesh>(), O(top, "GemsText:T").At(0.9f, 0.75f).GetComponent<TextMesh>() };
+		mm.SoulDisplayElements = new[] { O(top, "MenuSoulsText:T").At(0.9f, 0.9f).GetComponent<TextMesh>(), O(top, "MenuGemsText:T").At(0.9f, 0.75f).GetComponent<TextMesh>() };
 		O(top, "AvatarDisplay:R", typeof(Menu_AvatarDisplaySc)).At(-1.5f, 0.75f);
 		string[] bn = { "Btn_Options", "Btn_CharPrev", "Btn_CharNext", "Btn_CharMenu", "Btn_Score", "Btn_Shop", "Btn_Leaderboards", "Btn_Achievements", "Btn_GiftBox", "Btn_Gift", "Btn_Quests", "Btn_PlayServices", "Btn_FreeSouls" };
 		int[] root = { 1, 5, 6, 4, 4, 4, 1, 1, 1, 1, 1, 1, 4 };
@@ -485,6 +483,25 @@ public static class SceneBuilder
 		// The menu's mini shop (Gui_InRunInappSc) and the sub menus (boost list, shop list, characters, score, level-up).
 		MiniShop(O(ui, "MainM_RunInApp", typeof(Gui_InRunInappSc)), false);
 		SubMenus(mc.GetComponent<Menu_SubMenuSc>(), ui);
+		Layout(mc.GetComponent<Menu_SubMenuSc>(), ui);
+	}
+
+	// Menu_ScaleSc on the Menu Camera fits the menu's frame to the screen: the lower and upper corner pieces shrink until their
+	// inner edges (ScalePoints 0/1 and 4/3) stop overlapping, the slider grows from the lower bar up to the upper pieces, and the
+	// slide list's visible band (Menu_SubMenuSc.ArrayBounds) is set from it.
+	static void Layout(Menu_SubMenuSc sm, GameObject ui)
+	{
+		Menu_ScaleSc s = O(null, "Menu Camera", typeof(Menu_ScaleSc)).GetComponent<Menu_ScaleSc>();
+		GameObject l = O(ui, "Layout");
+		s.AnchorElements = new[] { Tr(l, "LowerBar"), Tr(l, "LowerLeft"), Tr(l, "LowerRight") };
+		s.AnchorElements2 = new[] { Tr(l, "UpperRight"), Tr(l, "UpperLeft") };
+		s.AnchorElements3 = new[] { Tr(l, "Slider"), Tr(l, "SliderRight"), Tr(l, "EdgeLeft"), Tr(l, "EdgeRight") };
+		s.CharBtns = new[] { Tr(l, "CharBtnLeft"), Tr(l, "CharBtnRight") };
+		s.ScalePoints = new[] { O(s.AnchorElements[2], "InnerEdge").At(-2f, 0f).transform, O(s.AnchorElements[1], "InnerEdge").At(2f, 0f).transform,
+			O(s.AnchorElements3[0], "Top").At(0f, 1f).transform, O(s.AnchorElements2[1], "InnerEdge").At(2f, -0.1f).transform,
+			O(s.AnchorElements2[0], "InnerEdge").At(-2f, 0f).transform, s.AnchorElements[0], O(s.AnchorElements[1], "Top").At(0f, 0.1f).transform };
+		s.SlideMiddlePoint = Tr(l, "SlideMiddle");
+		s.SlideMenu = sm;
 	}
 
 	static Transform MenuParticle(string name)
@@ -665,7 +682,7 @@ public static class SceneBuilder
 			d.isShowSkip = showSkip;
 			if (gui)
 			{
-				d.SkipBtn = O(o, "SkipBtn:X");
+				d.SkipBtn = O(o, "SkipBtn");
 				O(d.SkipBtn, "Btn:K").GetComponent<Menu_BtnSc>().OverrideCam = guiCam;
 				d.SkipBtn.transform.localPosition = new Vector3(0.536f, -0.001f, -0.021f);
 			}
@@ -700,12 +717,12 @@ public static class SceneBuilder
 		{
 			string name = i == 11 ? "PopUpMesh_RecivedGiftGem" : i == 12 ? "PopUpMesh_RecivedGiftSoul" : i == 17 ? "PopUpMesh_QuestReward" : i == 20 ? "PopUpMesh_CustomGiftGem" : "PopUp_" + i;
 			GameObject p = O(null, name + ":R");
-			O(p, "Pop_Text:T").At(0f, 0.3f);
+			O(p, "Pop_Text:T", typeof(LocalTextWrap)).At(0f, 0.3f).GetComponent<TextMesh>().text = i == 0 ? "POPUP_RATE" : "POPUP_" + i;
 			O(p, "Pop_Text2:T").At(0f, 0.1f);
 			O(p, "Pop_Image:R");
-			Type script = i == 10 ? typeof(GiftPopupSc) : i == 13 ? typeof(GSPConnectPopupSc) : i == 14 ? typeof(GSPDisconnectPopupSc1) : i == 18 ? typeof(GSPQuestReward)
+			Type script = i == 0 ? typeof(RatePopupSc) : i == 10 ? typeof(GiftPopupSc) : i == 13 ? typeof(GSPConnectPopupSc) : i == 14 ? typeof(GSPDisconnectPopupSc1) : i == 18 ? typeof(GSPQuestReward)
 				: i == 19 ? typeof(AndroidQuitPop) : i == 22 ? typeof(SkipBtn) : i == 23 ? typeof(CrossPromoSc) : null;
-			if (script == null && i != 4)
+			if (script == null && i != 4 && i != 21)
 				O(p, "Pop_Btn:Q").At(0f, -0.85f);
 			if (script != null)
 			{
@@ -725,8 +742,75 @@ public static class SceneBuilder
 			}
 			if (i == 22)
 				p.GetComponent<SkipBtn>().gemsCostTextmesh = C<TextMesh>(p, "GemsCost:T");
+			if (i == 21)
+				PromoPopup(p);
 			pc.PopUpArray[i] = Prefab(null, p).transform;
 		}
+	}
+
+	// Popup 21, the Spirit Run Online promotion (CrossPromoMultiplayerSc) on its canvas: the picture, the status text, and the
+	// download, collect and close buttons, each wired to the script's method.
+	static void PromoPopup(GameObject p)
+	{
+		CrossPromoMultiplayerSc s = p.AddComponent<CrossPromoMultiplayerSc>();
+		s.myCanvas = UiCanvas(p);
+		s.promo = O(s.myCanvas, "Promo", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+		s.promos = new[] { Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f)) };
+		s.promos[0].name = "SpiritRunOnline";
+		s.show_back_up = new[] { false };
+		s.statusTest = O(s.myCanvas, "Status", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+		s.back_up = O(s.myCanvas, "BackUp");
+		s.reward = O(s.myCanvas, "Reward");
+		// Its title: a localized text (LocalText), a little smaller in German (LocalScaleFix); the popup's own Pop_Text stays empty.
+		C<TextMesh>(p, "Pop_Text").text = "";
+		GameObject title = O(s.myCanvas, "Title", typeof(RectTransform), typeof(LocalText), typeof(LocalScaleFix)).At(0f, 150f);
+		typeof(Text).GetField("m_Text", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(title.GetComponent<LocalText>(), "POPUP_21");
+		FieldInfo lf = typeof(LocalScaleFix).GetField("localization", BindingFlags.Instance | BindingFlags.NonPublic);
+		Array scales = Array.CreateInstance(lf.FieldType.GetElementType(), 1);
+		object german = Activator.CreateInstance(lf.FieldType.GetElementType());
+		german.GetType().GetField("language").SetValue(german, "German");
+		german.GetType().GetField("localScale").SetValue(german, new Vector3(0.8f, 0.8f, 0.8f));
+		scales.SetValue(german, 0);
+		lf.SetValue(title.GetComponent<LocalScaleFix>(), scales);
+		s.downloadBtn = UiBtn(O(s.myCanvas, "DownloadBtn").At(-100f, 0f), s, "OpenGame");
+		s.collectBtn = UiBtn(O(s.myCanvas, "CollectBtn").At(0f, 0f), s, "RewardCollect");
+		UiBtn(O(s.myCanvas, "CloseBtn").At(100f, 0f), s, "Close");
+	}
+
+	// A canvas that the Menu Camera sees, in canvas units of 1/250 of the world's.
+	static Canvas UiCanvas(GameObject parent)
+	{
+		Canvas c = O(parent, "Canvas", typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>();
+		c.worldCamera = menuCam;
+		c.transform.localScale = Vector3.one * 0.004f;
+		return c;
+	}
+
+	// A UI button (Image, Button) whose click calls the target's method with its argument, as the Inspector wires it.
+	static RectTransform UiBtn(GameObject go, UnityEngine.Object target, string method, object arg = null)
+	{
+		RectTransform rt = Add<RectTransform>(go);
+		rt.sizeDelta = new Vector2(50f, 30f);
+		go.AddComponent<Image>();
+		Button b = go.AddComponent<Button>();
+		b.onClick.AddPersistentListener(target, method, arg ?? b);
+		return rt;
+	}
+
+	// The menu's UI canvas: the Facebook like button (DataSender opens the page), and the cross-promotion
+	// button (it opens popup 21), each on its own cell of the menu's button grid.
+	static void MenuCanvas()
+	{
+		Canvas cv = UiCanvas(O(null, "MenuUI"));
+		GameObject fb = Btn(cv, "FacebookLikeBtn:A", false, typeof(RectTransform));
+		UiBtn(fb, C<DataSender>(null, "Main Camera/ShotCamera"), "FaceBookLikePage").gameObject.AddComponent<FacebookLikeBtn>();
+		GameObject cp = Btn(cv, "CrossPromoBtn:A", false, typeof(RectTransform));
+		O(cp, "Particles:P");
+		UiBtn(cp, C<PopUpControlSc>(null, "PopupControl"), "CallPopUp", 21).gameObject.AddComponent<CrossPromoBtn>();
+		CrossPromoBtn cpb = cp.GetComponent<CrossPromoBtn>();
+		cpb.countryTest = C<CountryTest>(null, "MenuControl");
+		cpb.offerwallMeshRenderer = O(cp, "Offerwall:RB").GetComponent<MeshRenderer>();
+		cpb.offerwallBoxCollider = cp.transform.FindChild("Offerwall").GetComponent<BoxCollider>();
 	}
 
 	// The game GUI (GuiCamera): score and souls, the boost meter and the morph button, the distance meter, the objective note,
@@ -756,6 +840,7 @@ public static class SceneBuilder
 			O(g.GuiParts[5], n);
 		foreach (string n in new[] { "Plane:R", "AvatarDisplay:R", "CompletedText:T", "Objective Text:T" })
 			O(g.GuiParts[6], n);
+		C<TextMesh>(g.GuiParts[6], "CompletedText").text = "Ritual completed!";
 		g.BoostIconsFormat = new Transform[4];
 		for (int n = 1; n <= 4; n++)
 		{
@@ -770,9 +855,12 @@ public static class SceneBuilder
 		Btn(pauseGroup, "MorphBtn", true).GetComponent<Menu_BtnSc>().enabled = false;
 		O(gg, "GuiPart_BoostFrontPlate/GameGuiGlow:R");
 		g.tut = C<Core_TutorialControlSc>(null, "TutorialControl");
-		GameObject sk = O(gg, "SkipPlane", typeof(SkipOrHellInCode));
+		// The tutorial's skip panel (placed at the top of the screen by Core_GuiControlSc): its button's click calls PressSkip.
+		GameObject sk = O(gg, "SkipPlane", typeof(SkipOrHellInCode), typeof(Canvas));
+		sk.GetComponent<Canvas>().worldCamera = guiCam;
 		SkipOrHellInCode skip = sk.GetComponent<SkipOrHellInCode>();
-		skip.btn = Btn(sk, "SkipTutorialBtn", true).GetComponent<Menu_BtnSc>();
+		skip.btn = Btn(sk, "SkipTutorialBtn", true).At(0.255f, -0.14f).GetComponent<Menu_BtnSc>();
+		UiBtn(skip.btn.gameObject, skip, "PressSkip").sizeDelta = new Vector2(0.2f, 0.12f);
 		skip.tut = g.tut;
 		skip.tmpMenu = gg.GetComponent<TempPauseBtn>();
 		g.skipPlane = skip;
@@ -797,6 +885,7 @@ public static class SceneBuilder
 		tp.ConfBtns = new[] { Btn(tp.ConfPop, "ConfirmYes:Q", true).GetComponent<Menu_BtnPopSc>(), Btn(tp.ConfPop, "ConfirmNo:Q", true).GetComponent<Menu_BtnPopSc>() };
 		tp.MorphGO = O(gg, "MorphSplash:RX");
 		tp.MorphBtn = Btn(tp.MorphGO, "MorphSplashBtn:Q", true).GetComponent<Menu_BtnPopSc>();
+		O(tp.MorphGO, "MorphSplashText:T", typeof(LocalTextWrap)).GetComponent<TextMesh>().text = "TUT_MORPH";
 		// The in-run skip popup of a task (SkipBtn with tempPauseBtn set): its parent's first child is an empty one.
 		GameObject sph = O(gg, "SkipPopUpHolder");
 		O(sph, "Bottom");
@@ -838,7 +927,7 @@ public static class SceneBuilder
 		O(skipPref, "Btn:K");
 		r.skipBtnPref = Prefab(null, skipPref);
 		r.MM = C<Menu_MainSc>(null, "MenuControl");
-		GameObject ssm = O(rw, "ScreenShotMenu:X", typeof(ScreenShotMenu));
+		GameObject ssm = O(root, "ScreenShotMenu:X", typeof(ScreenShotMenu));
 		ScreenShotMenu shot = ssm.GetComponent<ScreenShotMenu>();
 		shot.shareBtn = Btn(ssm, "ShareBtn", true).GetComponent<Menu_BtnSc>();
 		shot.btnPosWithVideo = shot.btnPosNoVideo = shot.shareBtn.transform.localPosition;
@@ -846,12 +935,22 @@ public static class SceneBuilder
 		r.screenshotMenu = shot;
 		C<Core_CharacterControllerSc>(null, "CharacterController").screenShotMenu = shot;
 		MiniShop(O(null, "Gui_RunInApp", typeof(Gui_InRunInappSc)), true);
+		// The soul boost's particles fly to the souls counter.
 		C<SoulBoostFx>(null, "FXContainer/Fx_SoulBoost").particleTrgPoint = Tr(g.GuiParts[0], "CoinAnimTrg");
 		// The splash that fades out at the start (MenuSplashScreen on a UI Image).
 		GameObject splash = O(null, "Canvas", typeof(Canvas));
 		GameObject img = O(splash, "Splash", typeof(RectTransform), typeof(Image), typeof(MenuSplashScreen));
 		img.GetComponent<Image>().material = new Material(Shader.Find("UI"));
 		img.GetComponent<MenuSplashScreen>().inAppControll = null;
+		// The frame counter (FpsTemp writes its GUIText), the designer's balance calculator, and small UI pieces.
+		O(null, "FPS", typeof(GUIText), typeof(FpsTemp));
+		O(null, "Calculator", typeof(CalculatorSc));
+		O(C<Menu_SubMenuSc>(null, "MenuControl").ScoreIndi, "HashTag:T", typeof(HashTagScore));
+		O(O(null, "MenuUI/FitText", typeof(FitScaleText)), "Text:T");
+		GameObject promo = O(splash, "PromoImage", typeof(RectTransform), typeof(Image), typeof(ImageRndSellect));
+		typeof(ImageRndSellect).GetField("sprites", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(promo.GetComponent<ImageRndSellect>(), new[] { Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f)) });
+		typeof(ImageRndSellect).GetField("textColors", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(promo.GetComponent<ImageRndSellect>(), new[] { Color.white });
+		typeof(ImageRndSellect).GetField("textShadowColors", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(promo.GetComponent<ImageRndSellect>(), new[] { Color.black });
 		// The blend that covers the screen between the run and the menu.
 		BlendControlSc blend = O(null, "BlendControl", typeof(BlendControlSc)).GetComponent<BlendControlSc>();
 		blend.Objects = new[] { O(blend, "BlendPlane:RX") };
@@ -876,7 +975,10 @@ public static class SceneBuilder
 		intro.scaleAnchors = new[] { O(null, "IntroAnchorTop").transform, O(null, "IntroAnchorLeft").transform };
 		intro.scaleAnchors[0].position = menuCam.transform.position + new Vector3(0f, 2f, 1f);
 		intro.scaleAnchors[1].position = menuCam.transform.position + new Vector3(-4f, 0f, 1f);
-		intro.skipBtn = O(iroot, "SkipIntroBtn", typeof(Animator)).GetComponent<Animator>();
+		// The skip button over the intro (bottom right): its Animator hides it, its click calls SkipIntro.
+		GameObject skipIntro = O(UiCanvas(iroot), "SkipIntroBtn", typeof(Animator)).At(350f, -200f);
+		UiBtn(skipIntro, intro, "SkipIntro");
+		intro.skipBtn = skipIntro.GetComponent<Animator>();
 	}
 
 	// InAppControl: the shop's logic with the billing and games bridges and the reachability check beside it.
@@ -899,6 +1001,7 @@ public static class SceneBuilder
 		ic.gemsParticle = Tr(null, "MenuGemParticle");
 		ic.MainCam = mainCam;
 		C<MenuSplashScreen>(null, "Canvas/Splash").inAppControll = ia;
+		C<SpecialOfferSign>(C<Menu_MainSc>(null, "MenuControl").MenuRootEl[4], "SpecialOfferSign").innappController = ic;
 	}
 
 	// The assets loaded through Resources: the menu scene (MenuMesh), the character manifest and the characters' models.
@@ -909,6 +1012,8 @@ public static class SceneBuilder
 		Clips(camAnim, 2f, "BasePos", "Switch");
 		GameObject pivot = O(camAnim, "pyramid-camera-bone/CamFix/MenuCamPivot").At(0f, 0.45f, -1.3f);
 		pivot.transform.localEulerAngles = new Vector3(10f, 0f, 0f);
+		// The altar's floor: the runner stands on it at the start of a run, before the first tile (the menu scene goes 2 s later).
+		Ground(mesh, "AltarFloor", Vector3.zero, new Vector3(1f, 0.1f, 1f));
 		PiramidFx pyr = O(mesh, "Pyramid", typeof(PiramidFx)).GetComponent<PiramidFx>();
 		pyr.SoulsBalance = 100000;
 		pyr.GlowLines = new Renderer[4];
@@ -917,6 +1022,15 @@ public static class SceneBuilder
 		pyr.Dimonds = new GameObject[7];
 		for (int i = 0; i < 7; i++)
 			pyr.Dimonds[i] = O(pyr, "Dimond_" + i + ":R");
+		// The menu scene's small effects: glow toward the camera, a torch's frames, a waterfall, a pulsing sprite, a swaying sky.
+		O(mesh, "AltarGlow:R", typeof(GlowSc));
+		FireFxSc fire = O(mesh, "Torch:R", typeof(FireFxSc)).GetComponent<FireFxSc>();
+		fire.TextureSequence = new[] { new Texture2D(2, 2), new Texture2D(2, 2), new Texture2D(2, 2) };
+		fire.FrameStep = 0.1f;
+		O(mesh, "WaterFall:R", typeof(WaterFallAnimSc)).GetComponent<WaterFallAnimSc>().Speed = 0.3f;
+		O(mesh, "WaterFall:U", typeof(SoundMuteSc));
+		O(mesh, "Sparkle:S", typeof(SpriteSineAnimation));
+		O(mesh, "Sky", typeof(TemoCam));
 		Prefab("MenuMesh", mesh);
 		// Characters: a free one, one for souls, one for gems, the promo one (its name is what CheckCrosSPromo looks for), one in-app.
 		GameObject man = O(null, "CharacterManifest", typeof(CharacterManifestSc));
@@ -981,6 +1095,12 @@ public static class SceneBuilder
 				Ground(t, "GroundRight", new Vector3(1.5f, 0f, -0.55f), new Vector3(0.4f, 0.1f, 1.1f));
 			if (kind == "straight_spawns")
 			{
+				// A shadow (or, in the lava land, a heat) the runner passes through (ShadowCasterSc).
+				GameObject sh = O(t, "ShadowCaster", typeof(SphereCollider), typeof(ShadowCasterSc)).At(1.5f, 0.1f, 0f);
+				sh.GetComponent<SphereCollider>().isTrigger = true;
+				sh.GetComponent<SphereCollider>().radius = 0.3f;
+				sh.GetComponent<ShadowCasterSc>().castHeat = f[0] == "3";
+				sh.GetComponent<ShadowCasterSc>().heatPow = 0.8f;
 				O(t, "PickUpSpawn").At(1f, 0f, 0f);
 				O(t, "SoulShardSpawn").At(1.5f, 0f, 0f);
 				O(t, "BirdSpwn").At(1f, 0.3f, 0f);

@@ -13,9 +13,8 @@ public class InternetReachabilityVerifier : MonoBehaviour
 		NetVerified
 	}
 
-	public const string DefaultUrl = "https://clients3.google.com/generate_204";
-
-	public static string CheckUrl = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("SPIRITRUN_REACHABILITY_URL")) ? DefaultUrl : Environment.GetEnvironmentVariable("SPIRITRUN_REACHABILITY_URL");
+	// No URL set: no request, the check fails (offline).
+	public static string CheckUrl = Environment.GetEnvironmentVariable("SPIRITRUN_REACHABILITY_URL");
 
 	private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 

@@ -16,7 +16,8 @@ namespace UnityEngine
 		}
 	}
 
-	// isPlaying is true from Play until Stop, or for a clip that does not loop until its length (at this pitch) has passed in scaled time.
+	// isPlaying is true from Play until Stop, or for a clip that does not loop until its length (at this pitch) has passed in scaled time;
+	// also while a one-shot's clip lasts.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -26,11 +27,14 @@ namespace UnityEngine
 		public bool mute;
 		bool m_Playing;
 		float m_StartedAt;
+		float m_OneShotUntil = -1f;
 
 		public bool isPlaying
 		{
 			get
 			{
+				if (Time.time < m_OneShotUntil)
+					return true;
 				if (!m_Playing || clip == null)
 					return false;
 				if (loop || pitch == 0f)
@@ -52,10 +56,13 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip clip)
 		{
+			PlayOneShot(clip, 1f);
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
+			if (clip != null)
+				m_OneShotUntil = Mathf.Max(m_OneShotUntil, Time.time + clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f));
 		}
 	}
 }

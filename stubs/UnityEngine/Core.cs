@@ -941,6 +941,12 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			foreach (GameObject go in s_All)
+			{
+				go.m_Destroyed = true;
+				foreach (Component c in go.m_Components)
+					c.m_Destroyed = true;
+			}
 			s_All.Clear();
 			s_Coroutines.Clear();
 			s_Invokes.Clear();
@@ -1000,15 +1006,15 @@ namespace UnityEngine
 			return t;
 		}
 
-		internal static MethodInfo FindMethod(Type type, string name)
+		internal static MethodInfo FindMethod(Type type, string name, bool withArg = false)
 		{
-			string key = type.FullName + ":" + name;
+			string key = type.FullName + ":" + name + withArg;
 			MethodInfo m;
 			if (!s_Methods.TryGetValue(key, out m))
 			{
 				for (Type t = type; t != null && m == null; t = t.BaseType)
 					m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-						.Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+						.Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length == (withArg ? 1 : 0) ? 0 : 1).FirstOrDefault();
 				s_Methods[key] = m;
 			}
 			return m;
@@ -1016,7 +1022,7 @@ namespace UnityEngine
 
 		static object Call(MonoBehaviour mb, string name, object arg = null, bool withArg = false)
 		{
-			MethodInfo m = FindMethod(mb.GetType(), name);
+			MethodInfo m = FindMethod(mb.GetType(), name, withArg && arg != null);
 			if (m == null)
 				return null;
 			object result = null;
@@ -1386,7 +1392,7 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != stop && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.Name == "m_Parent" || f.Name == "m_Children" || f.IsNotSerialized && !all)
+					if (f.Name == "m_Parent" || f.Name == "m_Children" || f.IsDefined(typeof(NonSerializedAttribute), false) && !all)
 						continue;
 					if (all || f.IsPublic || f.IsDefined(typeof(SerializeField), false))
 						f.SetValue(dst, CopyValue(f.GetValue(src), map));
@@ -1400,7 +1406,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					Type ft = f.FieldType;
-					if (f.GetValue(o) != null || f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (f.GetValue(o) != null || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 						continue;
 					if (ft == typeof(string))
 						f.SetValue(o, "");
@@ -1408,7 +1414,7 @@ namespace UnityEngine
 						f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) || ft == typeof(AnimationCurve))
 						f.SetValue(o, Activator.CreateInstance(ft));
-					else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.Namespace == null && ft.GetConstructor(Type.EmptyTypes) != null)
+					else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.Namespace == null && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
 						f.SetValue(o, Activator.CreateInstance(ft));
 				}
 		}
@@ -1440,7 +1446,7 @@ namespace UnityEngine
 					copy.Add(CopyValue(e, map));
 				return copy;
 			}
-			if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && type.Namespace == null)
+			if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && (type.Namespace == null || v is Events.UnityEvent || v is Events.PersistentCall))
 			{
 				object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

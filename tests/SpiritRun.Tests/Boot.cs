@@ -1,17 +1,23 @@
-using System.IO;
-using UnityEngine;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class BootTests
 {
 	[Fact]
-	public void GameBootsToTheMainMenu()
+	public void FirstStartPlaysTheIntroThenTheMenuAndASecondStartSkipsIt()
 	{
-		string prefs = Path.Combine(Path.GetTempPath(), "spiritrun-test-" + Path.GetRandomFileName());
-		Program.Start(prefs);
-		PlayerLoop.Run(20f);
-		Assert.NotNull(GameObject.Find("MenuControl"));
+		Game.Boot(null, 1f);
+		Assert.Contains("IntroText", Game.Screen());
+		Game.Do("wait 30");
+		string menu = Game.Screen();
+		Assert.Contains("LevelText: Lv 1", menu);
+		Assert.Contains("SoulsText", menu);
+		Assert.DoesNotContain("IntroText", menu);
+		Game.NoExceptions();
+
+		Game.Boot(Game.Prefs, 1f);
+		Assert.DoesNotContain("IntroText", Game.Screen());
+		Game.Do("wait 5");
+		Assert.Contains("LevelText: Lv 1", Game.Screen());
+		Game.NoExceptions();
 	}
 }

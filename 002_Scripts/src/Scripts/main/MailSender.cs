@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Net.Mail;
 using System.Net.Security;
@@ -17,8 +18,8 @@ public static class MailSender
 		mail.Body = iBody;
 		
 		SmtpClient smtpServer = new SmtpClient();
-		smtpServer.Host = "smtp.gmail.com";
-		smtpServer.Port = 587;
+		smtpServer.Host = Environment.GetEnvironmentVariable("SPIRITRUN_SMTP_HOST") ?? "smtp.gmail.com";
+		smtpServer.Port = int.Parse(Environment.GetEnvironmentVariable("SPIRITRUN_SMTP_PORT") ?? "587");
 		smtpServer.Credentials = new NetworkCredential("crash.reporter@mail.example", "<SMTP_PASSWORD>") as ICredentialsByHost;
 		smtpServer.EnableSsl = true;
 		smtpServer.DeliveryMethod = SmtpDeliveryMethod.Network;

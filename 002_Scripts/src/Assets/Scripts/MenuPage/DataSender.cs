@@ -216,7 +216,7 @@ public class DataSender : MonoBehaviour {
 
 	public string ScreenShotName()
     {
-		return Application.persistentDataPath + "screen.png";
+		return Path.Combine(Application.persistentDataPath, "screen.png");
 	}
 	
 	public Texture2D GetScreenshot()

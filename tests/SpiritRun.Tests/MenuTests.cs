@@ -1,0 +1,219 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+// The main menu: characters, boost slots, the gem booster, the shop and the special offer.
+public class MenuTests
+{
+	// A saved player past the intro, stored as the game stores it.
+	static string Player(int level, int souls, int gems, params string[] ownKeys)
+	{
+		string f = Game.NewFolder();
+		Directory.CreateDirectory(f);
+		Application.SetPaths(null, f);
+		PlayerPrefs.SetInt("InroDone", 1);
+		PlayerPrefs.SetInt("KarnelSd", 1);
+		new IntEnc(level).SerializeStr("Player_Level");
+		new IntEnc(souls).SerializeStr("Player_Souls");
+		new IntEnc(gems).SerializeStr("Player_Gems");
+		foreach (string k in ownKeys)
+			PlayerPrefs.SetInt(k, 1);
+		PlayerPrefs.Save();
+		return f;
+	}
+
+	// The reachability check's URL answered by a server on this machine, for the length of a test.
+	sealed class Online : IDisposable
+	{
+		readonly HttpListener http = new HttpListener();
+
+		public Online()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop();
+			http.Prefixes.Add(url);
+			http.Start();
+			Task.Run(() => { while (http.IsListening) try { http.GetContext().Response.Close(); } catch (Exception) { } });
+			InternetReachabilityVerifier.CheckUrl = url;
+		}
+
+		public void Dispose()
+		{
+			InternetReachabilityVerifier.CheckUrl = null;
+			http.Close();
+		}
+	}
+
+	static Core_CharacteReaderSc CR => Game.Get<Core_CharacteReaderSc>("CharacterReader");
+	static BoostPower[] Slots => Game.Get<Core_CharacterControllerSc>("CharacterController").ActiveBoostPowers;
+	static int Souls => IntEnc.DeSerializeFromStr("Player_Souls", 0).GetValue();
+	static int Gems => IntEnc.DeSerializeFromStr("Player_Gems", 0).GetValue();
+
+	[Fact]
+	public void ASwipeOrTheArrowsChangeTheCharacterAndOneBoughtForSoulsStaysBoughtAfterARestart()
+	{
+		Game.Boot(Player(1, 6000, 0), 6f);
+		Game.Do("swipe left", "wait 2");
+		Assert.Equal(1, CR.ActiveChar);
+		Assert.Equal(1, PlayerPrefs.GetInt("lastCharacter"));
+		Assert.NotNull(GameObject.Find("CharacterPivot/Char_BEAR_SHAMAN"));
+		Assert.Null(GameObject.Find("CharacterPivot/Char_Human"));
+		Assert.Equal("Avatar_BEAR_SHAMAN", Game.Get<Renderer>("AvatarDisplay").material.GetTexture("_BlendTex").name);
+		Assert.True(Game.Get<Collider>("BoostBtn_2").enabled);
+		Assert.Contains("StartBtn/LockPrice: 5,000", Game.Screen());
+		Game.Do("tap Btn_CharPrev", "wait 2");
+		Assert.Equal(0, CR.ActiveChar);
+		Assert.False(Game.Get<Collider>("BoostBtn_2").enabled);
+		Game.Do("tap Btn_CharNext", "wait 2", "tap StartBtn", "wait 2");
+		Assert.Equal(1000, Souls);
+		Assert.Equal(1, PlayerPrefs.GetInt("Char_BEAR_SHAMAN"));
+		Assert.DoesNotContain("LockPrice", Game.Screen());
+		Game.NoExceptions();
+
+		Game.Boot(Game.Prefs, 6f);
+		Assert.Equal(1, CR.ActiveChar);
+		Assert.True(CR.CharacterData[1].Bought);
+		Assert.DoesNotContain("LockPrice", Game.Screen());
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void OnlineEveryPurchaseEndsUnpaidWithNothingCreditedAndThePromoCharacterAsksForTheOtherGame()
+	{
+		using (new Online())
+		{
+			Game.Boot(Player(1, 100, 0), 6f);
+			Game.Do("tap Btn_Shop", "wait 1");
+			Assert.Contains("InAppSlotStartUp(Clone)/BoostName:  Starter Pack", Game.Screen());
+			Game.Do("tap InAppSlot(Clone)/SlideM_Btn", "wait 1");
+			Assert.Contains("(unpaid)", Game.Log);
+			Assert.Contains("Transaction Failed", Game.Log);
+			Assert.False(Game.Get<PopUpControlSc>("PopupControl").PopUpActive);
+			// Too few souls for a character: the mini shop, whose purchase is unpaid too.
+			Game.Do("swipe left", "wait 2", "tap StartBtn", "wait 1");
+			Assert.Contains("InAppMenu_2/HeaderText: Not enough souls", Game.Screen());
+			Game.Do("tap MainM_RunInApp/InAppMenu_2/Option_1/OptionBtn", "wait 1");
+			Assert.Contains("purchase asked: soul_1 (unpaid)", Game.Log);
+			Assert.DoesNotContain("InAppMenu_2", Game.Screen());
+			// The in-app character stays locked; the promo one opens popup 23.
+			Game.Do("swipe right", "wait 2", "swipe right", "wait 2", "tap StartBtn", "wait 1");
+			Assert.Contains("purchase asked: char_panda (unpaid)", Game.Log);
+			Assert.False(CR.CharacterData[4].Bought);
+			Game.Do("swipe right", "wait 2", "tap StartBtn", "wait 1");
+			Assert.Contains("popup: PopUp_23(Clone) (23)", Game.Screen());
+			Game.Do("tap Btn_0", "wait 1");
+			Assert.False(CR.CharacterData[3].Bought);
+			// More gems on the booster than owned: the gem mini shop, and its cancel closes it.
+			Game.Do("tap GemToggle", "wait 1", "tap Pop_Btn", "wait 1", "tap GemAdd", "wait 1");
+			Assert.Contains("InAppMenu_2/HeaderText: Not enough gems", Game.Screen());
+			Game.Do("tap MainM_RunInApp/InAppMenu_2/CancelBtn", "wait 1");
+			Assert.DoesNotContain("InAppMenu_2", Game.Screen());
+			Assert.Equal(0, Game.Get<Menu_DimondIndiSc>("DinondIndi").CurrentIndi);
+			Assert.Equal(100, Souls);
+			Assert.Equal(0, Gems);
+			Assert.Equal(0, PlayerPrefs.GetInt("Char_BEAR_SHAMAN") + PlayerPrefs.GetInt("Char_Panda") + PlayerPrefs.GetInt("Char_Zuperman"));
+			Game.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void TheShopSaysOfflineOrBillingNotReady()
+	{
+		Game.Boot(Player(1, 0, 0), 6f);
+		Game.Do("tap Btn_Shop", "wait 1");
+		Assert.Contains("popup: PopUp_5(Clone) (5)", Game.Screen());
+		Game.NoExceptions();
+		using (new Online())
+		{
+			Game.Boot(Player(1, 0, 0), 0f);
+			Game.Get<GoogleBillingBridge>("InAppControl").enabled = false;
+			Game.Do("wait 6", "tap Btn_Shop", "wait 1");
+			Assert.True(Game.Get<Core_InAppControlSc>("InAppControl").connectionEstablished);
+			Assert.Contains("popup: PopUp_6(Clone) (6)", Game.Screen());
+			Game.NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void BoostSlotsFollowTheCharacterAndTheLevelAndTheirPricesAddUpOnTheStartButton()
+	{
+		Game.Boot(Player(1, 10000, 0), 6f);
+		Game.Do("tap BoostBtn_1", "wait 1");
+		Assert.DoesNotContain("Abilities", Game.Screen());
+		Assert.True(GameObject.Find("BoostLock_1") != null);
+
+		Game.Boot(Player(5, 10000, 0, "Char_BEAR_SHAMAN", "lastCharacter"), 6f);
+		Assert.Null(GameObject.Find("BoostLock_1"));
+		Assert.True(Game.Get<Collider>("BoostBtn_2").enabled);
+		Assert.False(Game.Get<Collider>("BoostBtn_3").enabled);
+		Game.Do("tap BoostBtn_1", "wait 1");
+		Assert.Contains("SlideM/MenuHeader: Abilities", Game.Screen());
+		Game.Do("tap BoostSlot(Clone)/SlideM_Btn", "wait 1");
+		Assert.Equal(BoostPower.SoulBonus, Slots[1]);
+		Assert.Contains("BoostPrice_2: 500", Game.Screen());
+		Assert.Contains("StartBtn/Price: -500", Game.Screen());
+		Game.Do("tap BoostBtn_1", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn", "wait 1");
+		Assert.Equal(BoostPower.None, Slots[1]);
+		Game.Do("tap BoostBtn_1", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn", "wait 1", "drag BoostBtn_1 up", "wait 1");
+		Assert.Equal(BoostPower.None, Slots[1]);
+		Assert.DoesNotContain("Price", Game.Screen());
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void TheGemBoosterStaysWithinSixAndTheGemsOwned()
+	{
+		Game.Boot(Player(1, 0, 10), 6f);
+		Game.Do("tap GemToggle", "wait 1");
+		Assert.Contains("popup: PopUp_9(Clone) (9)", Game.Screen());
+		Game.Do("tap Pop_Btn", "wait 1", "tap GemAdd", "tap GemAdd", "tap GemAdd", "tap GemRemove", "wait 0.5");
+		Assert.Contains("BoostTimeText: 14 sec", Game.Screen());
+		Assert.Contains("StartBtn/GemPrice: -2", Game.Screen());
+		for (int i = 0; i < 6; i++)
+			Game.Do("tap GemAdd");
+		Assert.Equal(6, Game.Get<Menu_DimondIndiSc>("DinondIndi").CurrentIndi);
+		Game.Do("tap GemToggle", "wait 0.5", "tap GemToggle", "wait 1");
+		Assert.DoesNotContain("popup:", Game.Screen());
+		Game.NoExceptions();
+
+		Game.Boot(Player(1, 0, 2), 6f);
+		Game.Do("tap GemToggle", "wait 1", "tap Pop_Btn", "wait 1", "tap GemAdd", "tap GemAdd", "tap GemAdd", "wait 0.5");
+		Assert.Equal(2, Game.Get<Menu_DimondIndiSc>("DinondIndi").CurrentIndi);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void TheSpecialOfferLastsSeventyTwoHoursFromTheFirstStartAndNoSavedDatePassesIt()
+	{
+		Game.Boot(Player(1, 0, 0), 3f);
+		DateTime end = Convert.ToDateTime(SPlayerPrefs.GetString("EndTimeSU"));
+		Assert.InRange((end - DateTime.Now).TotalHours, 71.9, 72.0);
+		Assert.True(Game.Get<SpecialOfferSign>("SpecialOfferSign").isAvtive);
+		Assert.Contains("TimerStartUp: 71:5", Game.Screen());
+		Game.Boot(Game.Prefs, 3f);
+		Assert.Equal(end.ToString(), SPlayerPrefs.GetString("EndTimeSU"));
+
+		foreach (double hours in new[] { -1.0, 100.0 })
+			using (new Online())
+			{
+				string f = Player(1, 0, 0);
+				SPlayerPrefs.SetInt("EndDateSetted", 1);
+				SPlayerPrefs.SetString("EndTimeSU", DateTime.Now.AddHours(hours).ToString());
+				PlayerPrefs.Save();
+				Game.Boot(f, 6f);
+				Assert.False(Game.Get<SpecialOfferSign>("SpecialOfferSign").isAvtive);
+				Game.Do("tap Btn_Shop", "wait 1");
+				string screen = Game.Screen();
+				Assert.DoesNotContain("TimerStartUp", screen);
+				Assert.DoesNotContain("Starter Pack", screen);
+				Assert.Contains("InAppSlot(Clone)", screen);
+				Game.NoExceptions();
+			}
+	}
+}

@@ -1,0 +1,176 @@
+using System.IO;
+using System.Linq;
+using System.Net;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+public class ServicesTests
+{
+	readonly ITestOutputHelper o;
+	public ServicesTests(ITestOutputHelper o) { this.o = o; }
+
+	static Core_SesStatControlSc SSC => Game.Get<Core_SesStatControlSc>("SceneControl");
+	static LocalizationController Texts => Singleton<LocalizationController>.Instance;
+
+	// A player who has seen the intro, started in the menu.
+	static void Menu(string prefs = null, float seconds = 6f)
+	{
+		if (prefs == null)
+		{
+			prefs = Game.NewFolder();
+			Directory.CreateDirectory(prefs);
+			Application.SetPaths(null, prefs);
+			PlayerPrefs.SetInt("InroDone", 1);
+			PlayerPrefs.Save();
+		}
+		Game.Boot(prefs, seconds);
+	}
+
+	[Fact]
+	public void SoundAndMusicSwitchesAreSavedAndFollowedOnTheNextStart()
+	{
+		Menu();
+		Game.Do("tap Btn_Score", "wait 0.5");
+		Assert.True(Sound.MusicSource.isPlaying);
+		Assert.True(Game.Get<AudioSource>("Main Camera").isPlaying);
+		Assert.True(Game.Get<AudioSource>("WaterFall").enabled);
+		Game.Do("key Escape", "tap Btn_CharMenu", "wait 1", "tap MusicBtn", "tap SoundBtn", "wait 2", "tap Tab_Abilities", "wait 0.2");
+		Assert.Equal(0, PlayerPrefs.GetInt("MusicActive"));
+		Assert.Equal(0, PlayerPrefs.GetInt("SounActive"));
+		Assert.False(Sound.MusicSource.isPlaying);
+		Assert.False(Game.Get<AudioSource>("Main Camera").isPlaying);
+		Assert.False(Game.Get<AudioSource>("WaterFall").enabled);
+		Game.NoExceptions();
+
+		Game.Do("quit");
+		Menu(Game.Prefs);
+		Assert.False(Sound.MusicActive || Sound.SounActive || Sound.MusicSource.isPlaying);
+		Game.Do("tap Btn_CharMenu", "wait 1", "tap MusicBtn", "wait 0.5");
+		Assert.True(Sound.MusicActive && Sound.MusicSource.isPlaying);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void TextsComeFromTheSystemLanguagesFileOrTheDefaultOneAndSoDoTheNotifications()
+	{
+		try
+		{
+			Application.systemLanguage = SystemLanguage.French;
+			Menu(null, 1f);
+			string[] lines = File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, "Localization/Localization.xml"));
+			Assert.Contains("LocalizationController: " + lines.Count(l => l.Length >= 3 && l[0] != '/') + " lines loaded", Game.Log);
+			Assert.Equal("Lv", Texts.GetStr("LV_ID"));
+			Assert.Equal("NO_SUCH_TEXT", Texts.GetStr("NO_SUCH_TEXT"));
+			Assert.Equal("Level 2!\nNew rituals are waiting.", Texts.GetStr("POPUP_1"));
+			for (int i = 1; i <= 3; i++)
+				Assert.Contains("SetRandomNotification(\"" + Texts.GetStr("NOTIFY_" + i) + "\")", Game.Log);
+			Assert.Contains("SheduleOnLockNotification(\"Spirit Run\"", Game.Log);
+			Game.NoExceptions();
+
+			Application.systemLanguage = SystemLanguage.German;
+			Menu(null, 6f);
+			Assert.Equal("St.", Texts.GetStr("LV_ID"));
+			Assert.Equal("CLEAR_ID", Texts.GetStr("CLEAR_ID"));
+			Assert.Equal("Placeholder German", Texts.GetLocalFont(Game.Get<TextMesh>("LevelText").font).name);
+			Assert.Contains("SetRandomNotification(\"Dein Tier wartet auf dich.\")", Game.Log);
+			Assert.Equal(2, Game.Log.Split("SetRandomNotification").Length - 1);
+			Game.Do("tap CrossPromoBtn", "wait 1");
+			Assert.Contains("Canvas/Title: Probier Spirit Run Online!", Game.Screen());
+			Assert.Equal(0.8f, GameObject.Find("Title").transform.localScale.x, 3);
+			Game.NoExceptions();
+		}
+		finally
+		{
+			Application.systemLanguage = SystemLanguage.English;
+		}
+	}
+
+	[Fact]
+	public void AWatchedVideoGives500SoulsOnceAndEscapeQuitsThroughItsPopup()
+	{
+		Menu();
+		Game.Do("tap Btn_FreeSouls", "wait 5");
+		Assert.Equal(500, SSC.Cur_Souls.GetValue());
+		Assert.Contains("PopUpMesh_RecivedGiftSoul(Clone)/Pop_Text2: 500 Souls", Game.Screen());
+		Assert.Single(Game.Log.Split('\n'), l => l.Contains("watched to the end"));
+		Game.Do("tap Pop_Btn", "wait 1", "key Escape", "wait 1");
+		Assert.Contains("popup: PopUp_19", Game.Screen());
+		Game.Do("tap Btn_1");
+		Assert.True(Application.isQuitRequested);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void TheFacebookLikeGivesAGemOnlyWhenThePlayerStaysAwaySevenSeconds()
+	{
+		Menu();
+		Assert.False(GameObject.Find("FacebookLikeBtn").GetComponent<UnityEngine.UI.Button>().enabled);
+		Singleton<ChallengeController>.Instance.RestartData(3);
+		Game.Do("wait 1.5", "tap FacebookLikeBtn", "pause 1", "wait 0.5");
+		o.WriteLine(Game.Log + Game.Screen());
+		Assert.Contains("https://www.facebook.com/torritix", Game.Log);
+		Assert.Contains("Pop_Text: The page was not liked.", Game.Screen());
+		Assert.Equal(0, SSC.Cur_Gems.GetValue());
+		Game.Do("tap Pop_Btn", "wait 1", "tap FacebookLikeBtn", "pause 7", "wait 0.5");
+		Assert.Contains("Pop_Text: Thanks for liking our page!", Game.Screen());
+		Assert.Equal(1, SSC.Cur_Gems.GetValue());
+		Assert.Null(GameObject.Find("FacebookLikeBtn"));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void PlayServicesButtonsAskForConnectionThenSignInThenOpenTheirPages()
+	{
+		Menu();
+		Game.Do("tap Btn_Leaderboards", "wait 0.5");
+		o.WriteLine(Game.Log + Game.Screen());
+		Assert.Contains("popup: PopUp_5", Game.Screen());
+		HttpListener web = new HttpListener();
+		web.Prefixes.Add("http://127.0.0.1:18611/");
+		web.Start();
+		web.BeginGetContext(Answer, web);
+		InternetReachabilityVerifier.CheckUrl = "http://127.0.0.1:18611/";
+		try
+		{
+			Menu(Game.Prefs);
+			foreach (string b in new[] { "Btn_Leaderboards", "Btn_Achievements", "Btn_GiftBox", "Btn_Quests", "Btn_Gift" })
+			{
+				Game.Do("tap " + b, "wait 0.5");
+				Assert.Contains("popup: PopUp_15", Game.Screen());
+				Game.Do("tap Pop_Btn", "wait 1");
+			}
+			Game.Do("tap Btn_PlayServices", "wait 0.5", "tap PopUp_13(Clone)/Btn_1", "wait 1");
+			Game.Do("tap Btn_Leaderboards", "tap Btn_Achievements", "tap Btn_GiftBox", "tap Btn_Quests");
+			foreach (string asked in new[] { "leaderboards", "achievements", "gift box", "quests" })
+				Assert.Contains("[PlayGames] show " + asked + "\n", Game.Log.Replace("\r", ""));
+			Game.Do("send InAppControl inBroadcast_ReciveGift_Souls 700", "wait 0.5", "tap Pop_Btn", "wait 1");
+			Assert.Equal(700, SSC.Cur_Souls.GetValue());
+			Game.Do("tap Btn_Gift", "wait 0.5", "tap Btn_0", "wait 1");
+			Assert.Contains("[PlayGames] send gift of 500 souls", Game.Log);
+			Game.Do("send InAppControl ProcessQuestReward bG9s", "wait 0.5");
+			Assert.Contains("PopUpMesh_QuestReward(Clone)/Pop_Text2: 500 souls and 3 gems", Game.Screen());
+			Game.Do("tap Pop_Btn", "wait 1", "tap Btn_PlayServices", "wait 0.5", "tap PopUp_14(Clone)/Btn_1", "wait 1", "tap Btn_Quests", "wait 0.5");
+			Assert.Contains("popup: PopUp_15", Game.Screen());
+			Game.NoExceptions();
+		}
+		finally
+		{
+			InternetReachabilityVerifier.CheckUrl = null;
+			web.Close();
+		}
+	}
+
+	static void Answer(System.IAsyncResult r)
+	{
+		HttpListener web = (HttpListener)r.AsyncState;
+		try
+		{
+			web.EndGetContext(r).Response.Close();
+			web.BeginGetContext(Answer, web);
+		}
+		catch (System.Exception)
+		{
+		}
+	}
+}
