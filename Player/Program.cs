@@ -39,6 +39,10 @@ public static class Program
 	public static void Start(string prefsFolder)
 	{
 		PlayerLoop.Reset();
+		// The game's global state (GameInfo's statics) starts afresh, as in a new process.
+		foreach (FieldInfo f in typeof(GameInfo).GetFields(BindingFlags.Static | BindingFlags.Public))
+			f.SetValue(null, f.FieldType.IsValueType || f.FieldType.IsGenericType ? Activator.CreateInstance(f.FieldType) : null);
+		GameInfo.LookatHelper = new GameObject().transform;
 		Directory.CreateDirectory(prefsFolder);
 		Application.SetPaths(FindDataPath(), prefsFolder);
 		PlayerLoop.BeginScene();

@@ -944,7 +944,14 @@ public static class SceneBuilder
 		img.GetComponent<MenuSplashScreen>().inAppControll = null;
 		// The frame counter (FpsTemp writes its GUIText), the designer's balance calculator, and small UI pieces.
 		O(null, "FPS", typeof(GUIText), typeof(FpsTemp));
-		O(null, "Calculator", typeof(CalculatorSc));
+		// The calculator's checkboxes are ticked: at its first frame it reads the runner's and coins' values and computes a 1000 m run
+		// (score multiplier 1, a corner and its speed-up every 5 s, 35 souls a spawn: the middle of the coin control's 25..45).
+		CalculatorSc calc = O(null, "Calculator", typeof(CalculatorSc)).GetComponent<CalculatorSc>();
+		calc.GetCurrentStats = calc.GetCalculation = true;
+		calc.Const_ScoreMulti = 1;
+		calc.Const_CornerRate = 5f;
+		calc.Const_CoinSpwn = 35;
+		calc.Target_Distance = 1000f;
 		O(C<Menu_SubMenuSc>(null, "MenuControl").ScoreIndi, "HashTag:T", typeof(HashTagScore));
 		O(O(null, "MenuUI/FitText", typeof(FitScaleText)), "Text:T");
 		GameObject promo = O(splash, "PromoImage", typeof(RectTransform), typeof(Image), typeof(ImageRndSellect));
@@ -1010,7 +1017,8 @@ public static class SceneBuilder
 		GameObject mesh = O(null, "MenuMesh");
 		GameObject camAnim = O(mesh, "CamAnim");
 		Clips(camAnim, 2f, "BasePos", "Switch");
-		GameObject pivot = O(camAnim, "pyramid-camera-bone/CamFix/MenuCamPivot").At(0f, 0.45f, -1.3f);
+		// The menu camera's pivot sways a few degrees from side to side (TemoCam).
+		GameObject pivot = O(camAnim, "pyramid-camera-bone/CamFix/MenuCamPivot", typeof(TemoCam)).At(0f, 0.45f, -1.3f);
 		pivot.transform.localEulerAngles = new Vector3(10f, 0f, 0f);
 		// The altar's floor: the runner stands on it at the start of a run, before the first tile (the menu scene goes 2 s later).
 		Ground(mesh, "AltarFloor", Vector3.zero, new Vector3(1f, 0.1f, 1f));
@@ -1022,7 +1030,7 @@ public static class SceneBuilder
 		pyr.Dimonds = new GameObject[7];
 		for (int i = 0; i < 7; i++)
 			pyr.Dimonds[i] = O(pyr, "Dimond_" + i + ":R");
-		// The menu scene's small effects: glow toward the camera, a torch's frames, a waterfall, a pulsing sprite, a swaying sky.
+		// The menu scene's small effects: glow toward the camera, a torch's frames, a waterfall, a pulsing sprite.
 		O(mesh, "AltarGlow:R", typeof(GlowSc));
 		FireFxSc fire = O(mesh, "Torch:R", typeof(FireFxSc)).GetComponent<FireFxSc>();
 		fire.TextureSequence = new[] { new Texture2D(2, 2), new Texture2D(2, 2), new Texture2D(2, 2) };
@@ -1030,7 +1038,6 @@ public static class SceneBuilder
 		O(mesh, "WaterFall:R", typeof(WaterFallAnimSc)).GetComponent<WaterFallAnimSc>().Speed = 0.3f;
 		O(mesh, "WaterFall:U", typeof(SoundMuteSc));
 		O(mesh, "Sparkle:S", typeof(SpriteSineAnimation));
-		O(mesh, "Sky", typeof(TemoCam));
 		Prefab("MenuMesh", mesh);
 		// Characters: a free one, one for souls, one for gems, the promo one (its name is what CheckCrosSPromo looks for), one in-app.
 		GameObject man = O(null, "CharacterManifest", typeof(CharacterManifestSc));

@@ -14,6 +14,7 @@ public class BootTests
 		Assert.DoesNotContain("IntroText", menu);
 		Game.NoExceptions();
 
+		Game.Do("quit");
 		Game.Boot(Game.Prefs, 1f);
 		Assert.DoesNotContain("IntroText", Game.Screen());
 		Game.Do("wait 5");

@@ -100,7 +100,7 @@ public class DeathTests
 			Assert.False(Ress.MenuActive);
 			Assert.True(GameInfo.SessionInProgress);
 
-			Game.Do("wait 3");
+			Game.Do("wait 4");
 			Die();
 			Assert.Contains("Root/Price: 2", Game.Screen());
 			Game.Do("tap RessurectBtn", "wait 1");
@@ -141,7 +141,7 @@ public class DeathTests
 		Game.Do("tap VideoBtn", "wait 3");
 		Assert.False(CC.Dead);
 		Assert.Equal(0, SSC.Ressurections);
-		Game.Do("wait 3");
+		Game.Do("wait 4");
 		Die();
 		Assert.False(Ress.RVBtn.gameObject.activeInHierarchy);
 
@@ -166,8 +166,8 @@ public class DeathTests
 
 		Game.Do("tap ResumeBtn", "wait 0.5");
 		Assert.Equal(0f, Time.timeScale);
-		Game.Do("wait 2");
-		Assert.True(Time.timeScale > 0.9f);
+		Game.Do("wait 4");
+		Assert.Equal(1f, Time.timeScale);
 
 		Game.Do("tap PauseBtn", "wait 1", "tap MenuBtn", "wait 0.5");
 		Assert.True(GameInfo.SessionInProgress);
@@ -178,15 +178,5 @@ public class DeathTests
 		Assert.Contains("LevelText: Lv 2", menu);
 		Assert.DoesNotContain("ScoreIndi", menu);
 		Game.NoExceptions();
-	}
-}
-public class DeathDebugTmp
-{
-	[Fact]
-	public void Dump()
-	{
-		try { new DeathTests().AShieldTakesTheHitTheFirstSlipBringsTheGolemAndTheSecondKills(); }
-		catch { System.Console.WriteLine("LV " + Game.Get<Core_LevelControlSc>("SceneControl").PlayerLevel + " tut " + Game.Get<Core_TutorialControlSc>("TutorialControl").TutorialActive + " " + PlayerPrefs.GetInt("Tut_3")); throw; }
-		finally { File.WriteAllText("/tmp/h8-log.txt", Game.Log + "\n----\n" + Game.Screen()); }
 	}
 }

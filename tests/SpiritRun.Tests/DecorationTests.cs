@@ -1,13 +1,12 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// The scene's decorations and small tools: the tile triggers, the intro's and the tutorial's skip buttons, the FPS counter and
+// the designer's balance calculator.
 public class DecorationTests
 {
-	readonly ITestOutputHelper o;
-	public DecorationTests(ITestOutputHelper o) { this.o = o; }
-
+	// A player who has seen the intro and done the tutorial.
 	static string Veteran()
 	{
 		string dir = Game.NewFolder();
@@ -20,25 +19,71 @@ public class DecorationTests
 	}
 
 	[Fact]
-	public void Scratch()
+	public void TheZoneStartChangesTheSkyboxAndAShadowCasterDarkensTheRunner()
 	{
-		var sw = System.Diagnostics.Stopwatch.StartNew();
 		Game.Boot(Veteran(), 5f);
-		Game.Do("tap StartBtn", "wait 2");
+		Core_GeneratorSc gen = Game.Get<Core_GeneratorSc>("GeneratorControl");
 		Core_CharacterSubSc cs = Game.Get<Core_CharacterSubSc>("CharacterSubController");
-		Core_CharacterControllerSc cc = Game.Get<Core_CharacterControllerSc>("CharacterController");
-		Material sky = RenderSettings.skybox;
-		Vector3 sh = cs.ShadowCasterPos;
-		for (int i = 0; i < 60; i++)
+		Assert.NotSame(gen.Skyboxes[0], RenderSettings.skybox);
+		Game.Do("tap StartBtn", "wait 1");
+		Assert.Equal(Vector3.zero, cs.ShadowCasterPos);
+		float shadow = 1f;
+		// Super run (key 2) takes the corners by itself; the first zone's end is some 240 m ahead.
+		for (int i = 0; i < 800 && RenderSettings.skybox != gen.Skyboxes[0]; i++)
 		{
-			Game.Do("key 2", "wait 3");
-			if (RenderSettings.skybox != sky || cs.ShadowCasterPos != sh)
-			{
-				o.WriteLine(i + ": sky " + (RenderSettings.skybox == null ? "null" : RenderSettings.skybox.name) + " fog " + RenderSettings.fogColor + " shadow " + cs.ShadowCasterPos + " heat " + cs.HeatCasterPos + " biome " + Game.Get<Core_SesStatControlSc>("SceneControl").CurrentBiome + " dist " + Game.Get<Core_SesStatControlSc>("SceneControl").Distance + " dead " + cc.Dead + " t " + Time.time);
-				sky = RenderSettings.skybox; sh = cs.ShadowCasterPos;
-			}
+			Game.Do(i % 80 == 0 ? "key 2" : "wait 0.05");
+			if (cs.ShadowCasterPos != Vector3.zero)
+				shadow = Mathf.Min(shadow, cs.CharacterMat.GetFloat("_Shadow"));
 		}
-		o.WriteLine("dead " + cc.Dead + " wall " + sw.ElapsedMilliseconds);
-		foreach (string l in Game.Log.Split('\n')) if (l.Contains("EXCEPTION") || l.Contains("ERROR") || l.Contains("Dead")) o.WriteLine(l);
+		Assert.Same(gen.Skyboxes[0], RenderSettings.skybox);
+		Assert.Equal((Color)new Color32(162, 121, 88, 255), RenderSettings.fogColor);
+		Assert.Equal(0.3f, cs.ShadowCasterR);
+		Assert.True(shadow < 0.7f, "shadow " + shadow);
+		Assert.Equal(0f, cs.HeatCasterPow);
+		Assert.False(Game.Get<Core_CharacterControllerSc>("CharacterController").Dead);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void TheIntroAndTheTutorialCanBeSkippedAndTheFrameRateShows()
+	{
+		Game.Boot(null, 4f);
+		Assert.Contains("FPS: 60.00", Game.Screen());
+		Assert.Contains("IntroText", Game.Screen());
+		Game.Do("tap SkipIntroBtn", "wait 3");
+		Assert.DoesNotContain("IntroText", Game.Screen());
+		Assert.Equal(1, PlayerPrefs.GetInt("IntroSuperDone"));
+		Core_TutorialControlSc tut = Game.Get<Core_TutorialControlSc>("TutorialControl");
+		Game.Do("tap StartBtn", "wait 4");
+		Assert.True(tut.TutorialActive);
+		Game.Do("tap SkipTutorialBtn", "wait 1");
+		Assert.False(tut.TutorialActive);
+		Assert.Equal(1, PlayerPrefs.GetInt("Tut_3"));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void TheCalculatorReadsTheSceneAndComputesARun()
+	{
+		Game.Boot(null, 0.5f);
+		CalculatorSc calc = Game.Get<CalculatorSc>("Calculator");
+		Assert.Equal(Game.Get<Core_CharacterControllerSc>("CharacterController").StartRunSpeed, calc.Input_StartSpeed);
+		Assert.Equal(Game.Get<Core_CoinControlSc>("CoinControl").CoinSpwnRate, calc.Input_CoinRate);
+		Assert.Equal(Game.Get<Core_CharacterControllerSc>("CharacterController").SoulToBoostRate, calc.Input_CoinToBoostRate);
+		// 1000 m at 3 m per unit from 2.75 units/s, faster at each corner; 35 souls each 8 s; score = distance / 2 + 5 a soul.
+		Assert.InRange(calc.Result_Time, 100f, 1000f / 3f / 2.75f);
+		Assert.True(calc.Result_Speed > calc.Input_StartSpeed);
+		Assert.Equal(35 * (int)(calc.Result_Time / 8.01f), calc.Result_TotalCoins);
+		Assert.Equal(calc.Result_TotalCoins, calc.Result_TotalBoost);
+		Assert.InRange(calc.Result_TotalScore, 500 + 5 * calc.Result_TotalCoins, 501 + 5 * calc.Result_TotalCoins);
+		Assert.True(calc.Result_TotalBoostCount > 0);
+		// Ticking the checkbox again computes again: twice the distance takes more than twice the souls.
+		int coins = calc.Result_TotalCoins;
+		calc.Target_Distance = 2000f;
+		calc.GetCalculation = true;
+		Game.Do("wait 0.1");
+		Assert.False(calc.GetCalculation);
+		Assert.True(calc.Result_TotalCoins > coins);
+		Game.NoExceptions();
 	}
 }

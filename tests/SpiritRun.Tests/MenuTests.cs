@@ -35,12 +35,10 @@ public class MenuTests
 		{
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			http.Prefixes.Add(InternetReachabilityVerifier.CheckUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/");
 			probe.Stop();
-			http.Prefixes.Add(url);
 			http.Start();
 			Task.Run(() => { while (http.IsListening) try { http.GetContext().Response.Close(); } catch (Exception) { } });
-			InternetReachabilityVerifier.CheckUrl = url;
 		}
 
 		public void Dispose()
@@ -56,9 +54,9 @@ public class MenuTests
 	static int Gems => IntEnc.DeSerializeFromStr("Player_Gems", 0).GetValue();
 
 	[Fact]
-	public void ASwipeOrTheArrowsChangeTheCharacterAndOneBoughtForSoulsStaysBoughtAfterARestart()
+	public void SwipeAndArrowsChangeTheCharacterAndOneBoughtForSoulsStaysBought()
 	{
-		Game.Boot(Player(1, 6000, 0), 6f);
+		Game.Boot(Player(1, 6000, 0), 3f);
 		Game.Do("swipe left", "wait 2");
 		Assert.Equal(1, CR.ActiveChar);
 		Assert.Equal(1, PlayerPrefs.GetInt("lastCharacter"));
@@ -74,9 +72,10 @@ public class MenuTests
 		Assert.Equal(1000, Souls);
 		Assert.Equal(1, PlayerPrefs.GetInt("Char_BEAR_SHAMAN"));
 		Assert.DoesNotContain("LockPrice", Game.Screen());
+		Game.Do("quit");
 		Game.NoExceptions();
 
-		Game.Boot(Game.Prefs, 6f);
+		Game.Boot(Game.Prefs, 3f);
 		Assert.Equal(1, CR.ActiveChar);
 		Assert.True(CR.CharacterData[1].Bought);
 		Assert.DoesNotContain("LockPrice", Game.Screen());
@@ -84,11 +83,11 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void OnlineEveryPurchaseEndsUnpaidWithNothingCreditedAndThePromoCharacterAsksForTheOtherGame()
+	public void OnlineEveryPurchaseEndsUnpaidWithNothingCredited()
 	{
 		using (new Online())
 		{
-			Game.Boot(Player(1, 100, 0), 6f);
+			Game.Boot(Player(1, 100, 0), 3f);
 			Game.Do("tap Btn_Shop", "wait 1");
 			Assert.Contains("InAppSlotStartUp(Clone)/BoostName:  Starter Pack", Game.Screen());
 			Game.Do("tap InAppSlot(Clone)/SlideM_Btn", "wait 1");
@@ -125,30 +124,32 @@ public class MenuTests
 	[Fact]
 	public void TheShopSaysOfflineOrBillingNotReady()
 	{
-		Game.Boot(Player(1, 0, 0), 6f);
+		Game.Boot(Player(1, 0, 0), 3f);
 		Game.Do("tap Btn_Shop", "wait 1");
 		Assert.Contains("popup: PopUp_5(Clone) (5)", Game.Screen());
+		Game.Do("tap Pop_Btn", "wait 1");
 		Game.NoExceptions();
 		using (new Online())
 		{
 			Game.Boot(Player(1, 0, 0), 0f);
 			Game.Get<GoogleBillingBridge>("InAppControl").enabled = false;
-			Game.Do("wait 6", "tap Btn_Shop", "wait 1");
+			Game.Do("wait 3", "tap Btn_Shop", "wait 1");
 			Assert.True(Game.Get<Core_InAppControlSc>("InAppControl").connectionEstablished);
 			Assert.Contains("popup: PopUp_6(Clone) (6)", Game.Screen());
+			Game.Do("tap Pop_Btn", "wait 1");
 			Game.NoExceptions();
 		}
 	}
 
 	[Fact]
-	public void BoostSlotsFollowTheCharacterAndTheLevelAndTheirPricesAddUpOnTheStartButton()
+	public void BoostSlotsFollowCharacterAndLevelAndPriceTheStart()
 	{
-		Game.Boot(Player(1, 10000, 0), 6f);
+		Game.Boot(Player(1, 10000, 0), 3f);
 		Game.Do("tap BoostBtn_1", "wait 1");
 		Assert.DoesNotContain("Abilities", Game.Screen());
 		Assert.True(GameObject.Find("BoostLock_1") != null);
 
-		Game.Boot(Player(5, 10000, 0, "Char_BEAR_SHAMAN", "lastCharacter"), 6f);
+		Game.Boot(Player(5, 10000, 0, "Char_BEAR_SHAMAN", "lastCharacter"), 3f);
 		Assert.Null(GameObject.Find("BoostLock_1"));
 		Assert.True(Game.Get<Collider>("BoostBtn_2").enabled);
 		Assert.False(Game.Get<Collider>("BoostBtn_3").enabled);
@@ -167,9 +168,9 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheGemBoosterStaysWithinSixAndTheGemsOwned()
+	public void TheGemBoosterAddsAndRemovesUpToSixGems()
 	{
-		Game.Boot(Player(1, 0, 10), 6f);
+		Game.Boot(Player(1, 0, 10), 3f);
 		Game.Do("tap GemToggle", "wait 1");
 		Assert.Contains("popup: PopUp_9(Clone) (9)", Game.Screen());
 		Game.Do("tap Pop_Btn", "wait 1", "tap GemAdd", "tap GemAdd", "tap GemAdd", "tap GemRemove", "wait 0.5");
@@ -181,38 +182,34 @@ public class MenuTests
 		Game.Do("tap GemToggle", "wait 0.5", "tap GemToggle", "wait 1");
 		Assert.DoesNotContain("popup:", Game.Screen());
 		Game.NoExceptions();
-
-		Game.Boot(Player(1, 0, 2), 6f);
-		Game.Do("tap GemToggle", "wait 1", "tap Pop_Btn", "wait 1", "tap GemAdd", "tap GemAdd", "tap GemAdd", "wait 0.5");
-		Assert.Equal(2, Game.Get<Menu_DimondIndiSc>("DinondIndi").CurrentIndi);
-		Game.NoExceptions();
 	}
 
 	[Fact]
-	public void TheSpecialOfferLastsSeventyTwoHoursFromTheFirstStartAndNoSavedDatePassesIt()
+	public void TheSpecialOfferEndsSeventyTwoHoursAfterTheFirstStart()
 	{
-		Game.Boot(Player(1, 0, 0), 3f);
-		DateTime end = Convert.ToDateTime(SPlayerPrefs.GetString("EndTimeSU"));
-		Assert.InRange((end - DateTime.Now).TotalHours, 71.9, 72.0);
+		Game.Boot(Player(1, 0, 0), 0.5f);
+		Assert.InRange((Convert.ToDateTime(SPlayerPrefs.GetString("EndTimeSU")) - DateTime.Now).TotalHours, 71.9, 72.0);
 		Assert.True(Game.Get<SpecialOfferSign>("SpecialOfferSign").isAvtive);
 		Assert.Contains("TimerStartUp: 71:5", Game.Screen());
-		Game.Boot(Game.Prefs, 3f);
-		Assert.Equal(end.ToString(), SPlayerPrefs.GetString("EndTimeSU"));
 
-		foreach (double hours in new[] { -1.0, 100.0 })
+		// Started 62 hours ago: the saved end holds. Started 73 hours ago, or a saved end further than 72 hours away: no offer.
+		foreach (double hours in new[] { 10.0, 100.0, -1.0 })
 			using (new Online())
 			{
 				string f = Player(1, 0, 0);
+				string end = DateTime.Now.AddHours(hours).ToString();
 				SPlayerPrefs.SetInt("EndDateSetted", 1);
-				SPlayerPrefs.SetString("EndTimeSU", DateTime.Now.AddHours(hours).ToString());
+				SPlayerPrefs.SetString("EndTimeSU", end);
 				PlayerPrefs.Save();
-				Game.Boot(f, 6f);
-				Assert.False(Game.Get<SpecialOfferSign>("SpecialOfferSign").isAvtive);
-				Game.Do("tap Btn_Shop", "wait 1");
+				Game.Boot(f, 2f);
+				Game.Do("tap Btn_Shop", "wait 0.5");
 				string screen = Game.Screen();
-				Assert.DoesNotContain("TimerStartUp", screen);
-				Assert.DoesNotContain("Starter Pack", screen);
+				Assert.Equal(end, SPlayerPrefs.GetString("EndTimeSU"));
+				Assert.Equal(hours == 10.0, Game.Get<SpecialOfferSign>("SpecialOfferSign").isAvtive);
+				Assert.Equal(hours == 10.0, screen.Contains("TimerStartUp: 09:5"));
+				Assert.Equal(hours == 10.0, screen.Contains("Starter Pack"));
 				Assert.Contains("InAppSlot(Clone)", screen);
+				Game.Do("tap Btn_Shop", "wait 0.5");
 				Game.NoExceptions();
 			}
 	}

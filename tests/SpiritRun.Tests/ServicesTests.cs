@@ -3,19 +3,18 @@ using System.Linq;
 using System.Net;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class ServicesTests
 {
-	readonly ITestOutputHelper o;
-	public ServicesTests(ITestOutputHelper o) { this.o = o; }
 
 	static Core_SesStatControlSc SSC => Game.Get<Core_SesStatControlSc>("SceneControl");
 	static LocalizationController Texts => Singleton<LocalizationController>.Instance;
 
-	// A player who has seen the intro, started in the menu.
+	// A player who has seen the intro, started in the menu (with the buttons unblocked, as in a new process: a popup left open
+	// by an earlier test leaves the static GameInfo.BtnBlock set).
 	static void Menu(string prefs = null, float seconds = 6f)
 	{
+		GameInfo.BtnBlock = false;
 		if (prefs == null)
 		{
 			prefs = Game.NewFolder();
@@ -52,7 +51,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void TextsComeFromTheSystemLanguagesFileOrTheDefaultOneAndSoDoTheNotifications()
+	public void TextsComeFromTheSystemLanguagesFileOrTheDefaultOneAndSoDoTheNotificationsAndPromo()
 	{
 		try
 		{
@@ -78,6 +77,11 @@ public class ServicesTests
 			Game.Do("tap CrossPromoBtn", "wait 1");
 			Assert.Contains("Canvas/Title: Probier Spirit Run Online!", Game.Screen());
 			Assert.Equal(0.8f, GameObject.Find("Title").transform.localScale.x, 3);
+			Game.Do("tap DownloadBtn", "wait 2");
+			Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.torritix.spiritrunonline", Game.Log);
+			Assert.Contains("[Analytics] CrossPromoStartScreen promoName=SpiritRunOnline, isPressed=Y", Game.Log);
+			Assert.True(GameObject.Find("CrossPromoBtn").GetComponent<UnityEngine.UI.Button>().enabled);
+			Assert.Equal(0, SSC.Cur_Gems.GetValue());
 			Game.NoExceptions();
 		}
 		finally
@@ -87,14 +91,16 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void AWatchedVideoGives500SoulsOnceAndEscapeQuitsThroughItsPopup()
+	public void AWatchedVideoGives500SoulsOnceTheRatePopupOpensTheStoreAndEscapeQuits()
 	{
 		Menu();
 		Game.Do("tap Btn_FreeSouls", "wait 5");
 		Assert.Equal(500, SSC.Cur_Souls.GetValue());
 		Assert.Contains("PopUpMesh_RecivedGiftSoul(Clone)/Pop_Text2: 500 Souls", Game.Screen());
 		Assert.Single(Game.Log.Split('\n'), l => l.Contains("watched to the end"));
-		Game.Do("tap Pop_Btn", "wait 1", "key Escape", "wait 1");
+		Game.Get<PopUpControlSc>("PopupControl").CallPopUp(0);
+		Game.Do("tap Pop_Btn", "wait 1", "tap Btn_1", "wait 1", "key Escape", "wait 1");
+		Assert.Contains("OpenURL: market://details?id=com.EllebexGames.SpiritRun", Game.Log);
 		Assert.Contains("popup: PopUp_19", Game.Screen());
 		Game.Do("tap Btn_1");
 		Assert.True(Application.isQuitRequested);
@@ -106,9 +112,9 @@ public class ServicesTests
 	{
 		Menu();
 		Assert.False(GameObject.Find("FacebookLikeBtn").GetComponent<UnityEngine.UI.Button>().enabled);
-		Singleton<ChallengeController>.Instance.RestartData(3);
+		// The button shows from the challenges of difficulty 3, which the level-up to level 4 builds (Core_LevelControlSc).
+		Singleton<ChallengeController>.Instance.RestartData(5);
 		Game.Do("wait 1.5", "tap FacebookLikeBtn", "pause 1", "wait 0.5");
-		o.WriteLine(Game.Log + Game.Screen());
 		Assert.Contains("https://www.facebook.com/torritix", Game.Log);
 		Assert.Contains("Pop_Text: The page was not liked.", Game.Screen());
 		Assert.Equal(0, SSC.Cur_Gems.GetValue());
@@ -124,7 +130,6 @@ public class ServicesTests
 	{
 		Menu();
 		Game.Do("tap Btn_Leaderboards", "wait 0.5");
-		o.WriteLine(Game.Log + Game.Screen());
 		Assert.Contains("popup: PopUp_5", Game.Screen());
 		HttpListener web = new HttpListener();
 		web.Prefixes.Add("http://127.0.0.1:18611/");
@@ -134,10 +139,10 @@ public class ServicesTests
 		try
 		{
 			Menu(Game.Prefs);
-			foreach (string b in new[] { "Btn_Leaderboards", "Btn_Achievements", "Btn_GiftBox", "Btn_Quests", "Btn_Gift" })
+				foreach (string b in new[] { "Btn_Leaderboards", "Btn_Achievements", "Btn_GiftBox", "Btn_Quests", "Btn_Gift" })
 			{
 				Game.Do("tap " + b, "wait 0.5");
-				Assert.Contains("popup: PopUp_15", Game.Screen());
+						Assert.Contains("popup: PopUp_15", Game.Screen());
 				Game.Do("tap Pop_Btn", "wait 1");
 			}
 			Game.Do("tap Btn_PlayServices", "wait 0.5", "tap PopUp_13(Clone)/Btn_1", "wait 1");
