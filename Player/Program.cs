@@ -191,6 +191,12 @@ public static class Program
 				continue;
 			sb.AppendLine(ObjectPath(c.transform) + ": " + text.Replace("\n", " | "));
 		}
+		Core_CharacteReaderSc reader = UnityEngine.Object.FindObjectOfType<Core_CharacteReaderSc>();
+		if (reader != null && reader.CharacterData != null && reader.CharacterData.Length > 0 && !GameInfo.SessionInProgress)
+		{
+			Character ch = reader.CharacterData[reader.ActiveChar];
+			sb.AppendLine("character: " + ch.Name + (ch.Bought ? "" : " (locked)"));
+		}
 		PopUpControlSc pop = UnityEngine.Object.FindObjectOfType<PopUpControlSc>();
 		if (pop != null && pop.PopUpActive)
 		{

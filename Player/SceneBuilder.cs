@@ -186,7 +186,6 @@ public static class SceneBuilder
 		cc.challengeGrovFactors = new AnimationCurve[6];
 		for (int i = 0; i < 6; i++)
 			cc.challengeGrovFactors[i] = Curve(0, 0.25f, 1, 1.2f);
-		cc.subHelper = new ChallengeCheckers.SubHelper();
 		O(null, "Analytics", typeof(AnalyticsSc));
 		O(null, "ExceptionTracker", typeof(ExceptionTracker));
 	}
@@ -285,6 +284,10 @@ public static class SceneBuilder
 			sb.ScoreCaster[i] = O(fx, "Fx_SoulBoost/ScoreCaster_" + i + ":RX").transform;
 			O(sb.ScoreCaster[i], "Trail:L");
 		}
+		// Coins circling with the soul bonus, on its first caster (which the bonus switches on and off).
+		CoinsBuffFx buff = O(sb.SoulCaster[0], "CoinsBuff", typeof(CoinsBuffFx)).GetComponent<CoinsBuffFx>();
+		buff.CoinPath = new[] { new Vector3(0.1f, 0f, 0f), new Vector3(0f, 0f, 0.1f), new Vector3(-0.1f, 0f, 0f), new Vector3(0f, 0f, -0.1f), new Vector3(0.1f, 0f, 0f) };
+		buff.CoinPrefab = Prefab(null, O(null, "BuffCoin:R")).transform;
 		sb.Particles = new SoulParticleFx[3];
 		for (int i = 0; i < 3; i++)
 		{

@@ -572,7 +572,9 @@ namespace UnityEngine
 
 	public class TextMesh : Component
 	{
-		public string text = "";
+		string m_Text = "";
+		// As in Unity, the text is never null: a null one reads back empty.
+		public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 		public Color color = Color.white;
 		public Font font;
 		public TextAnchor anchor = TextAnchor.UpperLeft;

@@ -11,6 +11,7 @@ public class BootTests
 		string menu = Game.Screen();
 		Assert.Contains("LevelText: Lv 1", menu);
 		Assert.Contains("SoulsText", menu);
+		Assert.Contains("character: Human", menu);
 		Assert.DoesNotContain("IntroText", menu);
 		Game.NoExceptions();
 

@@ -25,7 +25,7 @@ public class ChallengeTests
 		Game.Boot(prefs, 6f);
 	}
 
-	// A saved task as ChallengeController.Serrialize writes it: template (0 score, 1 distance), per run or not, limit, subtask.
+	// A saved task as ChallengeController.Serrialize writes it: template (0 score, 1 distance), per run or not, subtask and its value.
 	static void Task(int i, int template, bool perRun, int sub = -1, int subValue = 0)
 	{
 		SPlayerPrefs.SetInt("ri_listID" + i, template);
@@ -34,8 +34,6 @@ public class ChallengeTests
 		SPlayerPrefs.SetInt("ri_subID" + i, sub);
 		SPlayerPrefs.SetInt("ri_subValue" + i, subValue);
 	}
-
-	public static void Dump(string n) { File.WriteAllText("/tmp/h9scratch/" + n + ".log", Game.Log); }
 
 	static void WaitFor(Func<bool> done, int seconds)
 	{
@@ -70,7 +68,7 @@ public class ChallengeTests
 		Game.Do("wait 3");
 		string s = Game.Screen();
 		Assert.Equal(2, Level);
-		Assert.Equal(6, Gems);
+		Assert.Equal(6, Gems); // the reward and the tutorial's gem pick-up
 		Assert.Contains("LevelUpIndi/RewardHeader/LevelRewardText_4: You reached level 2", s);
 		Assert.Contains("LevelUpIndi/RewardObj(Clone)/ObjectiveText: Gems | <size=40>x5</size>", s);
 		Assert.Contains("Pop_Text: Level 2!", s);
@@ -92,19 +90,17 @@ public class ChallengeTests
 		Assert.Equal("Score 100000 points while jumping ", Ch.tasks[2].GetMessage());
 		Game.Do("tap StartBtn", "wait 5", "key W", "wait 1", "key Escape");
 		float d1 = Ch.tasks[0].counter, w1 = Ch.tasks[1].counter;
-		Console.Error.WriteLine("B biome=" + SSC.CurrentBiome + " d1=" + d1 + " w1=" + w1 + " sub=" + Ch.tasks[1].subTask.type + "/" + Ch.tasks[1].subTask.value + " cell=" + Ch.tasks[1].cell + " " + Singleton<ChallengeController>.Instance.subHelper.subData[SubTask.Type.TYPE_SUB_WHYLE_LOCATION][1].distance);
 		Assert.InRange(d1, 10f, SSC.Distance.GetValue() + 0.1f);
 		Assert.InRange(w1, 1f, d1);
 		Assert.InRange(Ch.tasks[2].counter, 1f, SSC.ScoreSum.GetValue() - 1);
 		Game.Do("tap ResumeBtn", "wait 1");
 		DieAndSkip();
 		w1 = Ch.tasks[1].counter;
-		Game.Do("tap StartBtn", "wait 4", "key Escape");
+		Game.Do("tap StartBtn", "wait 2", "tap StartBtn", "wait 4", "key Escape");
 		float d2 = Ch.tasks[0].counter, w2 = Ch.tasks[1].counter - w1;
-		Console.Error.WriteLine("B2 biome=" + SSC.CurrentBiome + " d2=" + d2 + " w1=" + w1 + " c=" + Ch.tasks[1].counter + " g=" + Ch.tasks[1].globTmpCounter + " " + Singleton<ChallengeController>.Instance.subHelper.subData[SubTask.Type.TYPE_SUB_WHYLE_LOCATION][1].distance);
 		Assert.InRange(d2, 5f, d1 - 1);
 		Assert.InRange(w2, 1f, d2);
-		Assert.Contains("PauseMenu/Objective2/DescriptionText: Run 100000 meters on the Wooden land  |", Game.Screen());
+		Assert.Contains("PauseMenu/Objective2/DescriptionText: Run 100000 meters on the | Wooden land  |", Game.Screen());
 		Game.Do("tap ResumeBtn", "wait 1");
 		DieAndSkip();
 		float total = Ch.tasks[1].counter, jumps = Ch.tasks[2].counter;
@@ -117,7 +113,7 @@ public class ChallengeTests
 		Assert.Equal(jumps, Ch.tasks[2].counter);
 		Assert.Equal("Run 100000 meters in a run", Ch.tasks[0].GetMessage());
 		Game.Do("tap Btn_CharMenu", "wait 2");
-		Assert.Contains("Rituals/Objective2/DescriptionText: Run 100000 meters on the Wooden land  |  <b><color=#ff7427>" + (int)total, Game.Screen());
+		Assert.Contains("Rituals/Objective2/DescriptionText: Run 100000 meters on the | Wooden land  |  <b><color=#ff7427>" + (int)total, Game.Screen());
 		Game.NoExceptions();
 	}
 
@@ -126,12 +122,10 @@ public class ChallengeTests
 	{
 		Boot(2, 0);
 		Game.Do("tap Btn_CharMenu", "wait 2", "tap MenuUI/LevelIndi/Rituals/Objective2/SkipObjectiveBtn(Clone)/Btn", "wait 1");
-		Dump("c");
 		Assert.Contains("PopUp_22(Clone)/GemsCost: 1", Game.Screen());
 		Game.Do("tap Btn_1", "wait 1");
 		Assert.Equal(0, Ch.isSkiped[1]);
 		Game.Do("tap Btn_2", "wait 2");
-		Dump("c2");
 		Assert.Equal(1, Ch.isSkiped[1]);
 		Assert.Equal(6000f, Ch.tasks[1].counter);
 		Assert.False(GameObject.Find("MenuUI/LevelIndi/Rituals/Objective3/SkipObjectiveBtn(Clone)/Btn"));
@@ -163,13 +157,11 @@ public class ChallengeTests
 			}
 		});
 		Game.Do("tap Btn_CharMenu", "wait 2", "tap MenuUI/LevelIndi/Rituals/Objective3/SkipObjectiveBtn(Clone)/Btn", "wait 1", "tap Btn_1", "wait 1");
-		Dump("d");
 		Assert.Equal(1, Gems);
 		Assert.Equal(1, Ch.isSkiped[2]);
 		Game.Do("tap Btn_CharMenu", "wait 1", "tap StartBtn", "wait 3");
 		DieAndSkip();
 		Game.Do("wait 3");
-		Dump("d2");
 		string s = Game.Screen();
 		Assert.Equal(3, Level);
 		Assert.Equal(1, Gems);

@@ -25,18 +25,22 @@ public class DecorationTests
 		Core_GeneratorSc gen = Game.Get<Core_GeneratorSc>("GeneratorControl");
 		Core_CharacterSubSc cs = Game.Get<Core_CharacterSubSc>("CharacterSubController");
 		Assert.NotSame(gen.Skyboxes[0], RenderSettings.skybox);
-		Game.Do("tap StartBtn", "wait 1");
 		Assert.Equal(Vector3.zero, cs.ShadowCasterPos);
+		Game.Do("tap StartBtn", "wait 1");
 		float shadow = 1f;
-		// Super run (key 2) takes the corners by itself; the first zone's end is some 240 m ahead.
+		ShadowCasterSc caster = null;
+		// Super run (key 2) takes the corners by itself; the next zone's first tile (its SkyboxChanger) is some 240 m ahead.
 		for (int i = 0; i < 800 && RenderSettings.skybox != gen.Skyboxes[0]; i++)
 		{
 			Game.Do(i % 80 == 0 ? "key 2" : "wait 0.05");
 			if (cs.ShadowCasterPos != Vector3.zero)
 				shadow = Mathf.Min(shadow, cs.CharacterMat.GetFloat("_Shadow"));
+			if (cs.ShadowCasterPos != Vector3.zero && caster == null)
+				caster = System.Array.Find(Object.FindObjectsOfType<ShadowCasterSc>(), c => c.transform.position == cs.ShadowCasterPos);
 		}
 		Assert.Same(gen.Skyboxes[0], RenderSettings.skybox);
 		Assert.Equal((Color)new Color32(162, 121, 88, 255), RenderSettings.fogColor);
+		Assert.False(caster.castHeat);
 		Assert.Equal(0.3f, cs.ShadowCasterR);
 		Assert.True(shadow < 0.7f, "shadow " + shadow);
 		Assert.Equal(0f, cs.HeatCasterPow);

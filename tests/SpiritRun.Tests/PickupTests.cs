@@ -1,53 +1,178 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// Souls, pickups, soul shards, birds, the boost meter and the beast form, in a run of a level-16 player (its tasks
+// include shards and pickups). AutoTurn (the controller's own Inspector switch) takes the corners so the run lasts.
 public class PickupTests
 {
-	readonly ITestOutputHelper o;
-	public PickupTests(ITestOutputHelper o) { this.o = o; }
+	static Core_CharacterControllerSc CC { get { return Game.Get<Core_CharacterControllerSc>("CharacterController"); } }
+	static Core_SesStatControlSc SC { get { return Game.Get<Core_SesStatControlSc>("SceneControl"); } }
+	static Core_CoinControlSc Coins { get { return Game.Get<Core_CoinControlSc>("CoinControl"); } }
 
-	static string Player(int level)
+	static void Run()
 	{
 		string dir = Game.NewFolder();
 		Directory.CreateDirectory(dir);
 		Application.SetPaths(null, dir);
-		new IntEnc(level).SerializeStr("Player_Level");
+		new IntEnc(16).SerializeStr("Player_Level");
 		foreach (string k in new[] { "KarnelSd", "InroDone", "IntroSuperDone", "Tut_1", "Tut_2", "Tut_3" })
 			PlayerPrefs.SetInt(k, 1);
 		PlayerPrefs.Save();
-		return dir;
+		Game.Boot(dir, 3f);
+		CC.AutoTurn = true;
+		Game.Do("tap StartBtn", "wait 2");
 	}
 
-	string St()
+	// A point on the runner's way, half a unit ahead (its local +x), `side` to its side.
+	static Vector3 Ahead(float side, float up)
 	{
-		Core_CharacterControllerSc cc = Game.Get<Core_CharacterControllerSc>("CharacterController");
-		Core_SesStatControlSc sc = Game.Get<Core_SesStatControlSc>("SceneControl");
-		Core_PickUpMasterSc pm = Object.FindObjectOfType<Core_PickUpMasterSc>();
-		int birds = 0, fly = 0, shards = 0;
-		foreach (BirdSc b in Object.FindObjectsOfType<BirdSc>()) { birds++; if (!b.collider.enabled) fly++; }
-		foreach (Core_SoulShardSc b in Object.FindObjectsOfType<Core_SoulShardSc>()) shards++;
-		var cd = Singleton<ChallengeController>.Instance.challengeData;
-		return "t=" + Time.time + " boost=" + cc.Boost + " abt=" + cc.ActiveBoostTime + " dead=" + cc.Dead + " souls=" + sc.Souls + " magsouls=" + sc.MagnetSouls + " gems=" + sc.Cur_Gems + " sh=" + cc.Boost_Shield + " mag=" + cc.Boost_Magnet + " run=" + cc.Boost_InviRun + " pm=" + (pm != null) + " birds=" + birds + "/" + fly + " shards=" + shards + " cdPick=" + cd.collectPickUps + " cdShard=" + cd.gatherShards;
+		return GameInfo.PlayerT.TransformPoint(new Vector3(0.5f, up, side));
+	}
+
+	static Core_CoinSc Coin(int level, float side)
+	{
+		Core_CoinSc c = Coins.FetchCoin();
+		c.SetLevel(level);
+		c.transform.position = Ahead(side, 0.15f);
+		return c;
+	}
+
+	// What ProcessTile does with a prepared pickup, on the runner's way instead of a tile's spawn point.
+	static void Pick(int mod)
+	{
+		Core_PickUpMasterSc pm = Coins.PickUpM;
+		Assert.True(pm.PrepereSpawn(mod));
+		pm.transform.position = Ahead(0f, 0f);
+		pm.gameObject.SetActive(true);
+		Game.Do("wait 0.4");
+		Assert.False(pm.gameObject.activeSelf);
+	}
+
+	// Runs until the beast form's time is out.
+	static void Ends()
+	{
+		for (int i = 0; i < 150 && CC.ActiveBoostTime > 0f; i++)
+			Game.Do("wait 0.1");
+		Assert.Equal(0f, CC.ActiveBoostTime);
+	}
+
+	static bool On(string name)
+	{
+		return GameObject.Find(name) != null && GameObject.Find(name).GetComponent<Renderer>().enabled;
 	}
 
 	[Fact]
-	public void Scratch()
+	public void CoinsAddTheirLevelToSoulsAndTheMeterTheMagnetPullsThemInAndShardsAndBirdsAreMet()
 	{
-		Game.Boot(Player(16), 3f);
-		Game.Get<Core_CharacterControllerSc>("CharacterController").AutoTurn = true;
-		Game.Do("tap StartBtn", "wait 2");
-		Core_CoinControlSc coins = Game.Get<Core_CoinControlSc>("CoinControl");
-		Core_PickUpMasterSc pm = coins.PickUpM;
-		for (int m = 0; m < 5; m++)
-		{
-			o.WriteLine("spawn " + m + " " + pm.PrepereSpawn(m) + " " + St());
-			coins.PickUpPending = true;
-			int n = 0;
-			while (coins.PickUpPending || pm.gameObject.activeSelf) { Game.Do("wait 0.25"); n++; if (n > 200) break; }
-			o.WriteLine("taken after " + n * 0.25f + " " + St());
-		}
-		foreach (string l in Game.Log.Split('\n')) if (!l.StartsWith("> ") && !l.Contains("AndroidJava") && !l.StartsWith("   at")) o.WriteLine("LOG " + l);
+		Run();
+		Game.Get<BirdPoolSc>("BirdPool").PendingBirds = 2;
+		Core_CoinSc inLine = Coin(3, 0f);
+		Coin(2, 0.3f);
+		// (The second coin is out of the runner's reach.) A shard, where ProcessTile puts one while the shards task is open.
+		Assert.True(Coins.GetSoulShardsMod());
+		Coins.FetchShard().transform.position = Ahead(0f, 0.05f);
+		Game.Do("wait 1");
+		Assert.Equal(1f, Singleton<ChallengeController>.Instance.challenge.tasks.First(t => t.type == MainTask.Type.TASK_SHARDS).counter);
+		Assert.Equal(3, SC.Souls.GetValue());
+		Assert.Equal(CC.SoulToBoostRate, CC.Boost);
+		Assert.False(inLine.gameObject.activeSelf);
+		Assert.Contains("SoulsText: 3", Game.Screen());
+		Assert.Equal(0, SC.MagnetSouls);
+
+		Game.Do("key 3");
+		Assert.True(CC.Boost_Magnet > 4f);
+		Coin(2, 0.3f);
+		Game.Do("wait 1");
+		Assert.Equal(5, SC.Souls.GetValue());
+		Assert.Equal(1, SC.MagnetSouls);
+		Assert.True(GameObject.Find("FXContainer/Fx_Magnet/Fx_Magnet_Spiral") != null);
+
+		// The run's own coins, laid on the tiles' rails, keep counting (the meter takes one point a coin, up to 100); a bird
+		// flies off when reached.
+		Game.Do("wait 20");
+		int souls = SC.Souls.GetValue();
+		Assert.True(souls > 20);
+		Assert.Equal(Mathf.Min(100f, (souls - 3) * CC.SoulToBoostRate), CC.Boost);
+		Assert.Contains("SoulsText: " + souls, Game.Screen());
+		Assert.True(CC.Boost_Magnet == 0f && GameObject.Find("FXContainer/Fx_Magnet/Fx_Magnet_Spiral") == null);
+		Assert.Contains(Game.Get<BirdPoolSc>("BirdPool").GetComponentsInChildren<BirdSc>(true), b => b.flyAnimtime > 0f);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void EachPickupGivesItsEffectForItsTime()
+	{
+		Run();
+		Core_BoostDataSc bd = Game.Get<Core_BoostDataSc>("BoostData");
+		Pick(0);
+		Assert.InRange(CC.Boost_Magnet, bd.GetPickUpPower(0) - 0.5f, bd.GetPickUpPower(0));
+		Pick(1);
+		Assert.InRange(CC.Boost_Shield, bd.GetPickUpPower(1) - 0.5f, bd.GetPickUpPower(1));
+		Pick(2);
+		Assert.InRange(CC.Boost_InviRun, bd.GetPickUpPower(2) - 0.5f, bd.GetPickUpPower(2));
+		float meter = CC.Boost;
+		Pick(3);
+		Assert.Equal(meter + bd.GetPickUpPower(3), CC.Boost);
+		Assert.True(On("Fx_Spiral"));
+		Assert.True(On("Gui_MagnetIcon"));
+		Assert.True(On("Gui_ShieldIcon"));
+		Assert.True(On("Gui_RunIcon"));
+		Assert.NotNull(GameObject.Find("FXContainer/Fx_Shield/Shield"));
+		Assert.NotNull(GameObject.Find("FXContainer/Fx_SuperRun/Trail_1"));
+
+		// The gem, the way PlacePickUp does it (its spawn has a chance): pending until a tile with a pickup spawn comes.
+		for (int i = 0; i < 50 && !Coins.PickUpM.PrepereSpawn(4); i++)
+			;
+		Coins.PickUpPending = true;
+		for (int i = 0; i < 120 && (Coins.PickUpPending || Coins.PickUpM.gameObject.activeSelf); i++)
+			Game.Do("wait 0.25");
+		Assert.Equal(1, SC.Cur_Gems.GetValue());
+		Assert.Equal(5, Singleton<ChallengeController>.Instance.challengeData.collectPickUps);
+
+		Game.Do("wait 14");
+		Assert.True(CC.Boost_Magnet == 0f && CC.Boost_Shield == 0f && CC.Boost_InviRun == 0f);
+		Assert.False(On("Gui_MagnetIcon") || On("Gui_ShieldIcon") || On("Gui_RunIcon"));
+		Assert.Null(GameObject.Find("FXContainer/Fx_Shield/Shield"));
+		Assert.Null(GameObject.Find("FXContainer/Fx_SuperRun/Trail_1"));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void AFullMeterShowsTheMorphButtonWhoseBeastFormRunsItsPowersUntilItsTimeEnds()
+	{
+		Run();
+		Core_CharacterSubSc cs = Game.Get<Core_CharacterSubSc>("CharacterSubController");
+		// The powers the character and the menu's boost slots give (here set on the run's controller directly).
+		CC.ActiveBoostPowers = new[] { BoostPower.SoulBonus, BoostPower.ScoreBonus, BoostPower.ShieldBoost, BoostPower.MagnetBoost };
+		Pick(3);
+		Pick(3);
+		Assert.Equal(100f, CC.Boost);
+		Game.Do("wait 0.5");
+		Assert.True(On("MorphBtn"));
+		Game.Do("tap MorphBtn", "wait 1");
+		Assert.InRange(CC.ActiveBoostTime, 8f, 10f);
+		Assert.True(CC.Boost_SoulBonus > 0 && CC.Boost_ScoreBonus > 0 && CC.Boost_Shield > 8f && CC.Boost_Magnet > 8f);
+		Assert.True(cs.MorfMesh.gameObject.activeSelf && !cs.CharacterMesh.gameObject.activeSelf);
+		Assert.False(On("MorphBtn"));
+		Assert.NotNull(GameObject.Find("FXContainer/Fx_SoulBoost/SoulCaster_0/CoinsBuff"));
+		Ends();
+		Assert.Equal(0f, CC.Boost);
+		Game.Do("wait 1.2");
+		Assert.True(cs.CharacterMesh.gameObject.activeSelf && !cs.MorfMesh.gameObject.activeSelf);
+
+		// Keyboard mode's C: super run, recharge and the speed drop with the camera's slow motion.
+		CC.ActiveBoostPowers = new[] { BoostPower.InviRunBoost, BoostPower.BoostRecharge, BoostPower.SpeedDrop, BoostPower.None };
+		Pick(3);
+		Pick(3);
+		Coin(1, 0f);
+		Game.Do("wait 0.6");
+		Assert.Equal(100f, CC.Boost);
+		Game.Do("key C");
+		Assert.True(CC.Boost_InviRun > 9f && CC.Boost_BoostRecharge == 25 && GameInfo.TimeSlowMo > 0f);
+		Ends();
+		Assert.Equal(25f, CC.Boost);
+		Game.NoExceptions();
 	}
 }

@@ -6,15 +6,12 @@ using Xunit;
 
 public class ServicesTests
 {
-
 	static Core_SesStatControlSc SSC => Game.Get<Core_SesStatControlSc>("SceneControl");
 	static LocalizationController Texts => Singleton<LocalizationController>.Instance;
 
-	// A player who has seen the intro, started in the menu (with the buttons unblocked, as in a new process: a popup left open
-	// by an earlier test leaves the static GameInfo.BtnBlock set).
+	// A player who has seen the intro, started in the menu.
 	static void Menu(string prefs = null, float seconds = 6f)
 	{
-		GameInfo.BtnBlock = false;
 		if (prefs == null)
 		{
 			prefs = Game.NewFolder();

@@ -1163,7 +1163,7 @@ public class Core_CharacterControllerSc
 		{
 			SC.ReachLava = true;
 		}
-		if ( CurrentBiome == 3 )
+		if ( CurrentBiome == 4 )
 		{
 			SC.ReachSnow = true;
 		}
