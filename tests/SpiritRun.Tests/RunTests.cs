@@ -49,7 +49,7 @@ public class RunTests
 		Game.Boot(Bear(300), 3f);
 		Game.Do("tap BoostBtn_1", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn", "wait 1", "tap StartBtn", "wait 1");
 		Assert.True(Game.Get<Gui_InRunInappSc>("MainM_RunInApp").menuActive);
-		Assert.Contains("InAppMenu_2/HeaderText: Not enough souls", Game.Screen());
+		Assert.Contains("InAppMenu_2/Option_1/MainText: Remove <color=#ff81a2>Soul | Bonus", Game.Screen());
 		Assert.False(GameInfo.SessionInProgress);
 		// Removing the boost starts the run, paying nothing.
 		Game.Do("tap MainM_RunInApp/InAppMenu_2/Option_1/OptionBtn", "wait 3");

@@ -233,7 +233,7 @@ public class TempPauseBtn : MonoBehaviour {
 	public void DeactivatePauseMenu()
 	{
 		UnityEngine.Debug.Log("+++ pause 11");
-		IsActive = true;
+		IsActive = false;
 		Menu_BackPlate.gameObject.SetActive(false);
 		resBtn.gameObject.SetActive(false);
 		menuBtn.gameObject.SetActive(false);
