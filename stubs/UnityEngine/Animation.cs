@@ -19,11 +19,7 @@ namespace UnityEngine
 	public enum WrapMode
 	{
 		Default = 0,
-		Once = 1,
-		Clamp = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		Once = 1
 	}
 
 	public class AnimationClip : Object
@@ -81,11 +77,6 @@ namespace UnityEngine
 		public string name
 		{
 			get { return m_Name; }
-		}
-
-		public AnimationClip clip
-		{
-			get { return m_Clip; }
 		}
 
 		public float length
@@ -188,12 +179,6 @@ namespace UnityEngine
 				m_Since = Time.time;
 			}
 		}
-
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 	}
 
 	// The scene has no clips: a name never added gets a state of its own with a clip of 1 s.
@@ -244,17 +229,6 @@ namespace UnityEngine
 			States.Add(new AnimationState(this, clip, newName));
 		}
 
-		public bool isPlaying
-		{
-			get
-			{
-				foreach (AnimationState s in States)
-					if (s.Playing)
-						return true;
-				return false;
-			}
-		}
-
 		public bool IsPlaying(string name)
 		{
 			foreach (AnimationState s in States)
@@ -301,17 +275,7 @@ namespace UnityEngine
 		}
 
 		// Fades take no time here: a cross-fade is a Play.
-		public void CrossFade(string animation, float fadeLength, PlayMode mode)
-		{
-			Play(animation, mode);
-		}
-
 		public void CrossFade(string animation, float fadeLength)
-		{
-			Play(animation, PlayMode.StopSameLayer);
-		}
-
-		public void CrossFade(string animation)
 		{
 			Play(animation, PlayMode.StopSameLayer);
 		}
@@ -337,16 +301,6 @@ namespace UnityEngine
 			return CrossFadeQueued(animation, fadeLength, queue, PlayMode.StopSameLayer);
 		}
 
-		public AnimationState CrossFadeQueued(string animation, float fadeLength)
-		{
-			return CrossFadeQueued(animation, fadeLength, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
-		}
-
-		public AnimationState CrossFadeQueued(string animation)
-		{
-			return CrossFadeQueued(animation, 0.3f, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
-		}
-
 		public void Blend(string animation, float targetWeight, float fadeLength)
 		{
 			AnimationState state = this[animation];
@@ -360,39 +314,14 @@ namespace UnityEngine
 			Blend(animation, targetWeight, 0.3f);
 		}
 
-		public void Blend(string animation)
-		{
-			Blend(animation, 1f, 0.3f);
-		}
-
 		public void Sample()
 		{
 		}
-
-		public void Stop()
-		{
-			foreach (AnimationState s in States)
-			{
-				s.enabled = false;
-				s.time = 0f;
-			}
-		}
-
-		public void Stop(string name)
-		{
-			foreach (AnimationState s in States)
-				if (s.name == name)
-				{
-					s.enabled = false;
-					s.time = 0f;
-				}
-		}
 	}
 
-	// Parameters are only stored; a trigger reads back through GetBool until ResetTrigger.
+	// Parameters are only stored.
 	public class Animator : Behaviour
 	{
-		public float speed = 1f;
 		sealed class ParamTable
 		{
 			internal Animator owner;
@@ -416,50 +345,9 @@ namespace UnityEngine
 			}
 		}
 
-		T Get<T>(string name)
-		{
-			object v;
-			return Params.TryGetValue(name, out v) && v is T ? (T)v : default(T);
-		}
-
 		public void SetTrigger(string name)
 		{
 			Params[name] = true;
-		}
-
-		public void ResetTrigger(string name)
-		{
-			Params[name] = false;
-		}
-
-		public void SetBool(string name, bool value)
-		{
-			Params[name] = value;
-		}
-
-		public bool GetBool(string name)
-		{
-			return Get<bool>(name);
-		}
-
-		public void SetFloat(string name, float value)
-		{
-			Params[name] = value;
-		}
-
-		public float GetFloat(string name)
-		{
-			return Get<float>(name);
-		}
-
-		public void SetInteger(string name, int value)
-		{
-			Params[name] = value;
-		}
-
-		public int GetInteger(string name)
-		{
-			return Get<int>(name);
 		}
 	}
 
@@ -468,11 +356,6 @@ namespace UnityEngine
 	{
 		public struct Particle
 		{
-			public Vector3 position;
-			public Vector3 velocity;
-			public float size;
-			public float lifetime;
-			public Color32 color;
 		}
 
 		public Color startColor = Color.white;
@@ -535,11 +418,6 @@ namespace UnityEngine
 		public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color32 color)
 		{
 			m_DieAt.Add(Time.time + lifetime);
-		}
-
-		public void Emit(Particle particle)
-		{
-			m_DieAt.Add(Time.time + particle.lifetime);
 		}
 	}
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		bool m_Playing;
 		float m_StartedAt;
 		float m_OneShotUntil = -1f;
@@ -52,11 +51,6 @@ namespace UnityEngine
 		public void Stop()
 		{
 			m_Playing = false;
-		}
-
-		public void PlayOneShot(AudioClip clip)
-		{
-			PlayOneShot(clip, 1f);
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)

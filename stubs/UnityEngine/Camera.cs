@@ -1,15 +1,6 @@
 // Stand-in for UnityEngine's Camera (Unity 4.6 API): draws nothing, but its screen/viewport/world mappings are real and agree.
 namespace UnityEngine
 {
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
-	}
-
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
@@ -18,9 +9,6 @@ namespace UnityEngine
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
 		public float depth;
-		public int cullingMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
 		public RenderTexture targetTexture;
 
 		public static Camera main

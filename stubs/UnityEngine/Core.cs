@@ -20,11 +20,6 @@ namespace UnityEngine
 			set { m_Name = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return m_Id;
-		}
-
 		static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o.m_Destroyed;
@@ -73,15 +68,6 @@ namespace UnityEngine
 			if (IsNull(obj))
 				return;
 			PlayerLoop.s_PendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			PlayerLoop.DestroyNow(obj);
-		}
-
-		public static void DontDestroyOnLoad(Object obj)
-		{
 		}
 
 		public static Object Instantiate(Object original)
@@ -139,8 +125,7 @@ namespace UnityEngine
 
 	public enum Space
 	{
-		World,
-		Self
+		Self = 1
 	}
 
 	public class GameObject : Object
@@ -161,12 +146,6 @@ namespace UnityEngine
 			this.name = name;
 			m_Transform = (Transform)AddComponentInternal(typeof(Transform), false);
 			PlayerLoop.s_All.Add(this);
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		internal GameObject(string name, Transform transform)
@@ -210,8 +189,6 @@ namespace UnityEngine
 			set { SetActive(value); }
 		}
 
-		public bool isStatic { get; set; }
-
 		public void SetActive(bool value)
 		{
 			if (m_ActiveSelf == value)
@@ -219,17 +196,6 @@ namespace UnityEngine
 			List<Behaviour> before = PlayerLoop.LiveBehaviours(this);
 			m_ActiveSelf = value;
 			PlayerLoop.Refresh(this, before);
-		}
-
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in transform.GetComponentsInChildren<Transform>(true))
-				t.gameObject.SetActive(value);
-		}
-
-		public bool CompareTag(string t)
-		{
-			return tag == t;
 		}
 
 		internal Component AddComponentInternal(Type type, bool wake)
@@ -251,11 +217,6 @@ namespace UnityEngine
 			return AddComponentInternal(type, true);
 		}
 
-		public Component AddComponent(string className)
-		{
-			return AddComponent(PlayerLoop.FindType(className));
-		}
-
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
@@ -267,12 +228,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c) && !c.m_Destroyed)
 					return c;
 			return null;
-		}
-
-		public Component GetComponent(string type)
-		{
-			Type t = PlayerLoop.FindType(type);
-			return t == null ? null : GetComponent(t);
 		}
 
 		public T GetComponent<T>()
@@ -327,11 +282,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool received = false;
@@ -341,19 +291,8 @@ namespace UnityEngine
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -367,16 +306,6 @@ namespace UnityEngine
 					return t.gameObject;
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return PlayerLoop.SceneObjects().FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return PlayerLoop.SceneObjects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
 		}
 	}
 
@@ -412,39 +341,14 @@ namespace UnityEngine
 			set { gameObject.tag = value; }
 		}
 
-		public bool CompareTag(string t)
-		{
-			return gameObject.tag == t;
-		}
-
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return gameObject.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			gameObject.SendMessage(methodName, value, options);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			gameObject.SendMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			gameObject.BroadcastMessage(methodName, parameter, options);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			gameObject.BroadcastMessage(methodName, null, options);
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -454,7 +358,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -593,45 +496,9 @@ namespace UnityEngine
 			return rotation * d;
 		}
 
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
-		}
-
 		public void Translate(Vector3 v, Space relativeTo = Space.Self)
 		{
 			position += relativeTo == Space.Self ? TransformDirection(v) : v;
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 v, Transform relativeTo)
-		{
-			position += relativeTo == null ? v : relativeTo.TransformDirection(v);
-		}
-
-		public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * Quaternion.Euler(euler);
-			else
-				rotation = Quaternion.Euler(euler) * rotation;
-		}
-
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self)
-		{
-			Rotate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else
-				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -658,11 +525,6 @@ namespace UnityEngine
 			LookAt(target.position, Vector3.up);
 		}
 
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			LookAt(target.position, worldUp);
-		}
-
 		public int childCount
 		{
 			get { return m_Children.Count; }
@@ -676,19 +538,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return m_Children[index];
-		}
-
-		public int GetSiblingIndex()
-		{
-			return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-		}
-
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent)
-				if (t == p)
-					return true;
-			return false;
 		}
 
 		public Transform Find(string name)
@@ -736,11 +585,6 @@ namespace UnityEngine
 				PlayerLoop.Refresh(gameObject, before);
 			}
 		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; }
-		}
 	}
 
 	public class YieldInstruction
@@ -782,8 +626,6 @@ namespace UnityEngine
 		internal bool m_Started;
 		internal bool m_OnEnableCalled;
 
-		public bool useGUILayout { get; set; }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return PlayerLoop.StartCoroutine(this, routine, null);
@@ -792,33 +634,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine_Auto(IEnumerator routine)
 		{
 			return StartCoroutine(routine);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value = null)
-		{
-			MethodInfo m = PlayerLoop.FindMethod(GetType(), methodName);
-			object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-			return PlayerLoop.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			PlayerLoop.s_Coroutines.RemoveAll(c => c.m_Owner == (object)this && c.m_Name == methodName && PlayerLoop.Stop(c));
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			PlayerLoop.s_Coroutines.RemoveAll(c => c.m_Owner == (object)this && c.m_Stack.Contains(routine) && PlayerLoop.Stop(c));
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			PlayerLoop.s_Coroutines.RemoveAll(c => c == (object)routine && PlayerLoop.Stop(c));
-		}
-
-		public void StopAllCoroutines()
-		{
-			PlayerLoop.s_Coroutines.RemoveAll(c => c.m_Owner == (object)this && PlayerLoop.Stop(c));
 		}
 
 		public void Invoke(string methodName, float time)
@@ -836,21 +651,6 @@ namespace UnityEngine
 			PlayerLoop.s_Invokes.RemoveAll(i => i.owner == (object)this);
 		}
 
-		public void CancelInvoke(string methodName)
-		{
-			PlayerLoop.s_Invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return PlayerLoop.s_Invokes.Any(i => i.owner == (object)this);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return PlayerLoop.s_Invokes.Any(i => i.owner == (object)this && i.method == methodName);
-		}
-
 		public static void print(object message)
 		{
 			Debug.Log(message);
@@ -859,11 +659,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute
 	{
 	}
 
@@ -877,22 +672,6 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public RequireComponent(Type type)
-		{
-		}
-	}
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class AddComponentMenu : Attribute
-	{
-		public AddComponentMenu(string menuName)
-		{
-		}
-	}
-
 	public static class Time
 	{
 		public const float FrameStep = 1f / 60f;
@@ -903,13 +682,8 @@ namespace UnityEngine
 
 		public static float time { get { return s_InFixed ? s_FixedTime : s_Time; } }
 		public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : s_DeltaTime; } }
-		public static float fixedTime { get { return s_FixedTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float unscaledDeltaTime { get { return s_Unscaled; } }
-		public static float unscaledTime { get { return s_Real; } }
 		public static float realtimeSinceStartup { get { return s_Real; } }
-		public static float timeSinceLevelLoad { get { return s_Time; } }
-		public static float smoothDeltaTime { get { return s_DeltaTime; } }
 		public static int frameCount { get { return s_Frame; } }
 
 		public static float timeScale
@@ -937,7 +711,6 @@ namespace UnityEngine
 		internal static bool s_Loading;
 		static List<MonoBehaviour> s_Live = new List<MonoBehaviour>();
 		static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
-		static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
 		public static void Reset()
 		{
@@ -991,19 +764,6 @@ namespace UnityEngine
 			foreach (GameObject go in s_All.ToArray())
 				if (!go.m_Destroyed && !go.transform.root.gameObject.m_IsAsset)
 					yield return go;
-		}
-
-		internal static Type FindType(string name)
-		{
-			Type t;
-			if (!s_Types.TryGetValue(name, out t))
-			{
-				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-					if ((t = a.GetType(name) ?? a.GetType("UnityEngine." + name)) != null)
-						break;
-				s_Types[name] = t;
-			}
-			return t;
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name, bool withArg = false)

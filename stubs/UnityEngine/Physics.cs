@@ -45,16 +45,6 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
-
-		public Transform transform
-		{
-			get { return collider != null ? collider.transform : null; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return collider != null ? collider.attachedRigidbody : null; }
-		}
 	}
 
 	public class Collider : Component
@@ -303,27 +293,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Raycast(ray, out hitInfo, float.PositiveInfinity);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			hitInfo = new RaycastHit();
-			bool found = false;
-			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
-			{
-				RaycastHit h;
-				if (((Collider)o).Raycast(ray, out h, distance) && (!found || h.distance < hitInfo.distance))
-				{
-					hitInfo = h;
-					found = true;
-				}
-			}
-			return found;
-		}
 
 		internal static Vector3 Min(Vector3 a, Vector3 b)
 		{

@@ -22,12 +22,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])m_Materials.Clone(); }
-			set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
-		}
-
 		// The renderer's own copy, made on first access (a copy made for another renderer, e.g. before Instantiate, does not count).
 		public Material material
 		{
@@ -39,17 +33,6 @@ namespace UnityEngine
 				return m_Materials[0];
 			}
 			set { sharedMaterial = value; }
-		}
-
-		public Material[] materials
-		{
-			get
-			{
-				for (int i = 0; i < m_Materials.Length; i++)
-					m_Materials[i] = OwnCopy(m_Materials[i]);
-				return (Material[])m_Materials.Clone();
-			}
-			set { sharedMaterials = value; }
 		}
 
 		Material OwnCopy(Material m)
@@ -158,22 +141,10 @@ namespace UnityEngine
 			set { m_RenderQueue = value; }
 		}
 
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
-		}
-
 		public Texture mainTexture
 		{
 			get { return GetTexture("_MainTex"); }
 			set { SetTexture("_MainTex", value); }
-		}
-
-		public Vector2 mainTextureOffset
-		{
-			get { return GetTextureOffset("_MainTex"); }
-			set { SetTextureOffset("_MainTex", value); }
 		}
 
 		public void SetColor(string propertyName, Color color)
@@ -218,25 +189,17 @@ namespace UnityEngine
 			Own();
 			m_Offsets[propertyName] = offset;
 		}
-
-		public Vector2 GetTextureOffset(string propertyName)
-		{
-			Vector2 v;
-			return m_Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero;
-		}
 	}
 
 	public enum TextureFormat
 	{
 		Alpha8 = 1,
 		RGB24 = 3,
-		RGBA32 = 4,
 		ARGB32 = 5
 	}
 
 	public enum TextureWrapMode
 	{
-		Repeat = 0,
 		Clamp = 1
 	}
 
@@ -274,11 +237,6 @@ namespace UnityEngine
 		{
 			m_Format = format;
 			Allocate(width, height);
-		}
-
-		public TextureFormat format
-		{
-			get { return m_Format; }
 		}
 
 		bool HasAlpha
@@ -351,14 +309,6 @@ namespace UnityEngine
 		{
 		}
 
-		public void Apply(bool updateMipmaps)
-		{
-		}
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
-		{
-		}
-
 		// Nothing is drawn, so the screen (or RenderTexture.active) reads back as opaque black.
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
@@ -366,11 +316,6 @@ namespace UnityEngine
 			for (int j = 0; j < h; j++)
 				for (int i = 0; i < w; i++)
 					SetPixel(destX + i, destY + j, Color.black);
-		}
-
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
-		{
-			ReadPixels(source, destX, destY);
 		}
 
 		// A real PNG: 8-bit RGBA (RGB for formats without alpha), rows top to bottom, zlib via ZLibStream.
@@ -508,21 +453,6 @@ namespace UnityEngine
 				s.name = texture.name;
 			return s;
 		}
-
-		public Texture2D texture
-		{
-			get { return m_Texture; }
-		}
-
-		public Rect rect
-		{
-			get { return m_Rect; }
-		}
-
-		public Vector2 pivot
-		{
-			get { return m_Pivot; }
-		}
 	}
 
 	public class Font : Object
@@ -552,22 +482,9 @@ namespace UnityEngine
 
 	public enum TextAnchor
 	{
-		UpperLeft,
-		UpperCenter,
-		UpperRight,
-		MiddleLeft,
-		MiddleCenter,
-		MiddleRight,
-		LowerLeft,
-		LowerCenter,
-		LowerRight
-	}
-
-	public enum TextAlignment
-	{
-		Left,
-		Center,
-		Right
+		UpperLeft = 0,
+		MiddleLeft = 3,
+		LowerLeft = 6
 	}
 
 	public class TextMesh : Component
@@ -578,18 +495,11 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Font font;
 		public TextAnchor anchor = TextAnchor.UpperLeft;
-		public TextAlignment alignment = TextAlignment.Left;
-		public float characterSize = 1f;
-		public int fontSize;
 	}
 
 	public class GUIText : Behaviour
 	{
 		public string text = "";
-		public Color color = Color.white;
-		public Font font;
-		public int fontSize;
-		public TextAnchor anchor = TextAnchor.UpperLeft;
 	}
 
 	// Immediate-mode GUI draws nothing and is never clicked.

@@ -61,7 +61,6 @@ namespace UnityEngine.UI
 	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
 	}
 
 	public class Text : Graphic
@@ -69,7 +68,6 @@ namespace UnityEngine.UI
 		[SerializeField]
 		string m_Text = "";
 		public Font font;
-		public int fontSize = 14;
 
 		public virtual string text
 		{

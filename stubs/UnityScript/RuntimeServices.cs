@@ -16,39 +16,6 @@ namespace Boo.Lang.Runtime
 			return lhs + rhs;
 		}
 
-		public static string op_Addition(object lhs, string rhs)
-		{
-			return lhs + rhs;
-		}
-
-		public static object op_Addition(object lhs, object rhs)
-		{
-			if (lhs is string || rhs is string)
-			{
-				return string.Concat(lhs, rhs);
-			}
-			if (lhs == null || rhs == null || !IsNumeric(lhs) || !IsNumeric(rhs))
-			{
-				throw new InvalidOperationException("Operator '+' cannot be used with operands of type '" + TypeName(lhs) + "' and '" + TypeName(rhs) + "'.");
-			}
-			TypeCode code = WiderCode(Type.GetTypeCode(lhs.GetType()), Type.GetTypeCode(rhs.GetType()));
-			switch (code)
-			{
-				case TypeCode.Decimal:
-					return Convert.ToDecimal(lhs) + Convert.ToDecimal(rhs);
-				case TypeCode.Double:
-					return Convert.ToDouble(lhs) + Convert.ToDouble(rhs);
-				case TypeCode.Single:
-					return Convert.ToSingle(lhs) + Convert.ToSingle(rhs);
-				case TypeCode.UInt64:
-					return Convert.ToUInt64(lhs) + Convert.ToUInt64(rhs);
-				case TypeCode.Int64:
-					return Convert.ToInt64(lhs) + Convert.ToInt64(rhs);
-				default:
-					return Convert.ToInt32(lhs) + Convert.ToInt32(rhs);
-			}
-		}
-
 		public static bool op_Equality(Array lhs, Array rhs)
 		{
 			if (lhs == rhs)
@@ -164,24 +131,6 @@ namespace Boo.Lang.Runtime
 		private static bool IsFloating(object o)
 		{
 			return o is float || o is double;
-		}
-
-		private static TypeCode WiderCode(TypeCode a, TypeCode b)
-		{
-			TypeCode[] order = { TypeCode.Decimal, TypeCode.Double, TypeCode.Single, TypeCode.UInt64, TypeCode.Int64 };
-			foreach (TypeCode c in order)
-			{
-				if (a == c || b == c)
-				{
-					return c;
-				}
-			}
-			return TypeCode.Int32;
-		}
-
-		private static string TypeName(object o)
-		{
-			return o == null ? "null" : o.GetType().FullName;
 		}
 	}
 }

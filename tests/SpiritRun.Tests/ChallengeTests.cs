@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -13,13 +12,7 @@ public class ChallengeTests
 	// A player who has seen the intro, at this level with these gems; more keys set by the caller; then started.
 	static void Boot(int level, int gems, Action more = null)
 	{
-		string prefs = Game.NewFolder();
-		Directory.CreateDirectory(prefs);
-		Application.SetPaths(null, prefs);
-		PlayerPrefs.SetInt("InroDone", 1);
-		PlayerPrefs.SetInt("KarnelSd", 1);
-		new IntEnc(level).SerializeStr("Player_Level");
-		new IntEnc(gems).SerializeStr("Player_Gems");
+		string prefs = Game.Saved(level, 0, gems);
 		more?.Invoke();
 		PlayerPrefs.Save();
 		Game.Boot(prefs, 6f);

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Net;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -13,15 +12,7 @@ public class DeathTests
 	// A player past the tutorial (level 2, intro seen, old prefs already moved) with these gems, started into a run from the menu.
 	static void Run(int gems, float boot = 6f)
 	{
-		string prefs = Game.NewFolder();
-		Directory.CreateDirectory(prefs);
-		Application.SetPaths(null, prefs);
-		PlayerPrefs.SetInt("InroDone", 1);
-		PlayerPrefs.SetInt("KarnelSd", 1);
-		new IntEnc(2).SerializeStr("Player_Level");
-		new IntEnc(gems).SerializeStr("Player_Gems");
-		PlayerPrefs.Save();
-		Game.Boot(prefs, boot);
+		Game.Boot(Game.Saved(2, 0, gems), boot);
 		Game.Do("tap StartBtn", "wait 3");
 		Assert.True(GameInfo.SessionInProgress);
 	}
@@ -84,12 +75,7 @@ public class DeathTests
 	public void GemsPayForResurrectionAndTooFewOpenTheMiniShopAndPayNothing()
 	{
 		// Online (the mini shop needs the store), with one gem: the first resurrection costs 1, the second 2.
-		HttpListener web = new HttpListener();
-		web.Prefixes.Add("http://127.0.0.1:18431/");
-		web.Start();
-		web.BeginGetContext(Answer, web);
-		InternetReachabilityVerifier.CheckUrl = "http://127.0.0.1:18431/";
-		try
+		using (new Online())
 		{
 			Run(1, 8f);
 			Die();
@@ -112,24 +98,6 @@ public class DeathTests
 			Assert.Equal(0, SSC.Cur_Gems.GetValue());
 			Assert.Equal(1, SSC.Ressurections);
 			Game.NoExceptions();
-		}
-		finally
-		{
-			InternetReachabilityVerifier.CheckUrl = null;
-			web.Close();
-		}
-	}
-
-	static void Answer(System.IAsyncResult r)
-	{
-		HttpListener web = (HttpListener)r.AsyncState;
-		try
-		{
-			web.EndGetContext(r).Response.Close();
-			web.BeginGetContext(Answer, web);
-		}
-		catch (System.Exception)
-		{
 		}
 	}
 

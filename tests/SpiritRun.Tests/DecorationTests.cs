@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,13 +8,7 @@ public class DecorationTests
 	// A player who has seen the intro and done the tutorial.
 	static string Veteran()
 	{
-		string dir = Game.NewFolder();
-		Directory.CreateDirectory(dir);
-		Application.SetPaths(null, dir);
-		foreach (string k in new[] { "InroDone", "IntroSuperDone", "Tut_1", "Tut_2", "Tut_3" })
-			PlayerPrefs.SetInt(k, 1);
-		PlayerPrefs.Save();
-		return dir;
+		return Game.Saved(1, 0, 0, "IntroSuperDone", "Tut_1", "Tut_2", "Tut_3");
 	}
 
 	[Fact]

@@ -1,53 +1,10 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
 // The main menu: characters, boost slots, the gem booster, the shop and the special offer.
 public class MenuTests
 {
-	// A saved player past the intro, stored as the game stores it.
-	static string Player(int level, int souls, int gems, params string[] ownKeys)
-	{
-		string f = Game.NewFolder();
-		Directory.CreateDirectory(f);
-		Application.SetPaths(null, f);
-		PlayerPrefs.SetInt("InroDone", 1);
-		PlayerPrefs.SetInt("KarnelSd", 1);
-		new IntEnc(level).SerializeStr("Player_Level");
-		new IntEnc(souls).SerializeStr("Player_Souls");
-		new IntEnc(gems).SerializeStr("Player_Gems");
-		foreach (string k in ownKeys)
-			PlayerPrefs.SetInt(k, 1);
-		PlayerPrefs.Save();
-		return f;
-	}
-
-	// The reachability check's URL answered by a server on this machine, for the length of a test.
-	sealed class Online : IDisposable
-	{
-		readonly HttpListener http = new HttpListener();
-
-		public Online()
-		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			http.Prefixes.Add(InternetReachabilityVerifier.CheckUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/");
-			probe.Stop();
-			http.Start();
-			Task.Run(() => { while (http.IsListening) try { http.GetContext().Response.Close(); } catch (Exception) { } });
-		}
-
-		public void Dispose()
-		{
-			InternetReachabilityVerifier.CheckUrl = null;
-			http.Close();
-		}
-	}
-
 	static Core_CharacteReaderSc CR => Game.Get<Core_CharacteReaderSc>("CharacterReader");
 	static BoostPower[] Slots => Game.Get<Core_CharacterControllerSc>("CharacterController").ActiveBoostPowers;
 	static int Souls => IntEnc.DeSerializeFromStr("Player_Souls", 0).GetValue();
@@ -56,7 +13,7 @@ public class MenuTests
 	[Fact]
 	public void SwipeAndArrowsChangeTheCharacterAndOneBoughtForSoulsStaysBought()
 	{
-		Game.Boot(Player(1, 6000, 0), 3f);
+		Game.Boot(Game.Saved(1, 6000, 0), 3f);
 		Game.Do("swipe left", "wait 2");
 		Assert.Equal(1, CR.ActiveChar);
 		Assert.Equal(1, PlayerPrefs.GetInt("lastCharacter"));
@@ -87,7 +44,8 @@ public class MenuTests
 	{
 		using (new Online())
 		{
-			Game.Boot(Player(1, 100, 0), 3f);
+			Game.Boot(Game.Saved(1, 100, 0), 3f);
+			Online.Wait();
 			Game.Do("tap Btn_Shop", "wait 1");
 			Assert.Contains("InAppSlotStartUp(Clone)/BoostName:  Starter Pack", Game.Screen());
 			Game.Do("tap InAppSlot(Clone)/SlideM_Btn", "wait 1");
@@ -124,17 +82,17 @@ public class MenuTests
 	[Fact]
 	public void TheShopSaysOfflineOrBillingNotReady()
 	{
-		Game.Boot(Player(1, 0, 0), 3f);
+		Game.Boot(Game.Saved(1, 0, 0), 3f);
 		Game.Do("tap Btn_Shop", "wait 1");
 		Assert.Contains("popup: PopUp_5(Clone) (5)", Game.Screen());
 		Game.Do("tap Pop_Btn", "wait 1");
 		Game.NoExceptions();
 		using (new Online())
 		{
-			Game.Boot(Player(1, 0, 0), 0f);
+			Game.Boot(Game.Saved(1, 0, 0), 0f);
 			Game.Get<GoogleBillingBridge>("InAppControl").enabled = false;
-			Game.Do("wait 3", "tap Btn_Shop", "wait 1");
-			Assert.True(Game.Get<Core_InAppControlSc>("InAppControl").connectionEstablished);
+			Online.Wait();
+			Game.Do("tap Btn_Shop", "wait 1");
 			Assert.Contains("popup: PopUp_6(Clone) (6)", Game.Screen());
 			Game.Do("tap Pop_Btn", "wait 1");
 			Game.NoExceptions();
@@ -144,12 +102,12 @@ public class MenuTests
 	[Fact]
 	public void BoostSlotsFollowCharacterAndLevelAndPriceTheStart()
 	{
-		Game.Boot(Player(1, 10000, 0), 3f);
+		Game.Boot(Game.Saved(1, 10000, 0), 3f);
 		Game.Do("tap BoostBtn_1", "wait 1");
 		Assert.DoesNotContain("Abilities", Game.Screen());
 		Assert.True(GameObject.Find("BoostLock_1") != null);
 
-		Game.Boot(Player(5, 10000, 0, "Char_BEAR_SHAMAN", "lastCharacter"), 3f);
+		Game.Boot(Game.Saved(5, 10000, 0, "Char_BEAR_SHAMAN", "lastCharacter"), 3f);
 		Assert.Null(GameObject.Find("BoostLock_1"));
 		Assert.True(Game.Get<Collider>("BoostBtn_2").enabled);
 		Assert.False(Game.Get<Collider>("BoostBtn_3").enabled);
@@ -170,7 +128,7 @@ public class MenuTests
 	[Fact]
 	public void TheGemBoosterAddsAndRemovesUpToSixGems()
 	{
-		Game.Boot(Player(1, 0, 10), 3f);
+		Game.Boot(Game.Saved(1, 0, 10), 3f);
 		Game.Do("tap GemToggle", "wait 1");
 		Assert.Contains("popup: PopUp_9(Clone) (9)", Game.Screen());
 		Game.Do("tap Pop_Btn", "wait 1", "tap GemAdd", "tap GemAdd", "tap GemAdd", "tap GemRemove", "wait 0.5");
@@ -187,7 +145,7 @@ public class MenuTests
 	[Fact]
 	public void TheSpecialOfferEndsSeventyTwoHoursAfterTheFirstStart()
 	{
-		Game.Boot(Player(1, 0, 0), 0.5f);
+		Game.Boot(Game.Saved(1, 0, 0), 0.5f);
 		Assert.InRange((Convert.ToDateTime(SPlayerPrefs.GetString("EndTimeSU")) - DateTime.Now).TotalHours, 71.9, 72.0);
 		Assert.True(Game.Get<SpecialOfferSign>("SpecialOfferSign").isAvtive);
 		Assert.Contains("TimerStartUp: 71:5", Game.Screen());
@@ -196,12 +154,13 @@ public class MenuTests
 		foreach (double hours in new[] { 10.0, 100.0, -1.0 })
 			using (new Online())
 			{
-				string f = Player(1, 0, 0);
+				string f = Game.Saved(1, 0, 0);
 				string end = DateTime.Now.AddHours(hours).ToString();
 				SPlayerPrefs.SetInt("EndDateSetted", 1);
 				SPlayerPrefs.SetString("EndTimeSU", end);
 				PlayerPrefs.Save();
-				Game.Boot(f, 2f);
+				Game.Boot(f, 0.5f);
+				Online.Wait();
 				Game.Do("tap Btn_Shop", "wait 0.5");
 				string screen = Game.Screen();
 				Assert.Equal(end, SPlayerPrefs.GetString("EndTimeSU"));

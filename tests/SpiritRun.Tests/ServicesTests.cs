@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Net;
 using UnityEngine;
 using Xunit;
 
@@ -12,15 +11,7 @@ public class ServicesTests
 	// A player who has seen the intro, started in the menu.
 	static void Menu(string prefs = null, float seconds = 6f)
 	{
-		if (prefs == null)
-		{
-			prefs = Game.NewFolder();
-			Directory.CreateDirectory(prefs);
-			Application.SetPaths(null, prefs);
-			PlayerPrefs.SetInt("InroDone", 1);
-			PlayerPrefs.Save();
-		}
-		Game.Boot(prefs, seconds);
+		Game.Boot(prefs ?? Game.Saved(), seconds);
 	}
 
 	[Fact]
@@ -128,14 +119,10 @@ public class ServicesTests
 		Menu();
 		Game.Do("tap Btn_Leaderboards", "wait 0.5");
 		Assert.Contains("popup: PopUp_5", Game.Screen());
-		HttpListener web = new HttpListener();
-		web.Prefixes.Add("http://127.0.0.1:18611/");
-		web.Start();
-		web.BeginGetContext(Answer, web);
-		InternetReachabilityVerifier.CheckUrl = "http://127.0.0.1:18611/";
-		try
+		using (new Online())
 		{
-			Menu(Game.Prefs);
+			Menu(Game.Prefs, 0.5f);
+			Online.Wait();
 				foreach (string b in new[] { "Btn_Leaderboards", "Btn_Achievements", "Btn_GiftBox", "Btn_Quests", "Btn_Gift" })
 			{
 				Game.Do("tap " + b, "wait 0.5");
@@ -155,24 +142,6 @@ public class ServicesTests
 			Game.Do("tap Pop_Btn", "wait 1", "tap Btn_PlayServices", "wait 0.5", "tap PopUp_14(Clone)/Btn_1", "wait 1", "tap Btn_Quests", "wait 0.5");
 			Assert.Contains("popup: PopUp_15", Game.Screen());
 			Game.NoExceptions();
-		}
-		finally
-		{
-			InternetReachabilityVerifier.CheckUrl = null;
-			web.Close();
-		}
-	}
-
-	static void Answer(System.IAsyncResult r)
-	{
-		HttpListener web = (HttpListener)r.AsyncState;
-		try
-		{
-			web.EndGetContext(r).Response.Close();
-			web.BeginGetContext(Answer, web);
-		}
-		catch (System.Exception)
-		{
 		}
 	}
 }
