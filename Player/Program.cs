@@ -30,7 +30,14 @@ public static class Program
 		string line;
 		while (!Application.isQuitRequested && (line = Console.ReadLine()) != null)
 			if (line.Trim().Length > 0 && !line.TrimStart().StartsWith("#"))
-				Command(line.Trim());
+				try
+				{
+					Command(line.Trim());
+				}
+				catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+				{
+					Console.WriteLine("bad command: " + line.Trim() + " (" + e.Message + ")");
+				}
 		PlayerPrefs.Save();
 		return 0;
 	}

@@ -998,7 +998,7 @@ public static class SceneBuilder
 			typeof(InternetReachabilityVerifier), typeof(GoogleBillingBridge), typeof(GooglePlayGamesBridge));
 		Core_InAppControlSc ic = ia.GetComponent<Core_InAppControlSc>();
 		ic.PredefinedInAppList = new List<InAppEntry>();
-		string[] sku = { "soul_1", "soul_2", "soul_3", "gems_1", "gems_2", "gems_3", "startup_1" };
+		string[] sku = { "soul_5000", "soul_15000", "soul_50000", "gems_10", "gems_30", "gems_100", "startup_1" };
 		int[] value = { 5000, 15000, 50000, 10, 30, 100, 1 };
 		for (int i = 0; i < sku.Length; i++)
 		{

@@ -35,7 +35,7 @@ public class GoogleBillingBridge : MonoBehaviour
 		List<GoogleProductTemplate> products = new List<GoogleProductTemplate>();
 		foreach (string sku in skus)
 		{
-			products.Add(new GoogleProductTemplate { SKU = sku, title = sku + " (Spirit Run)", description = sku, price = "$0.99" });
+			products.Add(new GoogleProductTemplate { SKU = sku, title = sku.Replace('_', ' ') + " (Spirit Run)", description = sku, price = "$0.99" });
 		}
 		answers.Add(delegate
 		{

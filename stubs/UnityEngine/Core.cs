@@ -612,7 +612,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
-		internal string m_Name;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal object m_Wait;
 		internal float m_ResumeAt;
@@ -628,7 +627,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return PlayerLoop.StartCoroutine(this, routine, null);
+			return PlayerLoop.StartCoroutine(this, routine);
 		}
 
 		public Coroutine StartCoroutine_Auto(IEnumerator routine)
@@ -675,7 +674,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public const float FrameStep = 1f / 60f;
-		internal static float s_Time, s_FixedTime, s_DeltaTime, s_Real, s_Unscaled;
+		internal static float s_Time, s_FixedTime, s_DeltaTime, s_Real;
 		internal static bool s_InFixed;
 		internal static int s_Frame;
 		static float s_TimeScale = 1f;
@@ -726,7 +725,7 @@ namespace UnityEngine
 			s_PendingDestroy.Clear();
 			s_Live.Clear();
 			s_Loading = false;
-			Time.s_Time = Time.s_FixedTime = Time.s_DeltaTime = Time.s_Real = Time.s_Unscaled = 0f;
+			Time.s_Time = Time.s_FixedTime = Time.s_DeltaTime = Time.s_Real = 0f;
 			Time.s_Frame = 0;
 			Time.timeScale = 1f;
 			Physics.ResetState();
@@ -800,7 +799,7 @@ namespace UnityEngine
 				return null;
 			}
 			if (result is IEnumerator routine)
-				StartCoroutine(mb, routine, name);
+				StartCoroutine(mb, routine);
 			return result;
 		}
 
@@ -885,9 +884,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { m_Owner = owner, m_Name = name };
+			Coroutine c = new Coroutine { m_Owner = owner };
 			if (routine == null)
 			{
 				c.m_Done = true;
@@ -992,7 +991,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.s_Frame++;
-			Time.s_Unscaled = Time.FrameStep;
 			Time.s_Real += Time.FrameStep;
 			Time.s_DeltaTime = Time.FrameStep * Time.timeScale;
 			Time.s_Time += Time.s_DeltaTime;
@@ -1023,6 +1021,8 @@ namespace UnityEngine
 					s_Invokes.Remove(i);
 				if (i.owner.m_Destroyed)
 					s_Invokes.Remove(i);
+				else if (FindMethod(i.owner.GetType(), i.method) == null)
+					Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 				else if (i.owner.gameObject.activeInHierarchy)
 					Call(i.owner, i.method);
 			}

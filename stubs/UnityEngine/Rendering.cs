@@ -439,16 +439,9 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		Texture2D m_Texture;
-		Rect m_Rect;
-		Vector2 m_Pivot;
-
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			Sprite s = new Sprite();
-			s.m_Texture = texture;
-			s.m_Rect = rect;
-			s.m_Pivot = pivot;
 			if (texture != null)
 				s.name = texture.name;
 			return s;

@@ -56,7 +56,7 @@ public class MenuTests
 			Game.Do("swipe left", "wait 2", "tap StartBtn", "wait 1");
 			Assert.Contains("InAppMenu_2/HeaderText: Not enough souls", Game.Screen());
 			Game.Do("tap MainM_RunInApp/InAppMenu_2/Option_1/OptionBtn", "wait 1");
-			Assert.Contains("purchase asked: soul_1 (unpaid)", Game.Log);
+			Assert.Contains("purchase asked: soul_5000 (unpaid)", Game.Log);
 			Assert.DoesNotContain("InAppMenu_2", Game.Screen());
 			// The in-app character stays locked; the promo one opens popup 23.
 			Game.Do("swipe right", "wait 2", "swipe right", "wait 2", "tap StartBtn", "wait 1");
