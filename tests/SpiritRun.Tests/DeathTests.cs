@@ -42,7 +42,7 @@ public class DeathTests
 		Texture2D shot = (Texture2D)typeof(DataSender).GetField("screenShot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CC.screenShotMenu.dataSender);
 		Assert.True(shot.GetPixel(Screen.width - 360, Screen.height - 170).r > 0.5f);
 		Assert.Equal(0f, shot.GetPixel(10, 10).r);
-		Assert.Contains("putExtra(null, \"SHARE_DEATH_Crush\")", Game.Log);
+		Assert.Contains("putExtra(null, \"A Crush stopped my spirit in Spirit Run. Can you run further?\")", Game.Log);
 		Assert.Contains("currentActivity.startActivity(android.content.Intent.createChooser", Game.Log);
 
 		Game.Do("wait 11");

@@ -26,7 +26,7 @@ public class ScreenShotMenu : MonoBehaviour
 		{
 			shareBtn.Active = false;
 			shareBtn.gameObject.SetActive(false);
-			dataSender.ShareToTwitter(Singleton<LocalizationController>.Instance.GetStr("SHARE_DEATH_" + (TriggerType)deathType), ShareReturn);
+			dataSender.ShareToTwitter(string.Format(Singleton<LocalizationController>.Instance.GetStr("SHARE_DEATH"), (TriggerType)deathType), ShareReturn);
 		}
 	}
 
