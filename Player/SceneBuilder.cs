@@ -14,14 +14,7 @@ public static class SceneBuilder
 
 	public static readonly string[] CharacterNames = { "Human", "BEAR_SHAMAN", "TIGER_MONK", "Zuperman", "Panda" };
 
-	// Builds, awakens and starts nothing: call it between PlayerLoop.BeginScene() and PlayerLoop.EndScene() (Load does all three).
-	public static void Load()
-	{
-		PlayerLoop.BeginScene();
-		Build();
-		PlayerLoop.EndScene();
-	}
-
+	// Builds, awakens and starts nothing: call it between PlayerLoop.BeginScene() and PlayerLoop.EndScene().
 	public static void Build()
 	{
 		made.Clear();
@@ -715,8 +708,8 @@ public static class SceneBuilder
 		O(pc, "Bottom");
 		O(pc, "BlackPlate:R");
 		pc.MMSc = C<Menu_MainSc>(null, "MenuControl");
-		pc.PopUpArray = new Transform[24];
-		for (int i = 0; i < 24; i++)
+		pc.PopUpArray = new Transform[25];
+		for (int i = 0; i < 25; i++)
 		{
 			string name = i == 11 ? "PopUpMesh_RecivedGiftGem" : i == 12 ? "PopUpMesh_RecivedGiftSoul" : i == 17 ? "PopUpMesh_QuestReward" : i == 20 ? "PopUpMesh_CustomGiftGem" : "PopUp_" + i;
 			GameObject p = O(null, name + ":R");
@@ -725,7 +718,7 @@ public static class SceneBuilder
 			O(p, "Pop_Image:R");
 			Type script = i == 0 ? typeof(RatePopupSc) : i == 10 ? typeof(GiftPopupSc) : i == 13 ? typeof(GSPConnectPopupSc) : i == 14 ? typeof(GSPDisconnectPopupSc1) : i == 18 ? typeof(GSPQuestReward)
 				: i == 19 ? typeof(AndroidQuitPop) : i == 22 ? typeof(SkipBtn) : i == 23 ? typeof(CrossPromoSc) : null;
-			if (script == null && i != 4 && i != 21)
+			if (script == null && i != 4 && i != 21 && i != 24)
 				O(p, "Pop_Btn:Q").At(0f, -0.85f);
 			if (script != null)
 			{
@@ -747,6 +740,20 @@ public static class SceneBuilder
 				p.GetComponent<SkipBtn>().gemsCostTextmesh = C<TextMesh>(p, "GemsCost:T");
 			if (i == 21)
 				PromoPopup(p);
+			if (i == 24)
+			{
+				// The Creature Seekers promotion (CrossPromoKidsSc) on its canvas: the free and the reward variants' parts, the
+				// picture (the dog's), and the open-game and close buttons wired to the script's methods.
+				CrossPromoKidsSc k = p.AddComponent<CrossPromoKidsSc>();
+				k.myCanvas = UiCanvas(p);
+				k.FreeVariants = new[] { O(k.myCanvas, "FreeVariant") };
+				k.PaidVariants = new[] { O(k.myCanvas, "RewardVariant:X") };
+				k.img = O(k.myCanvas, "KidsPromo", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+				k.img.sprite = k.dog = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
+				C<TextMesh>(p, "Pop_Text").text = "";
+				UiBtn(O(k.myCanvas, "KidsOpenGameBtn").At(-100f, 0f), k, "OpenGame");
+				UiBtn(O(k.myCanvas, "KidsCloseBtn").At(100f, 0f), k, "Close");
+			}
 			pc.PopUpArray[i] = Prefab(null, p).transform;
 		}
 	}
@@ -800,8 +807,8 @@ public static class SceneBuilder
 		return rt;
 	}
 
-	// The menu's UI canvas: the Facebook like button (DataSender opens the page), and the cross-promotion
-	// button (it opens popup 21), each on its own cell of the menu's button grid.
+	// The menu's UI canvas: the Facebook like button (DataSender opens the page), the cross-promotion button (it opens popup 21),
+	// the rate button (popup 0) and the kids cross-promotion button (popup 24), each on its own cell of the menu's button grid.
 	static void MenuCanvas()
 	{
 		Canvas cv = UiCanvas(O(null, "MenuUI"));
@@ -814,6 +821,8 @@ public static class SceneBuilder
 		cpb.countryTest = C<CountryTest>(null, "MenuControl");
 		cpb.offerwallMeshRenderer = O(cp, "Offerwall:RB").GetComponent<MeshRenderer>();
 		cpb.offerwallBoxCollider = cp.transform.FindChild("Offerwall").GetComponent<BoxCollider>();
+		UiBtn(Btn(cv, "RateBtn:R", false, typeof(RectTransform)), C<PopUpControlSc>(null, "PopupControl"), "CallPopUp", 0);
+		UiBtn(Btn(cv, "KidsPromoBtn:R", false, typeof(RectTransform)), C<PopUpControlSc>(null, "PopupControl"), "CallPopUp", 24);
 	}
 
 	// The game GUI (GuiCamera): score and souls, the boost meter and the morph button, the distance meter, the objective note,
