@@ -197,21 +197,8 @@ namespace UnityEngine
 
 		static KeyCode ButtonKey(string buttonName)
 		{
-			switch (buttonName)
-			{
-				case "Fire1":
-					return KeyCode.Mouse0;
-				case "Fire2":
-					return KeyCode.Mouse1;
-				case "Fire3":
-					return KeyCode.Mouse2;
-				case "Jump":
-					return KeyCode.Space;
-				case "Submit":
-					return KeyCode.Return;
-				case "Cancel":
-					return KeyCode.Escape;
-			}
+			if (buttonName == "Fire1")
+				return KeyCode.Mouse0;
 			throw new ArgumentException("Input Button " + buttonName + " is not setup.");
 		}
 	}
