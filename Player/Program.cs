@@ -13,17 +13,23 @@ public static class Program
 		for (int i = 0; i < args.Length; i++)
 		{
 			string value = i + 1 < args.Length ? args[i + 1] : "";
-			switch (args[i])
+			try
 			{
-				case "--prefs": prefs = value; i++; break;
-				case "--seed": UnityEngine.Random.seed = int.Parse(value); i++; break;
-				case "--lang": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), value); i++; break;
-				case "--dev": Debug.isDebugBuild = true; break;
-				case "--reachability": InternetReachabilityVerifier.CheckUrl = value; i++; break;
-				case "--smtp": Environment.SetEnvironmentVariable("SPIRITRUN_SMTP_HOST", value.Split(':')[0]); Environment.SetEnvironmentVariable("SPIRITRUN_SMTP_PORT", value.Split(':')[1]); i++; break;
-				default:
-					Console.Error.WriteLine("usage: Player [--prefs DIR] [--seed N] [--lang LANGUAGE] [--dev] [--reachability URL] [--smtp HOST:PORT]");
-					return 2;
+				switch (args[i])
+				{
+					case "--prefs": prefs = value; i++; break;
+					case "--seed": UnityEngine.Random.seed = int.Parse(value); i++; break;
+					case "--lang": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), value); i++; break;
+					case "--dev": Debug.isDebugBuild = true; break;
+					case "--reachability": InternetReachabilityVerifier.CheckUrl = value; i++; break;
+					case "--smtp": Environment.SetEnvironmentVariable("SPIRITRUN_SMTP_HOST", value.Split(':')[0]); Environment.SetEnvironmentVariable("SPIRITRUN_SMTP_PORT", value.Split(':')[1]); i++; break;
+					default: throw new ArgumentException(args[i]);
+				}
+			}
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+			{
+				Console.Error.WriteLine("usage: Player [--prefs DIR] [--seed N] [--lang LANGUAGE] [--dev] [--reachability URL] [--smtp HOST:PORT]");
+				return 2;
 			}
 		}
 		Start(prefs);
@@ -87,9 +93,19 @@ public static class Program
 			case "screen": Console.Write(Screenshot()); break;
 			case "quit": Application.Quit(); break;
 			case "pause": Pause(Seconds(w, 1, 1f)); break;
-			case "send": GameObject.Find(w[1])?.SendMessage(w[2], w.Length < 4 ? null : int.TryParse(w[3], out int n) ? n : (object)w[3]); break;
+			case "send": Send(w); break;
 			default: Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, tap OBJECT, drag OBJECT up|down|left|right, key KEY, hold KEY SECONDS, swipe left|right|up|down, screen, pause SECONDS, send OBJECT METHOD [ARG], quit)"); break;
 		}
+	}
+
+	// A message from the device's Java side (UnitySendMessage), which calls only the receivers the game wrote for it:
+	// AndroidNativeReciverJs's inBroadcast_ methods and the quest reward.
+	static void Send(string[] w)
+	{
+		if (w[2] != "ProcessQuestReward" && !(w[2].StartsWith("inBroadcast_") && typeof(AndroidNativeReciverJs).GetMethod(w[2]) != null))
+			Console.WriteLine("send: " + w[2] + " is not a receiver the device's Java side calls; nothing sent");
+		else
+			GameObject.Find(w[1])?.SendMessage(w[2], w.Length < 4 ? null : int.TryParse(w[3], out int n) ? n : (object)w[3]);
 	}
 
 	static float Seconds(string[] w, int i, float fallback)

@@ -137,6 +137,9 @@ public class ServicesTests
 			Game.Do("tap Btn_Leaderboards", "tap Btn_Achievements", "tap Btn_GiftBox", "tap Btn_Quests");
 			foreach (string asked in new[] { "leaderboards", "achievements", "gift box", "quests" })
 				Assert.Contains("[PlayGames] show " + asked + "\n", Game.Log.Replace("\r", ""));
+			// The device's Java side reaches only the game's receivers for it: no purchase is consumed, no gems are set.
+			Game.Do("send InAppControl CunsumeInApp 0", "send InAppControl UpdateSSGems 1000", "wait 0.5");
+			Assert.Equal(0, SSC.Cur_Gems.GetValue());
 			Game.Do("send InAppControl inBroadcast_ReciveGift_Souls 700", "wait 0.5", "tap Pop_Btn", "wait 1");
 			Assert.Equal(700, SSC.Cur_Souls.GetValue());
 			Game.Do("tap Btn_Gift", "wait 0.5", "tap Btn_0", "wait 1");
