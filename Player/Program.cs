@@ -22,13 +22,14 @@ public static class Program
 					case "--lang": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), value); i++; break;
 					case "--dev": Debug.isDebugBuild = true; break;
 					case "--reachability": InternetReachabilityVerifier.CheckUrl = value; i++; break;
+					case "--controls": SceneBuilder.Controls = (ControlInput)Enum.Parse(typeof(ControlInput), value); i++; break;
 					case "--smtp": Environment.SetEnvironmentVariable("SPIRITRUN_SMTP_HOST", value.Split(':')[0]); Environment.SetEnvironmentVariable("SPIRITRUN_SMTP_PORT", value.Split(':')[1]); i++; break;
 					default: throw new ArgumentException(args[i]);
 				}
 			}
 			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
 			{
-				Console.Error.WriteLine("usage: Player [--prefs DIR] [--seed N] [--lang LANGUAGE] [--dev] [--reachability URL] [--smtp HOST:PORT]");
+				Console.Error.WriteLine("usage: Player [--prefs DIR] [--seed N] [--lang LANGUAGE] [--dev] [--reachability URL] [--smtp HOST:PORT] [--controls Keyboard|Tablet|Gamepad]");
 				return 2;
 			}
 		}
@@ -90,11 +91,13 @@ public static class Program
 			case "key": Hold(Key(w[1]), 0.1f); break;
 			case "hold": Hold(Key(w[1]), Seconds(w, 2, 0.5f)); break;
 			case "swipe": Swipe(w.Length > 1 ? w[1] : "left"); break;
+			case "tilt": Input.SetAcceleration(new Vector3(Seconds(w, 1, 0f), 0f, 0f)); break;
+			case "inspect": Inspect(string.Join(" ", w.Skip(1))); break;
 			case "screen": Console.Write(Screenshot()); break;
 			case "quit": Application.Quit(); break;
 			case "pause": Pause(Seconds(w, 1, 1f)); break;
 			case "send": Send(w); break;
-			default: Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, tap OBJECT, drag OBJECT up|down|left|right, key KEY, hold KEY SECONDS, swipe left|right|up|down, screen, pause SECONDS, send OBJECT METHOD [ARG], quit)"); break;
+			default: Console.WriteLine("unknown command: " + w[0] + " (wait SECONDS, tap OBJECT[#N], drag OBJECT up|down|left|right, key KEY, hold KEY SECONDS, swipe left|right|up|down, tilt X, screen, inspect OBJECT, pause SECONDS, send OBJECT METHOD [ARG], quit)"); break;
 		}
 	}
 
@@ -145,7 +148,7 @@ public static class Program
 	// pressed mouse by the given offset over a few frames before the release.
 	static void Tap(string name, Vector2 move)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = Find(name);
 		if (go == null)
 		{
 			Console.WriteLine("tap: no active object " + name);
@@ -154,6 +157,12 @@ public static class Program
 		Camera cam = ButtonCamera(go);
 		Collider col = go.GetComponent<Collider>();
 		Vector3 point = cam.WorldToScreenPoint(col != null ? col.bounds.center : go.transform.position);
+		// A finger touches only what is drawn: in front of an enabled camera, inside the screen.
+		if (!cam.enabled || point.z <= 0f || point.x < 0f || point.x > Screen.width || point.y < 0f || point.y > Screen.height)
+		{
+			Console.WriteLine("tap: " + name + " is not on the screen; nothing pressed");
+			return;
+		}
 		Input.SetMouse(point, true);
 		PlayerLoop.Frame();
 		for (int i = 1; i <= 5 && move != Vector2.zero; i++)
@@ -164,6 +173,43 @@ public static class Program
 		PlayerLoop.Frame();
 		Input.SetMouse(point + (Vector3)move, false);
 		PlayerLoop.Run(0.25f);
+	}
+
+	// An object by name or path, as GameObject.Find; NAME#N is the Nth active one with that name or path, in hierarchy order.
+	static GameObject Find(string name)
+	{
+		int hash = name.LastIndexOf('#');
+		if (hash < 0)
+			return GameObject.Find(name);
+		string path = "/" + name.Substring(0, hash).Trim('/');
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(t => t.GetComponentsInChildren<Transform>())
+			.Where(t => ("/" + ObjectPath(t)).EndsWith(path)).Skip(int.Parse(name.Substring(hash + 1)) - 1).FirstOrDefault()?.gameObject;
+	}
+
+	// Each component on the object with its public fields and readable public properties, as Unity's Inspector lists them:
+	// an object reference as its name, an array as its length. Renderers' and mesh filters' own copies are not made.
+	static void Inspect(string name)
+	{
+		GameObject go = Find(name);
+		if (go == null)
+		{
+			Console.WriteLine("inspect: no active object " + name);
+			return;
+		}
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			Console.WriteLine(c.GetType().Name);
+			foreach (MemberInfo m in c.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public))
+				if (m is FieldInfo f)
+					Console.WriteLine("  " + f.Name + ": " + Value(f.GetValue(c)));
+				else if (m is PropertyInfo p && p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(UnityEngine.Object) && p.Name != "material" && p.Name != "materials" && p.Name != "mesh")
+					Console.WriteLine("  " + p.Name + ": " + Value(p.GetValue(c)));
+		}
+	}
+
+	static string Value(object v)
+	{
+		return v == null || (v is UnityEngine.Object o && o == null) ? "None" : v is UnityEngine.Object u ? u.name : v is Array a ? "Array(" + a.Length + ")" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	static Camera ButtonCamera(GameObject go)

@@ -12,6 +12,9 @@ public static class SceneBuilder
 	static int gridMenu, gridGui;
 	static Font font;
 
+	// The Inspector's input mode for Core_ControlsSc (the Player's --controls).
+	public static ControlInput Controls = ControlInput.Keyboard;
+
 	public static readonly string[] CharacterNames = { "Human", "BEAR_SHAMAN", "TIGER_MONK", "Zuperman", "Panda" };
 
 	// Builds, awakens and starts nothing: call it between PlayerLoop.BeginScene() and PlayerLoop.EndScene().
@@ -243,7 +246,7 @@ public static class SceneBuilder
 		}
 		O(null, "ObjectivesTracker", typeof(Core_ObjectiveTrackerSc));
 		Core_ControlsSc ctl = O(null, "GameControls", typeof(Core_ControlsSc)).GetComponent<Core_ControlsSc>();
-		ctl.ActiveInput = ControlInput.Keyboard;
+		ctl.ActiveInput = Controls;
 		ctl.TurnDistance = 0.6f;
 		ctl.ZSmooth = Curve(0, 0, 0.2f, 0.02f);
 		ctl.SlidingTime = 0.8f;

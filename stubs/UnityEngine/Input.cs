@@ -59,7 +59,7 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	// Host side: SetKey / SetMouse / SetMouseButton / SetMousePosition / SetTouches / SetAcceleration, then PlayerLoop.Frame().
+	// Host side: SetKey / SetMouse / SetTouches / SetAcceleration, then PlayerLoop.Frame().
 	// A press shows in GetKeyDown (and GetKey) for the frame it was given even if released in the same frame; EndFrame ends that frame.
 	public static class Input
 	{
@@ -83,6 +83,11 @@ namespace UnityEngine
 		{
 			s_MousePosition = position;
 			SetKey(KeyCode.Mouse0, leftDown);
+		}
+
+		public static void SetAcceleration(Vector3 acceleration)
+		{
+			s_Acceleration = acceleration;
 		}
 
 		public static void SetTouches(params Touch[] touches)

@@ -7,6 +7,10 @@ public class BootTests
 	{
 		Game.Boot(null, 1f);
 		Assert.Contains("IntroText", Game.Screen());
+		// The designer's balance calculator, ticked in the scene, has computed a 1000 m run from the runner's and the coins' values.
+		Game.Do("inspect Calculator");
+		Assert.Contains("Input_StartSpeed: 2.75", Game.Log);
+		Assert.Contains("Result_TotalScore: 2600", Game.Log);
 		Game.Do("wait 30");
 		string menu = Game.Screen();
 		Assert.Contains("LevelText: Lv 1", menu);

@@ -29,7 +29,8 @@ public class DeathTests
 	public void AnObstacleKillsTheResurrectScreenSharesTheDeathAndItsTimerEndsTheRun()
 	{
 		Run(0);
-		Game.Do("hold D 8");
+		// The menu's start arrow is not on the screen during a run: its tap starts nothing.
+		Game.Do("tap StartBtn", "hold D 8");
 		Assert.True(CC.Dead);
 		Assert.Equal((int)TriggerType.Crush, CC.screenShotMenu.deathType);
 		Assert.Contains("Gui_RessurectWindow/Root/Price: 1", Game.Screen());
@@ -72,9 +73,9 @@ public class DeathTests
 	}
 
 	[Fact]
-	public void GemsPayForResurrectionAndTooFewOpenTheMiniShopAndPayNothing()
+	public void GemsPayForResurrectionAndWithTooFewTheButtonDoesNothing()
 	{
-		// Online (the mini shop needs the store), with one gem: the first resurrection costs 1, the second 2.
+		// Online (the store ready), with one gem: the first resurrection costs 1, the second 2.
 		using (new Online())
 		{
 			Run(1, 8f);
@@ -86,15 +87,16 @@ public class DeathTests
 			Assert.False(Ress.MenuActive);
 			Assert.True(GameInfo.SessionInProgress);
 
+			// Too few gems: no mini shop, nothing paid, the window and its timer go on; the start arrow can't be touched.
 			Game.Do("wait 4");
 			Die();
 			Assert.Contains("Root/Price: 2", Game.Screen());
-			Game.Do("tap RessurectBtn", "wait 1");
-			Assert.True(Game.Get<Gui_InRunInappSc>("Gui_RunInApp").menuActive);
-			Assert.Contains("InAppMenu_2/HeaderText", Game.Screen());
-			Game.Do("tap InAppMenu_2/CancelBtn", "wait 1");
+			int timer = int.Parse(Ress.timerTm.text);
+			Game.Do("tap RessurectBtn", "tap StartBtn", "wait 1");
+			Assert.False(Game.Get<Gui_InRunInappSc>("Gui_RunInApp").menuActive);
 			Assert.True(Ress.MenuActive);
 			Assert.True(CC.Dead);
+			Assert.InRange(int.Parse(Ress.timerTm.text), timer - 2, timer - 1);
 			Assert.Equal(0, SSC.Cur_Gems.GetValue());
 			Assert.Equal(1, SSC.Ressurections);
 			Game.NoExceptions();

@@ -113,11 +113,12 @@ public class MenuTests
 		Assert.False(Game.Get<Collider>("BoostBtn_3").enabled);
 		Game.Do("tap BoostBtn_1", "wait 1");
 		Assert.Contains("SlideM/MenuHeader: Abilities", Game.Screen());
-		Game.Do("tap BoostSlot(Clone)/SlideM_Btn", "wait 1");
-		Assert.Equal(BoostPower.SoulBonus, Slots[1]);
-		Assert.Contains("BoostPrice_2: 500", Game.Screen());
-		Assert.Contains("StartBtn/Price: -500", Game.Screen());
-		Game.Do("tap BoostBtn_1", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn", "wait 1");
+		// Every row of the list is BoostSlot(Clone)/SlideM_Btn: the second is the score bonus.
+		Game.Do("tap BoostSlot(Clone)/SlideM_Btn#2", "wait 1");
+		Assert.Equal(BoostPower.ScoreBonus, Slots[1]);
+		Assert.Contains("BoostPrice_2: 750", Game.Screen());
+		Assert.Contains("StartBtn/Price: -750", Game.Screen());
+		Game.Do("tap BoostBtn_1", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn#2", "wait 1");
 		Assert.Equal(BoostPower.None, Slots[1]);
 		Game.Do("tap BoostBtn_1", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn", "wait 1", "drag BoostBtn_1 up", "wait 1");
 		Assert.Equal(BoostPower.None, Slots[1]);

@@ -127,6 +127,9 @@ public class RunTests
 		Assert.Contains(branch[taken], GameInfo.RunPath_Main);
 		if (type == 3)
 			Assert.DoesNotContain(GameInfo.Pool.InfoPool, t => t.TileActive && (t.transform.position - untaken).magnitude < 0.01f);
+		// The device's tilt moves the runner aside.
+		Game.Do("tilt 0.8", "wait 0.5");
+		Assert.True(CC.transform.InverseTransformPoint(Game.Get<Transform>("CharacterSubController").position).z < -0.02f);
 		Game.NoExceptions();
 	}
 

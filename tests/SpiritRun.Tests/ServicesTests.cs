@@ -88,11 +88,13 @@ public class ServicesTests
 		Assert.Single(Game.Log.Split('\n'), l => l.Contains("watched to the end"));
 		Game.Do("tap Pop_Btn", "wait 1", "tap RateBtn", "wait 1", "tap Btn_1", "wait 1");
 		Assert.Contains("OpenURL: market://details?id=com.EllebexGames.SpiritRun", Game.Log);
-		// The kids promotion: the store page; on its second showing (the reward variant) also 2 gems.
-		Game.Do("tap KidsPromoBtn", "wait 1", "tap KidsOpenGameBtn", "wait 2", "tap KidsPromoBtn", "wait 1", "tap KidsOpenGameBtn", "wait 2");
+		// The kids promotion: closed at its first showing; the second (the reward variant) opens the store page and pays 2 gems,
+		// once: the player has been to the game, so the third showing is the free variant.
+		Game.Do("tap KidsPromoBtn", "wait 1", "tap KidsCloseBtn", "wait 1", "tap KidsPromoBtn", "wait 1", "tap KidsOpenGameBtn", "wait 2", "tap Pop_Btn", "wait 1");
+		Game.Do("tap KidsPromoBtn", "wait 1", "tap KidsOpenGameBtn", "wait 2");
 		Assert.Equal(2, Game.Log.Split("OpenURL: https://play.google.com/store/apps/details?id=com.torritix.creatureseekers").Length - 1);
 		Assert.Equal(2, SSC.Cur_Gems.GetValue());
-		Game.Do("tap Pop_Btn", "wait 1", "key Escape", "wait 1");
+		Game.Do("key Escape", "wait 1");
 		Assert.Contains("popup: PopUp_19", Game.Screen());
 		Game.Do("tap Btn_1");
 		Assert.True(Application.isQuitRequested);

@@ -24,7 +24,7 @@ public class CrossPromoKidsSc : MonoBehaviour
 		myCanvas.worldCamera = (Camera)GameObject.Find("Menu Camera").GetComponent(typeof(Camera));
 		var num = PlayerPrefs.GetInt("ShowPromoKidsTimes", 0);
 		PlayerPrefs.SetInt("ShowPromoKidsTimes", num + 1);
-		isRewardVariand = num >= 1;
+		isRewardVariand = num >= 1 && PlayerPrefs.GetInt("CreatureSeekers") != 1;
 		if (isRewardVariand)
 		{
 			for (int i = 0; i < PaidVariants.Length; i++)

@@ -468,6 +468,7 @@ public partial class Menu_GuiRessurectSc : MonoBehaviour
 			{
 				if (ResPrice - SSC.Cur_Gems.GetValue() > 0)
 				{
+					yield break;
 				}
 			}
 			catch (Exception)
