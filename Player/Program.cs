@@ -51,25 +51,11 @@ public static class Program
 			f.SetValue(null, f.FieldType.IsValueType || f.FieldType.IsGenericType ? Activator.CreateInstance(f.FieldType) : null);
 		GameInfo.LookatHelper = new GameObject().transform;
 		Directory.CreateDirectory(prefsFolder);
-		Application.SetPaths(FindDataPath(), prefsFolder);
+		Application.SetPaths(null, prefsFolder);
 		PlayerLoop.BeginScene();
 		SceneBuilder.Build();
 		PlayerLoop.EndScene();
 		PlayerLoop.Frame();
-	}
-
-	// The game's Assets folder: beside the program, or in the checkout it was built from.
-	static string FindDataPath()
-	{
-		string built = typeof(Program).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "SourceRoot").Value;
-		foreach (string start in new[] { AppContext.BaseDirectory, built })
-			for (string dir = start; dir != null; dir = System.IO.Path.GetDirectoryName(dir))
-			{
-				string path = System.IO.Path.Combine(dir, "001_Assets", "src", "Assets");
-				if (Directory.Exists(path))
-					return path;
-			}
-		return null;
 	}
 
 	public static void Command(string line)
@@ -166,14 +152,14 @@ public static class Program
 	{
 		Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
 		Vector2 step = Direction(direction) * (Screen.width / 3f / 5f);
-		Input.SetTouches(new Touch(0, from, TouchPhase.Began));
+		Input.SetTouches(new Touch(from, TouchPhase.Began));
 		PlayerLoop.Frame();
 		for (int i = 1; i <= 5; i++)
 		{
-			Input.SetTouches(new Touch(0, from + step * i, TouchPhase.Moved));
+			Input.SetTouches(new Touch(from + step * i, TouchPhase.Moved));
 			PlayerLoop.Frame();
 		}
-		Input.SetTouches(new Touch(0, from + step * 5, TouchPhase.Ended));
+		Input.SetTouches(new Touch(from + step * 5, TouchPhase.Ended));
 		PlayerLoop.Frame();
 		Input.SetTouches();
 		PlayerLoop.Run(0.25f);

@@ -953,7 +953,6 @@ public static class SceneBuilder
 		GameObject splash = O(null, "Canvas", typeof(Canvas));
 		GameObject img = O(splash, "Splash", typeof(RectTransform), typeof(Image), typeof(MenuSplashScreen));
 		img.GetComponent<Image>().material = new Material(Shader.Find("UI"));
-		img.GetComponent<MenuSplashScreen>().inAppControll = null;
 		// The frame counter (FpsTemp writes its GUIText), the designer's balance calculator, and small UI pieces.
 		O(null, "FPS", typeof(GUIText), typeof(FpsTemp));
 		// The calculator's checkboxes are ticked: at its first frame it reads the runner's and coins' values and computes a 1000 m run
@@ -1172,38 +1171,15 @@ public static class SceneBuilder
 		return new TutScenario { ScenarioName = name, TutScript = script, TilesArr = t, MsgArr = new[] { new TutMsg { Text = msg, StartTime = 0.1f, Length = 2f, ShowAnimation = anim } } };
 	}
 
-	// What Unity's serializer gives every script field the scene leaves unset: empty strings, arrays and lists, new instances of
-	// [Serializable] classes (the engine does that much on AddComponent), and here a blank placeholder for art (material, texture,
-	// mesh, sound, shader, font; one in an empty list of art) and a plain rising curve for an empty AnimationCurve.
+	// What Unity's serializer gives every script field the scene leaves unset (the engine's InitSerialized: empty strings, arrays and
+	// lists, new instances of [Serializable] classes), and here a blank placeholder for art (material, texture, mesh, sound, shader,
+	// font; one in an empty array of art) and a plain rising curve for an empty AnimationCurve.
 	static void Fill()
 	{
 		foreach (GameObject go in made.ToArray())
 			if (go != null)
 				foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-					FillObject(mb, mb.GetType(), 0);
-	}
-
-	static void FillObject(object o, Type type, int depth)
-	{
-		for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			{
-				if (f.IsNotSerialized || f.IsInitOnly || !f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
-					continue;
-				object v = f.GetValue(o);
-				if (v == null || v is AnimationCurve curve && curve.length == 0 || v is Array e && e.Length == 0 && Art(f.FieldType.GetElementType()))
-					f.SetValue(o, v = Default(f.FieldType, depth));
-				if (v is Array a && depth < 3)
-					for (int i = 0; i < a.Length; i++)
-					{
-						if (a.GetValue(i) == null)
-							a.SetValue(Default(a.GetType().GetElementType(), depth), i);
-						if (Serializable(a.GetType().GetElementType()) && a.GetValue(i) != null)
-							FillObject(a.GetValue(i), a.GetValue(i).GetType(), depth + 1);
-					}
-				else if (v != null && Serializable(f.FieldType) && depth < 3)
-					FillObject(v, v.GetType(), depth + 1);
-			}
+					PlayerLoop.InitSerialized(mb, Placeholder);
 	}
 
 	static bool Art(Type e)
@@ -1211,17 +1187,14 @@ public static class SceneBuilder
 		return e == typeof(Material) || e == typeof(Texture) || e == typeof(Texture2D) || e == typeof(Mesh) || e == typeof(AudioClip) || e == typeof(Shader);
 	}
 
-	static bool Serializable(Type t)
+	static object Placeholder(Type t, object v)
 	{
-		return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(string);
-	}
-
-	static object Default(Type t, int depth)
-	{
-		if (t == typeof(string))
-			return "";
-		if (t == typeof(AnimationCurve))
+		if (v is AnimationCurve curve && curve.length == 0)
 			return Curve(0, 0, 1, 1);
+		if (v is Array a && a.Length == 0 && Art(a.GetType().GetElementType()))
+			return Array.CreateInstance(a.GetType().GetElementType(), 1);
+		if (v != null)
+			return v;
 		if (t == typeof(Material))
 			return new Material(Shader.Find("Diffuse"));
 		if (t == typeof(Texture) || t == typeof(Texture2D))
@@ -1234,17 +1207,6 @@ public static class SceneBuilder
 			return Shader.Find("Diffuse");
 		if (t == typeof(Font))
 			return font;
-		if (t.IsArray)
-		{
-			Array a = Array.CreateInstance(t.GetElementType(), Art(t.GetElementType()) ? 1 : 0);
-			if (a.Length > 0)
-				a.SetValue(Default(t.GetElementType(), depth), 0);
-			return a;
-		}
-		if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-			return Activator.CreateInstance(t);
-		if (Serializable(t) && depth < 3 && t.GetConstructor(Type.EmptyTypes) != null)
-			return Activator.CreateInstance(t);
 		return null;
 	}
 }

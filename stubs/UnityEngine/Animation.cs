@@ -16,16 +16,9 @@ namespace UnityEngine
 		PlayNow = 2
 	}
 
-	public enum WrapMode
-	{
-		Default = 0,
-		Once = 1
-	}
-
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
-		public WrapMode wrapMode;
 
 		public AnimationClip()
 		{
@@ -49,7 +42,6 @@ namespace UnityEngine
 	// Time runs lazily from Time.time: a state that is enabled advances by speed per second of scaled time.
 	public class AnimationState : TrackedReference
 	{
-		internal Animation m_Animation;
 		internal AnimationClip m_Clip;
 		string m_Name;
 		bool m_Enabled;
@@ -58,20 +50,16 @@ namespace UnityEngine
 		float m_Since;
 		public float weight;
 		public int layer;
-		public WrapMode wrapMode;
 
-		internal AnimationState(Animation owner, AnimationClip clip, string name)
+		internal AnimationState(AnimationClip clip, string name)
 		{
-			m_Animation = owner;
 			m_Clip = clip;
 			m_Name = name;
 		}
 
-		internal AnimationState CopyFor(Animation owner)
+		internal AnimationState Copy()
 		{
-			AnimationState s = (AnimationState)MemberwiseClone();
-			s.m_Animation = owner;
-			return s;
+			return (AnimationState)MemberwiseClone();
 		}
 
 		public string name
@@ -84,38 +72,26 @@ namespace UnityEngine
 			get { return m_Clip.length; }
 		}
 
-		internal WrapMode Wrap
-		{
-			get
-			{
-				if (wrapMode != WrapMode.Default)
-					return wrapMode;
-				if (m_Clip.wrapMode != WrapMode.Default)
-					return m_Clip.wrapMode;
-				return m_Animation != null && m_Animation.wrapMode != WrapMode.Default ? m_Animation.wrapMode : WrapMode.Once;
-			}
-		}
-
 		float Raw
 		{
 			get { return m_Enabled ? m_Time + (Time.time - m_Since) * m_Speed : m_Time; }
 		}
 
-		// The moment (in Time.time) a state that plays once reaches its end; infinity for one that goes on.
+		// The moment (in Time.time) a state reaches its end (each plays once); infinity for one with no speed.
 		internal float EndsAt
 		{
 			get
 			{
 				if (!m_Enabled)
 					return Time.time;
-				if (Wrap != WrapMode.Once || m_Speed == 0f)
+				if (m_Speed == 0f)
 					return float.PositiveInfinity;
 				float left = m_Speed > 0f ? length - m_Time : -m_Time;
 				return m_Since + left / m_Speed;
 			}
 		}
 
-		// A state that plays once stops and rewinds at its end, as in Unity.
+		// A state stops and rewinds at its end, as one that plays once does in Unity.
 		internal void Settle()
 		{
 			if (m_Enabled && Time.time >= m_Since && Time.time >= EndsAt)
@@ -185,7 +161,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public WrapMode wrapMode;
 		// Instantiate copies the reference to this holder; the copy then takes states of its own on first use.
 		sealed class StateList
 		{
@@ -203,7 +178,7 @@ namespace UnityEngine
 				{
 					StateList own = new StateList { owner = this };
 					if (m_States != null)
-						own.list = m_States.list.ConvertAll(s => s.CopyFor(this));
+						own.list = m_States.list.ConvertAll(s => s.Copy());
 					m_States = own;
 				}
 				return m_States.list;
@@ -217,7 +192,7 @@ namespace UnityEngine
 				foreach (AnimationState s in States)
 					if (s.name == name)
 						return s;
-				AnimationState created = new AnimationState(this, new AnimationClip(name, 1f), name);
+				AnimationState created = new AnimationState(new AnimationClip(name, 1f), name);
 				States.Add(created);
 				return created;
 			}
@@ -226,7 +201,7 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			States.RemoveAll(s => s.name == newName);
-			States.Add(new AnimationState(this, clip, newName));
+			States.Add(new AnimationState(clip, newName));
 		}
 
 		public bool IsPlaying(string name)

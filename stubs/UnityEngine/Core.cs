@@ -205,7 +205,7 @@ namespace UnityEngine
 			if (c is Transform t && m_Transform != null)
 				return m_Components[0] = m_Transform = m_Transform.ReplaceBy(t);
 			if (c is MonoBehaviour)
-				PlayerLoop.InitSerialized(c, type);
+				PlayerLoop.InitSerialized(c);
 			m_Components.Add(c);
 			if (wake)
 				PlayerLoop.Wake(c);
@@ -338,7 +338,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
 		}
 
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
@@ -460,7 +459,6 @@ namespace UnityEngine
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation(value); }
 		}
 
 		public Vector3 right
@@ -681,7 +679,7 @@ namespace UnityEngine
 
 		public static float time { get { return s_InFixed ? s_FixedTime : s_Time; } }
 		public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : s_DeltaTime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static float realtimeSinceStartup { get { return s_Real; } }
 		public static int frameCount { get { return s_Frame; } }
 
@@ -1159,24 +1157,59 @@ namespace UnityEngine
 				}
 		}
 
-		// As Unity's serializer leaves them: no serialized string, array, list, curve or serializable class is null.
-		internal static void InitSerialized(object o, Type type)
+		// As Unity's serializer leaves them: no serialized string, array, list, curve or serializable class is null, in the script or in
+		// the arrays and serializable classes it holds (three deep here). The host's `given`, if any, then has its say on each field and
+		// element: given its type and value, it returns the value to keep.
+		public static void InitSerialized(object o, Func<Type, object, object> given = null)
 		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			InitSerialized(o, given, 0);
+		}
+
+		static void InitSerialized(object o, Func<Type, object, object> given, int depth)
+		{
+			for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					Type ft = f.FieldType;
-					if (f.GetValue(o) != null || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 						continue;
-					if (ft == typeof(string))
-						f.SetValue(o, "");
-					else if (ft.IsArray && ft.GetArrayRank() == 1)
-						f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
-					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) || ft == typeof(AnimationCurve))
-						f.SetValue(o, Activator.CreateInstance(ft));
-					else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.Namespace == null && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-						f.SetValue(o, Activator.CreateInstance(ft));
+					object v = f.GetValue(o), kept = Serialized(f.FieldType, v, given, depth);
+					if (!ReferenceEquals(kept, v))
+						f.SetValue(o, kept);
 				}
+		}
+
+		static object Serialized(Type type, object v, Func<Type, object, object> given, int depth)
+		{
+			if (v == null)
+				v = Blank(type);
+			if (given != null)
+				v = given(type, v);
+			if (v is Array a && a.Rank == 1 && !a.GetType().GetElementType().IsValueType)
+				for (int i = 0; i < a.Length; i++)
+				{
+					object e = a.GetValue(i), kept = Serialized(a.GetType().GetElementType(), e, given, depth);
+					if (!ReferenceEquals(kept, e))
+						a.SetValue(kept, i);
+				}
+			else if (v != null && depth < 3 && IsSerializable(v.GetType()))
+				InitSerialized(v, given, depth + 1);
+			return v;
+		}
+
+		static object Blank(Type type)
+		{
+			if (type == typeof(string))
+				return "";
+			if (type.IsArray && type.GetArrayRank() == 1)
+				return Array.CreateInstance(type.GetElementType(), 0);
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) || type == typeof(AnimationCurve) || IsSerializable(type) && type.GetConstructor(Type.EmptyTypes) != null)
+				return Activator.CreateInstance(type);
+			return null;
+		}
+
+		static bool IsSerializable(Type type)
+		{
+			return type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Namespace == null && !typeof(Object).IsAssignableFrom(type);
 		}
 
 		static object CopyValue(object v, Dictionary<Object, Object> map)

@@ -44,18 +44,13 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public Touch(int fingerId, Vector2 position, TouchPhase phase) : this()
+		public Touch(Vector2 position, TouchPhase phase) : this()
 		{
-			this.fingerId = fingerId;
 			this.position = position;
 			this.phase = phase;
-			tapCount = 1;
 		}
 
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public int tapCount { get; set; }
+		public Vector2 position { get; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -67,7 +62,6 @@ namespace UnityEngine
 		static HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
 		static Vector3 s_MousePosition;
-		static Vector3 s_LastMousePosition;
 		static List<Touch> s_Touches = new List<Touch>();
 		static Vector3 s_Acceleration;
 
@@ -97,7 +91,7 @@ namespace UnityEngine
 			s_Down.Clear();
 			s_Up.Clear();
 			s_Touches.Clear();
-			s_MousePosition = s_LastMousePosition = s_Acceleration = Vector3.zero;
+			s_MousePosition = s_Acceleration = Vector3.zero;
 		}
 
 		// Called by the player loop at the end of each frame: presses become held keys, ended touches go, the others stand still.
@@ -105,7 +99,6 @@ namespace UnityEngine
 		{
 			s_Down.Clear();
 			s_Up.Clear();
-			s_LastMousePosition = s_MousePosition;
 			List<Touch> left = new List<Touch>();
 			foreach (Touch t in s_Touches)
 			{
@@ -113,7 +106,6 @@ namespace UnityEngine
 					continue;
 				Touch still = t;
 				still.phase = TouchPhase.Stationary;
-				still.deltaPosition = Vector2.zero;
 				left.Add(still);
 			}
 			s_Touches = left;
@@ -144,22 +136,11 @@ namespace UnityEngine
 			return GetKeyUp(ButtonKey(buttonName));
 		}
 
-		// Unsmoothed: both are the raw value from the keys (or the mouse movement this frame for "Mouse X"/"Mouse Y").
+		// Unsmoothed: both are the raw value from the keys.
 		public static float GetAxis(string axisName)
 		{
-			switch (axisName)
-			{
-				case "Horizontal":
-					return Pair(KeyCode.RightArrow, KeyCode.D) - Pair(KeyCode.LeftArrow, KeyCode.A);
-				case "Vertical":
-					return Pair(KeyCode.UpArrow, KeyCode.W) - Pair(KeyCode.DownArrow, KeyCode.S);
-				case "Mouse X":
-					return (s_MousePosition.x - s_LastMousePosition.x) * 0.1f;
-				case "Mouse Y":
-					return (s_MousePosition.y - s_LastMousePosition.y) * 0.1f;
-				case "Mouse ScrollWheel":
-					return 0f;
-			}
+			if (axisName == "Horizontal")
+				return Pair(KeyCode.RightArrow, KeyCode.D) - Pair(KeyCode.LeftArrow, KeyCode.A);
 			throw new ArgumentException("Input Axis " + axisName + " is not setup.");
 		}
 
@@ -209,12 +190,12 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
-	// A landscape phone by default (1280x720 at 320 dpi); the host may set other values.
+	// A landscape phone: 1280x720 at 320 dpi.
 	public static class Screen
 	{
-		public static int width { get; set; } = 1280;
-		public static int height { get; set; } = 720;
-		public static float dpi { get; set; } = 320f;
+		public static int width { get; } = 1280;
+		public static int height { get; } = 720;
+		public static float dpi { get; } = 320f;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 }

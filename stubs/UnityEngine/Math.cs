@@ -267,10 +267,6 @@ namespace UnityEngine
 				}
 				return new Vector3(WrapDegrees(ex), WrapDegrees(ey), WrapDegrees(ez));
 			}
-			set
-			{
-				this = Euler(value);
-			}
 		}
 
 		private static float WrapDegrees(double radians)
@@ -602,10 +598,10 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public float x { get { return m_XMin; } set { m_XMin = value; } }
-		public float y { get { return m_YMin; } set { m_YMin = value; } }
-		public float width { get { return m_Width; } set { m_Width = value; } }
-		public float height { get { return m_Height; } set { m_Height = value; } }
+		public float x { get { return m_XMin; } }
+		public float y { get { return m_YMin; } }
+		public float width { get { return m_Width; } }
+		public float height { get { return m_Height; } }
 
 		public static bool operator ==(Rect lhs, Rect rhs) { return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height; }
 		public static bool operator !=(Rect lhs, Rect rhs) { return !(lhs == rhs); }
@@ -637,34 +633,13 @@ namespace UnityEngine
 			m_Extents = size * 0.5f;
 		}
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
+		public Vector3 center { get { return m_Center; } }
+		public Vector3 size { get { return m_Extents * 2f; } }
 
 		public void SetMinMax(Vector3 min, Vector3 max)
 		{
 			m_Extents = (max - min) * 0.5f;
 			m_Center = min + m_Extents;
-		}
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Bounds))
-			{
-				return false;
-			}
-			Bounds b = (Bounds)other;
-			return center.Equals(b.center) && extents.Equals(b.extents);
-		}
-
-		public override int GetHashCode()
-		{
-			return center.GetHashCode() ^ (extents.GetHashCode() << 2);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
 		}
 	}
 

@@ -19,13 +19,11 @@ namespace UnityEngine
 		public Vector3 origin
 		{
 			get { return m_Origin; }
-			set { m_Origin = value; }
 		}
 
 		public Vector3 direction
 		{
 			get { return m_Direction; }
-			set { m_Direction = value.normalized; }
 		}
 
 		public Vector3 GetPoint(float distance)
@@ -185,14 +183,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : Collider
-	{
-		internal override bool IntersectRay(Ray ray, out float t, out Vector3 normal)
-		{
-			return IntersectLocalBox(ray, Vector3.zero, Vector3.one, out t, out normal);
-		}
-	}
-
 	public class SphereCollider : Collider
 	{
 		public Vector3 center = Vector3.zero;
@@ -240,54 +230,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-		public float height = 2f;
-		public int direction = 1;
-
-		internal override void GetWorldMinMax(out Vector3 min, out Vector3 max)
-		{
-			Transform tr = transform;
-			Vector3 s = tr.lossyScale;
-			float sx = Mathf.Abs(s.x), sy = Mathf.Abs(s.y), sz = Mathf.Abs(s.z);
-			Vector3 axis;
-			float axisScale, sideScale;
-			if (direction == 0)
-			{
-				axis = Vector3.right;
-				axisScale = sx;
-				sideScale = Mathf.Max(sy, sz);
-			}
-			else if (direction == 2)
-			{
-				axis = Vector3.forward;
-				axisScale = sz;
-				sideScale = Mathf.Max(sx, sy);
-			}
-			else
-			{
-				axis = Vector3.up;
-				axisScale = sy;
-				sideScale = Mathf.Max(sx, sz);
-			}
-			float r = Mathf.Abs(radius) * sideScale;
-			float half = Mathf.Max(0f, Mathf.Abs(height) * axisScale * 0.5f - r);
-			Vector3 c = tr.TransformPoint(center);
-			Vector3 a = tr.TransformDirection(axis).normalized * half;
-			Vector3 e = new Vector3(r, r, r);
-			min = Physics.Min(c - a, c + a) - e;
-			max = Physics.Max(c - a, c + a) + e;
-		}
-	}
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity = Vector3.zero;
 		public float drag = 0f;
 		public bool useGravity = true;
-		public bool isKinematic = false;
 	}
 
 	public static class Physics
@@ -434,7 +381,7 @@ namespace UnityEngine
 			s_Current.Clear();
 		}
 
-		// One fixed step: moves the non-kinematic rigidbodies, then sends the trigger messages.
+		// One fixed step: moves the rigidbodies, then sends the trigger messages.
 		internal static void SimulateTriggers()
 		{
 			StepBodies(Time.fixedDeltaTime);
@@ -560,7 +507,7 @@ namespace UnityEngine
 			foreach (Object o in bodies)
 			{
 				Rigidbody body = (Rigidbody)o;
-				if (body == null || body.isKinematic || !body.gameObject.activeInHierarchy)
+				if (body == null || !body.gameObject.activeInHierarchy)
 				{
 					continue;
 				}

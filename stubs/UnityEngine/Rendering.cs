@@ -193,21 +193,14 @@ namespace UnityEngine
 
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
 		RGB24 = 3,
 		ARGB32 = 5
-	}
-
-	public enum TextureWrapMode
-	{
-		Clamp = 1
 	}
 
 	public class Texture : Object
 	{
 		internal int m_Width;
 		internal int m_Height;
-		public TextureWrapMode wrapMode;
 
 		public virtual int width
 		{
@@ -258,15 +251,11 @@ namespace UnityEngine
 		{
 			if (!HasAlpha)
 				c.a = 1f;
-			if (m_Format == TextureFormat.Alpha8)
-				c.r = c.g = c.b = 1f;
 			return c;
 		}
 
 		int Wrap(int v, int size)
 		{
-			if (wrapMode == TextureWrapMode.Clamp)
-				return Math.Min(Math.Max(v, 0), size - 1);
 			v %= size;
 			return v < 0 ? v + size : v;
 		}
@@ -469,7 +458,6 @@ namespace UnityEngine
 					m_Material = new Material { name = "Font Material" };
 				return m_Material;
 			}
-			set { m_Material = value; }
 		}
 	}
 

@@ -83,7 +83,6 @@ namespace UnityEngine.UI
 		{
 		}
 
-		public bool interactable = true;
 		[SerializeField]
 		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 		bool m_Pressed;
@@ -101,7 +100,7 @@ namespace UnityEngine.UI
 			if (Input.GetButtonUp("Fire1") && m_Pressed)
 			{
 				m_Pressed = false;
-				if (interactable && Over(Input.mousePosition))
+				if (Over(Input.mousePosition))
 					m_OnClick.Invoke();
 			}
 		}
