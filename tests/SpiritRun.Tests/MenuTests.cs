@@ -80,6 +80,34 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void AnApprovedStarterPackCreditsItsSoulsGemsAndCharacterAndEndsTheOffer()
+	{
+		using (new Online())
+		{
+			Game.Boot(Game.Saved(1, 100, 0), 3f);
+			Online.Wait();
+			Game.Do("tap Btn_Shop", "wait 1");
+			try
+			{
+				GoogleBillingBridge.TestApprovesPurchases = true;
+				Game.Do("tap InAppSlotStartUp(Clone)/SlideM_Btn");
+			}
+			finally
+			{
+				GoogleBillingBridge.TestApprovesPurchases = false;
+			}
+			Game.Do("wait 2");
+			Assert.Equal(7100, Game.Get<Core_SesStatControlSc>("SceneControl").Cur_Souls.GetValue());
+			Assert.Equal(7100, Souls);
+			Assert.Equal(20, Gems);
+			Assert.True(CR.CharacterData[2].Bought);
+			Assert.Equal(1, PlayerPrefs.GetInt("Char_" + CR.CharacterData[2].Name));
+			Assert.False(Game.Get<Core_InAppControlSc>("InAppControl").IsSpecialInApp());
+			Game.NoExceptions();
+		}
+	}
+
+	[Fact]
 	public void TheShopSaysOfflineOrBillingNotReady()
 	{
 		Game.Boot(Game.Saved(1, 0, 0), 3f);

@@ -1,27 +1,22 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Souls, pickups, soul shards, birds, the boost meter and the beast form, in a run of a level-16 player (its tasks
-// include shards and pickups). AutoTurn (the controller's own Inspector switch) takes the corners so the run lasts.
+// Souls, pickups, soul shards, birds, the boost meter and the beast form, in a run of a level-13 player (its tasks include
+// shards) who plays the bear. AutoTurn (the controller's own Inspector switch) takes the corners so the run lasts.
 public class PickupTests
 {
 	static Core_CharacterControllerSc CC { get { return Game.Get<Core_CharacterControllerSc>("CharacterController"); } }
 	static Core_SesStatControlSc SC { get { return Game.Get<Core_SesStatControlSc>("SceneControl"); } }
 	static Core_CoinControlSc Coins { get { return Game.Get<Core_CoinControlSc>("CoinControl"); } }
+	static ChallengeController Challenge { get { return Singleton<ChallengeController>.Instance; } }
 
-	static void Run()
+	// The run, started after these menu commands.
+	static void Run(params string[] menu)
 	{
-		string dir = Game.NewFolder();
-		Directory.CreateDirectory(dir);
-		Application.SetPaths(null, dir);
-		new IntEnc(16).SerializeStr("Player_Level");
-		foreach (string k in new[] { "KarnelSd", "InroDone", "IntroSuperDone", "Tut_1", "Tut_2", "Tut_3" })
-			PlayerPrefs.SetInt(k, 1);
-		PlayerPrefs.Save();
-		Game.Boot(dir, 3f);
+		Game.Boot(Game.Saved(13, 500, 0, "Char_BEAR_SHAMAN", "lastCharacter", "IntroSuperDone", "Tut_1", "Tut_2", "Tut_3"), 3f);
 		CC.AutoTurn = true;
+		Game.Do(menu);
 		Game.Do("tap StartBtn", "wait 2");
 	}
 
@@ -39,15 +34,29 @@ public class PickupTests
 		return c;
 	}
 
-	// What ProcessTile does with a prepared pickup, on the runner's way instead of a tile's spawn point.
-	static void Pick(int mod)
+	// What PlacePickUp does, with this kind, whenever no pickup is out (the gem's spawn has a chance): ProcessTile lays it on
+	// the next tile with a pickup spawn. Runs until the runner has taken one (a pickup on a way not taken is missed); returns
+	// the meter just before.
+	static float Pick(int mod)
 	{
-		Core_PickUpMasterSc pm = Coins.PickUpM;
-		Assert.True(pm.PrepereSpawn(mod));
-		pm.transform.position = Ahead(0f, 0f);
-		pm.gameObject.SetActive(true);
-		Game.Do("wait 0.4");
-		Assert.False(pm.gameObject.activeSelf);
+		int taken = Challenge.challengeData.collectPickUps;
+		float meter = CC.Boost;
+		for (int i = 0; i < 3000 && Challenge.challengeData.collectPickUps == taken; i++)
+		{
+			if (!Coins.PickUpPending && !Coins.PickUpM.gameObject.activeSelf)
+				Coins.PickUpPending = Coins.PickUpM.PrepereSpawn(mod);
+			meter = CC.Boost;
+			Game.Do("wait 0.01");
+		}
+		return meter;
+	}
+
+	// Runs until the run's own coins have filled the meter.
+	static void Full()
+	{
+		for (int i = 0; i < 400 && CC.Boost != 100f; i++)
+			Game.Do("wait 0.1");
+		Assert.Equal(100f, CC.Boost);
 	}
 
 	// Runs until the beast form's time is out.
@@ -69,12 +78,9 @@ public class PickupTests
 		Run();
 		Game.Get<BirdPoolSc>("BirdPool").PendingBirds = 2;
 		Core_CoinSc inLine = Coin(3, 0f);
+		// (The second coin is out of the runner's reach.)
 		Coin(2, 0.3f);
-		// (The second coin is out of the runner's reach.) A shard, where ProcessTile puts one while the shards task is open.
-		Assert.True(Coins.GetSoulShardsMod());
-		Coins.FetchShard().transform.position = Ahead(0f, 0.05f);
 		Game.Do("wait 1");
-		Assert.Equal(1f, Singleton<ChallengeController>.Instance.challenge.tasks.First(t => t.type == MainTask.Type.TASK_SHARDS).counter);
 		Assert.Equal(3, SC.Souls.GetValue());
 		Assert.Equal(CC.SoulToBoostRate, CC.Boost);
 		Assert.False(inLine.gameObject.activeSelf);
@@ -89,9 +95,10 @@ public class PickupTests
 		Assert.Equal(1, SC.MagnetSouls);
 		Assert.True(GameObject.Find("FXContainer/Fx_Magnet/Fx_Magnet_Spiral") != null);
 
-		// The run's own coins, laid on the tiles' rails, keep counting (the meter takes one point a coin, up to 100); a bird
-		// flies off when reached.
+		// The run's own coins, laid on the tiles' rails, keep counting (the meter takes one point a coin, up to 100); while the
+		// shards task is open the tiles lay shards too; a bird flies off when reached.
 		Game.Do("wait 20");
+		Assert.True(Challenge.challenge.tasks.First(t => t.type == MainTask.Type.TASK_SHARDS).counter > 0f);
 		int souls = SC.Souls.GetValue();
 		Assert.True(souls > 20);
 		Assert.Equal(Mathf.Min(100f, (souls - 3) * CC.SoulToBoostRate), CC.Boost);
@@ -108,28 +115,19 @@ public class PickupTests
 		Core_BoostDataSc bd = Game.Get<Core_BoostDataSc>("BoostData");
 		Pick(0);
 		Assert.InRange(CC.Boost_Magnet, bd.GetPickUpPower(0) - 0.5f, bd.GetPickUpPower(0));
+		Assert.True(On("Gui_MagnetIcon") && On("Fx_Spiral"));
 		Pick(1);
 		Assert.InRange(CC.Boost_Shield, bd.GetPickUpPower(1) - 0.5f, bd.GetPickUpPower(1));
+		Assert.True(On("Gui_ShieldIcon"));
+		Assert.NotNull(GameObject.Find("FXContainer/Fx_Shield/Shield"));
 		Pick(2);
 		Assert.InRange(CC.Boost_InviRun, bd.GetPickUpPower(2) - 0.5f, bd.GetPickUpPower(2));
-		float meter = CC.Boost;
-		Pick(3);
-		Assert.Equal(meter + bd.GetPickUpPower(3), CC.Boost);
-		Assert.True(On("Fx_Spiral"));
-		Assert.True(On("Gui_MagnetIcon"));
-		Assert.True(On("Gui_ShieldIcon"));
 		Assert.True(On("Gui_RunIcon"));
-		Assert.NotNull(GameObject.Find("FXContainer/Fx_Shield/Shield"));
 		Assert.NotNull(GameObject.Find("FXContainer/Fx_SuperRun/Trail_1"));
-
-		// The gem, the way PlacePickUp does it (its spawn has a chance): pending until a tile with a pickup spawn comes.
-		for (int i = 0; i < 50 && !Coins.PickUpM.PrepereSpawn(4); i++)
-			;
-		Coins.PickUpPending = true;
-		for (int i = 0; i < 120 && (Coins.PickUpPending || Coins.PickUpM.gameObject.activeSelf); i++)
-			Game.Do("wait 0.25");
+		Assert.Equal(Pick(3) + bd.GetPickUpPower(3), CC.Boost);
+		Pick(4);
 		Assert.Equal(1, SC.Cur_Gems.GetValue());
-		Assert.Equal(5, Singleton<ChallengeController>.Instance.challengeData.collectPickUps);
+		Assert.Equal(5, Challenge.challengeData.collectPickUps);
 
 		Game.Do("wait 14");
 		Assert.True(CC.Boost_Magnet == 0f && CC.Boost_Shield == 0f && CC.Boost_InviRun == 0f);
@@ -142,18 +140,15 @@ public class PickupTests
 	[Fact]
 	public void AFullMeterShowsTheMorphButtonWhoseBeastFormRunsItsPowersUntilItsTimeEnds()
 	{
-		Run();
+		// The bear's own power, the shield, and the soul bonus in its first boost slot.
+		Run("tap BoostBtn_1", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn", "wait 1");
 		Core_CharacterSubSc cs = Game.Get<Core_CharacterSubSc>("CharacterSubController");
-		// The powers the character and the menu's boost slots give (here set on the run's controller directly).
-		CC.ActiveBoostPowers = new[] { BoostPower.SoulBonus, BoostPower.ScoreBonus, BoostPower.ShieldBoost, BoostPower.MagnetBoost };
-		Pick(3);
-		Pick(3);
-		Assert.Equal(100f, CC.Boost);
+		Full();
 		Game.Do("wait 0.5");
 		Assert.True(On("MorphBtn"));
 		Game.Do("tap MorphBtn", "wait 1");
 		Assert.InRange(CC.ActiveBoostTime, 8f, 10f);
-		Assert.True(CC.Boost_SoulBonus > 0 && CC.Boost_ScoreBonus > 0 && CC.Boost_Shield > 8f && CC.Boost_Magnet > 8f);
+		Assert.True(CC.Boost_SoulBonus > 0 && CC.Boost_Shield > 8f);
 		Assert.True(cs.MorfMesh.gameObject.activeSelf && !cs.CharacterMesh.gameObject.activeSelf);
 		Assert.False(On("MorphBtn"));
 		Assert.NotNull(GameObject.Find("FXContainer/Fx_SoulBoost/SoulCaster_0/CoinsBuff"));
@@ -162,13 +157,10 @@ public class PickupTests
 		Game.Do("wait 1.2");
 		Assert.True(cs.CharacterMesh.gameObject.activeSelf && !cs.MorfMesh.gameObject.activeSelf);
 
-		// Keyboard mode's C: super run, recharge and the speed drop with the camera's slow motion.
+		// Keyboard mode's C: super run, recharge and the speed drop with the camera's slow motion. (These powers are set by hand:
+		// the Player's tap reaches only the first of the boost list's slots, all named alike.)
 		CC.ActiveBoostPowers = new[] { BoostPower.InviRunBoost, BoostPower.BoostRecharge, BoostPower.SpeedDrop, BoostPower.None };
-		Pick(3);
-		Pick(3);
-		Coin(1, 0f);
-		Game.Do("wait 0.6");
-		Assert.Equal(100f, CC.Boost);
+		Full();
 		Game.Do("key C");
 		Assert.True(CC.Boost_InviRun > 9f && CC.Boost_BoostRecharge == 25 && GameInfo.TimeSlowMo > 0f);
 		Ends();

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,30 +9,10 @@ public class RunTests
 	static Core_SesStatControlSc SSC => Game.Get<Core_SesStatControlSc>("SceneControl");
 	static int Souls => IntEnc.DeSerializeFromStr("Player_Souls", 0).GetValue();
 
-	// A player past the tutorial and the intro, with these souls and totals, stored as the game stores them.
-	static string Player(int level, int souls, int score = 0, int distance = 0)
-	{
-		string f = Game.NewFolder();
-		Directory.CreateDirectory(f);
-		Application.SetPaths(null, f);
-		PlayerPrefs.SetInt("InroDone", 1);
-		PlayerPrefs.SetInt("KarnelSd", 1);
-		PlayerPrefs.SetInt("Global Score", score);
-		PlayerPrefs.SetInt("Global Distance", distance);
-		new IntEnc(level).SerializeStr("Player_Level");
-		new IntEnc(souls).SerializeStr("Player_Souls");
-		PlayerPrefs.Save();
-		return f;
-	}
-
 	// The bear (its own power a shield, so the first boost slot may take the soul bonus at 500 souls) at level 5.
 	static string Bear(int souls)
 	{
-		string f = Player(5, souls);
-		PlayerPrefs.SetInt("Char_BEAR_SHAMAN", 1);
-		PlayerPrefs.SetInt("lastCharacter", 1);
-		PlayerPrefs.Save();
-		return f;
+		return Game.Saved(5, souls, 0, "Char_BEAR_SHAMAN", "lastCharacter");
 	}
 
 	// Runs on until the runner is near enough the generated corner to turn.
@@ -75,7 +54,7 @@ public class RunTests
 	[Fact]
 	public void TheGeneratorLaysACornerWithItsBranchesATurnTakesOneAndATurnWithNoCornerSlips()
 	{
-		Game.Boot(Player(2, 0), 3f);
+		Game.Boot(Game.Saved(2), 3f);
 		Game.Do("tap StartBtn", "wait 3", "key W", "hold D 0.5");
 		Assert.Equal(1, SSC.Jumps);
 		Assert.True(CC.transform.InverseTransformPoint(Game.Get<Transform>("CharacterSubController").position).z < -0.02f);
@@ -118,13 +97,14 @@ public class RunTests
 		Assert.True(CC.SlipStatus);
 		Assert.False(CC.Dead);
 
-		// A swipe up jumps; the runner heads the taken way, whose tiles now make the main path; the way not taken is back in the pool.
+		// The taken way's tiles now make the main path; a swipe up jumps; the runner heads the taken way; the way not taken is
+		// back in the pool.
+		Assert.Equal(1, branch[taken].Branch);
+		Assert.Contains(branch[taken], GameInfo.RunPath_Main);
 		Game.Get<Core_ControlsSc>("GameControls").ActiveInput = ControlInput.Tablet;
 		Game.Do("swipe up", "wait 0.3");
 		Assert.Equal(2, SSC.Jumps);
 		Assert.InRange(Mathf.Abs(Mathf.DeltaAngle(CC.transform.eulerAngles.y, taken == 2 ? 90f : -90f)), 0f, 10f);
-		Assert.Equal(1, branch[taken].Branch);
-		Assert.Contains(branch[taken], GameInfo.RunPath_Main);
 		if (type == 3)
 			Assert.DoesNotContain(GameInfo.Pool.InfoPool, t => t.TileActive && (t.transform.position - untaken).magnitude < 0.01f);
 		Game.NoExceptions();
@@ -133,7 +113,10 @@ public class RunTests
 	[Fact]
 	public void ADeathAtTheEndOfTheRailsSavesTheSessionStatsAndTheNextStartReadsThemBack()
 	{
-		string prefs = Player(2, 100, 1000, 200);
+		string prefs = Game.Saved(2, 100);
+		PlayerPrefs.SetInt("Global Score", 1000);
+		PlayerPrefs.SetInt("Global Distance", 200);
+		PlayerPrefs.Save();
 		Game.Boot(prefs, 3f);
 		Game.Do("tap StartBtn", "wait 5");
 		Assert.True(SSC.Distance.GetValue() > 10f);

@@ -85,7 +85,7 @@ public class ServicesTests
 		Game.Do("tap Btn_FreeSouls", "wait 5");
 		Assert.Equal(500, SSC.Cur_Souls.GetValue());
 		Assert.Contains("PopUpMesh_RecivedGiftSoul(Clone)/Pop_Text2: 500 Souls", Game.Screen());
-		Assert.Single(Game.Log.Split('\n'), l => l.Contains("watched to the end"));
+		Assert.Equal(500, IntEnc.DeSerializeFromStr("Player_Souls", 0).GetValue());
 		Game.Do("tap Pop_Btn", "wait 1", "tap RateBtn", "wait 1", "tap Btn_1", "wait 1");
 		Assert.Contains("OpenURL: market://details?id=com.EllebexGames.SpiritRun", Game.Log);
 		// The kids promotion: the store page; on its second showing (the reward variant) also 2 gems.
