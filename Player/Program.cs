@@ -58,7 +58,7 @@ public static class Program
 			f.SetValue(null, f.FieldType.IsValueType || f.FieldType.IsGenericType ? Activator.CreateInstance(f.FieldType) : null);
 		GameInfo.LookatHelper = new GameObject().transform;
 		Directory.CreateDirectory(prefsFolder);
-		Application.SetPaths(null, prefsFolder);
+		Application.SetPaths(prefsFolder);
 		PlayerLoop.BeginScene();
 		SceneBuilder.Build();
 		PlayerLoop.EndScene();

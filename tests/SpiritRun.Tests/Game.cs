@@ -41,7 +41,7 @@ public static class Game
 	{
 		string prefs = NewFolder();
 		Directory.CreateDirectory(prefs);
-		Application.SetPaths(null, prefs);
+		Application.SetPaths(prefs);
 		PlayerPrefs.SetInt("InroDone", 1);
 		PlayerPrefs.SetInt("KarnelSd", 1);
 		foreach (string f in flags)

@@ -14,7 +14,7 @@ public class PickupTests
 	// The run, started after these menu commands.
 	static void Run(params string[] menu)
 	{
-		Game.Boot(Game.Saved(13, 500, 0, "Char_BEAR_SHAMAN", "lastCharacter", "IntroSuperDone", "Tut_1", "Tut_2", "Tut_3"), 3f);
+		Game.Boot(Game.Saved(13, 3500, 0, "Char_BEAR_SHAMAN", "lastCharacter", "IntroSuperDone", "Tut_1", "Tut_2", "Tut_3"), 3f);
 		CC.AutoTurn = true;
 		Game.Do(menu);
 		Game.Do("tap StartBtn", "wait 2");
@@ -157,14 +157,16 @@ public class PickupTests
 		Game.Do("wait 1.2");
 		Assert.True(cs.CharacterMesh.gameObject.activeSelf && !cs.MorfMesh.gameObject.activeSelf);
 
-		// Keyboard mode's C: super run, recharge and the speed drop with the camera's slow motion. (These powers are set by hand:
-		// the Player's tap reaches only the first of the boost list's slots, all named alike.)
-		CC.ActiveBoostPowers = new[] { BoostPower.InviRunBoost, BoostPower.BoostRecharge, BoostPower.SpeedDrop, BoostPower.None };
+		// Keyboard mode's C, in a run with recharge and the speed drop (the list's 6th and 7th rows) in the bear's two slots: the
+		// shield, recharge and the speed drop with the camera's slow motion.
+		Run("tap BoostBtn_1", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn#6", "wait 1", "tap BoostBtn_2", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn#7", "wait 1");
+		Assert.Equal(new[] { BoostPower.ShieldBoost, BoostPower.BoostRecharge, BoostPower.SpeedDrop }, CC.ActiveBoostPowers.Take(3));
 		Full();
 		Game.Do("key C");
-		Assert.True(CC.Boost_InviRun > 9f && CC.Boost_BoostRecharge == 25 && GameInfo.TimeSlowMo > 0f);
+		Assert.True(CC.Boost_Shield > 9f && CC.Boost_BoostRecharge == 25 && GameInfo.TimeSlowMo > 0f);
+		// The recharge leaves a quarter of the meter (and the coins met since the end add theirs).
 		Ends();
-		Assert.Equal(25f, CC.Boost);
+		Assert.InRange(CC.Boost, 25f, 30f);
 		Game.NoExceptions();
 	}
 }

@@ -9,7 +9,7 @@ public class StoredValuesTests
 		Game.Boot(null, 2f);
 		new IntEnc(1234).SerializeStr("Player_Souls");
 		PlayerPrefs.Save();
-		Application.SetPaths(null, Game.Prefs);
+		Application.SetPaths(Game.Prefs);
 		Assert.Equal(1234, IntEnc.DeSerializeFromStr("Player_Souls", 0).GetValue());
 
 		Game.Boot(Game.Prefs, 2f);
