@@ -233,7 +233,7 @@ public class Core_CharacterSubSc : MonoBehaviour
             FxMat.renderQueue = 3002;
             if (CR.ActiveChar == 4)
             {
-                int FxScale2 = (int)FxScale;
+                float FxScale2 = FxScale;
                 MorfFx.localScale = new Vector3((float)FxScale2, (float)FxScale2, (float)FxScale2);
             }
             float morphAnimation = 0f;
@@ -247,7 +247,7 @@ public class Core_CharacterSubSc : MonoBehaviour
                 float fxAnim = MorphFxAnim.Evaluate(morphAnimation);
                 FxMat.SetFloat("_Blend", fxAnim);
                 fxAnim = fxAnim * 0.5f + 0.5f;
-                MorfFx.localScale = new Vector3(fxAnim, fxAnim, fxAnim);
+                MorfFx.localScale = new Vector3(fxAnim, fxAnim, fxAnim) * (CR.ActiveChar == 4 ? FxScale : 1f);
                 float y = FxMesh.localEulerAngles.y + Time.deltaTime * 150f;
                 Vector3 localEulerAngles = FxMesh.localEulerAngles;
                 localEulerAngles.y = y;
@@ -459,8 +459,8 @@ public class Core_CharacterSubSc : MonoBehaviour
         changeAnim = 0.0f;
         while ((double)changeAnim < 1.0)
         {
-            CharacterMat.SetFloat("_VertexPush", Mathf.Lerp(0.003f, 0.001f, changeAnim));
-            CharacterMat.SetFloat("_Blend", Mathf.Lerp(0.6f, 0.0f, changeAnim));
+            CharacterMat.SetFloat("_VertexPush", Mathf.Lerp(0.003f * CR.CharacterData[CR.ActiveChar].FxScale, 0.001f, changeAnim));
+            CharacterMat.SetFloat("_Blend", Mathf.Lerp(1f, 0.0f, changeAnim));
             changeAnim += Time.deltaTime;
             yield return (object)null;
         }

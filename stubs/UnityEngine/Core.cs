@@ -1048,7 +1048,13 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go == null)
 			{
-				Component c = (Component)obj;
+				Component c = obj as Component;
+				if (c == null)
+				{
+					// An asset (a texture, a material...): it is gone.
+					obj.m_Destroyed = true;
+					return;
+				}
 				if (c is MonoBehaviour mb)
 				{
 					Disable(mb);

@@ -37,6 +37,13 @@ public class MenuTests
 		Assert.True(CR.CharacterData[1].Bought);
 		Assert.DoesNotContain("LockPrice", Game.Screen());
 		Game.NoExceptions();
+		// A character with no beast form's model loads without one (the effects say they have no rig for it), and can't morph.
+		CR.CharacterData[2].MorfMesh = "";
+		Game.Do("tap Btn_CharNext", "wait 2");
+		Assert.NotNull(GameObject.Find("CharacterPivot/Char_TIGER_MONK"));
+		Assert.False(Game.Get<Core_CharacterControllerSc>("CharacterController").CanMorf);
+		Assert.Contains("ERROR: FxContainer: Morf Transfrm is Null.", Game.Log);
+		Assert.DoesNotContain("EXCEPTION", Game.Log);
 	}
 
 	[Fact]

@@ -157,16 +157,21 @@ public class PickupTests
 		Game.Do("wait 1.2");
 		Assert.True(cs.CharacterMesh.gameObject.activeSelf && !cs.MorfMesh.gameObject.activeSelf);
 
-		// Keyboard mode's C, in a run with recharge and the speed drop (the list's 6th and 7th rows) in the bear's two slots: the
-		// shield, recharge and the speed drop with the camera's slow motion.
+		// Keyboard mode's C, in a run with recharge and the speed drop (the list's 6th and 7th rows) in the bear's two slots, during
+		// a super run: the shield, recharge and the speed drop with the camera's slow motion.
 		Run("tap BoostBtn_1", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn#6", "wait 1", "tap BoostBtn_2", "wait 1", "tap BoostSlot(Clone)/SlideM_Btn#7", "wait 1");
 		Assert.Equal(new[] { BoostPower.ShieldBoost, BoostPower.BoostRecharge, BoostPower.SpeedDrop }, CC.ActiveBoostPowers.Take(3));
 		Full();
+		float speed = CC.RunSpeed;
+		Pick(2);
 		Game.Do("key C");
 		Assert.True(CC.Boost_Shield > 9f && CC.Boost_BoostRecharge == 25 && GameInfo.TimeSlowMo > 0f);
-		// The recharge leaves a quarter of the meter (and the coins met since the end add theirs).
+		// The recharge leaves a quarter of the meter (and the coins met since the end add theirs); the super run ends at the
+		// dropped speed.
 		Ends();
 		Assert.InRange(CC.Boost, 25f, 30f);
+		Assert.Equal(0f, CC.Boost_InviRun);
+		Assert.True(CC.RunSpeed < speed);
 		Game.NoExceptions();
 	}
 }

@@ -89,8 +89,14 @@ public class ServicesTests
 		Game.Do("tap Pop_Btn", "wait 1", "tap RateBtn", "wait 1", "tap Btn_1", "wait 1");
 		Assert.Contains("OpenURL: market://details?id=com.EllebexGames.SpiritRun", Game.Log);
 		// The kids promotion: closed at its first showing; the second (the reward variant) opens the store page and pays 2 gems,
-		// once: the player has been to the game, so the third showing is the free variant.
-		Game.Do("tap KidsPromoBtn", "wait 1", "tap KidsCloseBtn", "wait 1", "tap KidsPromoBtn", "wait 1", "tap KidsOpenGameBtn", "wait 2", "tap Pop_Btn", "wait 1");
+		// once: the player has been to the game, so the third showing is the free variant. Its gems' popup, due while a gift's
+		// popup is open, comes after it with its own text.
+		Game.Do("tap KidsPromoBtn", "wait 1", "tap KidsCloseBtn", "wait 1", "tap KidsPromoBtn", "wait 1", "tap KidsOpenGameBtn", "wait 0.1");
+		Game.Do("send InAppControl inBroadcast_ReciveGift_Souls 300", "wait 1");
+		Assert.Contains("PopUpMesh_RecivedGiftSoul(Clone)/Pop_Text2: 300 Souls", Game.Screen());
+		Game.Do("tap Pop_Btn", "wait 1");
+		Assert.Contains("PopUpMesh_RecivedGiftGem(Clone)/Pop_Text2: 2 Gems", Game.Screen());
+		Game.Do("tap Pop_Btn", "wait 1");
 		Game.Do("tap KidsPromoBtn", "wait 1", "tap KidsOpenGameBtn", "wait 2");
 		Assert.Equal(2, Game.Log.Split("OpenURL: https://play.google.com/store/apps/details?id=com.torritix.creatureseekers").Length - 1);
 		Assert.Equal(2, SSC.Cur_Gems.GetValue());

@@ -20,4 +20,17 @@ public class StoredValuesTests
 		Game.Boot(Game.Prefs, 2f);
 		Assert.Contains("SoulsText: 0", Game.Screen());
 	}
+
+	[Fact]
+	public void ASumKeepsItsGrowThresholdAndANullValueComparesAsNull()
+	{
+		// A grow past the threshold reads as tampering (0), on the sum of a sum too.
+		Assert.Equal(0, (new IntEnc(10, 5) + (IntEnc)3 + (IntEnc)100).GetValue());
+		Assert.Equal(0f, (new FloatEnc(10f, 5f) + (FloatEnc)3f + (FloatEnc)100f).GetValue());
+		IntEnc none = null;
+		Assert.True(none == null);
+		Assert.False(none != null);
+		Assert.False(new IntEnc(0) == null);
+		Assert.True((FloatEnc)null == null);
+	}
 }

@@ -95,6 +95,7 @@ public virtual void BtnUpdate ()
 			if ((Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded))
 			{
 				MakeCloseCurrentWindow();
+				Singleton<CommercialController>.Instance.ShowRewardedVideoAdvertisement(new System.Action<bool>(SSC.FreePopUpVireoCallBack));
 			}
 		}
 	}

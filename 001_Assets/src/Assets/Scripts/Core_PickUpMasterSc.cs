@@ -80,7 +80,7 @@ public class Core_PickUpMasterSc : MonoBehaviour {
 		transform.position = vector;
 		i = 0;
 		transform.DetachChildren ();
-		for (i = 1; i < PickPrefabRef.Length; i++)
+		for (i = 0; i < PickPrefabRef.Length; i++)
 		{
 			MiniPool [i].SetActive (false);
 		}
@@ -128,7 +128,7 @@ public class Core_PickUpMasterSc : MonoBehaviour {
 		{
 			Mod = _mod;
 			int i;
-			for (i = 1; i < PickPrefabRef.Length; i++)
+			for (i = 0; i < PickPrefabRef.Length; i++)
 			{
 				MiniPool [i].SetActive (false);
 			}

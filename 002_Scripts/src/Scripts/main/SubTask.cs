@@ -52,6 +52,11 @@ public class SubTask {
 		value = 0;
 	}
 
+	public SubTask Copy()
+	{
+		return (SubTask)MemberwiseClone();
+	}
+
 	public  virtual string GetMessage()
 	{
 		return message;

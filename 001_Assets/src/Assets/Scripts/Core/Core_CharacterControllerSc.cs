@@ -373,7 +373,7 @@ public class Core_CharacterControllerSc
 			RunSpeed -= AddValue * SpeedSlowmoDecrease.Evaluate(RunSpeed);
 		}
 		StartCoroutine(((Core_CameraSc)GameInfo.MainCamera.GetComponent(typeof(Core_CameraSc))).SlowMoFx());
-		Boost_OriginSpeed = RunSpeed;
+		if ( !(Boost_InviRun > 0f) ) Boost_OriginSpeed = RunSpeed;
 		if ( !(RunSpeed >= StartRunSpeed) )
 		{
 			RunSpeed = StartRunSpeed;

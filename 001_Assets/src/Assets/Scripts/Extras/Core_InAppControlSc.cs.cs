@@ -151,7 +151,7 @@ public class Core_InAppControlSc : MonoBehaviour {
 		var c = 0;
 		var s = CR.CharacterData.Length;
 		while(c<s){
-			if(CR.CharacterData[c].InAppRefrence.Length>2){
+			if(CR.CharacterData[c].AndroidInAppRefrence.Length>2){
 				isr.Add(CR.CharacterData[c].AndroidInAppRefrence);
 			}
 			c++;

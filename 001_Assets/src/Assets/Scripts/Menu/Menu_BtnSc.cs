@@ -54,6 +54,8 @@ public class Menu_BtnSc : UnityEngine.MonoBehaviour
                         Sound.PlayBtnClick();
                     }
                 }
+                else
+                    this.Pressed = false;
         if (this.ActiveByQuitBtn)
             if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
             {

@@ -216,7 +216,7 @@ public class Menu_LevelIndiSc : MonoBehaviour
 				var pickUp= (LevelRewardPickUp) reward;
 				var pickUpData= BD.GetPickUpData(pickUp.PickupType);
 				r2.TextureS = pickUpData.GetTexture();
-				r2.Description = pickUpData.LevelDiscr[pickUpData.CurrentLevel + 1];
+				r2.Description = pickUpData.LevelDiscr[Mathf.Clamp(pickUpData.CurrentLevel + 1, 0, pickUpData.LevelDiscr.Length - 1)];
 				r2.Level = pickUpData.GetLevel();
 				TexturesAndText.Add(r2);
 			}
@@ -234,7 +234,7 @@ public class Menu_LevelIndiSc : MonoBehaviour
 				var r4= new RevardTicket();
 				var csvData= BD.GetCoinLevelData();
 				r4.TextureS = csvData.GetTexture();
-				r4.Description = csvData.LevelDiscr[csvData.CurrentLevel + 1];
+				r4.Description = csvData.LevelDiscr[Mathf.Clamp(csvData.CurrentLevel + 1, 0, csvData.LevelDiscr.Length - 1)];
 				r4.Level = csvData.GetLevel();
 				TexturesAndText.Add(r4);
 			}

@@ -121,6 +121,7 @@ public class TempPauseBtn : MonoBehaviour {
 			if(!clickSwitch)
 			if(!CC.Dead)
 			{
+				menuBtn.Active = false;
 				skipPopUp.SetActive(false);
 				GameInfo.BtnBlock = true;
 				ConfPop.SetActive(true);

@@ -76,7 +76,7 @@ public class CameraPivotSc : UnityEngine.MonoBehaviour
 	
 	public virtual void  FastShift()
 	{
-		float CamAng = ((UnityEngine.Quaternion) this.transform.rotation).y;
+		float CamAng = this.CC.eulerAngles.y;
 		UnityEngine.Vector3 CameraZ = this.transform.eulerAngles;
 		float tempZ;
 		CameraZ.y = tempZ = CamAng;

@@ -125,6 +125,7 @@ public class Core_CameraSc : UnityEngine.MonoBehaviour
 			}
 			this.camera.fieldOfView = this.FovAnim.Evaluate(sloMAnim);
 			GameInfo.TimeSlowMo = this.SloTimeAnim.Evaluate(sloMAnim);
+			this.slowMoCamerarot = this.SloRotAnim.Evaluate(sloMAnim);
 			yield return null;
 		}
 		GameInfo.TimeSlowMo = 0;

@@ -319,7 +319,7 @@ public class Core_CoinControlSc : MonoBehaviour
 		{
 			Transform transform = (Transform)UnityEngine.Object.Instantiate(this.ShardPref);
 			transform.parent = this.transform;
-			transform.name = transform.name;
+			transform.name = this.ShardPref.name;
 			result = transform.gameObject;
 		}
 		return result;
@@ -665,7 +665,7 @@ public class Core_CoinControlSc : MonoBehaviour
 		}
 		else
 		{
-			if (this.LastCoinR)
+			if (Dir != 1 && this.LastCoinR)
 			{
 				this.LastCoin = this.LastCoinR;
 			}

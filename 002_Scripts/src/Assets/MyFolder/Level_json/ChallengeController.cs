@@ -341,6 +341,7 @@ public class ChallengeController : Singleton<ChallengeController>
         }
         if (y.subTask != null)
         {
+            y.subTask = y.subTask.Copy();
             y.subTask.MakeRandomValue(diff);
         }
         prevTasks.Add(new PrevTaskInfo(y.type, (y.subTask == null) ? SubTask.Type.TYPE_SUB_INVALID : y.subTask.type, y.isPerSession));
@@ -584,7 +585,7 @@ public class ChallengeController : Singleton<ChallengeController>
                 int int4 = SPlayerPrefs.GetInt("ri_subID" + j, 0);
                 if (int4 >= 0)
                 {
-                    SubTask subTask = subTasks[int4];
+                    SubTask subTask = subTasks[int4].Copy();
                     subTask.value = SPlayerPrefs.GetInt("ri_subValue" + j, 0);
                     mainTask.subTask = subTask;
                 }

@@ -262,6 +262,7 @@ public class DataSender : MonoBehaviour {
                 }
             }
             screenShot.Apply();
+            Destroy(twatermark);
         }
 		return screenShot;
 	}

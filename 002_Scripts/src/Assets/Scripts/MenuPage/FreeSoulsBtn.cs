@@ -18,6 +18,6 @@ public class FreeSoulsBtn : MonoBehaviour {
         float newX = statusUP ? 0.0978f : -0.116f;
 
         float newX1 = Mathf.Lerp(gameObject.transform.localPosition.x, newX, Time.deltaTime * 2.0f);
-        gameObject.transform.localPosition = new Vector3(newX, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
+        gameObject.transform.localPosition = new Vector3(newX1, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
     }
 }

@@ -92,7 +92,7 @@ public class LocalizationController : Singleton<LocalizationController>
 			try{
 				if(item.Length < 3)
 					continue;
-				if(item.Length >=2 && item[0] == '/' && item[0]=='/')	
+				if(item.Length >=2 && item[0] == '/' && item[1]=='/')	
 					continue;
 				string[] param = new string[2];
                 string paramLine = item.Replace(" = ", "=");

@@ -184,7 +184,7 @@ public class FloatEnc
 			val=0;
 			Debug.LogError("variable was infected");
 		}
-		var r = new FloatEnc(val);
+		var r = new FloatEnc(val, v.growTreshold);
 		
 		return r;
 	}
@@ -193,9 +193,9 @@ public class FloatEnc
 	{
 		var val = v.decode(v.value);
 		val = val + 1;
-		v.insurance(val);
+		var r = new FloatEnc(val, v.growTreshold);
 		
-		return v;
+		return r;
 	}
 	
 	public static FloatEnc operator - (FloatEnc v, FloatEnc v2)
@@ -211,9 +211,9 @@ public class FloatEnc
 	{
 		var val = v.decode(v.value);
 		val = val - 1;
-		v.insurance(val);
+		var r = new FloatEnc(val, v.growTreshold);
 		
-		return v;
+		return r;
 	}
 	
 	public static bool operator > (FloatEnc v, float c)
@@ -260,12 +260,13 @@ public class FloatEnc
 	
 	public static bool operator == (FloatEnc v, FloatEnc v2)
 	{
+		if ((object)v == null || (object)v2 == null) return (object)v == (object)v2;
 		return v.GetValue() == v2.GetValue();
 	}
 	
 	public static bool operator != (FloatEnc v, FloatEnc v2)
 	{
-		return !(v.GetValue() == v2.GetValue());
+		return !(v == v2);
 	}
 	#endregion
 }

@@ -187,7 +187,7 @@ public class IntEnc
 			Debug.LogError("variable was infected");
 		}
 
-		var r = new IntEnc(val);
+		var r = new IntEnc(val, v.growTreshold);
 		
 		return r;
 	}
@@ -196,9 +196,9 @@ public class IntEnc
 	{
 		var val = v.decode(v.value);
 		val = val + 1;
-		v.insurance(val);
+		var r = new IntEnc(val, v.growTreshold);
 		
-		return v;
+		return r;
 	}
 	
 	public static IntEnc operator - (IntEnc v, IntEnc v2)
@@ -214,9 +214,9 @@ public class IntEnc
 	{
 		var val = v.decode(v.value);
 		val = val - 1;
-		v.insurance(val);
+		var r = new IntEnc(val, v.growTreshold);
 		
-		return v;
+		return r;
 	}
 
 	public static bool operator > (IntEnc v, int c)
@@ -263,13 +263,14 @@ public class IntEnc
 
 	public static bool operator == (IntEnc v, IntEnc v2)
 	{
+		if ((object)v == null || (object)v2 == null) return (object)v == (object)v2;
 		return v.GetValue() == v2.GetValue();
 	}
 
 
 	public static bool operator != (IntEnc v, IntEnc v2)
 	{
-		return !(v.GetValue() == v2.GetValue());
+		return !(v == v2);
 	}
 	#endregion
 }

@@ -83,7 +83,7 @@ Loader.transform.name = "Loaded Character Data";
         CharSubControler.CharacterMat = ((Transform)e.GetChild(0).FindChild("Renderer")).GetComponent<Renderer>().material;
         CharSubControler.CharacterRen = e.GetChild(0).FindChild("Renderer").renderer;
         string r = RuntimeServices.op_Addition("Characters/", CharacterData[CharNo].MorfMesh);
-        if (Extensions.get_length(r) > 0)
+        if (Extensions.get_length(CharacterData[CharNo].MorfMesh) > 0)
         {
             Transform t = (Transform)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(RuntimeServices.op_Addition("Characters/", CharacterData[CharNo].MorfMesh), typeof(Transform)), transform.position, transform.rotation);
             t.name = r;

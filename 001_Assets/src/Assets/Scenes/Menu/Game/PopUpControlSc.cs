@@ -48,6 +48,8 @@ public class PopUpControlSc : MonoBehaviour
 
 	public string d_text;
 
+	private List<string[]> d_calls = new List<string[]>();
+
 	private bool ClosePopUpLock;
 
 	private float pop_amin2 = 1;
@@ -76,11 +78,21 @@ public class PopUpControlSc : MonoBehaviour
 		d_i = index;
 		d_textMesh = textMesh;
 		d_text = text;
+		d_calls.Add(new string[] { index.ToString(), textMesh, text });
 		Invoke("_delayCallEnd", delay);
 	}
 
 	private void _delayCallEnd (  )
 	{
+		if ( PopUpActive || ClosePopUpLock || 0 < PopList.Count )
+		{
+			Invoke("_delayCallEnd", 0.1f);
+			return;
+		}
+		d_i = int.Parse(d_calls[0][0]);
+		d_textMesh = d_calls[0][1];
+		d_text = d_calls[0][2];
+		d_calls.RemoveAt(0);
 		Update();
 		CallPopUp(d_i);
 		Update();

@@ -680,7 +680,7 @@ public class Core_GeneratorSc : MonoBehaviour
 				|| (TrgTile == TileRepCheck[2])) 
 				|| (TrgTile == TileRepCheck[3]))
 			{
-				TrgTile = new Vector3(TrgTile.x, TrgTile.y, UnityEngine.Random.Range(1, i));
+				TrgTile = new Vector3(TrgTile.x, TrgTile.y, UnityEngine.Random.Range(0, i));
 			}
 		}
 		TileRepCheck[3] = TileRepCheck[2];
@@ -778,6 +778,7 @@ public class Core_GeneratorSc : MonoBehaviour
 		GenHelper.position = new Vector3(((float)0), ((float)0), ((float)0));
 		GenHelper.eulerAngles = Vector3.zero;
 		Active = false;
+		DoubleCleanTileCounter = 0;
 		ChangeSkybox(skyboxChangeType.HeatSkybox);
 	}
 

@@ -60,7 +60,7 @@ public class ShieldFx : MonoBehaviour
 		{
 			num *= 1.15f;
 		}
-		this.Root.transform.localScale = new Vector3(num, num, num);
+		if (!this.animLock) this.Root.transform.localScale = new Vector3(num, num, num);
 		if (!this.animLock)
 		{
 			if (!(this.CC.Boost_Shield <= 0.01f) && !this.CC.Dead)
