@@ -60,9 +60,9 @@ public class ShieldFx : MonoBehaviour
 		{
 			num *= 1.15f;
 		}
-		if (!this.animLock) this.Root.transform.localScale = new Vector3(num, num, num);
 		if (!this.animLock)
 		{
+			this.Root.transform.localScale = new Vector3(num, num, num);
 			if (!(this.CC.Boost_Shield <= 0.01f) && !this.CC.Dead)
 			{
 				this.activeAnim = Mathf.Lerp(this.activeAnim, 1f, Time.deltaTime * 2);
