@@ -79,12 +79,12 @@ public class Core_CharacterSubSc : MonoBehaviour
 
     public virtual void Start()
     {
-        if (!((UnityEngine.Object)CC))
-            CC = (Core_CharacterControllerSc)((GameObject)GameObject.Find("CharacterController")).GetComponent(typeof(Core_CharacterControllerSc));
-        if (!((UnityEngine.Object)FX))
-            FX = (FxControlSc)((GameObject)GameObject.Find("FXContainer")).GetComponent(typeof(FxControlSc));
-        if (!((UnityEngine.Object)CR))
-            CR = (Core_CharacteReaderSc)((GameObject)GameObject.Find("CharacterReader")).GetComponent(typeof(Core_CharacteReaderSc));
+        if (!CC)
+            CC = (Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
+        if (!FX)
+            FX = (FxControlSc)GameObject.Find("FXContainer").GetComponent(typeof(FxControlSc));
+        if (!CR)
+            CR = (Core_CharacteReaderSc)GameObject.Find("CharacterReader").GetComponent(typeof(Core_CharacteReaderSc));
         GroundDust = (ParticleSystem)transform.FindChild("GroundDust").GetComponent(typeof(ParticleSystem));
         SlideDust = (ParticleSystem)transform.FindChild("SlideDust").GetComponent(typeof(ParticleSystem));
         SlideRocks = (ParticleSystem)transform.FindChild("SlideRocks").GetComponent(typeof(ParticleSystem));
@@ -98,8 +98,8 @@ public class Core_CharacterSubSc : MonoBehaviour
         {
             Char_Texture = (Texture2D)CharacterMat.GetTexture("_MainTex");
             CharacterMat.shader = shader_Menu;
-            CharacterMat.SetTexture("_MainTex", (Texture)Char_Texture);
-            CharacterMat.SetTexture("_GhostTex", (Texture)tex_MenuNoise);
+            CharacterMat.SetTexture("_MainTex", Char_Texture);
+            CharacterMat.SetTexture("_GhostTex", tex_MenuNoise);
             CharacterMat.SetFloat("_VertexPush", 0.002f * CR.CharacterData[CR.ActiveChar].FxScale);
             CharacterMat.SetFloat("_Blend", 0.6f);
             CharacterMat.SetFloat("_Blend2", 1f);
@@ -110,7 +110,7 @@ public class Core_CharacterSubSc : MonoBehaviour
         {
             Char_Texture = (Texture2D)CharacterMat.GetTexture("_MainTex");
             CharacterMat.shader = shader_Run;
-            CharacterMat.SetTexture("_MainTex", (Texture)Char_Texture);
+            CharacterMat.SetTexture("_MainTex", Char_Texture);
             CharacterMat.SetFloat("_Shadow", 1f);
             CharacterMat.SetColor("_HeatColor", shader_HeatColor);
             CharacterMat.renderQueue = 2000;
@@ -119,7 +119,7 @@ public class Core_CharacterSubSc : MonoBehaviour
         {
             Morph_Texture = (Texture2D)MorfMat.GetTexture("_MainTex");
             MorfMat.shader = shader_Run;
-            MorfMat.SetTexture("_MainTex", (Texture)Morph_Texture);
+            MorfMat.SetTexture("_MainTex", Morph_Texture);
             MorfMat.SetFloat("_Shadow", 1f);
             MorfMat.SetColor("_HeatColor", shader_HeatColor);
             MorfMat.renderQueue = 2000;
@@ -128,17 +128,17 @@ public class Core_CharacterSubSc : MonoBehaviour
 
     public virtual void LoadSubChar()
     {
-        if (!((UnityEngine.Object)CC))
-            CC = (Core_CharacterControllerSc)((GameObject)GameObject.Find("CharacterController")).GetComponent(typeof(Core_CharacterControllerSc));
-        if (!((UnityEngine.Object)FX))
-            FX = (FxControlSc)((GameObject)GameObject.Find("FXContainer")).GetComponent(typeof(FxControlSc));
-        if (!((UnityEngine.Object)CR))
-            CR = (Core_CharacteReaderSc)((GameObject)GameObject.Find("CharacterReader")).GetComponent(typeof(Core_CharacteReaderSc));
-        if ((UnityEngine.Object)MorfMesh)
+        if (!CC)
+            CC = (Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
+        if (!FX)
+            FX = (FxControlSc)GameObject.Find("FXContainer").GetComponent(typeof(FxControlSc));
+        if (!CR)
+            CR = (Core_CharacteReaderSc)GameObject.Find("CharacterReader").GetComponent(typeof(Core_CharacteReaderSc));
+        if (MorfMesh)
             CC.CanMorf = true;
         else
             CC.CanMorf = false;
-        if ((UnityEngine.Object)MorfMesh)
+        if (MorfMesh)
         {
             SubMurfMat[0] = new Material(MorfShader);
             SubMurfMat[1] = new Material(MorfShader);
@@ -154,9 +154,9 @@ public class Core_CharacterSubSc : MonoBehaviour
     public virtual IEnumerator Anim_RessurectionIn()
     {
         anim_ressLock = true;
-        if (!((UnityEngine.Object)ressFx))
-            ressFx = (RessurectFx)((GameObject)GameObject.Find("Fx_Ressurect")).GetComponent(typeof(RessurectFx));
-        Material trgMat = (Material)null;
+        if (!ressFx)
+            ressFx = (RessurectFx)GameObject.Find("Fx_Ressurect").GetComponent(typeof(RessurectFx));
+        Material trgMat = null;
         if ((UnityEngine.Object)AnimTrg == (UnityEngine.Object)CharacterAnim)
             trgMat = CharacterRen.material;
         else
@@ -168,18 +168,18 @@ public class Core_CharacterSubSc : MonoBehaviour
         trgMat.SetFloat("_MiddlePos", 0f);
         ressFx.Animate();
         float morphAnimation = 0f;
-        while ((double)morphAnimation < 1.0)
+        while (morphAnimation < 1f)
         {
             morphAnimation += Time.deltaTime * 0.5f;
             trgMat.SetFloat("_Higth", Mathf.Lerp(0.3f, 0.0f, morphAnimation));
-            yield return (object)null;
+            yield return null;
         }
         anim_ressLock = false;
     }
 
     public virtual IEnumerator Anim_RessurectionOut()
     {
-        Material trgMat = (Material)null;
+        Material trgMat = null;
         if ((UnityEngine.Object)AnimTrg == (UnityEngine.Object)CharacterAnim)
             trgMat = CharacterRen.material;
         else
@@ -190,11 +190,11 @@ public class Core_CharacterSubSc : MonoBehaviour
         trgMat.SetFloat("_Higth", 0.0f);
         trgMat.SetFloat("_MiddlePos", 0.0f);
         float morphAnimation = 0f;
-        while ((double)morphAnimation < 1.0)
+        while (morphAnimation < 1f)
         {
             morphAnimation += Mathf.Clamp(Time.deltaTime, 0.0f, 0.03f);
             trgMat.SetFloat("_Higth", Mathf.Lerp(0.0f, 0.3f, morphAnimation));
-            yield return (object)null;
+            yield return null;
         }
         ChangeShader(1);
     }
@@ -205,9 +205,9 @@ public class Core_CharacterSubSc : MonoBehaviour
         if (CanPlayAnim)
         {
             if (!CharacterAnim["Morph"])
-                Debug.LogError((object)"Current Character don't have Morph animation.");
+                Debug.LogError("Current Character don't have Morph animation.");
             if (!MorfAnim["Morph"])
-                Debug.LogError((object)"Current Animalform don't have Morph animation.");
+                Debug.LogError("Current Animalform don't have Morph animation.");
             Texture CharTex = CharacterRen.material.GetTexture("_MainTex");
             Texture MorphTex = MorfRen.material.GetTexture("_MainTex");
             CharacterRen.material.shader = MorphShader;
@@ -233,11 +233,10 @@ public class Core_CharacterSubSc : MonoBehaviour
             FxMat.renderQueue = 3002;
             if (CR.ActiveChar == 4)
             {
-                float FxScale2 = FxScale;
-                MorfFx.localScale = new Vector3((float)FxScale2, (float)FxScale2, (float)FxScale2);
+                MorfFx.localScale = new Vector3(FxScale, FxScale, FxScale);
             }
             float morphAnimation = 0f;
-            while ((double)morphAnimation < 1.0)
+            while (morphAnimation < 1f)
             {
                 morphAnimation += Time.deltaTime;
                 if (Mathf.Lerp(0f, -0.7f, morphAnimation) - 0.05f < -0.45f && CharacterMesh.gameObject.active)
@@ -256,7 +255,7 @@ public class Core_CharacterSubSc : MonoBehaviour
                     break;
                 CharacterRen.material.SetFloat("_MiddlePos", Mathf.Lerp(0.0f, -0.7f, morphAnimation) - 0.05f);
                 MorfRen.material.SetFloat("_MiddlePos", Mathf.Lerp(0.6f, 0.0f, morphAnimation) + 0.05f);
-                yield return (object)null;
+                yield return null;
             }
             if (!GameInfo.SessionInProgress)
             {
@@ -321,7 +320,7 @@ public class Core_CharacterSubSc : MonoBehaviour
                 changeAnimSwitch = false;
             }
             float morphAnimation = 0f;
-            while ((double)morphAnimation < 1.0)
+            while (morphAnimation < 1f)
             {
                 morphAnimation += Time.deltaTime;
                 MorfFx.position = CharacterPivot.position + new Vector3(0f, 0.15f, 0f) + (CharacterPivot.TransformPoint(new Vector3(0f, 0f, Mathf.Lerp(-0.15f, 0.15f, morphAnimation))) - CharacterPivot.position);
@@ -345,7 +344,7 @@ public class Core_CharacterSubSc : MonoBehaviour
                 }
                 MorfRen.material.SetFloat("_MiddlePos", Mathf.Lerp(0.0f, -0.7f, morphAnimation));
                 CharacterRen.material.SetFloat("_MiddlePos", Mathf.Lerp(0.6f, 0.0f, morphAnimation));
-                yield return (object)null;
+                yield return null;
             }
             if (!GameInfo.SessionInProgress)
             {
@@ -402,21 +401,21 @@ public class Core_CharacterSubSc : MonoBehaviour
     {
         CharChangeLock = true;
         float changeAnim = 0f;
-        while ((double)changeAnim < 1.0)
+        while (changeAnim < 1f)
         {
             CharacterMat.SetFloat("_VertexPush", Mathf.Lerp(0.001f, 0.003f * CR.CharacterData[CR.ActiveChar].FxScale, changeAnim));
             CharacterMat.SetFloat("_Blend", Mathf.Lerp(0.6f, 1f, changeAnim));
             changeAnim += Time.deltaTime * 5f;
-            yield return (object)null;
+            yield return null;
         }
         changeAnim = 0.0f;
-        while ((double)changeAnim < 1.0)
+        while (changeAnim < 1f)
         {
             CharacterMat.SetFloat("_VertexPush", Mathf.Lerp(0.003f * CR.CharacterData[CR.ActiveChar].FxScale, 0.001f, changeAnim));
             CharacterMat.SetFloat("_Blend", Mathf.Lerp(1f, 0.0f, changeAnim));
             CharacterMat.SetFloat("_Blend2", Mathf.Lerp(1f, 0.0f, changeAnim));
             changeAnim += Time.deltaTime * 3f;
-            yield return (object)null;
+            yield return null;
         }
         CharChangeLock = false;
     }
@@ -432,13 +431,13 @@ public class Core_CharacterSubSc : MonoBehaviour
         CharChangeLock = true;
         CharacterMat.SetFloat("_Blend2", 0.0f);
         float changeAnim = 0f;
-        while ((double)changeAnim < 1.0)
+        while (changeAnim < 1f)
         {
             CharacterMat.SetFloat("_VertexPush", Mathf.Lerp(0.003f * CR.CharacterData[CR.ActiveChar].FxScale, 0.001f, changeAnim));
             CharacterMat.SetFloat("_Blend", Mathf.Lerp(0.0f, 0.6f, changeAnim));
             CharacterMat.SetFloat("_Blend2", Mathf.Lerp(0.0f, 1f, changeAnim));
             changeAnim += Mathf.Clamp(Time.deltaTime * 4f, 0.0f, 0.06f);
-            yield return (object)null;
+            yield return null;
         }
         CharacterMat.SetFloat("_VertexPush", 0.001f);
         CharacterMat.SetFloat("_Blend", 0.6f);
@@ -449,20 +448,20 @@ public class Core_CharacterSubSc : MonoBehaviour
     public virtual IEnumerator AnimateStartRun()
     {
         float changeAnim = 0f;
-        while ((double)changeAnim < 1.0)
+        while (changeAnim < 1f)
         {
             CharacterMat.SetFloat("_VertexPush", Mathf.Lerp(0.001f, 0.003f * CR.CharacterData[CR.ActiveChar].FxScale, changeAnim));
             CharacterMat.SetFloat("_Blend", Mathf.Lerp(0.6f, 1f, changeAnim));
             changeAnim += Time.deltaTime * 2f;
-            yield return (object)null;
+            yield return null;
         }
         changeAnim = 0.0f;
-        while ((double)changeAnim < 1.0)
+        while (changeAnim < 1f)
         {
             CharacterMat.SetFloat("_VertexPush", Mathf.Lerp(0.003f * CR.CharacterData[CR.ActiveChar].FxScale, 0.001f, changeAnim));
             CharacterMat.SetFloat("_Blend", Mathf.Lerp(1f, 0.0f, changeAnim));
             changeAnim += Time.deltaTime;
-            yield return (object)null;
+            yield return null;
         }
         ChangeShader(1);
     }
@@ -521,7 +520,7 @@ public class Core_CharacterSubSc : MonoBehaviour
             CharacterPivot.position = position;
             if (idleShaderCheck && this.CharacterMat.shader != this.shader_Menu)
             {
-                Debug.Log((object)"Shader Checl detected wrong shader.");
+                Debug.Log("Shader Checl detected wrong shader.");
                 ChangeShader(2);
             }
         }
@@ -569,7 +568,7 @@ public class Core_CharacterSubSc : MonoBehaviour
 
     public virtual void UpdateParticelse()
     {
-        if (CanPlayAnim && (bool)((UnityEngine.Object)AnimTrg))
+        if (CanPlayAnim && AnimTrg)
         {
             if (AnimTrg.IsPlaying("Slide"))
             {
@@ -616,7 +615,7 @@ public class Core_CharacterSubSc : MonoBehaviour
     {
         AnimTrg.Play("Spawn");
         StartCoroutine_Auto(AnimateStartRun());
-        StartCoroutine_Auto(((FxSpwn)((GameObject)GameObject.Find("Fx_CharSpwn")).GetComponent(typeof(FxSpwn))).AnimateSpwn());
+        StartCoroutine_Auto(((FxSpwn)GameObject.Find("Fx_CharSpwn").GetComponent(typeof(FxSpwn))).AnimateSpwn());
     }
 
     public virtual void Anim_Death()

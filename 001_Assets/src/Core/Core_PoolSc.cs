@@ -51,8 +51,8 @@ public class Core_PoolSc : MonoBehaviour
 
     public virtual void FetchPart(Tile TrgTile, int Config, int Type)
     {
-        int num = UnityEngine.Random.Range(1, TilePool[Config - 1][Type - 1].Count + 1);
-        FetchPart(TrgTile, Config, Type, num);
+        int randomId = UnityEngine.Random.Range(1, TilePool[Config - 1][Type - 1].Count + 1);
+        FetchPart(TrgTile, Config, Type, randomId);
     }
 
     public virtual void FetchPart(Tile TrgTile, int Config, int Type, int Id)
@@ -62,38 +62,38 @@ public class Core_PoolSc : MonoBehaviour
 
     public virtual void FetchPart(Tile TrgTile, int Config, int Type, int Id, bool FetchToPool)
     {
-        Transform transform = null;
+        Transform part = null;
         if (TilePool[Config - 1][Type - 1][Id - 1].Count > 0)
         {
-            transform = TilePool[Config - 1][Type - 1][Id - 1][0];
+            part = TilePool[Config - 1][Type - 1][Id - 1][0];
             TilePool[Config - 1][Type - 1][Id - 1].RemoveAt(0);
         }
-        if ((UnityEngine.Object)transform == (UnityEngine.Object)null)
+        if ((UnityEngine.Object)part == (UnityEngine.Object)null)
         {
-            string str = TileName[Config - 1][Type - 1][Id - 1];
-            if (!(bool)(Transform)Resources.Load("Environment/TileSet_" + Config + "/" + str, typeof(Transform)))
+            string tileName = TileName[Config - 1][Type - 1][Id - 1];
+            if (!(bool)(Transform)Resources.Load("Environment/TileSet_" + Config + "/" + tileName, typeof(Transform)))
             {
-                Debug.LogError((object)("No Tile - " + str));
+                Debug.LogError("No Tile - " + tileName);
             }
-            transform = (Transform)UnityEngine.Object.Instantiate(Resources.Load("Environment/TileSet_" + Config + "/" + str, typeof(Transform)), base.transform.position, base.transform.rotation);
-            ((UnityEngine.Object)transform).name = str;
-            Core_Tile_ControlSc component = (Core_Tile_ControlSc)((Component)transform).GetComponent(typeof(Core_Tile_ControlSc));
-            InfoPool.Add(component);
-            component.Config = Config;
-            component.Type = Type;
-            component.Var = Id;
-            component.MyTransform = transform;
-            component.Rails = (Core_Tile_RailsSc)((Component)transform.FindChild("Rails")).GetComponent(typeof(Core_Tile_RailsSc));
+            part = (Transform)UnityEngine.Object.Instantiate(Resources.Load("Environment/TileSet_" + Config + "/" + tileName, typeof(Transform)), base.transform.position, base.transform.rotation);
+            part.name = tileName;
+            Core_Tile_ControlSc tileSc = (Core_Tile_ControlSc)part.GetComponent(typeof(Core_Tile_ControlSc));
+            InfoPool.Add(tileSc);
+            tileSc.Config = Config;
+            tileSc.Type = Type;
+            tileSc.Var = Id;
+            tileSc.MyTransform = part;
+            tileSc.Rails = (Core_Tile_RailsSc)part.FindChild("Rails").GetComponent(typeof(Core_Tile_RailsSc));
         }
         if (FetchToPool)
         {
-            ReturnPart(transform);
+            ReturnPart(part);
         }
         if (!FetchToPool)
         {
-            ((Component)transform).gameObject.SetActive(true);
-            TrgTile.Trans = transform;
-            TrgTile.TileInfo = (Core_Tile_ControlSc)((Component)transform).GetComponent(typeof(Core_Tile_ControlSc));
+            part.gameObject.SetActive(true);
+            TrgTile.Trans = part;
+            TrgTile.TileInfo = (Core_Tile_ControlSc)part.GetComponent(typeof(Core_Tile_ControlSc));
         }
     }
 
@@ -152,14 +152,14 @@ public class Core_PoolSc : MonoBehaviour
 
     public virtual void ScalePart(Transform TrgPart, int Config, int Type, int Id)
     {
-        int num = TilingType[Config - 1][Type - 1][Id - 1];
-        if (num == 2)
+        int tilingType = TilingType[Config - 1][Type - 1][Id - 1];
+        if (tilingType == 2)
         {
             Vector3 localScale = TrgPart.localScale;
             localScale.z = (UnityEngine.Random.Range(0, 10) >= 5) ? 1f : -1f;
             TrgPart.localScale = localScale;
         }
-        if (num != 3)
+        if (tilingType != 3)
         {
             return;
         }
@@ -177,40 +177,40 @@ public class Core_PoolSc : MonoBehaviour
         TileDataBase_Lines = textAsset.text.Split('\n');
         for (int i = 2; i < TileDataBase_Lines.Length; i++)
         {
-            string[] array = TileDataBase_Lines[i].Split(',', '\n');
-            if (array.Length <= 2)
+            string[] fields = TileDataBase_Lines[i].Split(',', '\n');
+            if (fields.Length <= 2)
             {
                 continue;
             }
-            int num = int.Parse(array[0]);
-            int num2 = int.Parse(array[1]);
-            if (TilePool.Count < num)
+            int config = int.Parse(fields[0]);
+            int type = int.Parse(fields[1]);
+            if (TilePool.Count < config)
             {
                 TileScDic.Add(new List<List<Core_Tile_ControlSc>>());
                 TilePool.Add(new List<List<List<Transform>>>());
                 TileName.Add(new List<List<string>>());
             }
-            if (TilePool[num - 1].Count < num2)
+            if (TilePool[config - 1].Count < type)
             {
-                TileScDic[num - 1].Add(new List<Core_Tile_ControlSc>());
-                TilePool[num - 1].Add(new List<List<Transform>>());
-                TileName[num - 1].Add(new List<string>());
+                TileScDic[config - 1].Add(new List<Core_Tile_ControlSc>());
+                TilePool[config - 1].Add(new List<List<Transform>>());
+                TileName[config - 1].Add(new List<string>());
             }
-            TilePool[num - 1][num2 - 1].Add(new List<Transform>());
-            TileName[num - 1][num2 - 1].Add(array[2]);
-            FetchPart(null, num, num2, TilePool[num - 1][num2 - 1].Count, true);
-            TileScDic[num - 1][num2 - 1].Add((Core_Tile_ControlSc)((Component)TilePool[num - 1][num2 - 1][TilePool[num - 1][num2 - 1].Count - 1][0]).GetComponent(typeof(Core_Tile_ControlSc)));
+            TilePool[config - 1][type - 1].Add(new List<Transform>());
+            TileName[config - 1][type - 1].Add(fields[2]);
+            FetchPart(null, config, type, TilePool[config - 1][type - 1].Count, true);
+            TileScDic[config - 1][type - 1].Add((Core_Tile_ControlSc)TilePool[config - 1][type - 1][TilePool[config - 1][type - 1].Count - 1][0].GetComponent(typeof(Core_Tile_ControlSc)));
         }
     }
 
     public virtual void ReturnPart(Transform Part)
     {
         Part.parent = base.transform;
-        ((Component)Part).gameObject.SetActive(false);
+        Part.gameObject.SetActive(false);
         Part.position = base.transform.position;
-        Core_Tile_ControlSc core_Tile_ControlSc = (Core_Tile_ControlSc)((Component)Part).GetComponent(typeof(Core_Tile_ControlSc));
-        core_Tile_ControlSc.TileActive = false;
-        TilePool[core_Tile_ControlSc.Config - 1][core_Tile_ControlSc.Type - 1][core_Tile_ControlSc.Var - 1].Add(Part);
+        Core_Tile_ControlSc tileSc = (Core_Tile_ControlSc)Part.GetComponent(typeof(Core_Tile_ControlSc));
+        tileSc.TileActive = false;
+        TilePool[tileSc.Config - 1][tileSc.Type - 1][tileSc.Var - 1].Add(Part);
     }
 
     public virtual Vector3 GetTileOrigin(string SearchName)

@@ -17,7 +17,7 @@ public class Menu_MusicBtnSc : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		myBtn = (Menu_BtnSc)((UnityEngine.Component)transform).GetComponent(typeof(Menu_BtnSc));
+		myBtn = (Menu_BtnSc)transform.GetComponent(typeof(Menu_BtnSc));
 	}
 	
 	public virtual void Update()

@@ -55,31 +55,31 @@ public class Menu_ObjectiveDisplaySc : UnityEngine.MonoBehaviour
 		PU = (PopUpControlSc)UnityEngine.GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
 		OT = (Core_ObjectiveTrackerSc)UnityEngine.GameObject.Find("ObjectivesTracker").GetComponent(typeof(Core_ObjectiveTrackerSc));
 		GuiRess = (Menu_GuiRessurectSc)UnityEngine.GameObject.Find("Gui_RessurectWindow").GetComponent(typeof(Menu_GuiRessurectSc));
-		myParticle = (UnityEngine.ParticleSystem)((UnityEngine.Component)((UnityEngine.Component)transform).transform.FindChild("Level_StarParticle")).GetComponent(typeof(UnityEngine.ParticleSystem));
+		myParticle = (UnityEngine.ParticleSystem)transform.FindChild("Level_StarParticle").GetComponent(typeof(UnityEngine.ParticleSystem));
 		ApplayOptions();
 		if (SkipBtn == null)
 		{
 			SkipBtn = (UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)GuiRess.skipBtnPref);
-			SkipBtn.transform.SetParent(((UnityEngine.Component)this).transform);
+			SkipBtn.transform.SetParent(transform);
 			SkipBtn.transform.localRotation = UnityEngine.Quaternion.Euler(new UnityEngine.Vector3(0, 180, 0));
 			SkipBtn.transform.localPosition = new UnityEngine.Vector3(0.536f, -0.001f, -0.021f);
 			SkipBtn.transform.localScale = UnityEngine.Vector3.one;
 			SkipBtnMenuSc = SkipBtn.GetComponentInChildren<Menu_BtnSc>();
 			UnityEngine.Transform child;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object)SkipBtn.transform);
+			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(SkipBtn.transform);
 			while (enumerator.MoveNext())
 			{
-				object obj = enumerator.Current;
-				if (!(obj is UnityEngine.Transform))
+				object current = enumerator.Current;
+				if (!(current is UnityEngine.Transform))
 				{
-					obj = RuntimeServices.Coerce(obj, typeof(UnityEngine.Transform));
+					current = RuntimeServices.Coerce(current, typeof(UnityEngine.Transform));
 				}
-				child = (UnityEngine.Transform)obj;
-				((UnityEngine.Component)child).transform.localPosition = new UnityEngine.Vector3(0, 0, 0);
-				UnityRuntimeServices.Update(enumerator, (object)child);
+				child = (UnityEngine.Transform)current;
+				child.transform.localPosition = new UnityEngine.Vector3(0, 0, 0);
+				UnityRuntimeServices.Update(enumerator, child);
 			}
-			string check = ((UnityEngine.Object)this).name.Substring(Extensions.get_length(((UnityEngine.Object)this).name) - (int)1, 1);
-			taskIDRef = UnityBuiltins.parseInt(check) - 1;
+			string lastChar = name.Substring(Extensions.get_length(name) - 1, 1);
+			taskIDRef = UnityBuiltins.parseInt(lastChar) - 1;
 		}
 		else
 		{
@@ -120,7 +120,7 @@ public class Menu_ObjectiveDisplaySc : UnityEngine.MonoBehaviour
 			Singleton<ChallengeController>.Instance.currentChallengeSkipID = taskIDRef;
 			if (skipBtnPopUp != null)
 			{
-				((UnityEngine.Component)skipBtnPopUp).gameObject.SetActive(true);
+				skipBtnPopUp.gameObject.SetActive(true);
 			}
 			else
 			{
@@ -138,8 +138,8 @@ public class Menu_ObjectiveDisplaySc : UnityEngine.MonoBehaviour
 		}
 		if (!DisplayStars)
 		{
-			((UnityEngine.Component)Stars[0]).gameObject.SetActive(false);
-			((UnityEngine.Component)Stars[1]).gameObject.SetActive(false);
+			Stars[0].gameObject.SetActive(false);
+			Stars[1].gameObject.SetActive(false);
 		}
 		bars[0].SetActive(false);
 		bars[1].SetActive(false);
@@ -149,8 +149,8 @@ public class Menu_ObjectiveDisplaySc : UnityEngine.MonoBehaviour
 	{
 		if (DisplayStars)
 		{
-			((UnityEngine.Component)Stars[0]).gameObject.SetActive(true);
-			((UnityEngine.Component)Stars[1]).gameObject.SetActive(false);
+			Stars[0].gameObject.SetActive(true);
+			Stars[1].gameObject.SetActive(false);
 		}
 	}
 	
@@ -158,8 +158,8 @@ public class Menu_ObjectiveDisplaySc : UnityEngine.MonoBehaviour
 	{
 		if (DisplayStars)
 		{
-			((UnityEngine.Component)Stars[0]).gameObject.SetActive(false);
-			((UnityEngine.Component)Stars[1]).gameObject.SetActive(true);
+			Stars[0].gameObject.SetActive(false);
+			Stars[1].gameObject.SetActive(true);
 		}
 	}
 	
@@ -229,16 +229,16 @@ public class Menu_ObjectiveDisplaySc : UnityEngine.MonoBehaviour
 		int shownMax = (int)MaxValue;
 		string color = (shownValue >= shownMax) ? "<color=#ffa500ff>" : "<color=#ff7427>";
 		DescriptionText.text = GuiRess.ResolveTextSize(Description, 30) + ((shownMax <= 1) ? string.Empty : "\n <b>" + color + shownValue + "</color><color=#ffa500ff> / " + shownMax + "</color> </b>");
-		UnityEngine.Vector3 textPos = ((UnityEngine.Component)DescriptionText).transform.localPosition;
+		UnityEngine.Vector3 textPos = DescriptionText.transform.localPosition;
 		textPos.z = 0.021f;
 		textPos.x = 0f;
-		((UnityEngine.Component)DescriptionText).transform.localPosition = textPos;
+		DescriptionText.transform.localPosition = textPos;
 		if (animateValue < -1f)
 		{
 			if (!barFormat)
 			{
-				((UnityEngine.Component)Caps[0]).renderer.enabled = progress > 0f;
-				((UnityEngine.Component)Caps[1]).renderer.enabled = progress > 0.99f;
+				Caps[0].renderer.enabled = progress > 0f;
+				Caps[1].renderer.enabled = progress > 0.99f;
 				UnityEngine.Vector3 barScale = Bar.localScale;
 				barScale.x = UnityEngine.Mathf.Lerp(0f, 1f, progress);
 				Bar.localScale = barScale;

@@ -40,11 +40,11 @@ public class Menu_ScaleSc : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		AnchorElements[1].position = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3(0, 0, 2));
-		AnchorElements[2].position = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3(1f, 0, 0.8f));
-		AnchorElements2[0].position = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3(1f, 1f, 2));
-		AnchorElements2[1].position = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3(0, 1f, 2));
-		AnchorElements3[0].position = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3(0.5f, 0.14f, (float)1));
+		AnchorElements[1].position = camera.ViewportToWorldPoint(new UnityEngine.Vector3(0, 0, 2));
+		AnchorElements[2].position = camera.ViewportToWorldPoint(new UnityEngine.Vector3(1f, 0, 0.8f));
+		AnchorElements2[0].position = camera.ViewportToWorldPoint(new UnityEngine.Vector3(1f, 1f, 2));
+		AnchorElements2[1].position = camera.ViewportToWorldPoint(new UnityEngine.Vector3(0, 1f, 2));
+		AnchorElements3[0].position = camera.ViewportToWorldPoint(new UnityEngine.Vector3(0.5f, 0.14f, 1f));
 		LowerElDistance = ScalePoints[0].InverseTransformPoint(ScalePoints[1].position).x;
 		UpperElDistance = ScalePoints[4].InverseTransformPoint(ScalePoints[3].position).x;
 		while (UpperElDistance > 0f)
@@ -65,21 +65,21 @@ public class Menu_ScaleSc : UnityEngine.MonoBehaviour
 		AnchorElements3[0].position = p1;
 		UpdateSliderScale();
 		UpdateSliderMat();
-		AnchorElements3[1].position = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3((float)1, (float)0, 0.9f));
+		AnchorElements3[1].position = camera.ViewportToWorldPoint(new UnityEngine.Vector3(1f, 0f, 0.9f));
 		newY = ScalePoints[2].position.y - 0.05f;
 		UnityEngine.Vector3 p2 = AnchorElements3[1].position;
 		p2.y = newY;
 		AnchorElements3[1].position = p2;
-		float newX = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3(0f, (float)0, 0.9f)).x;
+		float newX = camera.ViewportToWorldPoint(new UnityEngine.Vector3(0f, 0f, 0.9f)).x;
 		UnityEngine.Vector3 p3 = AnchorElements3[2].position;
 		p3.x = newX;
 		AnchorElements3[2].position = p3;
-		newX = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3(0.975f, 0f, 0.9f)).x;
+		newX = camera.ViewportToWorldPoint(new UnityEngine.Vector3(0.975f, 0f, 0.9f)).x;
 		UnityEngine.Vector3 p4 = AnchorElements3[3].position;
 		p4.x = newX;
 		AnchorElements3[3].position = p4;
-		CharBtns[0].position = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3(0f, 0.5f, (float)2));
-		CharBtns[1].position = ((UnityEngine.Component)this).camera.ViewportToWorldPoint(new UnityEngine.Vector3((float)1, 0.5f, (float)2));
+		CharBtns[0].position = camera.ViewportToWorldPoint(new UnityEngine.Vector3(0f, 0.5f, 2f));
+		CharBtns[1].position = camera.ViewportToWorldPoint(new UnityEngine.Vector3(1f, 0.5f, 2f));
 	}
 	
 	public virtual void UpdateSliderMat()

@@ -64,7 +64,7 @@ public class Menu_ScoreIndiSc : UnityEngine.MonoBehaviour
 		Anim += UnityEngine.Time.deltaTime * 0.5f;
 		TextRef[0].text = UnityEngine.Mathf.Lerp(0f, SC.lastSession_Score, Anim).ToString("n0");
 		TextRef[1].text = UnityEngine.Mathf.CeilToInt(UnityEngine.Mathf.Lerp(0f, SC.lastSession_Souls, Anim)).ToString();
-		TextRef[2].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(UnityEngine.Mathf.Lerp((float)0, SC.lastSession_Distance, Anim).ToString("n0"), " "), Singleton<LocalizationController>.Instance.GetStr("M_ID"));
+		TextRef[2].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(UnityEngine.Mathf.Lerp(0f, SC.lastSession_Distance, Anim).ToString("n0"), " "), Singleton<LocalizationController>.Instance.GetStr("M_ID"));
 	}
 	
 	public virtual void SetScale()

@@ -10,8 +10,8 @@ public class AndroidQuitPop : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Debug.Log("+++ game exit");
 		Adunion4Unity.Instance.ShowFullScreenAd("10");
-		this.PopC = ((PopUpControlSc)UnityEngine.GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)));
-		this.SSC = ((Core_SesStatControlSc)UnityEngine.GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)));
+		this.PopC = (PopUpControlSc)UnityEngine.GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
+		this.SSC = (Core_SesStatControlSc)UnityEngine.GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
 	}
 	
 	public virtual void  Update()

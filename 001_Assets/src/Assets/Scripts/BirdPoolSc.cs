@@ -13,7 +13,7 @@ public class BirdPoolSc : UnityEngine.MonoBehaviour
 	public virtual void  Start()
 	{
 		this.InvokeRepeating("GetBirds", 30f, 15f);
-		this.TC = ((Core_TutorialControlSc)UnityEngine.GameObject.Find("TutorialControl").GetComponent(typeof(Core_TutorialControlSc)));
+		this.TC = (Core_TutorialControlSc)UnityEngine.GameObject.Find("TutorialControl").GetComponent(typeof(Core_TutorialControlSc));
 	}
 	
 	public virtual void  GetBirds()
@@ -26,21 +26,21 @@ public class BirdPoolSc : UnityEngine.MonoBehaviour
 	
 	public virtual void  ReturnAllBirds()
 	{
-		System.Collections.IEnumerator children = ((System.Collections.IEnumerable)(this.transform)).GetEnumerator();
+		System.Collections.IEnumerator children = this.transform.GetEnumerator();
 		while (children.MoveNext())
 		{
 			object current;
 			current = children.Current;
-			UnityEngine.Transform i;
+			UnityEngine.Transform child;
 			if (!(current is UnityEngine.Transform))
 			{
 				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.Transform));
 			}
-			i = ((UnityEngine.Transform)(current));
-			if (((UnityEngine.Component)i).gameObject.active)
+			child = (UnityEngine.Transform)current;
+			if (child.gameObject.active)
 			{
-				this.ReturnBird(((BirdSc)(((UnityEngine.Component)i).GetComponent(typeof(BirdSc)))));
-				UnityScript.Lang.UnityRuntimeServices.Update(children, i);
+				this.ReturnBird((BirdSc)child.GetComponent(typeof(BirdSc)));
+				UnityScript.Lang.UnityRuntimeServices.Update(children, child);
 			}
 		}
 	}
@@ -55,7 +55,7 @@ public class BirdPoolSc : UnityEngine.MonoBehaviour
 		{
 			this.CrowPool.Add(TrgBird);
 		}
-		((UnityEngine.Component)TrgBird).gameObject.SetActive(false);
+		TrgBird.gameObject.SetActive(false);
 	}
 	
 	public virtual void  FetchBird(Tile TrgTile)
@@ -80,8 +80,8 @@ public class BirdPoolSc : UnityEngine.MonoBehaviour
 		}
 		if (NewType != 3)
 		{
-			BirdSc Bird = ((BirdSc)null);
-			List<BirdSc> Curpool = ((List<BirdSc>)null);
+			BirdSc Bird = null;
+			List<BirdSc> Curpool = null;
 			if (NewType == 0)
 			{
 				Curpool = this.ParrotPool;
@@ -94,21 +94,21 @@ public class BirdPoolSc : UnityEngine.MonoBehaviour
 			{
 				Bird = Curpool[0];
 				Curpool.RemoveAt(0);
-				((UnityEngine.Component)Bird).gameObject.SetActive(true);
+				Bird.gameObject.SetActive(true);
 			}
 			else
 			{
-				UnityEngine.Transform NewTransform = ((UnityEngine.Transform)null);
+				UnityEngine.Transform NewTransform = null;
 				if (NewType == 0)
 				{
-					NewTransform = ((UnityEngine.Transform) UnityEngine.Object.Instantiate(this.ParrotPref));
+					NewTransform = (UnityEngine.Transform)UnityEngine.Object.Instantiate(this.ParrotPref);
 				}
 				if (NewType == 1)
 				{
-					NewTransform = ((UnityEngine.Transform) UnityEngine.Object.Instantiate(this.CrowPref));
+					NewTransform = (UnityEngine.Transform)UnityEngine.Object.Instantiate(this.CrowPref);
 				}
 				NewTransform.parent = this.transform;
-				Bird = ((BirdSc)(((UnityEngine.Component)NewTransform).GetComponent(typeof(BirdSc))));
+				Bird = (BirdSc)NewTransform.GetComponent(typeof(BirdSc));
 				Bird.BP = this;
 			}
 			Bird.IniBird(TrgTile.TileInfo.BirdPos);

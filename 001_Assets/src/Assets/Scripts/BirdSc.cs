@@ -13,22 +13,22 @@ public class BirdSc : UnityEngine.MonoBehaviour
 	
 	public virtual void  Start()
 	{
-		this.myAnim = ((UnityEngine.Component)this.transform.FindChild("Bird")).animation;
+		this.myAnim = this.transform.FindChild("Bird").animation;
 		this.InvokeRepeating("SlowUpdate", UnityEngine.Random.Range(0f, 0.1f), 0.1f);
 	}
 	
 	public virtual void  IniBird(UnityEngine.Transform trgTransform)
 	{
-		if (!(bool) ((UnityEngine.Object) this.myAnim))
+		if (!this.myAnim)
 		{
-			this.myAnim = ((UnityEngine.Component)this.transform.FindChild("Bird")).animation;
+			this.myAnim = this.transform.FindChild("Bird").animation;
 		}
 		this.myAnim["Idle"].enabled = true;
 		this.myAnim.Sample();
 		this.myAnim["Idle"].enabled = false;
 		this.speed = 0;
 		this.flyanim = false;
-		((UnityEngine.Component)((UnityEngine.Component)this.transform)).collider.enabled = true;
+		this.transform.collider.enabled = true;
 		this.transform.position = trgTransform.position;
 		this.transform.rotation = trgTransform.rotation;
 		this.initialY = this.transform.position.y;
@@ -36,7 +36,7 @@ public class BirdSc : UnityEngine.MonoBehaviour
 	
 	public virtual void  SlowUpdate()
 	{
-		if (((UnityEngine.Component)this).gameObject.active)
+		if (this.gameObject.active)
 		{
 			float RelPoz = GameInfo.PlayerT.InverseTransformPoint(this.transform.position).x;
 			if (!(RelPoz >= -1))
@@ -48,7 +48,7 @@ public class BirdSc : UnityEngine.MonoBehaviour
 				this.BP.ReturnBird(this);
 			}
 		}
-		if (((UnityEngine.Component)this).gameObject.active && !GameInfo.SessionInProgress)
+		if (this.gameObject.active && !GameInfo.SessionInProgress)
 		{
 			this.BP.ReturnBird(this);
 		}
@@ -64,16 +64,14 @@ public class BirdSc : UnityEngine.MonoBehaviour
 			this.transform.Translate(UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * this.speed);
 			float TrgHeight = this.initialY + newYPos;
 			UnityEngine.Vector3 BirdPos = this.transform.position;
-			float NewLigth;
-			BirdPos.y = NewLigth = TrgHeight;
-			UnityEngine.Vector3 newY;
-			this.transform.position = newY = BirdPos;
+			BirdPos.y = TrgHeight;
+			this.transform.position = BirdPos;
 		}
 	}
 	
 	public virtual void  FlyOff()
 	{
-		((UnityEngine.Component)this).audio.Play();
+		this.audio.Play();
 		this.myAnim.Play("Idle");
 		this.flyanim = true;
 		this.flyAnimtime = UnityEngine.Time.time;
@@ -84,6 +82,6 @@ public class BirdSc : UnityEngine.MonoBehaviour
 	public virtual void  OnTriggerEnter()
 	{
 		this.FlyOff();
-		((UnityEngine.Component)((UnityEngine.Component)this.transform)).collider.enabled = false;
+		this.transform.collider.enabled = false;
 	}
 }

@@ -10,7 +10,7 @@ public class BlendControlSc : UnityEngine.MonoBehaviour
 	{
 		int i = 0;
 		UnityEngine.GameObject[] objects = this.Objects;
-		int count = ((System.Array)(objects)).Length;
+		int count = objects.Length;
 		while (i < count)
 		{
 			objects[i].SetActive(true);
@@ -38,7 +38,7 @@ public class BlendControlSc : UnityEngine.MonoBehaviour
 		}
 		int i = 0;
 		UnityEngine.GameObject[] objects = this.Objects;
-		int count = ((System.Array)(objects)).Length;
+		int count = objects.Length;
 		while (i < count)
 		{
 			objects[i].SetActive(false);

@@ -22,13 +22,13 @@ public class CalculatorSc : UnityEngine.MonoBehaviour
 	
 	public virtual void  Start()
 	{
-		if (!(bool)((UnityEngine.Object) this.CC))
+		if (!this.CC)
 		{
-			this.CC = ((Core_CharacterControllerSc)UnityEngine.GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc)));
+			this.CC = (Core_CharacterControllerSc)UnityEngine.GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
 		}
-		if (!(bool)((UnityEngine.Object) this.CoinC))
+		if (!this.CoinC)
 		{
-			this.CoinC = ((Core_CoinControlSc)UnityEngine.GameObject.Find("CoinControl").GetComponent(typeof(Core_CoinControlSc)));
+			this.CoinC = (Core_CoinControlSc)UnityEngine.GameObject.Find("CoinControl").GetComponent(typeof(Core_CoinControlSc));
 		}
 	}
 	

@@ -26,7 +26,7 @@ public class Core_PickUpMasterSc : MonoBehaviour {
 			MiniPool [i] = (Instantiate (PickPrefabRef [i]) as Transform).gameObject;
 			MiniPool [i].SetActive (false);
 		}
-		InvokeRepeating ("SlowUpdate", (float)0, 0.02f);
+		InvokeRepeating ("SlowUpdate", 0f, 0.02f);
 	}
 	
 	public new virtual void OnTriggerEnter ()
@@ -72,12 +72,12 @@ public class Core_PickUpMasterSc : MonoBehaviour {
 	public new virtual void ResRemove ()
 	{
 		int i;
-		int j;
-		j = -1000;
-		Vector3 vector = transform.position;
-		float num;
-		vector.y = num = j;
-		transform.position = vector;
+		int hiddenY;
+		hiddenY = -1000;
+		Vector3 position = transform.position;
+		float posY;
+		position.y = posY = hiddenY;
+		transform.position = position;
 		i = 0;
 		transform.DetachChildren ();
 		for (i = 0; i < PickPrefabRef.Length; i++)
@@ -91,9 +91,9 @@ public class Core_PickUpMasterSc : MonoBehaviour {
 	{
 		if (gameObject.active)
 		{
-			float findObj;
-			findObj = GameInfo.PlayerT.InverseTransformPoint (transform.position).x;
-			if (!(findObj >= -1))
+			float localX;
+			localX = GameInfo.PlayerT.InverseTransformPoint (transform.position).x;
+			if (!(localX >= -1))
 			{
 				gameObject.SetActive (false);
 			}
@@ -123,7 +123,7 @@ public class Core_PickUpMasterSc : MonoBehaviour {
 				spawn = true;
 			}
 		}
-		int num;
+		int result;
 		if (spawn)
 		{
 			Mod = _mod;
@@ -136,28 +136,28 @@ public class Core_PickUpMasterSc : MonoBehaviour {
 				CC = (GameObject.Find ("SceneControl").GetComponent (typeof(Core_SesStatControlSc))) as Core_SesStatControlSc;
 			try
 			{
-				if (Mod == 2 && CC.CC.ActiveBoostPowers [0] == BoostPower.InviRunBoost && !(Random.Range ((float)0, 1f) <= 0.2f))
+				if (Mod == 2 && CC.CC.ActiveBoostPowers [0] == BoostPower.InviRunBoost && !(Random.Range (0f, 1f) <= 0.2f))
 					Mod = 3;
 			} catch
 			{
 			}
 			transform.DetachChildren ();
-			int j;
-			j = -1000;
-			Vector3 vector = transform.position;
+			int hiddenY;
+			hiddenY = -1000;
+			Vector3 position = transform.position;
 			float posY;
-			vector.y = posY = j;
-			transform.position = vector;
+			position.y = posY = hiddenY;
+			transform.position = position;
 			MiniPool [Mod].SetActive (true);
 			MiniPool [Mod].transform.parent = transform;
 			MiniPool [Mod].transform.localPosition = Vector3.zero;
-			MiniPool [Mod].transform.localEulerAngles = new Vector3 ((float)0, (float)180, (float)0);
-			num = 1;
+			MiniPool [Mod].transform.localEulerAngles = new Vector3 (0f, 180f, 0f);
+			result = 1;
 		} else
 		{
-			num = 0;
+			result = 0;
 		}
-		return num != 0;
+		return result != 0;
 	}
 	
 	public new virtual void Main ()

@@ -9,20 +9,20 @@ public class Core_SoulShardSc : MonoBehaviour {
 	
 	public new virtual void Start ()
 	{
-		InvokeRepeating ("SlowUpdate", Random.Range ((float)0, 0.02f), 0.02f);
+		InvokeRepeating ("SlowUpdate", Random.Range (0f, 0.02f), 0.02f);
 	}
 	
 	public new virtual void SlowUpdate ()
 	{
-		float findObj;
+		float localX;
 		float angleY = transform.eulerAngles.y + 1;
 		Vector3 angles = transform.eulerAngles;
 		angles.y = angleY;
 		transform.eulerAngles = angles;
 		if (gameObject.active)
 		{
-			findObj = GameInfo.PlayerT.InverseTransformPoint (transform.position).x;
-			if (!(findObj >= -1))
+			localX = GameInfo.PlayerT.InverseTransformPoint (transform.position).x;
+			if (!(localX >= -1))
 			{
 				GameInfo.CoinControl.ReturnShard (gameObject);
 			}
@@ -37,9 +37,9 @@ public class Core_SoulShardSc : MonoBehaviour {
 		Collider other
 	)
 	{
-		int findObj;
-		findObj = PlayerPrefs.GetInt ("Obj SoulShards");
-		PlayerPrefs.SetInt ("Obj SoulShards", findObj + 1);
+		int shards;
+		shards = PlayerPrefs.GetInt ("Obj SoulShards");
+		PlayerPrefs.SetInt ("Obj SoulShards", shards + 1);
 		Sound.PlayPickUp (
 		);
 		GameInfo.CoinControl.ReturnShard (gameObject);

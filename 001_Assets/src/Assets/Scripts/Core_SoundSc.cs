@@ -41,15 +41,15 @@ public static class Sound
 	
 	public static void IniSound()
 	{
-		Sound.SD = (GameObject.Find("SoundControl").GetComponent(typeof(Core_SoundSc))) as Core_SoundSc;
-		Sound.CR = (GameObject.Find("CharacterReader").GetComponent(typeof(Core_CharacteReaderSc))) as Core_CharacteReaderSc;
-		Sound.CC = (GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc))) as Core_CharacterControllerSc;
-		Sound.ASource = (GameObject.Find("Main Camera").GetComponent(typeof(AudioSource))) as AudioSource;
-		Sound.FootSource = (GameObject.Find("Audio_Foot").GetComponent(typeof(AudioSource))) as AudioSource;
-		Sound.CoinSource = (GameObject.Find("Audio_Coin").GetComponent(typeof(AudioSource))) as AudioSource;
-		Sound.MusicSource = (GameObject.Find("Audio_Music").GetComponent(typeof(AudioSource))) as AudioSource;
-		Sound.LoopMagnetSource = (GameObject.Find("Audio_MagnetLoop").GetComponent(typeof(AudioSource))) as AudioSource;
-		Sound.LoopWindSource = (GameObject.Find("Audio_WindLoop").GetComponent(typeof(AudioSource))) as AudioSource;
+		Sound.SD = GameObject.Find("SoundControl").GetComponent(typeof(Core_SoundSc)) as Core_SoundSc;
+		Sound.CR = GameObject.Find("CharacterReader").GetComponent(typeof(Core_CharacteReaderSc)) as Core_CharacteReaderSc;
+		Sound.CC = GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc)) as Core_CharacterControllerSc;
+		Sound.ASource = GameObject.Find("Main Camera").GetComponent(typeof(AudioSource)) as AudioSource;
+		Sound.FootSource = GameObject.Find("Audio_Foot").GetComponent(typeof(AudioSource)) as AudioSource;
+		Sound.CoinSource = GameObject.Find("Audio_Coin").GetComponent(typeof(AudioSource)) as AudioSource;
+		Sound.MusicSource = GameObject.Find("Audio_Music").GetComponent(typeof(AudioSource)) as AudioSource;
+		Sound.LoopMagnetSource = GameObject.Find("Audio_MagnetLoop").GetComponent(typeof(AudioSource)) as AudioSource;
+		Sound.LoopWindSource = GameObject.Find("Audio_WindLoop").GetComponent(typeof(AudioSource)) as AudioSource;
 		Sound.LoopMagnetSource.clip = Sound.SD.FXSounds.MagnetLoopSound;
 		Sound.LoopMagnetSource.loop = true;
 		Sound.LoopWindSource.clip = Sound.SD.FXSounds.WindLoopSound;
@@ -275,11 +275,11 @@ public static class Sound
 		
 		if (!exist)
 		{
-			AudioLoop RT;
-			RT = new AudioLoop();
-			RT.Audio = TrgAudio;
-			RT.Length = TrgAudio.length - 0.01f;
-			Sound.LoopList.Add(RT);
+			AudioLoop loop;
+			loop = new AudioLoop();
+			loop.Audio = TrgAudio;
+			loop.Length = TrgAudio.length - 0.01f;
+			Sound.LoopList.Add(loop);
 		}
 		
 	}
@@ -302,41 +302,41 @@ public static class Sound
 	
 	public static int GetCharGroup()
 	{
-		int r;
+		int group;
 		int soundGroup;
-		soundGroup = (Sound.CR.CharacterData[Sound.CR.ActiveChar].SoundGroup);
-		r = 0;
+		soundGroup = Sound.CR.CharacterData[Sound.CR.ActiveChar].SoundGroup;
+		group = 0;
 		if (soundGroup >= 0 && soundGroup < Sound.SD.CharactersSounds.Length)
 		{
-			r = soundGroup;
+			group = soundGroup;
 		}
 		else
 		{
 			Debug.LogError("Sound Group Exeption.");
-			r = 0;
+			group = 0;
 		}
 		
-		return r;
+		return group;
 	}
 	
 	public static void UpdateFootstepsSwitch()
 	{
-		bool ps;
+		bool wasPlaying;
 		if (Sound.SounActive)
 		{
-			ps = default(bool);
+			wasPlaying = default(bool);
 			if (!(Sound.CC.ActiveBoostTime >= 0.01f) && Sound.FootSource.clip != Sound.SD.EnvironmentSounds.Footsteps)
 			{
 				if (Sound.FootSource.isPlaying)
 				{
-					ps = true;
+					wasPlaying = true;
 				}
 				
 				Sound.FootSource.clip = Sound.SD.EnvironmentSounds.Footsteps;
 				Sound.FootSource.volume = 0.086f;
-				if (ps)
+				if (wasPlaying)
 				{
-					ps = false;
+					wasPlaying = false;
 					Sound.FootSource.Play();
 				}
 				
@@ -346,14 +346,14 @@ public static class Sound
 			{
 				if (Sound.FootSource.isPlaying)
 				{
-					ps = true;
+					wasPlaying = true;
 				}
 				
 				Sound.FootSource.clip = Sound.SD.EnvironmentSounds.FootstepsMorph;
 				Sound.FootSource.volume = 0.3f;
-				if (ps)
+				if (wasPlaying)
 				{
-					ps = false;
+					wasPlaying = false;
 					Sound.FootSource.Play();
 				}
 				
@@ -402,17 +402,17 @@ public static class Sound
 	
 	public static void PlayCharacterJump()
 	{
-		int gr;
+		int group;
 		if (Sound.SounActive)
 		{
-			gr = Sound.GetCharGroup();
+			group = Sound.GetCharGroup();
 			if (!(Sound.CC.ActiveBoostTime <= 0))
 			{
-				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[gr].MorphJump[Random.Range(0, Sound.SD.CharactersSounds[gr].MorphJump.Length)], 0.4f);
+				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[group].MorphJump[Random.Range(0, Sound.SD.CharactersSounds[group].MorphJump.Length)], 0.4f);
 			}
 			else
 			{
-				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[gr].Jump[Random.Range(0, Sound.SD.CharactersSounds[gr].Jump.Length)], 0.4f);
+				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[group].Jump[Random.Range(0, Sound.SD.CharactersSounds[group].Jump.Length)], 0.4f);
 			}
 			
 		}
@@ -421,17 +421,17 @@ public static class Sound
 	
 	public static void PlayCharacterLand()
 	{
-		int gr;
+		int group;
 		if (Sound.SounActive)
 		{
-			gr = Sound.GetCharGroup();
+			group = Sound.GetCharGroup();
 			if (!(Sound.CC.ActiveBoostTime <= 0))
 			{
-				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[gr].MorphLand[Random.Range(0, Sound.SD.CharactersSounds[gr].MorphLand.Length)], 0.4f);
+				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[group].MorphLand[Random.Range(0, Sound.SD.CharactersSounds[group].MorphLand.Length)], 0.4f);
 			}
 			else
 			{
-				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[gr].Land[Random.Range(0, Sound.SD.CharactersSounds[gr].Land.Length)], 0.4f);
+				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[group].Land[Random.Range(0, Sound.SD.CharactersSounds[group].Land.Length)], 0.4f);
 			}
 			
 		}
@@ -440,17 +440,17 @@ public static class Sound
 	
 	public static void PlayCharacterSlip()
 	{
-		int gr;
+		int group;
 		if (Sound.SounActive)
 		{
-			gr = Sound.GetCharGroup();
+			group = Sound.GetCharGroup();
 			if (!(Sound.CC.ActiveBoostTime <= 0))
 			{
-				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[gr].MorphSlip[Random.Range(0, Sound.SD.CharactersSounds[gr].MorphSlip.Length)], 0.4f);
+				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[group].MorphSlip[Random.Range(0, Sound.SD.CharactersSounds[group].MorphSlip.Length)], 0.4f);
 			}
 			else
 			{
-				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[gr].Slip[Random.Range(0, Sound.SD.CharactersSounds[gr].Slip.Length)], 0.4f);
+				Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[group].Slip[Random.Range(0, Sound.SD.CharactersSounds[group].Slip.Length)], 0.4f);
 			}
 			
 		}
@@ -459,11 +459,11 @@ public static class Sound
 	
 	public static void PlayCharacterMorph()
 	{
-		int gr;
+		int group;
 		if (Sound.SounActive)
 		{
-			gr = Sound.GetCharGroup();
-			Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[gr].Morph, 0.4f);
+			group = Sound.GetCharGroup();
+			Sound.ASource.PlayOneShot(Sound.SD.CharactersSounds[group].Morph, 0.4f);
 		}
 		
 	}

@@ -78,35 +78,35 @@ public class Menu_LevelUpSc : MonoBehaviour
 
     public void UpdateLevelStatus()
     {
-        string str1 = Singleton<LocalizationController>.Instance.GetStr("LV_ID") + " ";
-        string str2 = Singleton<LocalizationController>.Instance.GetStr("LEVEL_ID") + " ";
-        string str3 = " " + Singleton<LocalizationController>.Instance.GetStr("RITUALS_ID") + ":";
-        string str4 = " " + Singleton<LocalizationController>.Instance.GetStr("REWARDS_ID") + ":";
-        this.CurLevel[0].text = str1 + (this.LC.PlayerLevel - 1).ToString();
-        this.CurLevel[1].text = str1 + (this.LC.PlayerLevel - 1).ToString();
-        this.NextLevel[0].text = str1 + (this.LC.PlayerLevel).ToString();
-        this.NextLevel[1].text = str1 + (this.LC.PlayerLevel).ToString();
-        this.LevelRewardText[0].text = str2 + (this.LC.PlayerLevel - 1).ToString() + str3;
-        this.LevelRewardText[1].text = str2 + (this.LC.PlayerLevel - 1).ToString() + str3;
-        this.LevelRewardText[2].text = str2 + (this.LC.PlayerLevel).ToString() + str4;
-        this.LevelRewardText[3].text = str2 + (this.LC.PlayerLevel).ToString() + str4;
-        this.LevelRewardText[4].text = Singleton<LocalizationController>.Instance.GetStr("YOU_REACHED_LEVEL") + " " + (this.LC.PlayerLevel).ToString();
+        string lvPrefix = Singleton<LocalizationController>.Instance.GetStr("LV_ID") + " ";
+        string levelPrefix = Singleton<LocalizationController>.Instance.GetStr("LEVEL_ID") + " ";
+        string ritualsLabel = " " + Singleton<LocalizationController>.Instance.GetStr("RITUALS_ID") + ":";
+        string rewardsLabel = " " + Singleton<LocalizationController>.Instance.GetStr("REWARDS_ID") + ":";
+        this.CurLevel[0].text = lvPrefix + (this.LC.PlayerLevel - 1).ToString();
+        this.CurLevel[1].text = lvPrefix + (this.LC.PlayerLevel - 1).ToString();
+        this.NextLevel[0].text = lvPrefix + this.LC.PlayerLevel.ToString();
+        this.NextLevel[1].text = lvPrefix + this.LC.PlayerLevel.ToString();
+        this.LevelRewardText[0].text = levelPrefix + (this.LC.PlayerLevel - 1).ToString() + ritualsLabel;
+        this.LevelRewardText[1].text = levelPrefix + (this.LC.PlayerLevel - 1).ToString() + ritualsLabel;
+        this.LevelRewardText[2].text = levelPrefix + this.LC.PlayerLevel.ToString() + rewardsLabel;
+        this.LevelRewardText[3].text = levelPrefix + this.LC.PlayerLevel.ToString() + rewardsLabel;
+        this.LevelRewardText[4].text = Singleton<LocalizationController>.Instance.GetStr("YOU_REACHED_LEVEL") + " " + this.LC.PlayerLevel.ToString();
     }
 
     public IEnumerator UpdateObjectives()
     {
         int i;
-        MainTask obj;
+        MainTask task;
         for (i = 0; i < LC.GetLevelData(LC.PlayerLevel).LevelChallange.tasks.Length; i++)
         {
-            obj = LC.GetLevelData(LC.PlayerLevel).LevelChallange.tasks[i];
-            ObjectiveDisplay[i].DisplayObjective(obj.GetMessage(), 0.0f, obj.limmit, i);
+            task = LC.GetLevelData(LC.PlayerLevel).LevelChallange.tasks[i];
+            ObjectiveDisplay[i].DisplayObjective(task.GetMessage(), 0.0f, task.limmit, i);
         }
         yield return new WaitForSeconds(0.5f);
         for (i = 0; i < LC.GetLevelData(LC.PlayerLevel).LevelChallange.tasks.Length; i++)
         {
-            obj = LC.GetLevelData(LC.PlayerLevel).LevelChallange.tasks[i];
-            StartCoroutine(ObjectiveDisplay[i].DisplayObjective(obj.GetMessage(), 10000000000.0f, obj.limmit, i, 1.2f));
+            task = LC.GetLevelData(LC.PlayerLevel).LevelChallange.tasks[i];
+            StartCoroutine(ObjectiveDisplay[i].DisplayObjective(task.GetMessage(), 10000000000.0f, task.limmit, i, 1.2f));
             yield return new WaitForSeconds(0.7f);
         }
     }
@@ -302,23 +302,23 @@ public class Menu_LevelUpSc : MonoBehaviour
             DorAnimTimer = Time.time + 0.065f;
             if (TrgDots > CurrentDots)
                 CurrentDots = CurrentDots + 1;
-            for (int index1 = 0; index1 < Dots.Length; index1++)
+            for (int i = 0; i < Dots.Length; i++)
             {
-                if (index1 < CurrentDots)
-                    Dots[index1].mesh = DotM[1];
+                if (i < CurrentDots)
+                    Dots[i].mesh = DotM[1];
                 else
-                    Dots[index1].mesh = DotM[0];
+                    Dots[i].mesh = DotM[0];
             }
         }
         if (CurrentDots > TrgDots)
         {
             CurrentDots = TrgDots;
-            for (int index1 = 0; index1 < Dots.Length; index1++)
+            for (int i = 0; i < Dots.Length; i++)
             {
-                if (index1 < CurrentDots)
-                    Dots[index1].mesh = DotM[1];
+                if (i < CurrentDots)
+                    Dots[i].mesh = DotM[1];
                 else
-                    Dots[index1].mesh = DotM[0];
+                    Dots[i].mesh = DotM[0];
             }
         }
     }

@@ -20,7 +20,7 @@ public class SpecialOfferSign : UnityEngine.MonoBehaviour
 	public virtual void  Awake()
 	{
 		this.InvokeRepeating("CheckSpecialOffer", 0f, 3f);
-		((UnityEngine.Animation)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Animation))).Play("iSignAnim");
+		((UnityEngine.Animation)this.GetComponent(typeof(UnityEngine.Animation))).Play("iSignAnim");
 	}
 	
 	public virtual void  CheckSpecialOffer()

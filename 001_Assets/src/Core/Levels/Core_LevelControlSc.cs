@@ -39,15 +39,13 @@ public class Core_LevelControlSc : MonoBehaviour
         LevelData levelData = new LevelData();
         if (RuntimeServices.EqualityOperator(levelData.LevelChallange, null))
         {
-            levelData.LevelChallange = ((ChallengeController)Singleton<ChallengeController>.Instance).BuildNextChallenge(iTargetLevel);
+            levelData.LevelChallange = Singleton<ChallengeController>.Instance.BuildNextChallenge(iTargetLevel);
             if (RuntimeServices.op_Equality(levelData.LevelReward, null))
             {
                 levelData.LevelReward = new LevelRewardObject[levelData.LevelChallange.rewards.Length];
                 for (int i = 0; i < levelData.LevelChallange.rewards.Length; i++)
                 {
-                    LevelRewardObject[] levelReward = levelData.LevelReward;
-                    int index = i;
-                    levelReward[index] = (LevelRewardObject)Converter.RewardToLvlRewardObject(levelData.LevelChallange.rewards[i]);
+                    levelData.LevelReward[i] = Converter.RewardToLvlRewardObject(levelData.LevelChallange.rewards[i]);
                 }
             }
         }
@@ -60,18 +58,18 @@ public class Core_LevelControlSc : MonoBehaviour
         if (!isTmpRewardFilled)
         {
             isTmpRewardFilled = true;
-            PredefinedLevelList = new PredefinedLevelData[((ChallengeController)Singleton<ChallengeController>.Instance).rewardInfo.Count];
+            PredefinedLevelList = new PredefinedLevelData[Singleton<ChallengeController>.Instance.rewardInfo.Count];
             for (i = 0; i < PredefinedLevelList.Length; i++)
             {
-                PredefinedLevelData value = new PredefinedLevelData(i + 1, (LevelRewardObject[])Converter.RewardToLvlRewardObject(((ChallengeController)Singleton<ChallengeController>.Instance).rewardInfo[i]));
+                PredefinedLevelData value = new PredefinedLevelData(i + 1, Converter.RewardToLvlRewardObject(Singleton<ChallengeController>.Instance.rewardInfo[i]));
                 PredefinedLevelList[i] = value;
             }
         }
         PredefinedLevelData result = null;
-        PredefinedLevelData[] array = PredefinedLevelList;
-        for (i = 0; i < array.Length; i++)
+        PredefinedLevelData[] levels = PredefinedLevelList;
+        for (i = 0; i < levels.Length; i++)
         {
-            PredefinedLevelData predefinedLevelData = array[i];
+            PredefinedLevelData predefinedLevelData = levels[i];
             if (predefinedLevelData.Level == iTargetLevel)
             {
                 result = predefinedLevelData;
@@ -93,7 +91,7 @@ public class Core_LevelControlSc : MonoBehaviour
 
     public virtual void UpdatePlayerStatus()
     {
-        if (!(bool)BoostData)
+        if (!BoostData)
         {
             BoostData = (Core_BoostDataSc)GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc));
         }
@@ -147,7 +145,7 @@ public class Core_LevelControlSc : MonoBehaviour
             IntEnc value = null;
             value = (IntEnc)(PlayerLevel + 1);
             value.SerializeStr("Player_Level");
-            ((ChallengeController)Singleton<ChallengeController>.Instance).RestartData(PlayerLevel + 1);
+            Singleton<ChallengeController>.Instance.RestartData(PlayerLevel + 1);
         }
 		PlayerPrefs.Save();
 		((Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc))).LevelUpClear();

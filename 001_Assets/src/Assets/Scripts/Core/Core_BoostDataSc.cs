@@ -29,31 +29,31 @@ public class PickUpData
 	
 	public virtual System.String GetTexture()
 	{
-		string i;
+		string texture;
 		if (this.RewardRef == LRevard.CoinLevel)
 		{
-			int i_0 = this.CurrentLevel;
-			if (i_0 == 0 || i_0 == 1)
+			int level = this.CurrentLevel;
+			if (level == 0 || level == 1)
 			{
-				i = "PicjUp_SoulCoin_lv1";
+				texture = "PicjUp_SoulCoin_lv1";
 			}
 			else
 			{
-				if (i_0 == 2 || i_0 == 3)
+				if (level == 2 || level == 3)
 				{
-					i = "PicjUp_SoulCoin_lv2";
+					texture = "PicjUp_SoulCoin_lv2";
 				}
 				else
 				{
-					i = "PicjUp_SoulCoin_lv3";
+					texture = "PicjUp_SoulCoin_lv3";
 				}
 			}
 		}
 		else
 		{
-			i = this.PickupTexture;
+			texture = this.PickupTexture;
 		}
-		return i;
+		return texture;
 	}
 	
 	public virtual int GetLevel()
@@ -63,26 +63,26 @@ public class PickUpData
 	
 	public virtual int GetLevel(bool status)
 	{
-		int i;
+		int level;
 		if (this.RewardRef != LRevard.Multiplier)
 		{
-			i = this.CurrentLevel;
+			level = this.CurrentLevel;
 		}
 		else
 		{
 			if (!status)
 			{
-				i = ((Core_BoostDataSc)((UnityEngine.Component)UnityEngine.GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc)))).GetPickUpPowerNext(this) - 1;
+				level = ((Core_BoostDataSc)UnityEngine.GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc))).GetPickUpPowerNext(this) - 1;
 			}
 			else
 			{
 				--this.CurrentLevel;
-				int returnValue = ((Core_BoostDataSc)((UnityEngine.Component)UnityEngine.GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc)))).GetPickUpPowerNext(this);
+				int returnValue = ((Core_BoostDataSc)UnityEngine.GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc))).GetPickUpPowerNext(this);
 				++this.CurrentLevel;
-				i = returnValue;
+				level = returnValue;
 			}
 		}
-		return i;
+		return level;
 	}
 }
 [Serializable]
@@ -95,7 +95,7 @@ public class Core_BoostDataSc : UnityEngine.MonoBehaviour
 	
 	public virtual int SearchBoostData(BoostPower Type)
 	{
-		for (int i = 0; i < ((System.Array)(this.BoostData)).Length; i++)
+		for (int i = 0; i < this.BoostData.Length; i++)
 		{
 			if (this.BoostData[i].BoostPower == Type)
 			{
@@ -113,7 +113,7 @@ public class Core_BoostDataSc : UnityEngine.MonoBehaviour
 		int i = 0;
 		while (i <= EffectLevel)
 		{
-			returnValue = ((int)(returnValue + index.LevelEffect[i]));
+			returnValue = (int)(returnValue + index.LevelEffect[i]);
 			++i;
 		}
 		i = EffectLevel + 1;
@@ -129,15 +129,15 @@ public class Core_BoostDataSc : UnityEngine.MonoBehaviour
 	{
 		int returnValue;
 		returnValue = default(int);
-		int EffectLevel = UnityEngine.Mathf.Min(((PickUpData)this.PickUpData[index]).CurrentLevel, ((PickUpData)this.PickUpData[index]).LevelEffect.Length - 1);
+		int EffectLevel = UnityEngine.Mathf.Min(this.PickUpData[index].CurrentLevel, this.PickUpData[index].LevelEffect.Length - 1);
 		int i = 0;
 		while (i <= EffectLevel)
 		{
-			returnValue = ((int)(returnValue + this.PickUpData[index].LevelEffect[i]));
+			returnValue = (int)(returnValue + this.PickUpData[index].LevelEffect[i]);
 			++i;
 		}
 		i = EffectLevel + 1;
-		while (i <= ((PickUpData)this.PickUpData[index]).CurrentLevel)
+		while (i <= this.PickUpData[index].CurrentLevel)
 		{
 			++returnValue;
 			++i;
@@ -175,7 +175,7 @@ public class Core_BoostDataSc : UnityEngine.MonoBehaviour
 		System.Collections.Generic.List<BoostData> tempBoostData = new System.Collections.Generic.List<BoostData>();
 		for (int i = 0; i < level; i++)
 		{
-			for (int i_0 = 0; i_0 < ((System.Array)(this.BoostData)).Length; i_0++)
+			for (int i_0 = 0; i_0 < this.BoostData.Length; i_0++)
 			{
 				if (this.BoostData[i_0].Level <= level && !tempBoostData.Contains(this.BoostData[i_0]))
 				{

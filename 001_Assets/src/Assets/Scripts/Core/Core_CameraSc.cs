@@ -23,7 +23,7 @@ public class Core_CameraSc : UnityEngine.MonoBehaviour
 	public virtual void  Start()
 	{
 		this.MyPivot = UnityEngine.GameObject.Find("CamPivot").transform;
-		this.CC = ((Core_CharacterControllerSc)UnityEngine.GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc)));
+		this.CC = (Core_CharacterControllerSc)UnityEngine.GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
 	}
 	
 	public virtual void  PivotSwitch(UnityEngine.Transform TrgPivot)
@@ -63,7 +63,7 @@ public class Core_CameraSc : UnityEngine.MonoBehaviour
 			CurPos = this.MyPivot.position;
 			CurAng = this.MyPivot.eulerAngles;
 		}
-		else if ((bool)((UnityEngine.Object) this.TrgTrn) && (bool)((UnityEngine.Object) this.StartTrn))
+		else if ((bool)this.TrgTrn && (bool)this.StartTrn)
 		{
 			this.pivotS = UnityEngine.Time.time - this.SmoothSwiTimer;
 			CurPos = UnityEngine.Vector3.Lerp(this.StartTrn.position, this.TrgTrn.position, this.pivotS);
@@ -95,10 +95,8 @@ public class Core_CameraSc : UnityEngine.MonoBehaviour
 		this.transform.eulerAngles = CurAng;
 		float AngX = this.transform.eulerAngles.x + this.slowMoCamerarot;
 		UnityEngine.Vector3 LassRot = this.transform.eulerAngles;
-		float tempX;
-		LassRot.x = tempX = AngX;
-		UnityEngine.Vector3 _dummy_result;
-		this.transform.eulerAngles = _dummy_result = LassRot;
+		LassRot.x = AngX;
+		this.transform.eulerAngles = LassRot;
 		if (this.trig)
 		{
 			this.trig = false;

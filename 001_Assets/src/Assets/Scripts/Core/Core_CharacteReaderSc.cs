@@ -25,9 +25,9 @@ public class Core_CharacteReaderSc : MonoBehaviour
     {
         string texture = CharacterData[index].AvatarTexture;
         Texture2D result;
-        Texture2D val = (Texture2D)UnityEngine.Resources.Load(RuntimeServices.op_Addition("Characters/Avatars/", texture), typeof(Texture2D));
-        if ((bool)val)
-            result = val;
+        Texture2D avatar = (Texture2D)UnityEngine.Resources.Load(RuntimeServices.op_Addition("Characters/Avatars/", texture), typeof(Texture2D));
+        if ((bool)avatar)
+            result = avatar;
         else
         {
             Debug.LogError(RuntimeServices.op_Addition("Character avatar texture not found! index:", index));
@@ -52,20 +52,20 @@ Loader.transform.parent = transform;
 Loader.transform.name = "Loaded Character Data";
 
 
-        Character[] i = ((CharacterManifestSc)Loader.GetComponent(typeof(CharacterManifestSc))).GameCharacters;
+        Character[] gameCharacters = ((CharacterManifestSc)Loader.GetComponent(typeof(CharacterManifestSc))).GameCharacters;
         
-        CharacterData = new Character[i.Length];
+        CharacterData = new Character[gameCharacters.Length];
 
-        for (int ii = 0; ii < i.Length; ii+=1)
-            CharacterData[ii] = i[ii];
+        for (int i = 0; i < gameCharacters.Length; i+=1)
+            CharacterData[i] = gameCharacters[i];
 
-        string[] r = new string[Extensions.get_length(CharacterData)];
+        string[] characterNames = new string[Extensions.get_length(CharacterData)];
 
-        for (int j = 0; j < Extensions.get_length(r); j++)
-            r[j] = CharacterData[j].Name;
+        for (int j = 0; j < Extensions.get_length(characterNames); j++)
+            characterNames[j] = CharacterData[j].Name;
 
-        SubTaskAnimal.valueToStr = r;
-        SubTaskCharacter.valueToStr = r;
+        SubTaskAnimal.valueToStr = characterNames;
+        SubTaskCharacter.valueToStr = characterNames;
     }
 
     public virtual void LoadCharacter(int CharNo)
@@ -74,26 +74,26 @@ Loader.transform.name = "Loaded Character Data";
         ActiveChar = CharNo;
         CharSubControler.CharacterPivot = GameObject.Find("CharacterPivot").transform;
         PlayerPrefs.SetInt("lastCharacter", CharNo);
-        Transform e = (Transform)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(RuntimeServices.op_Addition("Characters/", CharacterData[CharNo].MainMesh), typeof(Transform)), transform.position, transform.rotation);
-        e.name = CharacterData[CharNo].MainMesh;
-        e.parent = CharSubControler.CharacterPivot;
-        e.localPosition = Vector3.zero;
-        CharSubControler.CharacterMesh = e;
-        CharSubControler.CharacterAnim = e.GetChild(0).animation;
-        CharSubControler.CharacterMat = ((Transform)e.GetChild(0).FindChild("Renderer")).GetComponent<Renderer>().material;
-        CharSubControler.CharacterRen = e.GetChild(0).FindChild("Renderer").renderer;
-        string r = RuntimeServices.op_Addition("Characters/", CharacterData[CharNo].MorfMesh);
+        Transform mainMesh = (Transform)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(RuntimeServices.op_Addition("Characters/", CharacterData[CharNo].MainMesh), typeof(Transform)), transform.position, transform.rotation);
+        mainMesh.name = CharacterData[CharNo].MainMesh;
+        mainMesh.parent = CharSubControler.CharacterPivot;
+        mainMesh.localPosition = Vector3.zero;
+        CharSubControler.CharacterMesh = mainMesh;
+        CharSubControler.CharacterAnim = mainMesh.GetChild(0).animation;
+        CharSubControler.CharacterMat = mainMesh.GetChild(0).FindChild("Renderer").GetComponent<Renderer>().material;
+        CharSubControler.CharacterRen = mainMesh.GetChild(0).FindChild("Renderer").renderer;
+        string morfMeshName = RuntimeServices.op_Addition("Characters/", CharacterData[CharNo].MorfMesh);
         if (Extensions.get_length(CharacterData[CharNo].MorfMesh) > 0)
         {
-            Transform t = (Transform)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(RuntimeServices.op_Addition("Characters/", CharacterData[CharNo].MorfMesh), typeof(Transform)), transform.position, transform.rotation);
-            t.name = r;
-            t.parent = CharSubControler.CharacterPivot;
-            t.gameObject.SetActive(false);
-            t.localPosition = Vector3.zero;
-            CharSubControler.MorfMesh = t;
-            CharSubControler.MorfAnim = t.GetChild(0).animation;
-            CharSubControler.MorfMat = t.GetChild(0).FindChild("Renderer").renderer.material;
-            CharSubControler.MorfRen = t.GetChild(0).FindChild("Renderer").renderer;
+            Transform morfMesh = (Transform)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(RuntimeServices.op_Addition("Characters/", CharacterData[CharNo].MorfMesh), typeof(Transform)), transform.position, transform.rotation);
+            morfMesh.name = morfMeshName;
+            morfMesh.parent = CharSubControler.CharacterPivot;
+            morfMesh.gameObject.SetActive(false);
+            morfMesh.localPosition = Vector3.zero;
+            CharSubControler.MorfMesh = morfMesh;
+            CharSubControler.MorfAnim = morfMesh.GetChild(0).animation;
+            CharSubControler.MorfMat = morfMesh.GetChild(0).FindChild("Renderer").renderer.material;
+            CharSubControler.MorfRen = morfMesh.GetChild(0).FindChild("Renderer").renderer;
         }
 
         CharSubControler.LoadSubChar();

@@ -97,8 +97,7 @@ public class Core_CoinControlSc : MonoBehaviour
 		this.BD = (Core_BoostDataSc)GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc));
 		this.BP = (BirdPoolSc)GameObject.Find("BirdPool").GetComponent(typeof(BirdPoolSc));
 		this.LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
-		GameObject gameObject = new GameObject();
-		this.CoinDispenser = gameObject.transform;
+		this.CoinDispenser = new GameObject().transform;
 		this.CoinDispenser.name = "MainBranch Coin Dispenser";
 		this.RoadWith = ((Core_ControlsSc)GameObject.Find("GameControls").GetComponent(typeof(Core_ControlsSc))).ZWidth;
 		this.InvokeRepeating("PlacePickUp", 40f, 20f);
@@ -134,11 +133,11 @@ public class Core_CoinControlSc : MonoBehaviour
 	
 	public virtual void ReturnAllCoins()
 	{
-		foreach (Transform transform in this.transform)
+		foreach (Transform child in this.transform)
 		{
-			if (transform.gameObject.active)
+			if (child.gameObject.active)
 			{
-				this.ReturnCoin((Core_CoinSc)transform.GetComponent(typeof(Core_CoinSc)));
+				this.ReturnCoin((Core_CoinSc)child.GetComponent(typeof(Core_CoinSc)));
 			}
 		}
 		this.BP.ReturnAllBirds();
@@ -171,11 +170,11 @@ public class Core_CoinControlSc : MonoBehaviour
 		}
 		else
 		{
-			Transform transform = (Transform)UnityEngine.Object.Instantiate(this.CoinPref);
-			transform.parent = this.transform;
-			transform.name = this.CoinPref.name;
-			result = (Core_CoinSc)transform.GetComponent(typeof(Core_CoinSc));
-			result.MyMesh = transform.GetChild(0);
+			Transform newCoin = (Transform)UnityEngine.Object.Instantiate(this.CoinPref);
+			newCoin.parent = this.transform;
+			newCoin.name = this.CoinPref.name;
+			result = (Core_CoinSc)newCoin.GetComponent(typeof(Core_CoinSc));
+			result.MyMesh = newCoin.GetChild(0);
 			result.RotSpeed = this.CoinDispence_RotSpeed;
 		}
 		result.SetLevel(this.GetCoinLevel());
@@ -317,10 +316,10 @@ public class Core_CoinControlSc : MonoBehaviour
 		}
 		else
 		{
-			Transform transform = (Transform)UnityEngine.Object.Instantiate(this.ShardPref);
-			transform.parent = this.transform;
-			transform.name = this.ShardPref.name;
-			result = transform.gameObject;
+			Transform newShard = (Transform)UnityEngine.Object.Instantiate(this.ShardPref);
+			newShard.parent = this.transform;
+			newShard.name = this.ShardPref.name;
+			result = newShard.gameObject;
 		}
 		return result;
 	}
@@ -355,22 +354,20 @@ public class Core_CoinControlSc : MonoBehaviour
 	
 	public virtual void ProcessTile(Tile TrgTile, int CoinPlacement)
 	{
-		bool flag = default(bool);
+		bool pickUpOnly = default(bool);
 		Quaternion quaternion = default(Quaternion);
 		if (this.PickUpPending && !this.PickUpM.gameObject.active && TrgTile.TileInfo.PickUp)
 		{
-			if ((int)TrgTile.TileInfo.PickUpMod == 0)
+			if (TrgTile.TileInfo.PickUpMod == PickUpMod.PickUpOnly)
 			{
-				flag = true;
+				pickUpOnly = true;
 			}
 			this.PickUpPending = false;
 			this.PickUpM.transform.position = TrgTile.TileInfo.PickUpSpawn.position;
-			float y = TrgTile.TileInfo.PickUpSpawn.eulerAngles.y + 90f;
+			float newY = TrgTile.TileInfo.PickUpSpawn.eulerAngles.y + 90f;
 			Vector3 eulerAngles = this.PickUpM.transform.eulerAngles;
-			float y2;
-			eulerAngles.y = y2 = y;
-			Vector3 vector;
-			this.PickUpM.transform.eulerAngles = vector = eulerAngles;
+			eulerAngles.y = newY;
+			this.PickUpM.transform.eulerAngles = eulerAngles;
 			this.PickUpM.gameObject.SetActive(true);
 		}
 		else
@@ -379,14 +376,14 @@ public class Core_CoinControlSc : MonoBehaviour
 			{
 				if (TrgTile.TileInfo.SoulShard || TrgTile.TileInfo.PickUp)
 				{
-					GameObject gameObject = this.FetchShard();
+					GameObject shard = this.FetchShard();
 					if (TrgTile.TileInfo.SoulShard)
 					{
-						gameObject.transform.position = TrgTile.TileInfo.SoulShardPos.position;
+						shard.transform.position = TrgTile.TileInfo.SoulShardPos.position;
 					}
 					else
 					{
-						gameObject.transform.position = TrgTile.TileInfo.PickUpSpawn.position;
+						shard.transform.position = TrgTile.TileInfo.PickUpSpawn.position;
 					}
 				}
 			}
@@ -403,251 +400,236 @@ public class Core_CoinControlSc : MonoBehaviour
 		{
 			this.CoinsForPlasement = 10;
 		}
-		if (!flag && CoinPlacement != 4 && this.CoinsForPlasement > 0)
+		if (!pickUpOnly && CoinPlacement != 4 && this.CoinsForPlasement > 0)
 		{
-			Vector3[] array = null;
-			Core_CoinSc core_CoinSc = null;
+			Vector3[] rails = null;
+			Core_CoinSc previousCoin = null;
 			if (TrgTile.TileInfo.Branch == 2 && this.LastCoinL)
 			{
-				core_CoinSc = this.LastCoinL;
+				previousCoin = this.LastCoinL;
 			}
 			else
 			{
 				if (TrgTile.TileInfo.Branch == 3 && this.LastCoinR)
 				{
-					core_CoinSc = this.LastCoinR;
+					previousCoin = this.LastCoinR;
 				}
 				else
 				{
 					if (this.LastCoin)
 					{
-						core_CoinSc = this.LastCoin;
+						previousCoin = this.LastCoin;
 					}
 				}
 			}
-			int num;
+			int coinXPos;
 			if (TrgTile.TileInfo.Branch == 2)
 			{
-				num = this.CoinXPosL;
+				coinXPos = this.CoinXPosL;
 			}
 			else
 			{
 				if (TrgTile.TileInfo.Branch == 3)
 				{
-					num = this.CoinXPosR;
+					coinXPos = this.CoinXPosR;
 				}
 				else
 				{
-					num = this.CoinXPos;
+					coinXPos = this.CoinXPos;
 				}
 			}
-			bool flag3;
+			bool hasCoinRails;
 			if (TrgTile.TileInfo.CurrentCoinRails != null && TrgTile.TileInfo.CurrentCoinRails.Length > 1)
 			{
-				flag3 = true;
+				hasCoinRails = true;
 			}
 			else
 			{
-				flag3 = false;
+				hasCoinRails = false;
 			}
-			int num3 = CoinPlacement - 1;
-			bool flag5 = false;
-			if (flag3)
+			int laneOffset = CoinPlacement - 1;
+			bool jumpCoins = false;
+			if (hasCoinRails)
 			{
-				array = TrgTile.TileInfo.CurrentCoinRails;
+				rails = TrgTile.TileInfo.CurrentCoinRails;
 			}
 			else
 			{
-				array = TrgTile.TileInfo.CurrentRails;
+				rails = TrgTile.TileInfo.CurrentRails;
 			}
-			this.CoinDispenser.position = array[0];
+			this.CoinDispenser.position = rails[0];
 			this.Path_Pos = 0f;
-			while (!((this.CoinDispenser.position - array[array.Length - 1]).magnitude <= this.CoinDispence_Distanse) && this.CoinsForPlasement > 0 && (!flag5 || (flag5 && this.Path_Pos < 0.3f)))
+			while (!((this.CoinDispenser.position - rails[rails.Length - 1]).magnitude <= this.CoinDispence_Distanse) && this.CoinsForPlasement > 0 && (!jumpCoins || (jumpCoins && this.Path_Pos < 0.3f)))
 			{
 				quaternion = default(Quaternion);
-				this.CoinDispenser.position = Spline.MoveOnPath((Spline.Path)array, this.CoinDispenser.position, ref this.Path_Pos, ref quaternion, (this.CoinDispence_Distanse - this.LastMovment) / UnityEngine.Time.deltaTime, 100f, EasingType.Sine, true, true);
+				this.CoinDispenser.position = Spline.MoveOnPath((Spline.Path)rails, this.CoinDispenser.position, ref this.Path_Pos, ref quaternion, (this.CoinDispence_Distanse - this.LastMovment) / UnityEngine.Time.deltaTime, 100f, EasingType.Sine, true, true);
 				this.LastMovment = 0f;
-				Core_CoinSc core_CoinSc2 = this.FetchCoin();
+				Core_CoinSc coin = this.FetchCoin();
 				this.CoinsForPlasement--;
-				core_CoinSc2.transform.position = this.CoinDispenser.position + new Vector3(0f, 0.15f, 0f);
-				if (flag5)
+				coin.transform.position = this.CoinDispenser.position + new Vector3(0f, 0.15f, 0f);
+				if (jumpCoins)
 				{
-					core_CoinSc2.transform.position = core_CoinSc2.transform.position + new Vector3(0f, this.CoinDispence_DefaultJump.Evaluate(this.Path_Pos), 0f);
+					coin.transform.position = coin.transform.position + new Vector3(0f, this.CoinDispence_DefaultJump.Evaluate(this.Path_Pos), 0f);
 				}
 				if (this.CoinDispence_CurveAffectRot)
 				{
-					core_CoinSc2.transform.eulerAngles = quaternion.eulerAngles;
+					coin.transform.eulerAngles = quaternion.eulerAngles;
 				}
 				else
 				{
-					float y3 = quaternion.eulerAngles.y;
-					Vector3 eulerAngles2 = core_CoinSc2.transform.eulerAngles;
-					float y4;
-					eulerAngles2.y = y4 = y3;
-					Vector3 vector2;
-					core_CoinSc2.transform.eulerAngles = vector2 = eulerAngles2;
+					float newY = quaternion.eulerAngles.y;
+					Vector3 eulerAngles = coin.transform.eulerAngles;
+					eulerAngles.y = newY;
+					coin.transform.eulerAngles = eulerAngles;
 				}
-				Vector3 vector3 = default(Vector3);
-				vector3 = core_CoinSc2.transform.TransformPoint(-num3 * this.RoadWith, 0f, 0f);
-				core_CoinSc2.transform.position = core_CoinSc2.transform.position + (core_CoinSc2.transform.position - vector3);
-				core_CoinSc2.MyLastPos = core_CoinSc2.transform.position;
-				if (core_CoinSc)
+				Vector3 lanePoint = coin.transform.TransformPoint(-laneOffset * this.RoadWith, 0f, 0f);
+				coin.transform.position = coin.transform.position + (coin.transform.position - lanePoint);
+				coin.MyLastPos = coin.transform.position;
+				if (previousCoin)
 				{
-					float y5 = core_CoinSc.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference;
-					Vector3 localEulerAngles = core_CoinSc2.MyMesh.localEulerAngles;
-					float y6;
-					localEulerAngles.y = y6 = y5;
-					Vector3 vector4;
-					core_CoinSc2.MyMesh.localEulerAngles = vector4 = localEulerAngles;
+					float newY = previousCoin.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference;
+					Vector3 localEulerAngles = coin.MyMesh.localEulerAngles;
+					localEulerAngles.y = newY;
+					coin.MyMesh.localEulerAngles = localEulerAngles;
 				}
-				core_CoinSc = core_CoinSc2;
+				previousCoin = coin;
 			}
-			num = num3;
-			this.LastMovment = (this.CoinDispenser.position - array[array.Length - 1]).magnitude;
+			coinXPos = laneOffset;
+			this.LastMovment = (this.CoinDispenser.position - rails[rails.Length - 1]).magnitude;
 			if (TrgTile.TileInfo.Branch == 2)
 			{
-				this.LastCoinL = core_CoinSc;
+				this.LastCoinL = previousCoin;
 			}
 			else
 			{
 				if (TrgTile.TileInfo.Branch == 3)
 				{
-					this.LastCoinR = core_CoinSc;
+					this.LastCoinR = previousCoin;
 				}
 				else
 				{
-					this.LastCoin = core_CoinSc;
+					this.LastCoin = previousCoin;
 				}
 			}
 			if (TrgTile.TileInfo.Branch == 2)
 			{
-				this.CoinXPosL = num;
+				this.CoinXPosL = coinXPos;
 			}
 			else
 			{
 				if (TrgTile.TileInfo.Branch == 3)
 				{
-					this.CoinXPosR = num;
+					this.CoinXPosR = coinXPos;
 				}
 				else
 				{
-					this.CoinXPos = num;
+					this.CoinXPos = coinXPos;
 				}
 			}
-			bool flag6 = false;
-			bool flag7 = false;
+			bool useSubR = false;
+			bool useSubL = false;
 			if (TrgTile.TileInfo.CurrentRails_SubR != null && TrgTile.TileInfo.CurrentRails_SubR.Length > 1)
 			{
-				flag6 = true;
+				useSubR = true;
 			}
 			if (TrgTile.TileInfo.CurrentRails_SubL != null && TrgTile.TileInfo.CurrentRails_SubL.Length > 1)
 			{
-				flag7 = true;
+				useSubL = true;
 			}
-			if (flag6)
+			if (useSubR)
 			{
-				if (flag7)
+				if (useSubL)
 				{
 					if (UnityEngine.Random.Range(0, 10) > 5)
 					{
-						flag6 = false;
+						useSubR = false;
 					}
 					else
 					{
-						flag7 = false;
+						useSubL = false;
 					}
 				}
 			}
-			if (flag7)
+			if (useSubL)
 			{
 				this.CoinsForPlasement += 5;
 				this.LastMovment = -0.15f;
-				array = TrgTile.TileInfo.CurrentRails_SubL;
+				rails = TrgTile.TileInfo.CurrentRails_SubL;
 				if (this.CoinsForPlasement > 0)
 				{
-					this.CoinDispenser.position = array[0];
+					this.CoinDispenser.position = rails[0];
 					this.Path_Pos = 0f;
-					while (!((this.CoinDispenser.position - array[array.Length - 1]).magnitude <= this.CoinDispence_Distanse) && this.CoinsForPlasement > 0)
+					while (!((this.CoinDispenser.position - rails[rails.Length - 1]).magnitude <= this.CoinDispence_Distanse) && this.CoinsForPlasement > 0)
 					{
-						this.CoinDispenser.position = Spline.MoveOnPath((Spline.Path)array, this.CoinDispenser.position, ref this.Path_Pos, ref quaternion, (this.CoinDispence_Distanse - this.LastMovment) / UnityEngine.Time.deltaTime, 100f, EasingType.Sine, true, true);
+						this.CoinDispenser.position = Spline.MoveOnPath((Spline.Path)rails, this.CoinDispenser.position, ref this.Path_Pos, ref quaternion, (this.CoinDispence_Distanse - this.LastMovment) / UnityEngine.Time.deltaTime, 100f, EasingType.Sine, true, true);
 						this.LastMovment = 0f;
-						Core_CoinSc core_CoinSc3 = this.FetchCoin();
+						Core_CoinSc coin = this.FetchCoin();
 						this.CoinsForPlasement--;
-						core_CoinSc3.transform.position = this.CoinDispenser.position + new Vector3(0f, 0.15f, 0f);
+						coin.transform.position = this.CoinDispenser.position + new Vector3(0f, 0.15f, 0f);
 						if (this.CoinDispence_CurveAffectRot)
 						{
-							core_CoinSc3.transform.eulerAngles = quaternion.eulerAngles;
+							coin.transform.eulerAngles = quaternion.eulerAngles;
 						}
 						else
 						{
-							float y7 = quaternion.eulerAngles.y;
-							Vector3 eulerAngles3 = core_CoinSc3.transform.eulerAngles;
-							float y8;
-							eulerAngles3.y = y8 = y7;
-							Vector3 vector5;
-							core_CoinSc3.transform.eulerAngles = vector5 = eulerAngles3;
+							float newY = quaternion.eulerAngles.y;
+							Vector3 eulerAngles = coin.transform.eulerAngles;
+							eulerAngles.y = newY;
+							coin.transform.eulerAngles = eulerAngles;
 						}
-						Vector3 vector6 = default(Vector3);
-						vector6 = core_CoinSc3.transform.TransformPoint(-this.CoinXPosL * this.RoadWith, 0f, 0f);
-						core_CoinSc3.transform.position = core_CoinSc3.transform.position + (core_CoinSc3.transform.position - vector6);
+						Vector3 lanePoint = coin.transform.TransformPoint(-this.CoinXPosL * this.RoadWith, 0f, 0f);
+						coin.transform.position = coin.transform.position + (coin.transform.position - lanePoint);
 						if (this.LastCoinL)
 						{
-							float y9 = this.LastCoinL.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference;
-							Vector3 localEulerAngles2 = core_CoinSc3.MyMesh.localEulerAngles;
-							float y10;
-							localEulerAngles2.y = y10 = y9;
-							Vector3 vector7;
-							core_CoinSc3.MyMesh.localEulerAngles = vector7 = localEulerAngles2;
+							float newY = this.LastCoinL.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference;
+							Vector3 localEulerAngles = coin.MyMesh.localEulerAngles;
+							localEulerAngles.y = newY;
+							coin.MyMesh.localEulerAngles = localEulerAngles;
 						}
-						this.LastCoinL = core_CoinSc3;
+						this.LastCoinL = coin;
 					}
-					this.LastMovment = (this.CoinDispenser.position - array[array.Length - 1]).magnitude;
+					this.LastMovment = (this.CoinDispenser.position - rails[rails.Length - 1]).magnitude;
 				}
 			}
-			if (flag6)
+			if (useSubR)
 			{
 				this.CoinsForPlasement += 5;
 				this.LastMovment = -0.15f;
-				array = TrgTile.TileInfo.CurrentRails_SubR;
+				rails = TrgTile.TileInfo.CurrentRails_SubR;
 				if (this.CoinsForPlasement > 0)
 				{
-					this.CoinDispenser.position = array[0];
+					this.CoinDispenser.position = rails[0];
 					this.Path_Pos = 0f;
-					while (!((this.CoinDispenser.position - array[array.Length - 1]).magnitude <= this.CoinDispence_Distanse) && this.CoinsForPlasement > 0)
+					while (!((this.CoinDispenser.position - rails[rails.Length - 1]).magnitude <= this.CoinDispence_Distanse) && this.CoinsForPlasement > 0)
 					{
-						this.CoinDispenser.position = Spline.MoveOnPath((Spline.Path)array, this.CoinDispenser.position, ref this.Path_Pos, ref quaternion, (this.CoinDispence_Distanse - this.LastMovment) / UnityEngine.Time.deltaTime, 100f, EasingType.Sine, true, true);
+						this.CoinDispenser.position = Spline.MoveOnPath((Spline.Path)rails, this.CoinDispenser.position, ref this.Path_Pos, ref quaternion, (this.CoinDispence_Distanse - this.LastMovment) / UnityEngine.Time.deltaTime, 100f, EasingType.Sine, true, true);
 						this.LastMovment = 0f;
-						Core_CoinSc core_CoinSc4 = this.FetchCoin();
+						Core_CoinSc coin = this.FetchCoin();
 						this.CoinsForPlasement--;
-						core_CoinSc4.transform.position = this.CoinDispenser.position + new Vector3(0f, 0.15f, 0f);
+						coin.transform.position = this.CoinDispenser.position + new Vector3(0f, 0.15f, 0f);
 						if (this.CoinDispence_CurveAffectRot)
 						{
-							core_CoinSc4.transform.eulerAngles = quaternion.eulerAngles;
+							coin.transform.eulerAngles = quaternion.eulerAngles;
 						}
 						else
 						{
-							float y11 = quaternion.eulerAngles.y;
-							Vector3 eulerAngles4 = core_CoinSc4.transform.eulerAngles;
-							float y12;
-							eulerAngles4.y = y12 = y11;
-							Vector3 vector8;
-							core_CoinSc4.transform.eulerAngles = vector8 = eulerAngles4;
+							float newY = quaternion.eulerAngles.y;
+							Vector3 eulerAngles = coin.transform.eulerAngles;
+							eulerAngles.y = newY;
+							coin.transform.eulerAngles = eulerAngles;
 						}
-						Vector3 vector9 = default(Vector3);
-						vector9 = core_CoinSc4.transform.TransformPoint(-this.CoinXPosR * this.RoadWith, 0f, 0f);
-						core_CoinSc4.transform.position = core_CoinSc4.transform.position + (core_CoinSc4.transform.position - vector9);
+						Vector3 lanePoint = coin.transform.TransformPoint(-this.CoinXPosR * this.RoadWith, 0f, 0f);
+						coin.transform.position = coin.transform.position + (coin.transform.position - lanePoint);
 						if (this.LastCoinR)
 						{
-							float y13 = this.LastCoinR.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference;
-							Vector3 localEulerAngles3 = core_CoinSc4.MyMesh.localEulerAngles;
-							float y14;
-							localEulerAngles3.y = y14 = y13;
-							Vector3 vector10;
-							core_CoinSc4.MyMesh.localEulerAngles = vector10 = localEulerAngles3;
+							float newY = this.LastCoinR.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference;
+							Vector3 localEulerAngles = coin.MyMesh.localEulerAngles;
+							localEulerAngles.y = newY;
+							coin.MyMesh.localEulerAngles = localEulerAngles;
 						}
-						this.LastCoinR = core_CoinSc4;
+						this.LastCoinR = coin;
 					}
-					this.LastMovment = (this.CoinDispenser.position - array[array.Length - 1]).magnitude;
+					this.LastMovment = (this.CoinDispenser.position - rails[rails.Length - 1]).magnitude;
 				}
 			}
 			if (this.CoinsForPlasement == 0)

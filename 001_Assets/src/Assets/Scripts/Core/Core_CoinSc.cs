@@ -120,7 +120,7 @@ public class Core_CoinSc : MonoBehaviour
             MyCollider.radius = 2;
         }
 
-        if ((MagnetSwitch && GameInfo.Coin_BoostMagnet == 0))
+        if (MagnetSwitch && GameInfo.Coin_BoostMagnet == 0)
         {
             MagnetSwitch = false;
             MyCollider.radius = OriginTriggerRad;

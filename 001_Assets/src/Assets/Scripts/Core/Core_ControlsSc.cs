@@ -124,32 +124,32 @@ public class Core_ControlsSc : MonoBehaviour
 					this.TouchStartPos = this.ActiveTouch.position;
 					this.TouchConsumed = false;
 				}
-				Vector2 vector = this.TouchStartPos - this.ActiveTouch.position;
-				Vector2 vector2 = new Vector2(100f * (vector.x / Screen.dpi), 100f * (vector.y / Screen.dpi));
+				Vector2 swipePixels = this.TouchStartPos - this.ActiveTouch.position;
+				Vector2 swipe = new Vector2(100f * (swipePixels.x / Screen.dpi), 100f * (swipePixels.y / Screen.dpi));
 				if (this.ActiveTouch.phase == TouchPhase.Moved && !this.TouchConsumed)
 				{
-					if (Mathf.Abs(vector2.x) > 25f || !(Mathf.Abs(vector2.y) <= 16f))
+					if (Mathf.Abs(swipe.x) > 25f || !(Mathf.Abs(swipe.y) <= 16f))
 					{
 						if (!((this.TouchStartPos - this.ActiveTouch.position).sqrMagnitude <= 120f))
 						{
 							this.TouchConsumed = true;
-							if (!(Mathf.Abs(vector2.x) * 1.4f <= Mathf.Abs(vector2.y)))
+							if (!(Mathf.Abs(swipe.x) * 1.4f <= Mathf.Abs(swipe.y)))
 							{
-								if (!(vector2.x <= 35f))
+								if (!(swipe.x <= 35f))
 								{
 									this.TurnLInput = true;
 									this.PowerTurn = true;
 								}
 								else
 								{
-									if (!(vector2.x >= -35f))
+									if (!(swipe.x >= -35f))
 									{
 										this.TurnRInput = true;
 										this.PowerTurn = true;
 									}
 									else
 									{
-										if (!(vector2.x >= 0f))
+										if (!(swipe.x >= 0f))
 										{
 											this.TurnRInput = true;
 										}
@@ -160,9 +160,9 @@ public class Core_ControlsSc : MonoBehaviour
 									}
 								}
 							}
-							if (!(Mathf.Abs(vector2.x) >= Mathf.Abs(vector2.y) * 1.2f))
+							if (!(Mathf.Abs(swipe.x) >= Mathf.Abs(swipe.y) * 1.2f))
 							{
-								if (!(vector2.y >= 0f))
+								if (!(swipe.y >= 0f))
 								{
 									this.JumpInput = true;
 								}

@@ -55,7 +55,7 @@ public class Core_GeneratorSc : MonoBehaviour
 	public virtual void Start(
 	)
 	{
-		CoinC = ((Core_CoinControlSc)(GameObject.Find("CoinControl").GetComponent(typeof(Core_CoinControlSc))));
+		CoinC = (Core_CoinControlSc)GameObject.Find("CoinControl").GetComponent(typeof(Core_CoinControlSc));
 		GameObject gameObject = new GameObject();
 		GenHelper = gameObject.transform;
 		GenHelper.name = "MainBranch";
@@ -68,8 +68,8 @@ public class Core_GeneratorSc : MonoBehaviour
 		VisibilityCheckHelper = ((Transform)(UnityEngine.Object.Instantiate(
 			(UnityEngine.Object)gameObject.transform)));
 		VisibilityCheckHelper.name = "VisibilityCheck";
-		PC = ((Core_PoolSc)(GameObject.Find("PoolControl").GetComponent(typeof(Core_PoolSc))));
-		TC = ((Core_TutorialControlSc)(GameObject.Find("TutorialControl").GetComponent(typeof(Core_TutorialControlSc))));
+		PC = (Core_PoolSc)GameObject.Find("PoolControl").GetComponent(typeof(Core_PoolSc));
+		TC = (Core_TutorialControlSc)GameObject.Find("TutorialControl").GetComponent(typeof(Core_TutorialControlSc));
 		(TileRepCheck[0]).x = -1;
 		(TileRepCheck[1]).x = -1;
 		(TileRepCheck[2]).x = -1;
@@ -82,7 +82,7 @@ public class Core_GeneratorSc : MonoBehaviour
 	public virtual void ActivateGen(
 	)
 	{
-		GenHelper.position = new Vector3(0.35f, ((float)0), ((float)0));
+		GenHelper.position = new Vector3(0.35f, 0f, 0f);
 		GenHelper.eulerAngles = Vector3.zero;
 		BranchHelper[0].position = Vector3.zero;
 		BranchHelper[1].position = Vector3.zero;
@@ -119,7 +119,7 @@ public class Core_GeneratorSc : MonoBehaviour
 			// NextStepCheck_1 is to check the distance between player and path,
 			// Step is processed when player is close to
 			// the escissors tile near the path end
-			if (((GenHelper.position - GameInfo.PlayerT.position).sqrMagnitude < 70))
+			if ((GenHelper.position - GameInfo.PlayerT.position).sqrMagnitude < 70)
 			{
 				NextStepCheck_1 = true;
 			}
@@ -199,7 +199,7 @@ public class Core_GeneratorSc : MonoBehaviour
 					// if side path is about to spawn, route is taken from queue in different way
 					if (StepType == 2 || StepType == 3 || StepType == 4)
 					{
-						CreateCorner(((int)(StepType - 1)), StepConfig, StepType, GenHelper, stepCoin);
+						CreateCorner(StepType - 1, StepConfig, StepType, GenHelper, stepCoin);
 					}
 					else
 					{
@@ -223,11 +223,11 @@ public class Core_GeneratorSc : MonoBehaviour
 					TQ = TC.GetTile(GenHelper);
 					if ((TQ.y == 2 || TQ.y == 3 || TQ.y == 4))
 					{
-						CreateCorner(((int)(TQ.y - 1)), ((int)TQ.x), ((int)TQ.y), GenHelper, ((int)TQ.w));
+						CreateCorner((int)(TQ.y - 1), (int)TQ.x, (int)TQ.y, GenHelper, (int)TQ.w);
 					}
 					else
 					{
-						FetchPart(((int)TQ.x), ((int)TQ.y), ((int)TQ.z), 1, GenHelper, ((int)TQ.w));
+						FetchPart((int)TQ.x, (int)TQ.y, (int)TQ.z, 1, GenHelper, (int)TQ.w);
 					}
 				}
 			}
@@ -269,7 +269,7 @@ public class Core_GeneratorSc : MonoBehaviour
 			PC.FetchPart(currentTile, Config, Type, Id);
 		}
 		currentTile.TileInfo.Branch = Branch;
-		if ((currentTile.TileInfo.TileChain!=null && ((currentTile.TileInfo.TileChain.Length > 0))))
+		if (currentTile.TileInfo.TileChain!=null && currentTile.TileInfo.TileChain.Length > 0)
 		{
 			nextChainInBranch[(Branch - 1)] = currentTile.TileInfo.TileChain[UnityEngine.Random.Range(0, currentTile.TileInfo.TileChain.Length)];
 		}
@@ -361,57 +361,57 @@ public class Core_GeneratorSc : MonoBehaviour
 	{
 		if ((!SSC))
 		{
-			SSC = ((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc))));
+			SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
 		}
 		bool zoneSelected_1;
 		zoneSelected_1 = false;
-		int nez;
-		nez = 1;
+		int zone;
+		zone = 1;
 		int safety;
 		safety = 0;
 		while (!zoneSelected_1)
 		{
-			nez = UnityEngine.Random.Range(1, 5);
+			zone = UnityEngine.Random.Range(1, 5);
 			//TASK FOR LOCATION, with variable rand on half and in orde of tasks
-			if (!!((ChallengeController.Instance.challenge != null)))
+			if (ChallengeController.Instance.challenge != null)
 			{
-				if (!!((ChallengeController.Instance.challenge.tasks != null)))
+				if (ChallengeController.Instance.challenge.tasks != null)
 				{
 					MainTask[] Tasks;
 					Tasks = ChallengeController.Instance.challenge.tasks;
-					foreach (MainTask MainTask in Tasks)
+					foreach (MainTask task in Tasks)
 					{
-						if ((MainTask.isCompleted == false && MainTask.GetLocation() > 0))
+						if (task.isCompleted == false && task.GetLocation() > 0)
 						{
 							if (
-								(MainTask.GetLocation() == 1) || 
-								(MainTask.GetLocation() == 2 && SSC.Distance > ((float)RockZoneFromM)) || 
-								(MainTask.GetLocation() == 3 && SSC.Distance > ((float)LavaZoneFromM)) || 
-								(MainTask.GetLocation() == 4 && SSC.Distance > ((float)LavaZoneFromM))
+								(task.GetLocation() == 1) || 
+								(task.GetLocation() == 2 && SSC.Distance > ((float)RockZoneFromM)) || 
+								(task.GetLocation() == 3 && SSC.Distance > ((float)LavaZoneFromM)) || 
+								(task.GetLocation() == 4 && SSC.Distance > ((float)LavaZoneFromM))
 							)
 							{
-								nez = UnityEngine.Random.Range(-1f, 1f) <= 0 ? MainTask.GetLocation() : nez;
+								zone = UnityEngine.Random.Range(-1f, 1f) <= 0 ? task.GetLocation() : zone;
 								break;
 							}
 						}
 					}
 				}
 			}
-			if (nez == 4 && nez != curentZone && SSC.Distance > ((float)LavaZoneFromM))
+			if (zone == 4 && zone != curentZone && SSC.Distance > ((float)LavaZoneFromM))
 			{
 				zoneSelected_1 = true;
 			}
-			if (nez == 3 && nez != curentZone && SSC.Distance > ((float)LavaZoneFromM))
+			if (zone == 3 && zone != curentZone && SSC.Distance > ((float)LavaZoneFromM))
 			{
 				zoneSelected_1 = true;
 			}
-			if (nez == 2 && nez != curentZone && SSC.Distance > ((float)RockZoneFromM))
+			if (zone == 2 && zone != curentZone && SSC.Distance > ((float)RockZoneFromM))
 			{
 				zoneSelected_1 = true;
 			}
-			if (nez == 1)
+			if (zone == 1)
 			{
-				if (nez == curentZone)
+				if (zone == curentZone)
 				{
 					if (SSC.Distance > ((float)RockZoneFromM) || SSC.Distance > ((float)LavaZoneFromM))
 					{
@@ -433,7 +433,7 @@ public class Core_GeneratorSc : MonoBehaviour
 				break;
 			}
 		}
-		return nez;
+		return zone;
 	}
 
 	/// <summary>
@@ -489,15 +489,15 @@ public class Core_GeneratorSc : MonoBehaviour
 		if ((GenAddClearTiles == true))
 		{
 			// GenAddClearTiles is used for the spawn route from tutorial, and for some spawns from obstacle gen
-			int j_0;
-			for (j_0 = 0; j_0 < 4; j_0++)
+			int j;
+			for (j = 0; j < 4; j++)
 			{
 				TileOrder.Add(TileRepCheckF(new Vector3(((Config - 1)), 0, 0)));
 			}
 		}
-		int i_7;
+		int i;
 		// cycle for setting the path
-		for (i_7 = 0; i_7 < PathTilesQuantity; i_7++)
+		for (i = 0; i < PathTilesQuantity; i++)
 		{
 			// tile for adding genset
 			Vector3 stepToSet;
@@ -539,7 +539,7 @@ public class Core_GeneratorSc : MonoBehaviour
 			}
 			DoubleCleanTileCounter ++;
 			// after all repetitions it asks the curve again how many clean tiles it wants
-			DoubleCleanTileChance = ((int)DoubleCleanTileProgress.Evaluate(((float)DoubleCleanTileCounter)));
+			DoubleCleanTileChance = (int)DoubleCleanTileProgress.Evaluate((float)DoubleCleanTileCounter);
 		}
 		TileOrder.Add(new Vector3(((Config - 1)), 5, 0));
 		ProcessCoinPath();
@@ -555,9 +555,9 @@ public class Core_GeneratorSc : MonoBehaviour
 		nextToProcess = 0;
 		int[] CheckCount;
 		CheckCount = new int[3];
-		int i_18;
-		i_18 = 0;
-		Core_Tile_ControlSc tileSc_18;
+		int i;
+		i = 0;
+		Core_Tile_ControlSc tileSc;
 		int fatcount;
 		fatcount = 0;
 		int WantedSetting;
@@ -569,12 +569,12 @@ public class Core_GeneratorSc : MonoBehaviour
 		bool fixJumpChainChance;
 		fixJumpChainChance = false;
 		TileCoinOrder.Clear();
-		for (; i_18 < TileOrder.Count; i_18 ++)
+		for (; i < TileOrder.Count; i ++)
 		{
-			if ((nextToProcess == i_18))
+			if (nextToProcess == i)
 			{
 				// Reset before calculation
-				CheckCount[0] = (CheckCount[1] = (CheckCount[2] = 0));
+				CheckCount[0] = CheckCount[1] = CheckCount[2] = 0;
 				Log = (Log + (" " + "\n"));
 				Log = (Log + ("Processing next on " + nextToProcess + "\n"));
 				fixJumpChainChance = false;
@@ -582,27 +582,27 @@ public class Core_GeneratorSc : MonoBehaviour
 				for (int tc = 0; tc < 3; tc ++)
 				{
 					int parsePoint;
-					parsePoint = i_18;
-					tileSc_18 = PC.TileScDic[((int)TileOrder[i_18].x)][((int)TileOrder[i_18].y)][((int)TileOrder[i_18].z)];
-					while(tileSc_18.CoinSetup[tc] != CoinSet.Obstacle && parsePoint != TileOrder.Count - 1 && parsePoint - i_18 < chainChance)
+					parsePoint = i;
+					tileSc = PC.TileScDic[(int)TileOrder[i].x][(int)TileOrder[i].y][(int)TileOrder[i].z];
+					while(tileSc.CoinSetup[tc] != CoinSet.Obstacle && parsePoint != TileOrder.Count - 1 && parsePoint - i < chainChance)
 					{
 						parsePoint ++;
-						tileSc_18 = PC.TileScDic[((int)TileOrder[parsePoint].x)][((int)TileOrder[parsePoint].y)][((int)TileOrder[parsePoint].z)];
-						if (parsePoint - i_18 >= chainChance)
+						tileSc = PC.TileScDic[(int)TileOrder[parsePoint].x][(int)TileOrder[parsePoint].y][(int)TileOrder[parsePoint].z];
+						if (parsePoint - i >= chainChance)
 						{
 							fixJumpChainChance = true;
 						}
 					}
-					CheckCount[tc] = (parsePoint - i_18);
+					CheckCount[tc] = parsePoint - i;
 				}
-				if ((((CheckCount[0] + CheckCount[1]) + CheckCount[2]) == 0 || 
-					(i_18 > 0 && TileCoinOrder[(i_18 - 1)] != 4)))
+				if (CheckCount[0] + CheckCount[1] + CheckCount[2] == 0 || 
+					(i > 0 && TileCoinOrder[i - 1] != 4))
 				{
 					// if this next step is already used by path or all lengths 0, 1 tile 
 					// goes by unchanged as not a chain
-					Log = (Log + ("DeadLock on " + i_18 + ", Skipped." + "\n"));
+					Log = (Log + ("DeadLock on " + i + ", Skipped." + "\n"));
 					WantedSetting = 4;
-					nextToProcess = (i_18 + 1);
+					nextToProcess = i + 1;
 				}
 				else
 				{
@@ -635,20 +635,20 @@ public class Core_GeneratorSc : MonoBehaviour
 						}
 						else
 						{
-							int setn;
-							setn = UnityEngine.Random.Range(0, 3);
-							fatcount = CheckCount[setn];
-							WantedSetting = setn;
+							int randomLane;
+							randomLane = UnityEngine.Random.Range(0, 3);
+							fatcount = CheckCount[randomLane];
+							WantedSetting = randomLane;
 						}
 					}
 					Log = (Log + ("Selected Op " + WantedSetting + "\n"));
 					// Main cut out that goes over calculated lenghts
-					nextToProcess = (i_18 + fatcount);
+					nextToProcess = i + fatcount;
 				}
 			}
 			// if coins are on last tile and the effcount is higher than chain chance, we use this kind of algorythm
 			// to give player an opportunity to get surprized
-			if ((fixJumpChainChance && nextToProcess == i_18 + 1))
+			if (fixJumpChainChance && nextToProcess == i + 1)
 			{
 				fixJumpChainChance = false;
 				TileCoinOrder.Add(4);
@@ -657,7 +657,7 @@ public class Core_GeneratorSc : MonoBehaviour
 			{
 				TileCoinOrder.Add(WantedSetting);
 			}
-			Log = (Log + (i_18 + " Path: " + TileCoinOrder[TileCoinOrder.Count-1] + " " + TileOrder[TileCoinOrder.Count - 1] + " " + " " + " " + PC.TileName[((int)TileOrder[TileCoinOrder.Count-1].x)][((int)TileOrder[TileCoinOrder.Count-1].y)][((int)TileOrder[TileCoinOrder.Count-1].z)] + "\n"));
+			Log = (Log + (i + " Path: " + TileCoinOrder[TileCoinOrder.Count-1] + " " + TileOrder[TileCoinOrder.Count - 1] + " " + " " + " " + PC.TileName[(int)TileOrder[TileCoinOrder.Count-1].x][(int)TileOrder[TileCoinOrder.Count-1].y][(int)TileOrder[TileCoinOrder.Count-1].z] + "\n"));
 		}
 	}
 
@@ -670,17 +670,17 @@ public class Core_GeneratorSc : MonoBehaviour
 		Vector3 TrgTile
 	)
 	{
-		int i;
-		i = PC.TilePool[((int)TrgTile.x)][((int)TrgTile.y)].Count;
-		TrgTile = new Vector3(TrgTile.x, TrgTile.y, UnityEngine.Random.Range(0, i));
-		if ((i > 4))
+		int tileCount;
+		tileCount = PC.TilePool[(int)TrgTile.x][(int)TrgTile.y].Count;
+		TrgTile = new Vector3(TrgTile.x, TrgTile.y, UnityEngine.Random.Range(0, tileCount));
+		if (tileCount > 4)
 		{
 			while ((((TrgTile == TileRepCheck[0]) 
 				|| (TrgTile == TileRepCheck[1])) 
 				|| (TrgTile == TileRepCheck[2])) 
 				|| (TrgTile == TileRepCheck[3]))
 			{
-				TrgTile = new Vector3(TrgTile.x, TrgTile.y, UnityEngine.Random.Range(0, i));
+				TrgTile = new Vector3(TrgTile.x, TrgTile.y, UnityEngine.Random.Range(0, tileCount));
 			}
 		}
 		TileRepCheck[3] = TileRepCheck[2];
@@ -724,7 +724,7 @@ public class Core_GeneratorSc : MonoBehaviour
 		{
 			Vector3 NextStep;
 			NextStep = TileRepCheckF(new Vector3(((Config - 1)), 1, 0));
-			FetchPart(((int)(NextStep.x + 1)), ((int)NextStep.y), ((int)NextStep.z), (1 + Dir), BranchHelper[(Dir - 1)]);
+			FetchPart((int)(NextStep.x + 1), (int)NextStep.y, (int)NextStep.z, 1 + Dir, BranchHelper[Dir - 1]);
 			e++;
 		}
 	}
@@ -775,7 +775,7 @@ public class Core_GeneratorSc : MonoBehaviour
 		PC.ReturnBranch(3);
 		Branch[0] = false;
 		Branch[1] = false;
-		GenHelper.position = new Vector3(((float)0), ((float)0), ((float)0));
+		GenHelper.position = new Vector3(0f, 0f, 0f);
 		GenHelper.eulerAngles = Vector3.zero;
 		Active = false;
 		DoubleCleanTileCounter = 0;
@@ -795,7 +795,7 @@ public class Core_GeneratorSc : MonoBehaviour
 		PC.ReturnBranch(3);
 		Branch[0] = false;
 		Branch[1] = false;
-		GenHelper.position = new Vector3(((float)0), ((float)0), ((float)0));
+		GenHelper.position = new Vector3(0f, 0f, 0f);
 		GenHelper.eulerAngles = Vector3.zero;
 		GenSet(curentZone, true);
 		Step();

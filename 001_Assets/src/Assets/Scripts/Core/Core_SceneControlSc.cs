@@ -54,10 +54,10 @@ public class Core_SceneControlSc : MonoBehaviour
         SSP.gameObject.SetActive(true);
         GameCam = GameObject.Find("Main Camera");
         MenuCam = GameObject.Find("Menu Camera");
-        Transform Tmp_Mcont = GameObject.Find("MenuControl").transform;
-        MB = (Menu_BackPlateConfigSc) Tmp_Mcont.GetComponent(typeof(Menu_BackPlateConfigSc));
-        MS = (Menu_StatMenuSc) Tmp_Mcont.GetComponent(typeof(Menu_StatMenuSc));
-        MM = (Menu_MainSc) Tmp_Mcont.GetComponent(typeof(Menu_MainSc));
+        Transform menuControl = GameObject.Find("MenuControl").transform;
+        MB = (Menu_BackPlateConfigSc) menuControl.GetComponent(typeof(Menu_BackPlateConfigSc));
+        MS = (Menu_StatMenuSc) menuControl.GetComponent(typeof(Menu_StatMenuSc));
+        MM = (Menu_MainSc) menuControl.GetComponent(typeof(Menu_MainSc));
         GameInfo.MainMenu = MM;
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Singleton<CommercialController>.Instance.Initialize();

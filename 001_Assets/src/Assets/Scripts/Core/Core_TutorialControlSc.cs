@@ -228,13 +228,13 @@ public class Core_TutorialControlSc : MonoBehaviour
 		{
 			if (ApprovedEmptyTiles.Length > 0)
 			{
-				int num = ApprovedEmptyTiles[UnityEngine.Random.Range(0, ApprovedEmptyTiles.Length)];
-				while (num == lastreturn && ApprovedEmptyTiles.Length > 1)
+				int emptyTile = ApprovedEmptyTiles[UnityEngine.Random.Range(0, ApprovedEmptyTiles.Length)];
+				while (emptyTile == lastreturn && ApprovedEmptyTiles.Length > 1)
 				{
-					num = ApprovedEmptyTiles[UnityEngine.Random.Range(0, ApprovedEmptyTiles.Length)];
+					emptyTile = ApprovedEmptyTiles[UnityEngine.Random.Range(0, ApprovedEmptyTiles.Length)];
 				}
-				lastreturn = num;
-				result = num;
+				lastreturn = emptyTile;
+				result = emptyTile;
 			}
 			else
 			{
@@ -281,9 +281,9 @@ public class Core_TutorialControlSc : MonoBehaviour
 
 	public virtual void UpdateMsg()
 	{
-		var t = TextAanim.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
+		var alpha = TextAanim.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
 		var color = ((TextMesh)TutAnimStuff[0].GetComponent(typeof(TextMesh))).color;
-		color.a = t;
+		color.a = alpha;
 		((TextMesh)TutAnimStuff[0].GetComponent(typeof(TextMesh))).color = color;
 		TutAnimStuff[0].localPosition = Vector3.zero;
 		if (TextAnimType == 0)
@@ -291,30 +291,30 @@ public class Core_TutorialControlSc : MonoBehaviour
 		}
 		else if (TextAnimType == 1)
 		{
-			var num = TextPosAnim_1.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
+			var posY = TextPosAnim_1.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
 			var localPosition = TutAnimStuff[0].localPosition;
-			localPosition.y = num;
+			localPosition.y = posY;
 			TutAnimStuff[0].localPosition = localPosition;
 		}
 		else if (TextAnimType == 2)
 		{
-			var num2 = TextPosAnim_2.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
+			var posX = TextPosAnim_2.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
 			var localPosition2 = TutAnimStuff[0].localPosition;
-			localPosition2.x = num2;
+			localPosition2.x = posX;
 			TutAnimStuff[0].localPosition = localPosition2;
 		}
 		else if (TextAnimType == 3)
 		{
-			var num3 = 0f - TextPosAnim_2.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
+			var posX = 0f - TextPosAnim_2.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
 			var localPosition3 = TutAnimStuff[0].localPosition;
-			localPosition3.x = num3;
+			localPosition3.x = posX;
 			TutAnimStuff[0].localPosition = localPosition3;
 		}
 		else if (TextAnimType == 4)
 		{
-			var num4 = 0f - TextPosAnim_1.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
+			var posY = 0f - TextPosAnim_1.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
 			var localPosition4 = TutAnimStuff[0].localPosition;
-			localPosition4.y = num4;
+			localPosition4.y = posY;
 			TutAnimStuff[0].localPosition = localPosition4;
 		}
 		if (IAnim == TutAnim.ArrowLtoR || IAnim == TutAnim.ArrowRtoL || IAnim == TutAnim.ArrowBtoU || IAnim == TutAnim.ArrowUtoB)
@@ -344,15 +344,15 @@ public class Core_TutorialControlSc : MonoBehaviour
 			if (!TutAnimStuff[2].renderer.enabled)
 			{
 				TutAnimStuff[2].renderer.enabled = true;
-				var t2 = GameObject.Find("MorphBtn").transform;
-				TutAnimStuff[2].position = t2.position;
-				var num5 = TutAnimStuff[2].localPosition.x + 3;
+				var morphBtn = GameObject.Find("MorphBtn").transform;
+				TutAnimStuff[2].position = morphBtn.position;
+				var posX = TutAnimStuff[2].localPosition.x + 3;
 				var localPosition5 = TutAnimStuff[2].localPosition;
-				localPosition5.x = num5;
+				localPosition5.x = posX;
 				TutAnimStuff[2].localPosition = localPosition5;
-				var num6 = TutAnimStuff[2].localPosition.y - 11;
+				var posY = TutAnimStuff[2].localPosition.y - 11;
 				var localPosition6 = TutAnimStuff[2].localPosition;
-				localPosition6.y = num6;
+				localPosition6.y = posY;
 				TutAnimStuff[2].localPosition = localPosition6;
 			}
 		}
@@ -367,36 +367,36 @@ public class Core_TutorialControlSc : MonoBehaviour
 		}
 		if (IAnim == TutAnim.ArrowLtoR)
 		{
-			var num7 = TextPosAnim_1.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
+			var posX = TextPosAnim_1.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
 			var localPosition7 = TutAnimStuff[1].localPosition;
-			localPosition7.x = num7;
+			localPosition7.x = posX;
 			TutAnimStuff[1].localPosition = localPosition7;
 			TutAnimStuff[1].renderer.material.SetFloat("_Blend", TextAanim.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength));
 			TutAnimStuff[1].localEulerAngles = new Vector3(0, 90, 90);
 		}
 		else if (IAnim == TutAnim.ArrowRtoL)
 		{
-			var num8 = 0f - TextPosAnim_1.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
+			var posX = 0f - TextPosAnim_1.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
 			var localPosition8 = TutAnimStuff[1].localPosition;
-			localPosition8.x = num8;
+			localPosition8.x = posX;
 			TutAnimStuff[1].localPosition = localPosition8;
 			TutAnimStuff[1].renderer.material.SetFloat("_Blend", TextAanim.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength));
 			TutAnimStuff[1].localEulerAngles = new Vector3(0, 270, 270);
 		}
 		else if (IAnim == TutAnim.ArrowBtoU)
 		{
-			var num9 = TextPosAnim_2.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
+			var posY = TextPosAnim_2.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
 			var localPosition9 = TutAnimStuff[1].localPosition;
-			localPosition9.y = num9;
+			localPosition9.y = posY;
 			TutAnimStuff[1].localPosition = localPosition9;
 			TutAnimStuff[1].renderer.material.SetFloat("_Blend", TextAanim.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength));
 			TutAnimStuff[1].localEulerAngles = new Vector3(270, 180, 0);
 		}
 		else if (IAnim == TutAnim.ArrowUtoB)
 		{
-			var num10 = 0f - TextPosAnim_2.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
+			var posY = 0f - TextPosAnim_2.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength);
 			var localPosition10 = TutAnimStuff[1].localPosition;
-			localPosition10.y = num10;
+			localPosition10.y = posY;
 			TutAnimStuff[1].localPosition = localPosition10;
 			TutAnimStuff[1].renderer.material.SetFloat("_Blend", TextAanim.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength));
 			TutAnimStuff[1].localEulerAngles = new Vector3(90, 0, 0);
@@ -404,9 +404,9 @@ public class Core_TutorialControlSc : MonoBehaviour
 		else if (IAnim == TutAnim.DeviceTilt)
 		{
 			TutAnimStuff[3].renderer.material.SetFloat("_Blend", TextAanim.Evaluate((Time.time - TextTrgAlphaAnimT) / TextAnimLength));
-			var x = Mathf.LerpAngle(TutAnimStuff[3].localEulerAngles.z, Mathf.PingPong(Time.time * 70, 50f) - 25f, Time.deltaTime * 3);
+			var angleZ = Mathf.LerpAngle(TutAnimStuff[3].localEulerAngles.z, Mathf.PingPong(Time.time * 70, 50f) - 25f, Time.deltaTime * 3);
 			var localEulerAngles = TutAnimStuff[3].localEulerAngles;
-			localEulerAngles.z = x;
+			localEulerAngles.z = angleZ;
 			TutAnimStuff[3].localEulerAngles = localEulerAngles;
 		}
 		else if (IAnim == TutAnim.FingerTap)

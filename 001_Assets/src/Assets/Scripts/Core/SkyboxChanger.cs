@@ -9,6 +9,6 @@ public class SkyboxChanger : MonoBehaviour
 
 	public virtual void OnTriggerEnter (Collider other)
 	{
-		(((Core_GeneratorSc)(GameObject.Find("GeneratorControl").GetComponent(typeof(Core_GeneratorSc))))).ChangeSkybox(ChangeType);
+		((Core_GeneratorSc)GameObject.Find("GeneratorControl").GetComponent(typeof(Core_GeneratorSc))).ChangeSkybox(ChangeType);
 	}
 }

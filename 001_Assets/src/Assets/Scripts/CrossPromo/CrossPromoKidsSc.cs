@@ -22,9 +22,9 @@ public class CrossPromoKidsSc : MonoBehaviour
 		PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
 		SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
 		myCanvas.worldCamera = (Camera)GameObject.Find("Menu Camera").GetComponent(typeof(Camera));
-		var num = PlayerPrefs.GetInt("ShowPromoKidsTimes", 0);
-		PlayerPrefs.SetInt("ShowPromoKidsTimes", num + 1);
-		isRewardVariand = num >= 1 && PlayerPrefs.GetInt("CreatureSeekers") != 1;
+		var shownTimes = PlayerPrefs.GetInt("ShowPromoKidsTimes", 0);
+		PlayerPrefs.SetInt("ShowPromoKidsTimes", shownTimes + 1);
+		isRewardVariand = shownTimes >= 1 && PlayerPrefs.GetInt("CreatureSeekers") != 1;
 		if (isRewardVariand)
 		{
 			for (int i = 0; i < PaidVariants.Length; i++)

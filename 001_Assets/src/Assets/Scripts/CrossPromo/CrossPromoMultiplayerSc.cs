@@ -34,11 +34,11 @@ public class CrossPromoMultiplayerSc : MonoBehaviour
 		Debug.Log("+++ download start");
 		PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
 		SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
-		var num = PlayerPrefs.GetInt("ShowPromoKidsTimes", 0);
-		PlayerPrefs.SetInt("ShowPromoKidsTimes", num + 1);
-		var num2 = UnityEngine.Random.Range(0, promos.Length);
-		promo.sprite = promos[num2];
-		if (show_back_up[num2])
+		var shownTimes = PlayerPrefs.GetInt("ShowPromoKidsTimes", 0);
+		PlayerPrefs.SetInt("ShowPromoKidsTimes", shownTimes + 1);
+		var promoIndex = UnityEngine.Random.Range(0, promos.Length);
+		promo.sprite = promos[promoIndex];
+		if (show_back_up[promoIndex])
 		{
 			back_up.SetActive(true);
 		}
@@ -72,11 +72,11 @@ public class CrossPromoMultiplayerSc : MonoBehaviour
 		{
 			if (PlayerPrefs.GetInt("SessionStart", 0) == 1)
 			{
-				AnaliticsProxy.SendTapCrossPromoOnStart(((UnityEngine.Object)promo.sprite).name, false, isFirstShow);
+				AnaliticsProxy.SendTapCrossPromoOnStart(promo.sprite.name, false, isFirstShow);
 			}
 			else
 			{
-				AnaliticsProxy.SendTapCrossPromoOnGame(((UnityEngine.Object)promo.sprite).name, false, isFirstShow);
+				AnaliticsProxy.SendTapCrossPromoOnGame(promo.sprite.name, false, isFirstShow);
 			}
 		}
 		StartCoroutine(PopC.ClosePopUp());
@@ -92,11 +92,11 @@ public class CrossPromoMultiplayerSc : MonoBehaviour
 		Sound.PlayBtnClick();
 		if (PlayerPrefs.GetInt("SessionStart", 0) == 1)
 		{
-			AnaliticsProxy.SendTapCrossPromoOnStart(((UnityEngine.Object)promo.sprite).name, true, isFirstShow);
+			AnaliticsProxy.SendTapCrossPromoOnStart(promo.sprite.name, true, isFirstShow);
 		}
 		else
 		{
-			AnaliticsProxy.SendTapCrossPromoOnGame(((UnityEngine.Object)promo.sprite).name, true, isFirstShow);
+			AnaliticsProxy.SendTapCrossPromoOnGame(promo.sprite.name, true, isFirstShow);
 		}
 		PlayerPrefs.SetInt(RuntimeServices.op_Addition("i", bundle), 1);
 		Application.OpenURL(RuntimeServices.op_Addition("https://play.google.com/store/apps/details?id=", bundle));

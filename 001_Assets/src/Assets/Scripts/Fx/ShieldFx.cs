@@ -36,13 +36,13 @@ public class ShieldFx : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.FX = ((FxControlSc)((Component)((Component)this).transform.parent).GetComponent(typeof(FxControlSc)));
-		this.CC = ((Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc)));
+		this.FX = (FxControlSc)transform.parent.GetComponent(typeof(FxControlSc));
+		this.CC = (Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
 		if (!this.CR)
 		{
-			this.CR = ((Core_CharacteReaderSc)GameObject.Find("CharacterReader").GetComponent(typeof(Core_CharacteReaderSc)));
+			this.CR = (Core_CharacteReaderSc)GameObject.Find("CharacterReader").GetComponent(typeof(Core_CharacteReaderSc));
 		}
-		this.Root = ((Component)((Component)this).transform.FindChild("Shield")).gameObject;
+		this.Root = transform.FindChild("Shield").gameObject;
 		this.CharPivot = GameObject.Find("CharacterPivot").transform;
 		this.ShieldMat.renderQueue = 3006;
 		this.ShieldGlowMat.renderQueue = 3007;
@@ -55,14 +55,14 @@ public class ShieldFx : MonoBehaviour
 			this.StartCoroutine_Auto(this.AnimateActivathion());
 		}
 		this.lastValue = this.CC.Boost_Shield;
-		float num = this.FX.FxScale;
+		float shieldScale = this.FX.FxScale;
 		if (!(this.CC.ActiveBoostTime <= 0.001f))
 		{
-			num *= 1.15f;
+			shieldScale *= 1.15f;
 		}
 		if (!this.animLock)
 		{
-			this.Root.transform.localScale = new Vector3(num, num, num);
+			this.Root.transform.localScale = new Vector3(shieldScale, shieldScale, shieldScale);
 			if (!(this.CC.Boost_Shield <= 0.01f) && !this.CC.Dead)
 			{
 				this.activeAnim = Mathf.Lerp(this.activeAnim, 1f, Time.deltaTime * 2);
@@ -94,8 +94,8 @@ public class ShieldFx : MonoBehaviour
 		{
 			this.Root.transform.localPosition = new Vector3(0f, -0.025f, 0f);
 			this.Root.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
-			((Component)this).transform.position = this.FX.GetAnchorPos(0);
-			((Component)this).transform.eulerAngles = this.FX.GetAnchorRot(0);
+			transform.position = this.FX.GetAnchorPos(0);
+			transform.eulerAngles = this.FX.GetAnchorRot(0);
 			if (this.CR.ActiveChar == 8)
 			{
 				this.Root.transform.localPosition = new Vector3(0f, -0.05f, 0f);
@@ -111,8 +111,8 @@ public class ShieldFx : MonoBehaviour
 		}
 		else
 		{
-			((Component)this).transform.position = this.CharPivot.position + new Vector3(0f, 0.3f, 0f);
-			((Component)this).transform.eulerAngles = this.CharPivot.eulerAngles;
+			transform.position = this.CharPivot.position + new Vector3(0f, 0.3f, 0f);
+			transform.eulerAngles = this.CharPivot.eulerAngles;
 			this.Root.transform.localPosition = new Vector3(0f, 0f, 0f);
 			this.Root.transform.localEulerAngles = new Vector3(0f, 90f, 0f);
 		}

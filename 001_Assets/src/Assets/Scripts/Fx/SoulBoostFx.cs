@@ -54,32 +54,32 @@ public class SoulBoostFx : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.FX = ((FxControlSc)((Component)((Component)this).transform.parent).GetComponent(typeof(FxControlSc)));
-		this.CC = ((Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc)));
+		this.FX = (FxControlSc)transform.parent.GetComponent(typeof(FxControlSc));
+		this.CC = (Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
 		this.GuiCam = GameObject.Find("GuiCamera").camera;
 		this.MainCam = GameObject.Find("Main Camera").camera;
 		this.CharPivot = GameObject.Find("CharacterPivot").transform;
-		int num;
-		num = default(int);
+		int i;
+		i = default(int);
 		this.SoulTrail = new TrailRenderer[this.SoulCaster.Length];
-		num = 0;
-		for (; num < this.SoulCaster.Length; num++)
+		i = 0;
+		for (; i < this.SoulCaster.Length; i++)
 		{
-			((Component)this.SoulCaster[num]).renderer.material = this.SoulMat;
-			this.SoulTrail[num] = ((TrailRenderer)((Component)((Component)this.SoulCaster[num]).transform.FindChild("Trail")).GetComponent(typeof(TrailRenderer)));
+			this.SoulCaster[i].renderer.material = this.SoulMat;
+			this.SoulTrail[i] = (TrailRenderer)this.SoulCaster[i].transform.FindChild("Trail").GetComponent(typeof(TrailRenderer));
 		}
 		this.ScoreTrail = new TrailRenderer[this.ScoreCaster.Length];
-		num = 0;
-		for (; num < this.ScoreCaster.Length; num++)
+		i = 0;
+		for (; i < this.ScoreCaster.Length; i++)
 		{
-			((Component)this.ScoreCaster[num]).renderer.material = this.ScoreMat;
-			this.ScoreTrail[num] = ((TrailRenderer)((Component)((Component)this.ScoreCaster[num]).transform.FindChild("Trail")).GetComponent(typeof(TrailRenderer)));
+			this.ScoreCaster[i].renderer.material = this.ScoreMat;
+			this.ScoreTrail[i] = (TrailRenderer)this.ScoreCaster[i].transform.FindChild("Trail").GetComponent(typeof(TrailRenderer));
 		}
 	}
 
 	public virtual void LateUpdate()
 	{
-		((Component)this).transform.position = this.CharPivot.position + new Vector3(0f, 0.2f, 0f);
+		transform.position = this.CharPivot.position + new Vector3(0f, 0.2f, 0f);
 		if (this.CC.Boost_SoulBonus > 0)
 		{
 			this.SoulAnim = Mathf.Lerp(this.SoulAnim, 1f, Time.deltaTime * 3);
@@ -88,15 +88,15 @@ public class SoulBoostFx : MonoBehaviour
 		{
 			this.SoulAnim = Mathf.Lerp(this.SoulAnim, 0f, Time.deltaTime * 3);
 		}
-		int num;
-		num = default(int);
+		int i;
+		i = default(int);
 		if (!(this.SoulAnim <= 0.01f) && !(1 <= this.SoulAnim))
 		{
-			num = 0;
-			for (; num < this.SoulCaster.Length; num++)
+			i = 0;
+			for (; i < this.SoulCaster.Length; i++)
 			{
-				this.SoulTrail[num].time = Mathf.Lerp(0.3f, 0.05f, this.SoulAnim);
-				this.OrbitUpdate(this.SoulCaster[num], true, this.SoulAnim);
+				this.SoulTrail[i].time = Mathf.Lerp(0.3f, 0.05f, this.SoulAnim);
+				this.OrbitUpdate(this.SoulCaster[i], true, this.SoulAnim);
 			}
 			if (this.lastSoulValue != this.CC.Boost_SoulBonus)
 			{
@@ -104,17 +104,17 @@ public class SoulBoostFx : MonoBehaviour
 				this.SpwnSoulParticle(1);
 			}
 		}
-		if (!(this.SoulAnim <= 0.01f) && !((Component)this.SoulCaster[0]).gameObject.active)
+		if (!(this.SoulAnim <= 0.01f) && !this.SoulCaster[0].gameObject.active)
 		{
-			((Component)this.SoulCaster[0]).gameObject.SetActive(true);
-			((Component)this.SoulCaster[1]).gameObject.SetActive(true);
-			((Component)this.SoulCaster[2]).gameObject.SetActive(true);
+			this.SoulCaster[0].gameObject.SetActive(true);
+			this.SoulCaster[1].gameObject.SetActive(true);
+			this.SoulCaster[2].gameObject.SetActive(true);
 		}
-		if (!(this.SoulAnim >= 0.01f) && ((Component)this.SoulCaster[0]).gameObject.active)
+		if (!(this.SoulAnim >= 0.01f) && this.SoulCaster[0].gameObject.active)
 		{
-			((Component)this.SoulCaster[0]).gameObject.SetActive(false);
-			((Component)this.SoulCaster[1]).gameObject.SetActive(false);
-			((Component)this.SoulCaster[2]).gameObject.SetActive(false);
+			this.SoulCaster[0].gameObject.SetActive(false);
+			this.SoulCaster[1].gameObject.SetActive(false);
+			this.SoulCaster[2].gameObject.SetActive(false);
 		}
 		if (this.CC.Boost_ScoreBonus > 0)
 		{
@@ -126,11 +126,11 @@ public class SoulBoostFx : MonoBehaviour
 		}
 		if (!(this.ScoreAnim <= 0.01f) && !(1 <= this.ScoreAnim))
 		{
-			num = 0;
-			for (; num < this.ScoreCaster.Length; num++)
+			i = 0;
+			for (; i < this.ScoreCaster.Length; i++)
 			{
-				this.ScoreTrail[num].time = Mathf.Lerp(0.3f, 0.05f, this.ScoreAnim);
-				this.OrbitUpdate(this.ScoreCaster[num], false, this.ScoreAnim);
+				this.ScoreTrail[i].time = Mathf.Lerp(0.3f, 0.05f, this.ScoreAnim);
+				this.OrbitUpdate(this.ScoreCaster[i], false, this.ScoreAnim);
 			}
 		}
 		if (this.lastScoreValue != this.CC.Boost_ScoreBonus)
@@ -138,36 +138,36 @@ public class SoulBoostFx : MonoBehaviour
 			this.lastScoreValue = this.CC.Boost_ScoreBonus;
 			this.SpwnSoulParticle(2);
 		}
-		if (!(this.ScoreAnim <= 0.01f) && !((Component)this.ScoreCaster[0]).gameObject.active)
+		if (!(this.ScoreAnim <= 0.01f) && !this.ScoreCaster[0].gameObject.active)
 		{
-			((Component)this.ScoreCaster[0]).gameObject.SetActive(true);
-			((Component)this.ScoreCaster[1]).gameObject.SetActive(true);
-			((Component)this.ScoreCaster[2]).gameObject.SetActive(true);
+			this.ScoreCaster[0].gameObject.SetActive(true);
+			this.ScoreCaster[1].gameObject.SetActive(true);
+			this.ScoreCaster[2].gameObject.SetActive(true);
 		}
-		if (!(this.ScoreAnim >= 0.01f) && ((Component)this.ScoreCaster[0]).gameObject.active)
+		if (!(this.ScoreAnim >= 0.01f) && this.ScoreCaster[0].gameObject.active)
 		{
-			((Component)this.ScoreCaster[0]).gameObject.SetActive(false);
-			((Component)this.ScoreCaster[1]).gameObject.SetActive(false);
-			((Component)this.ScoreCaster[2]).gameObject.SetActive(false);
+			this.ScoreCaster[0].gameObject.SetActive(false);
+			this.ScoreCaster[1].gameObject.SetActive(false);
+			this.ScoreCaster[2].gameObject.SetActive(false);
 		}
 	}
 
 	public virtual void SpwnSoulParticle(int type)
 	{
-		int num = -100;
+		int freeIndex = -100;
 		for (int i = 0; i < this.Particles.Length; i++)
 		{
 			if (this.Particles[i].Free)
 			{
-				num = i;
+				freeIndex = i;
 				break;
 			}
 		}
-		if (num > -1)
+		if (freeIndex > -1)
 		{
 			Vector3 from = this.GuiCam.ViewportToWorldPoint(this.MainCam.WorldToViewportPoint(this.FX.GetAnchorPos(0)));
 			Vector3 to = this.particleTrgPoint.position;
-			this.Particles[num].StartParticle(from, to, type);
+			this.Particles[freeIndex].StartParticle(from, to, type);
 		}
 	}
 
@@ -175,18 +175,18 @@ public class SoulBoostFx : MonoBehaviour
 	{
 		this.radius = Mathf.Lerp(3.5f, 0.15f, trgAnim);
 		this.rotationSpeed = 150 + Mathf.PingPong(Time.time * 150, 400);
-		Vector3 vector = new Vector3();
+		Vector3 center = new Vector3();
 		if (trgDir)
 		{
-			vector = ((Component)this).transform.position;
+			center = transform.position;
 		}
 		else
 		{
-			vector = new Vector3(0f, 0.05f, 0f) + ((Component)this).transform.position;
+			center = new Vector3(0f, 0.05f, 0f) + transform.position;
 		}
-		trgTrans.RotateAround(vector, this.axis, (!trgDir ? -this.rotationSpeed : this.rotationSpeed) * Time.deltaTime);
-		Vector3 vector2 = ((trgTrans.position - vector).normalized * this.radius + vector);
-		trgTrans.position = Vector3.MoveTowards(trgTrans.position, vector2, Time.deltaTime * this.radiusSpeed);
+		trgTrans.RotateAround(center, this.axis, (!trgDir ? -this.rotationSpeed : this.rotationSpeed) * Time.deltaTime);
+		Vector3 targetPos = (trgTrans.position - center).normalized * this.radius + center;
+		trgTrans.position = Vector3.MoveTowards(trgTrans.position, targetPos, Time.deltaTime * this.radiusSpeed);
 	}
 
 	public virtual void Main()

@@ -30,7 +30,7 @@ public class SoulParticleFx : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.myParticlesSys = ((ParticleSystem)((Component)((Component)this).transform.FindChild("Particle System")).GetComponent(typeof(ParticleSystem)));
+		this.myParticlesSys = (ParticleSystem)transform.FindChild("Particle System").GetComponent(typeof(ParticleSystem));
 	}
 
 	public virtual void StartParticle(Vector3 from, Vector3 to, int Type)
@@ -39,7 +39,7 @@ public class SoulParticleFx : MonoBehaviour
 		this.t = 0;
 		if (!this.myParticlesSys)
 		{
-			this.myParticlesSys = ((ParticleSystem)((Component)((Component)this).transform.FindChild("Particle System")).GetComponent(typeof(ParticleSystem)));
+			this.myParticlesSys = (ParticleSystem)transform.FindChild("Particle System").GetComponent(typeof(ParticleSystem));
 		}
 		if (Type == 1)
 		{
@@ -52,20 +52,20 @@ public class SoulParticleFx : MonoBehaviour
 		this.myPath[0] = from;
 		this.myPath[1] = (from + to) * 0.5f + new Vector3(UnityEngine.Random.Range(-0.8f, 0.2f), UnityEngine.Random.Range(-0.6f, 0.2f), UnityEngine.Random.Range(0, 0));
 		this.myPath[2] = to;
-		((Component)this).transform.position = from;
-		((Component)this).gameObject.SetActive(true);
+		transform.position = from;
+		gameObject.SetActive(true);
 	}
 
 	public virtual void StopParticle()
 	{
 		this.Free = true;
 		this.myParticlesSys.Stop();
-		((Component)this).gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public virtual void Update()
 	{
-		((Component)this).transform.position = Spline.InterpConstantSpeed((Spline.Path)this.myPath, this.t, EasingType.Sine, true, true);
+		transform.position = Spline.InterpConstantSpeed(this.myPath, this.t, EasingType.Sine, true, true);
 		this.t += Time.deltaTime;
 		if (!(this.t <= 0.99f))
 		{

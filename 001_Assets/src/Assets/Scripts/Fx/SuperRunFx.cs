@@ -24,10 +24,10 @@ public class SuperRunFx : MonoBehaviour
 		this.TrilesArrComp = new TrailRenderer[this.TrilesArr.Length];
 		for (int i = 0; i < this.TrilesArr.Length; i++)
 		{
-			this.TrilesArrComp[i] = ((TrailRenderer)this.TrilesArr[i].GetComponent(typeof(TrailRenderer)));
+			this.TrilesArrComp[i] = (TrailRenderer)this.TrilesArr[i].GetComponent(typeof(TrailRenderer));
 		}
-		this.FX = ((FxControlSc)((Component)((Component)this).transform.parent).GetComponent(typeof(FxControlSc)));
-		this.CC = ((Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc)));
+		this.FX = (FxControlSc)transform.parent.GetComponent(typeof(FxControlSc));
+		this.CC = (Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
 	}
 
 	public virtual void LateUpdate()
@@ -42,22 +42,22 @@ public class SuperRunFx : MonoBehaviour
 		}
 		if (!(this.activeAnim <= 0.001f))
 		{
-			int num;
+			int i;
 			if (!this.TrilesArr[0].active)
 			{
-				num = 0;
-				for (; num < this.TrilesArr.Length; num++)
+				i = 0;
+				for (; i < this.TrilesArr.Length; i++)
 				{
-					this.TrilesArr[num].SetActive(true);
+					this.TrilesArr[i].SetActive(true);
 				}
 			}
 			this.TrilesArr[0].transform.position = this.FX.GetAnchorPos(1);
 			this.TrilesArr[1].transform.position = this.FX.GetAnchorPos(2);
 			this.TrilesArr[2].transform.position = this.FX.GetAnchorPos(0);
-			float num2 = Mathf.Clamp01(this.activeAnim);
-			this.TrilesArrComp[0].time = 0.1f * num2;
-			this.TrilesArrComp[1].time = 0.1f * num2;
-			this.TrilesArrComp[2].time = 0.15f * num2;
+			float trailFactor = Mathf.Clamp01(this.activeAnim);
+			this.TrilesArrComp[0].time = 0.1f * trailFactor;
+			this.TrilesArrComp[1].time = 0.1f * trailFactor;
+			this.TrilesArrComp[2].time = 0.15f * trailFactor;
 		}
 		else if (this.TrilesArr[0].active)
 		{

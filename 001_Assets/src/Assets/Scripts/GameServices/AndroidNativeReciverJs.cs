@@ -9,36 +9,36 @@ public class AndroidNativeReciverJs : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		InApp = (((Core_InAppControlSc)(this.gameObject.GetComponent(typeof(Core_InAppControlSc)))));
+		InApp = (Core_InAppControlSc)this.gameObject.GetComponent(typeof(Core_InAppControlSc));
 	}
 	public virtual void inBroadcast_GiftPay_Souls (int trgValue)
 	{
-		((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))).Cur_Souls -= (IntEnc)trgValue;
-		((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))).SaveCurrentStats();
+		((Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc))).Cur_Souls -= (IntEnc)trgValue;
+		((Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc))).SaveCurrentStats();
 	}
 	public virtual void inBroadcast_GiftPay_Gems (int trgValue)
 	{
-		((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))).Cur_Gems -= (IntEnc)trgValue;
-		((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))).SaveCurrentStats();
+		((Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc))).Cur_Gems -= (IntEnc)trgValue;
+		((Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc))).SaveCurrentStats();
 	}
 	public virtual IEnumerator inBroadcast_ReciveGift_Gems (int trgValue)
 	{
-		((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))).Cur_Gems += (IntEnc)trgValue;
-		((PopUpControlSc)(GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)))).CallPopUp(11);
+		((Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc))).Cur_Gems += (IntEnc)trgValue;
+		((PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc))).CallPopUp(11);
 		yield return new WaitForSeconds(0.05f);
-		if ((GameObject.Find("PopUpMesh_RecivedGiftGem(Clone)")))
+		if (GameObject.Find("PopUpMesh_RecivedGiftGem(Clone)"))
 		{
-			((TextMesh)(((Component)GameObject.Find("PopUpMesh_RecivedGiftGem(Clone)").transform.FindChild("Pop_Text2")).GetComponent(typeof(TextMesh)))).text = trgValue.ToString()+" "+Singleton<LocalizationController>.Instance.GetStr("GEMS_ID_IN_RECIVE_POPUP");
+			((TextMesh)GameObject.Find("PopUpMesh_RecivedGiftGem(Clone)").transform.FindChild("Pop_Text2").GetComponent(typeof(TextMesh))).text = trgValue.ToString()+" "+Singleton<LocalizationController>.Instance.GetStr("GEMS_ID_IN_RECIVE_POPUP");
 		}
 	}
 	public virtual IEnumerator inBroadcast_ReciveGift_Souls (int trgValue)
 	{
-		((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))).Cur_Souls += (IntEnc)trgValue;
-		((PopUpControlSc)(GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)))).CallPopUp(12);
+		((Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc))).Cur_Souls += (IntEnc)trgValue;
+		((PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc))).CallPopUp(12);
 		yield return new WaitForSeconds(0.05f);
-		if ((GameObject.Find("PopUpMesh_RecivedGiftSoul(Clone)")))
+		if (GameObject.Find("PopUpMesh_RecivedGiftSoul(Clone)"))
 		{
-			((TextMesh)(((Component)GameObject.Find("PopUpMesh_RecivedGiftSoul(Clone)").transform.FindChild("Pop_Text2")).GetComponent(typeof(TextMesh)))).text = trgValue.ToString()+" "+Singleton<LocalizationController>.Instance.GetStr("SOULS_ID_IN_RECIVE_POPUP");
+			((TextMesh)GameObject.Find("PopUpMesh_RecivedGiftSoul(Clone)").transform.FindChild("Pop_Text2").GetComponent(typeof(TextMesh))).text = trgValue.ToString()+" "+Singleton<LocalizationController>.Instance.GetStr("SOULS_ID_IN_RECIVE_POPUP");
 		}
 	}
 	public virtual void GetLeaderboards ()

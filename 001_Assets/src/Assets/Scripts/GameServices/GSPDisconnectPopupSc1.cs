@@ -17,8 +17,8 @@ public class GSPDisconnectPopupSc1 : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.PopC = ((PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)));
-		this.SSC = ((Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)));
+		this.PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
+		this.SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
 	}
 
 	public virtual void Update()

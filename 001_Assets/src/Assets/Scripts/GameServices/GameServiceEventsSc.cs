@@ -16,8 +16,8 @@ public class GameServiceEventsSc : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.SSC = ((Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)));
-		this.PopC = ((PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)));
+		this.SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
+		this.PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
 	}
 
 	public virtual void QuestAccepted()
@@ -33,7 +33,7 @@ public class GameServiceEventsSc : MonoBehaviour
 			this.SSC.Cur_Gems = this.SSC.Cur_Gems + (IntEnc)3;
 			this.PopC.CallPopUp(17);
 			yield return new WaitForSeconds(0.05f);
-			((TextMesh)((Component)GameObject.Find("PopUpMesh_QuestReward(Clone)").transform.FindChild("Pop_Text2")).GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr("500_SOULS_GEMS");
+			((TextMesh)GameObject.Find("PopUpMesh_QuestReward(Clone)").transform.FindChild("Pop_Text2").GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr("500_SOULS_GEMS");
 		}
 		this.SSC.SaveCurrentStats();
 	}
@@ -42,15 +42,15 @@ public class GameServiceEventsSc : MonoBehaviour
 	{
 		if (type == GSEventType.RunStarted)
 		{
-			((Component)this).gameObject.BroadcastMessage("inBroadcast_ReportEvent_RunStarted", val);
+			this.gameObject.BroadcastMessage("inBroadcast_ReportEvent_RunStarted", val);
 		}
 		if (type == GSEventType.SoulsCollected)
 		{
-			((Component)this).gameObject.BroadcastMessage("inBroadcast_ReportEvent_SoulsCollected", val);
+			this.gameObject.BroadcastMessage("inBroadcast_ReportEvent_SoulsCollected", val);
 		}
 		if (type == GSEventType.DistanceRunned)
 		{
-			((Component)this).gameObject.BroadcastMessage("inBroadcast_ReportEvent_DistanceRunned", val);
+			this.gameObject.BroadcastMessage("inBroadcast_ReportEvent_DistanceRunned", val);
 		}
 	}
 

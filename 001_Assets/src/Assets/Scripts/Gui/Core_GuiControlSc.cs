@@ -78,15 +78,15 @@ public class Core_GuiControlSc : MonoBehaviour
         camera.enabled = true;
         db_CurrentCheckpint = 0;
         GuiParts[0].position = camera.ViewportToWorldPoint(new Vector3(0, 1, 1));
-        GuiParts[0].position = (GuiParts[0].position + new Vector3(-0.001f, 0, 0));
+        GuiParts[0].position = GuiParts[0].position + new Vector3(-0.001f, 0, 0);
         GuiParts[1].position = camera.ViewportToWorldPoint(new Vector3(1, 0, 1));
         GuiParts[2].position = camera.ViewportToWorldPoint(new Vector3(1, 1, 1));
         GuiParts[3].position = camera.ViewportToWorldPoint(new Vector3(1, 0, 0.5f));
         GuiParts[4].position = camera.ViewportToWorldPoint(new Vector3(0, 0, 0.5f));
         GuiParts[5].position = camera.ViewportToWorldPoint(new Vector3(0.5f, 1, 0.4f));
-        GuiParts[5].localPosition = (GuiParts[5].localPosition + new Vector3(0, 0, -0.2f));
+        GuiParts[5].localPosition = GuiParts[5].localPosition + new Vector3(0, 0, -0.2f);
         skipPlane.transform.position = camera.ViewportToWorldPoint(new Vector3(0.5f, 1, 0.4f));
-        skipPlane.transform.localPosition = (skipPlane.transform.localPosition + new Vector3(0, 0, -0.2f));
+        skipPlane.transform.localPosition = skipPlane.transform.localPosition + new Vector3(0, 0, -0.2f);
         dm_pos = GuiParts[5].localPosition.z;
         ScoreDispMeshDisp = (TextMesh) GameObject.Find("ScoreText").GetComponent(typeof(TextMesh));
         SoulsDispMeshDisp = (TextMesh) GameObject.Find("SoulsText").GetComponent(typeof(TextMesh));
@@ -151,7 +151,7 @@ public class Core_GuiControlSc : MonoBehaviour
             CountedObjectives[2] = false;
         }
         Active = true;
-        if ((bool) GuiParts[6])
+        if (GuiParts[6])
         {
             od_backplateMat = GuiParts[6].FindChild("Plane").renderer.material;
             od_avatar = GuiParts[6].FindChild("AvatarDisplay").renderer.material;
@@ -251,7 +251,7 @@ public class Core_GuiControlSc : MonoBehaviour
         string line = string.Empty;
         for (int index = 0, count = words.Length; index < count; index++)
         {
-            string candidate = string.Empty + (line + " ") + (words[index]);
+            string candidate = string.Empty + (line + " ") + words[index];
             if (candidate.Length > lineLength)
             {
                 text = string.Empty + text + (line + "\n");
@@ -279,7 +279,7 @@ public class Core_GuiControlSc : MonoBehaviour
                 line = string.Empty;
                 break;
             }
-            string candidate = string.Empty + (line + " ") + (words[index]);
+            string candidate = string.Empty + (line + " ") + words[index];
             if (candidate.Length > lineLength)
             {
                 text = string.Empty + text + (line + "\n");
@@ -414,7 +414,7 @@ public class Core_GuiControlSc : MonoBehaviour
         if (!(db_AccentValue <= 0.01f))
         {
             db_AccentValue = Mathf.Lerp(db_AccentValue, 0, Time.deltaTime * 2);
-            DistanceText.transform.localScale = (db_textScale + 0.02f * new Vector3(db_AccentValue, db_AccentValue, db_AccentValue));
+            DistanceText.transform.localScale = db_textScale + 0.02f * new Vector3(db_AccentValue, db_AccentValue, db_AccentValue);
         }
         if (dm_Active)
         {
@@ -432,7 +432,7 @@ public class Core_GuiControlSc : MonoBehaviour
         }
         if (!(dm_posA <= 0.0001f))
         {
-            DistanceText.text = string.Empty + (db_displayValue) + ("m");
+            DistanceText.text = string.Empty + db_displayValue + "m";
         }
     }
 
@@ -464,7 +464,7 @@ public class Core_GuiControlSc : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((bool) DistanceText)
+        if (DistanceText)
         {
             UpdateDistanceMeter();
         }

@@ -24,29 +24,29 @@ public class FreBtn : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		PopC = (((PopUpControlSc)(GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)))));
-		SSC = (((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))));
-		mMenu = (((Menu_MainSc)(GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc)))));
+		PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
+		SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
+		mMenu = (Menu_MainSc)GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc));
 	}
 	public virtual void OnEnable ()
 	{
-		if (!(PopC))
+		if (!PopC)
 		{
-			PopC = (((PopUpControlSc)(GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)))));
+			PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
 		}
-		if (!(SSC))
+		if (!SSC)
 		{
-			SSC = (((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))));
+			SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
 		}
-		if (!(mMenu))
+		if (!mMenu)
 		{
-			mMenu = (((Menu_MainSc)(GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc)))));
+			mMenu = (Menu_MainSc)GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc));
 		}
 		tmpLocapos = Btns[1].transform.localPosition;
 		tmpLocapos.y = -0.005f;
 		Btns[1].transform.localPosition = tmpLocapos;
 		tmpLocapos = Btns[2].transform.localPosition;
-		tmpLocapos.y = ((Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded)) ? ((-0.005f)) : ((-0.2f));
+		tmpLocapos.y = Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded ? -0.005f : -0.2f;
 		Btns[2].transform.localPosition = tmpLocapos;
 	}
 	public virtual void Update ()
@@ -56,7 +56,7 @@ public class FreBtn : MonoBehaviour
 	public virtual void BtnUpdate ()
 	{
 		tmpLocapos = Btns[2].transform.localPosition;
-		tmpLocapos.y = ((Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded)) ? ((-0.005f)) : ((-0.2f));
+		tmpLocapos.y = Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded ? -0.005f : -0.2f;
 		Btns[2].transform.localPosition = tmpLocapos;
 		if (this.transform.parent.childCount > 1)
 		{
@@ -78,7 +78,7 @@ public class FreBtn : MonoBehaviour
 			if (Btns[2].Active)
 			{
 				Btns[2].Active = false;
-				if ((Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded))
+				if (Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded)
 				{
 					MakeCloseCurrentWindow();
 					Singleton<CommercialController>.Instance.ShowRewardedVideoAdvertisement(new System.Action<bool>(SSC.FreePopUpVireoCallBack));

@@ -34,18 +34,18 @@ public class Menu_BoostBuildBtn : UnityEngine.MonoBehaviour
         if (this.MyIcon)
         {
             this.MyIcon.position = this.transform.position;
-            UnityEngine.Vector3 L = this.MyIcon.localPosition;
-            L.y = this.transform.localPosition.y + 0.1f;
-            this.MyIcon.localPosition = L;
+            UnityEngine.Vector3 iconPos = this.MyIcon.localPosition;
+            iconPos.y = this.transform.localPosition.y + 0.1f;
+            this.MyIcon.localPosition = iconPos;
         }
         if (UnityEngine.Input.GetButtonDown("Fire1"))
             if (!this.IM.menuActive && !GameInfo.BtnBlock)
             {
-                UnityEngine.Ray R = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
-                UnityEngine.RaycastHit H = new UnityEngine.RaycastHit();
-                if (this.collider.Raycast(R, out H, 100.0f))
+                UnityEngine.Ray ray = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
+                UnityEngine.RaycastHit hit = new UnityEngine.RaycastHit();
+                if (this.collider.Raycast(ray, out hit, 100.0f))
                 {
-                    UnityEngine.Debug.DrawLine(R.origin, H.point);
+                    UnityEngine.Debug.DrawLine(ray.origin, hit.point);
                     this.Pressed = true;
                     this.MouseStart = UnityEngine.Input.mousePosition;
                     this.MouseMovement = false;
@@ -57,24 +57,24 @@ public class Menu_BoostBuildBtn : UnityEngine.MonoBehaviour
                     this.MouseMovement = true;
         if (this.MouseMovement)
         {
-            UnityEngine.Vector3 Pos = this.GuiCam.ScreenToWorldPoint(UnityEngine.Input.mousePosition);
-            float X = UnityEngine.Mathf.Lerp(this.transform.position.x, Pos.x, UnityEngine.Time.deltaTime * 15);
-            UnityEngine.Vector3 P = this.transform.position;
-            P.x = X;
-            this.transform.position = P;
-            float Y = UnityEngine.Mathf.Lerp(this.transform.position.y, Pos.y, UnityEngine.Time.deltaTime * 15);
-            UnityEngine.Vector3 Q = this.transform.position;
-            Q.y = Y;
-            this.transform.position = Q;
+            UnityEngine.Vector3 pointerPos = this.GuiCam.ScreenToWorldPoint(UnityEngine.Input.mousePosition);
+            float x = UnityEngine.Mathf.Lerp(this.transform.position.x, pointerPos.x, UnityEngine.Time.deltaTime * 15);
+            UnityEngine.Vector3 horizontalPos = this.transform.position;
+            horizontalPos.x = x;
+            this.transform.position = horizontalPos;
+            float y = UnityEngine.Mathf.Lerp(this.transform.position.y, pointerPos.y, UnityEngine.Time.deltaTime * 15);
+            UnityEngine.Vector3 verticalPos = this.transform.position;
+            verticalPos.y = y;
+            this.transform.position = verticalPos;
         }
         if (this.Pressed)
             if (UnityEngine.Input.GetButtonUp("Fire1"))
             {
                 this.Pressed = false;
-                UnityEngine.Ray R = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
-                UnityEngine.RaycastHit H;
+                UnityEngine.Ray ray = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
+                UnityEngine.RaycastHit hit;
                 if (!this.MouseMovement)
-                    if (this.collider.Raycast(R, out H, 100.0f))
+                    if (this.collider.Raycast(ray, out hit, 100.0f))
                         this.Active = true;
                 if (this.MouseMovement)
                 {
@@ -83,7 +83,7 @@ public class Menu_BoostBuildBtn : UnityEngine.MonoBehaviour
                         this.BoostPower.ActiveBoostPowers[this.BoostLink] = global::BoostPower.None;
                         ((Menu_MainSc)UnityEngine.GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc))).UpdateBoostBuild();
                     }
-                    else if (this.collider.Raycast(R, out H, 100.0f))
+                    else if (this.collider.Raycast(ray, out hit, 100.0f))
                         this.Active = true;
                     this.MouseMovement = false;
                     this.transform.position = this.IniPos;

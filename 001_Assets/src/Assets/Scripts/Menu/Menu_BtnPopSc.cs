@@ -26,11 +26,11 @@ public class Menu_BtnPopSc : UnityEngine.MonoBehaviour
             this.Active = false;
         if (UnityEngine.Input.GetButtonDown("Fire1"))
         {
-            UnityEngine.Ray R = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
-            UnityEngine.RaycastHit H = new UnityEngine.RaycastHit();
-            if (this.collider.Raycast(R, out H, 100.0f))
+            UnityEngine.Ray ray = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
+            UnityEngine.RaycastHit hit = new UnityEngine.RaycastHit();
+            if (this.collider.Raycast(ray, out hit, 100.0f))
             {
-                UnityEngine.Debug.DrawLine(R.origin, H.point);
+                UnityEngine.Debug.DrawLine(ray.origin, hit.point);
                 this.Pressed = true;
                 this.MouseStart = UnityEngine.Input.mousePosition;
                 this.MouseMovement = false;
@@ -44,9 +44,9 @@ public class Menu_BtnPopSc : UnityEngine.MonoBehaviour
                 if (!this.MouseMovement)
                 {
                     this.Pressed = false;
-                    UnityEngine.Ray R = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
-                    UnityEngine.RaycastHit H = new UnityEngine.RaycastHit();
-                    if (this.collider.Raycast(R, out H, 100.0f))
+                    UnityEngine.Ray ray = this.GuiCam.ScreenPointToRay(UnityEngine.Input.mousePosition);
+                    UnityEngine.RaycastHit hit = new UnityEngine.RaycastHit();
+                    if (this.collider.Raycast(ray, out hit, 100.0f))
                     {
                         this.Active = true;
                         Sound.PlayBtnClick();

@@ -60,15 +60,15 @@ public class Menu_LevelIndiSc : MonoBehaviour
 		{
 			submenus[1].SetActive(false);
 			submenus[0].SetActive(true);
-			((TextMesh) ((Component) ((Component) Btns[1]).transform.FindChild("Text")).GetComponent(typeof(TextMesh))).color = (Color) Col1;
-			((TextMesh) ((Component) ((Component) Btns[0]).transform.FindChild("Text")).GetComponent(typeof(TextMesh))).color = (Color) Col2;
+			((TextMesh) Btns[1].transform.FindChild("Text").GetComponent(typeof(TextMesh))).color = (Color) Col1;
+			((TextMesh) Btns[0].transform.FindChild("Text").GetComponent(typeof(TextMesh))).color = (Color) Col2;
 		}
 		if (CurrentSubmenu == 1)
 		{
 			submenus[1].SetActive(true);
 			submenus[0].SetActive(false);
-			((TextMesh) ((Component) ((Component) Btns[1]).transform.FindChild("Text")).GetComponent(typeof(TextMesh))).color = (Color) Col2;
-			((TextMesh) ((Component) ((Component) Btns[0]).transform.FindChild("Text")).GetComponent(typeof(TextMesh))).color = (Color) Col1;
+			((TextMesh) Btns[1].transform.FindChild("Text").GetComponent(typeof(TextMesh))).color = (Color) Col2;
+			((TextMesh) Btns[0].transform.FindChild("Text").GetComponent(typeof(TextMesh))).color = (Color) Col1;
 		}
 	}
 	
@@ -91,10 +91,10 @@ public class Menu_LevelIndiSc : MonoBehaviour
 			CR = (Core_CharacteReaderSc) GameObject.Find("CharacterReader").GetComponent(typeof(Core_CharacteReaderSc));
 			OT = (Core_ObjectiveTrackerSc) GameObject.Find("ObjectivesTracker").GetComponent(typeof(Core_ObjectiveTrackerSc));
 			MenuCam = GameObject.Find("Menu Camera").camera;
-			Mat1 = ((Component) Btns[0]).transform.renderer.material;
-			Mat2 = ((Component) Btns[1]).transform.renderer.material;
-			Col1 = (Color32) ((TextMesh) ((Component) ((Component) Btns[0]).transform.FindChild("Text")).GetComponent(typeof(TextMesh))).color;
-			Col2 = (Color32) ((TextMesh) ((Component) ((Component) Btns[1]).transform.FindChild("Text")).GetComponent(typeof(TextMesh))).color;
+			Mat1 = Btns[0].transform.renderer.material;
+			Mat2 = Btns[1].transform.renderer.material;
+			Col1 = (Color32) ((TextMesh) Btns[0].transform.FindChild("Text").GetComponent(typeof(TextMesh))).color;
+			Col2 = (Color32) ((TextMesh) Btns[1].transform.FindChild("Text").GetComponent(typeof(TextMesh))).color;
 		}
 	}
 	
@@ -103,25 +103,25 @@ public class Menu_LevelIndiSc : MonoBehaviour
 		CheckInitialize();
 		for (int i= 0; i < 6; i++)
 		{
-			((TextMesh) ((Component) PickUpStatusHolders[i].FindChild("ObjectiveText")).GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(BD.PickUpData[i].Name);
-			((TextMesh) ((Component) PickUpStatusHolders[i].FindChild("ObjectiveTextShadow")).GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(BD.PickUpData[i].Name);
+			((TextMesh) PickUpStatusHolders[i].FindChild("ObjectiveText").GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(BD.PickUpData[i].Name);
+			((TextMesh) PickUpStatusHolders[i].FindChild("ObjectiveTextShadow").GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(BD.PickUpData[i].Name);
 			var texture= Resources.Load(RuntimeServices.op_Addition("Menu/BoostIcons/", BD.PickUpData[i].GetTexture()), typeof(Texture2D)) as Texture2D;
 			if (texture)
-				((Component) PickUpStatusHolders[i]).renderer.material.SetTexture("_MainTex", texture);
+				PickUpStatusHolders[i].renderer.material.SetTexture("_MainTex", texture);
 			if (BD.PickUpData[i].GetLevel(true) != 0)
 			{
-				((Component) PickUpStatusHolders[i].FindChild("LevelPlane")).renderer.enabled = true;
-				((Component) PickUpStatusHolders[i].FindChild("LevelText")).renderer.enabled = true;
-				((TextMesh) ((Component) PickUpStatusHolders[i].FindChild("LevelText")).GetComponent(typeof(TextMesh))).text = BD.PickUpData[i].GetLevel(true).ToString();
-				((TextMesh) ((Component) PickUpStatusHolders[i].FindChild("ObjectiveText")).GetComponent(typeof(TextMesh))).color = new Color(0.99607843f, 0.78431374f, 0.3019608f, 1f);
-				((Component) PickUpStatusHolders[i]).renderer.material.SetFloat("_GrayFactor", 0.1f);
+				PickUpStatusHolders[i].FindChild("LevelPlane").renderer.enabled = true;
+				PickUpStatusHolders[i].FindChild("LevelText").renderer.enabled = true;
+				((TextMesh) PickUpStatusHolders[i].FindChild("LevelText").GetComponent(typeof(TextMesh))).text = BD.PickUpData[i].GetLevel(true).ToString();
+				((TextMesh) PickUpStatusHolders[i].FindChild("ObjectiveText").GetComponent(typeof(TextMesh))).color = new Color(0.99607843f, 0.78431374f, 0.3019608f, 1f);
+				PickUpStatusHolders[i].renderer.material.SetFloat("_GrayFactor", 0.1f);
 			}
 			else
 			{
-				((Component) PickUpStatusHolders[i].FindChild("LevelPlane")).renderer.enabled = false;
-				((Component) PickUpStatusHolders[i].FindChild("LevelText")).renderer.enabled = false;
-				((TextMesh) ((Component) PickUpStatusHolders[i].FindChild("ObjectiveText")).GetComponent(typeof(TextMesh))).color = new Color(0.64f, 0.64f, 0.64f, 0.64f);
-				((Component) PickUpStatusHolders[i]).renderer.material.SetFloat("_GrayFactor", (float) 1);
+				PickUpStatusHolders[i].FindChild("LevelPlane").renderer.enabled = false;
+				PickUpStatusHolders[i].FindChild("LevelText").renderer.enabled = false;
+				((TextMesh) PickUpStatusHolders[i].FindChild("ObjectiveText").GetComponent(typeof(TextMesh))).color = new Color(0.64f, 0.64f, 0.64f, 0.64f);
+				PickUpStatusHolders[i].renderer.material.SetFloat("_GrayFactor", 1f);
 			}
 		}
 	}
@@ -142,17 +142,17 @@ public class Menu_LevelIndiSc : MonoBehaviour
 		}
 	}
 	
-	public virtual void SwapBtnMat(bool t)
+	public virtual void SwapBtnMat(bool secondActive)
 	{
-		if (t)
+		if (secondActive)
 		{
-			((Component) ((Component) Btns[0]).transform).renderer.material = Mat1;
-			((Component) ((Component) Btns[1]).transform).renderer.material = Mat2;
+			Btns[0].transform.renderer.material = Mat1;
+			Btns[1].transform.renderer.material = Mat2;
 		}
 		else
 		{
-			((Component) ((Component) Btns[0]).transform).renderer.material = Mat2;
-			((Component) ((Component) Btns[1]).transform).renderer.material = Mat1;
+			Btns[0].transform.renderer.material = Mat2;
+			Btns[1].transform.renderer.material = Mat1;
 		}
 	}
 	
@@ -186,7 +186,7 @@ public class Menu_LevelIndiSc : MonoBehaviour
 			BD = (Core_BoostDataSc) GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc));
 		yield return null;
 		for (var j= 0; j < RewardObjects.Count; j++)
-			Destroy(((Component) RewardObjects[j]).gameObject);
+			Destroy(RewardObjects[j].gameObject);
 		RewardObjects.Clear();
 		var TexturesAndText= new List<RevardTicket>();
 		var i= 0;
@@ -252,42 +252,42 @@ public class Menu_LevelIndiSc : MonoBehaviour
 			i++;
 		}
 		//Instatiate Reward Objects
-		var ScreenWidth= ((Component) this).transform.InverseTransformPoint(MenuCam.ViewportToWorldPoint(new Vector3((float) 1, (float) 0, (float) 0))).x;
+		var ScreenWidth= transform.InverseTransformPoint(MenuCam.ViewportToWorldPoint(new Vector3(1f, 0f, 0f))).x;
 		var RewardDistance= ScreenWidth * 2 / (1 + TexturesAndText.Count);
 		i = 0;
 		while (i < TexturesAndText.Count)
 		{
-			var t= ((GameObject) Instantiate(RewardObj)).transform;
-			RewardObjects.Add(t);
-			t.parent = submenus[0].transform;
-			t.localPosition = new Vector3(RewardDistance * (i + 1) - ScreenWidth, - 0.762f, (float) 0);
-			if (!(t.localPosition.x <= 0.1f))
+			var rewardObject= ((GameObject) Instantiate(RewardObj)).transform;
+			RewardObjects.Add(rewardObject);
+			rewardObject.parent = submenus[0].transform;
+			rewardObject.localPosition = new Vector3(RewardDistance * (i + 1) - ScreenWidth, - 0.762f, 0f);
+			if (!(rewardObject.localPosition.x <= 0.1f))
 			{
-				var pos= t.localPosition;
+				var pos= rewardObject.localPosition;
 				pos.x = pos.x + 0.1f;
-				t.localPosition = pos;
+				rewardObject.localPosition = pos;
 			}
-			else if (!(t.localPosition.x >= -0.1f))
+			else if (!(rewardObject.localPosition.x >= -0.1f))
 			{
-				var pos= t.localPosition;
+				var pos= rewardObject.localPosition;
 				pos.x = pos.x - 0.1f;
-				t.localPosition = pos;
+				rewardObject.localPosition = pos;
 			}
 			var texture= Resources.Load(RuntimeServices.op_Addition("Menu/BoostIcons/", TexturesAndText[i].TextureS), typeof(Texture2D)) as Texture2D;
 			if (texture)
-				((Component) t).renderer.material.SetTexture("_MainTex", texture);
-			((TextMesh) ((Component) t.FindChild("ObjectiveText")).GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(TexturesAndText[i].Description);
-			((TextMesh) ((Component) t.FindChild("ObjectiveTextShadow")).GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(TexturesAndText[i].Description);
+				rewardObject.renderer.material.SetTexture("_MainTex", texture);
+			((TextMesh) rewardObject.FindChild("ObjectiveText").GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(TexturesAndText[i].Description);
+			((TextMesh) rewardObject.FindChild("ObjectiveTextShadow").GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(TexturesAndText[i].Description);
 			if (TexturesAndText[i].Level != 0)
 			{
-				((Component) t.FindChild("LevelPlane")).renderer.enabled = true;
-				((Component) t.FindChild("LevelText")).renderer.enabled = true;
-				((TextMesh) ((Component) t.FindChild("LevelText")).GetComponent(typeof(TextMesh))).text = (TexturesAndText[i].Level + 1).ToString();
+				rewardObject.FindChild("LevelPlane").renderer.enabled = true;
+				rewardObject.FindChild("LevelText").renderer.enabled = true;
+				((TextMesh) rewardObject.FindChild("LevelText").GetComponent(typeof(TextMesh))).text = (TexturesAndText[i].Level + 1).ToString();
 			}
 			else
 			{
-				((Component) t.FindChild("LevelPlane")).renderer.enabled = false;
-				((Component) t.FindChild("LevelText")).renderer.enabled = false;
+				rewardObject.FindChild("LevelPlane").renderer.enabled = false;
+				rewardObject.FindChild("LevelText").renderer.enabled = false;
 			}
 			i++;
 		}
@@ -318,27 +318,27 @@ public class Menu_LevelIndiSc : MonoBehaviour
 		LevelRewardText[1].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(lvl, LC.PlayerLevel.ToString()), ritual);
 		LevelRewardText[2].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(lvl, (LC.PlayerLevel + 1).ToString()), Rewards);
 		LevelRewardText[3].text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(lvl, (LC.PlayerLevel + 1).ToString()), Rewards);
-		((Component) LevelRewardText[2]).renderer.enabled = true;
-		((Component) LevelRewardText[3]).renderer.enabled = true;
-		((Component) ((Component) LevelRewardText[3]).transform.parent.FindChild("Level_Max")).renderer.enabled = false;
-		((Component) ((Component) LevelRewardText[3]).transform.parent.FindChild("Level_MaxShadow")).renderer.enabled = false;
+		LevelRewardText[2].renderer.enabled = true;
+		LevelRewardText[3].renderer.enabled = true;
+		LevelRewardText[3].transform.parent.FindChild("Level_Max").renderer.enabled = false;
+		LevelRewardText[3].transform.parent.FindChild("Level_MaxShadow").renderer.enabled = false;
 		StartCoroutine_Auto(UpdateRewards());
 		UpdatePickUpStatus();
 	}
 	
 	public virtual void UpdateName()
 	{
-		((TextMesh) ((Component) characterNameInCharacterView).GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(" ", Singleton<LocalizationController>.Instance.GetStr(CR.CharacterData[CR.ActiveChar].Name));
+		((TextMesh) characterNameInCharacterView.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(" ", Singleton<LocalizationController>.Instance.GetStr(CR.CharacterData[CR.ActiveChar].Name));
 		Vector3 tempPos;
-		var newX= MenuCam.ViewportToWorldPoint(new Vector3((float) 0, (float) 0, (float) 0)).x;
+		var newX= MenuCam.ViewportToWorldPoint(new Vector3(0f, 0f, 0f)).x;
 		tempPos = characterNameInCharacterView.position;
 		tempPos.x = newX;
 		characterNameInCharacterView.position = tempPos;
 		Vector3 tempPos2;
-		var newX2= MenuCam.ViewportToWorldPoint(new Vector3((float) 1, (float) 0, (float) 0)).x;
-		tempPos2 = ((Component) this).transform.FindChild("SounBtns").position;
+		var newX2= MenuCam.ViewportToWorldPoint(new Vector3(1f, 0f, 0f)).x;
+		tempPos2 = transform.FindChild("SounBtns").position;
 		tempPos2.x = newX2;
-		((Component) this).transform.FindChild("SounBtns").position = tempPos2;
+		transform.FindChild("SounBtns").position = tempPos2;
 	}
 	
 	public virtual void UpdateStars()

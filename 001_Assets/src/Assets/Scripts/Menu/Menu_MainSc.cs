@@ -137,8 +137,8 @@ public class Menu_MainSc : MonoBehaviour
 	{
 		Debug.Log("+++ mainmenu awake");
 		Adunion4Unity.Instance.ShowFullScreenAd("10");
-		int @int = PlayerPrefs.GetInt("SessionCount", 0);
-		PlayerPrefs.SetInt("SessionCount", @int + 1);
+		int sessionCount = PlayerPrefs.GetInt("SessionCount", 0);
+		PlayerPrefs.SetInt("SessionCount", sessionCount + 1);
 		PlayerPrefs.SetInt("SessionStart", 1);
 		PlayerPrefs.SetInt("LateGPC", 0);
 		PlayerPrefs.Save();
@@ -200,9 +200,9 @@ public class Menu_MainSc : MonoBehaviour
 		Debug.Log("+++ 111");
 		int lifetimeInterstitialsShows = Singleton<CommercialController>.Instance.lifetimeInterstitialsShows;
 		Singleton<CommercialController>.Instance.lifetimeInterstitialsShows = Singleton<CommercialController>.Instance.lifetimeInterstitialsShows + 1;
-		bool flag = PlayerPrefs.GetInt("InroDone") != 0;
-		bool flag2 = flag && (lifetimeInterstitialsShows <= 3 || lifetimeInterstitialsShows % 2 == 0);
-		if (!flag2)
+		bool introDone = PlayerPrefs.GetInt("InroDone") != 0;
+		bool showAd = introDone && (lifetimeInterstitialsShows <= 3 || lifetimeInterstitialsShows % 2 == 0);
+		if (!showAd)
 		{
 			return;
 		}
@@ -287,12 +287,12 @@ public class Menu_MainSc : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(SceneMesh.gameObject);
 		}
-		Transform transform = (Transform)UnityEngine.Object.Instantiate((Transform)Resources.Load("MenuMesh", typeof(Transform)));
-		transform.name = "MenuMesh";
-		transform.parent = base.transform;
-		transform.position = Vector3.zero;
-		SceneMesh = transform;
-		CamAnim = transform.FindChild("CamAnim").animation;
+		Transform menuMesh = (Transform)UnityEngine.Object.Instantiate((Transform)Resources.Load("MenuMesh", typeof(Transform)));
+		menuMesh.name = "MenuMesh";
+		menuMesh.parent = base.transform;
+		menuMesh.position = Vector3.zero;
+		SceneMesh = menuMesh;
+		CamAnim = menuMesh.FindChild("CamAnim").animation;
 		CamAnim.Play("BasePos");
 		MCam.camera.fieldOfView = 60f;
 		RenderSettings.fogStartDistance = 10f;
@@ -359,7 +359,7 @@ public class Menu_MainSc : MonoBehaviour
 		{
 			Singleton<CommercialController>.Instance.HideBannerAdvertisement();
 			Debug.Log("+++ start click 11");
-			bool flag = true;
+			bool startRun = true;
 			if (PlayerPrefs.GetInt("GemBoosterPOP_after") != 1 && !RuntimeServices.EqualityOperator(Singleton<ChallengeController>.Instance.challenge, null))
 			{
 				MainTask[] tasks = Singleton<ChallengeController>.Instance.challenge.tasks;
@@ -367,10 +367,10 @@ public class Menu_MainSc : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("GemBoosterPOP_after", 1);
 					DI.OpenGemsBoostMenu();
-					flag = false;
+					startRun = false;
 				}
 			}
-			if (flag)
+			if (startRun)
 			{
 				StartCoroutine(BuyBoost());
 			}
@@ -430,18 +430,18 @@ public class Menu_MainSc : MonoBehaviour
 			}
 			if (ActiveTouch.phase == TouchPhase.Moved && !TouchConsumed)
 			{
-				Vector2 vector = TouchStartPos - ActiveTouch.position;
-				Vector2 vector2 = new Vector2(100f * (vector.x / Screen.dpi), 100f * (vector.y / Screen.dpi));
-				SipeStatus = vector2.x * 0.00045f;
-				if (!(Mathf.Abs(vector2.x) <= 50f))
+				Vector2 swipeDelta = TouchStartPos - ActiveTouch.position;
+				Vector2 swipeByDpi = new Vector2(100f * (swipeDelta.x / Screen.dpi), 100f * (swipeDelta.y / Screen.dpi));
+				SipeStatus = swipeByDpi.x * 0.00045f;
+				if (!(Mathf.Abs(swipeByDpi.x) <= 50f))
 				{
 					TouchConsumed = true;
-					if (!(vector.x <= 50f))
+					if (!(swipeDelta.x <= 50f))
 					{
 						StartCoroutine(CR.ChengeCharacter(true));
 						StartCoroutine(AltarFx.AnimateCharChange());
 					}
-					else if (!(vector.x >= -50f))
+					else if (!(swipeDelta.x >= -50f))
 					{
 						StartCoroutine(CR.ChengeCharacter(false));
 						StartCoroutine(AltarFx.AnimateCharChange());
@@ -559,9 +559,9 @@ public class Menu_MainSc : MonoBehaviour
 			{
 				lastSouls = SSC.Cur_Souls.GetValue();
 			}
-			int num;
-			soulTick = (num = soulTick) + 1;
-			if (num % soulTickTreshold == 0)
+			int prevSoulTick;
+			soulTick = (prevSoulTick = soulTick) + 1;
+			if (prevSoulTick % soulTickTreshold == 0)
 			{
 				Sound.PlayCoin();
 			}
@@ -585,9 +585,9 @@ public class Menu_MainSc : MonoBehaviour
 			{
 				lastGems = SSC.Cur_Gems.GetValue();
 			}
-			int num2;
-			gemsTick = (num2 = gemsTick) + 1;
-			if (num2 % gemsTickTreshold == 0)
+			int prevGemsTick;
+			gemsTick = (prevGemsTick = gemsTick) + 1;
+			if (prevGemsTick % gemsTickTreshold == 0)
 			{
 				Sound.PlayCoin();
 			}
@@ -598,7 +598,7 @@ public class Menu_MainSc : MonoBehaviour
 	public virtual IEnumerator DeactivateMainMenu()
 	{
 		yield return new WaitForSeconds(2f);
-		if ((bool)SceneMesh && !CC.Dead && GameInfo.SessionInProgress)
+		if (SceneMesh && !CC.Dead && GameInfo.SessionInProgress)
 		{
 			UnityEngine.Object.Destroy(SceneMesh.gameObject);
 		}
@@ -606,7 +606,7 @@ public class Menu_MainSc : MonoBehaviour
 
 	public virtual void CleanMenu()
 	{
-		if ((bool)SceneMesh)
+		if (SceneMesh)
 		{
 			UnityEngine.Object.Destroy(SceneMesh.gameObject);
 		}
@@ -614,9 +614,9 @@ public class Menu_MainSc : MonoBehaviour
 
 	public virtual void SetArrowPriceOff()
 	{
-		Transform transform = GameObject.Find("StartBtn").transform;
-		transform.FindChild("SoulIcon").renderer.enabled = false;
-		((TextMesh)transform.FindChild("Price").GetComponent(typeof(TextMesh))).text = string.Empty;
+		Transform startBtn = GameObject.Find("StartBtn").transform;
+		startBtn.FindChild("SoulIcon").renderer.enabled = false;
+		((TextMesh)startBtn.FindChild("Price").GetComponent(typeof(TextMesh))).text = string.Empty;
 	}
 
 	public virtual void UpdateBoostBuild()
@@ -634,11 +634,11 @@ public class Menu_MainSc : MonoBehaviour
 		{
 			BoostBP[ActiveBoostSlots].SetActive(true);
 		}
-		int num3 = 0;
+		int lockIndex = 0;
 		GameObject[] boostLocks = BoostLocks;
-		for (int num4 = boostLocks.Length; num3 < num4; num3++)
+		for (int lockCount = boostLocks.Length; lockIndex < lockCount; lockIndex++)
 		{
-			boostLocks[num3].SetActive(false);
+			boostLocks[lockIndex].SetActive(false);
 		}
 		if (LC.Boostlevel == 1)
 		{
@@ -675,7 +675,7 @@ public class Menu_MainSc : MonoBehaviour
 			}
 			BoostData boostData = BD.BoostData[(int)CC.ActiveBoostPowers[k]];
 			Texture texture = (Texture)Resources.Load(RuntimeServices.op_Addition("Menu/BoostIcons/", boostData.BoostTexture));
-			if ((bool)texture)
+			if (texture)
 			{
 				transform.FindChild(RuntimeServices.op_Addition("BoostIcon_", (k + 1).ToString())).renderer.enabled = true;
 				transform.FindChild(RuntimeServices.op_Addition("BoostIcon_", (k + 1).ToString())).renderer.material.SetTexture("_MainTex", texture);
@@ -1093,8 +1093,8 @@ public class Menu_MainSc : MonoBehaviour
 		{
 			MainCam = GameObject.Find("Main Camera").camera;
 		}
-		Transform transform = (Transform)UnityEngine.Object.Instantiate(menuGemsParticles, MainCam.ViewportToWorldPoint(new Vector3(1f, 0f, 0.1f)), menuParticles.rotation);
-		MenuSoulParticleFx menuSoulParticleFx = (MenuSoulParticleFx)transform.GetComponent(typeof(MenuSoulParticleFx));
+		Transform particle = (Transform)UnityEngine.Object.Instantiate(menuGemsParticles, MainCam.ViewportToWorldPoint(new Vector3(1f, 0f, 0.1f)), menuParticles.rotation);
+		MenuSoulParticleFx menuSoulParticleFx = (MenuSoulParticleFx)particle.GetComponent(typeof(MenuSoulParticleFx));
 		menuSoulParticleFx.StartParticle(MainCam.ViewportToWorldPoint(new Vector3(1f, 0f, 0.1f)), GameInfo.PlayerT.position + new Vector3(0f, 0.25f, 0f));
 	}
 
@@ -1104,8 +1104,8 @@ public class Menu_MainSc : MonoBehaviour
 		{
 			MainCam = GameObject.Find("Main Camera").camera;
 		}
-		Transform transform = (Transform)UnityEngine.Object.Instantiate(menuParticles, MainCam.ViewportToWorldPoint(new Vector3(1f, 0f, 0.1f)), menuParticles.rotation);
-		MenuSoulParticleFx menuSoulParticleFx = (MenuSoulParticleFx)transform.GetComponent(typeof(MenuSoulParticleFx));
+		Transform particle = (Transform)UnityEngine.Object.Instantiate(menuParticles, MainCam.ViewportToWorldPoint(new Vector3(1f, 0f, 0.1f)), menuParticles.rotation);
+		MenuSoulParticleFx menuSoulParticleFx = (MenuSoulParticleFx)particle.GetComponent(typeof(MenuSoulParticleFx));
 		menuSoulParticleFx.StartParticle(MainCam.ViewportToWorldPoint(new Vector3(1f, 0f, 0.1f)), GameInfo.PlayerT.position + new Vector3(0f, 0.25f, 0f));
 	}
 

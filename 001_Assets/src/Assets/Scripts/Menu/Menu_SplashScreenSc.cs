@@ -9,14 +9,14 @@ public class Menu_SplashScreenSc : UnityEngine.MonoBehaviour
 
     public virtual void Start()
     {
-        ((UnityEngine.Component)((UnityEngine.Component)this).transform).renderer.enabled = true;
+        transform.renderer.enabled = true;
     }
 
     public virtual System.Collections.IEnumerator AnimateOff()
     {
-        if (!(bool)(UnityEngine.Object)myMat)
+        if (!myMat)
         {
-            myMat = ((UnityEngine.Component)((UnityEngine.Component)this).transform).renderer.material;
+            myMat = transform.renderer.material;
         }
         float anim = 0;
         while (anim < 1)
@@ -25,6 +25,6 @@ public class Menu_SplashScreenSc : UnityEngine.MonoBehaviour
             myMat.SetFloat("_Blend", 16 * (1 - anim));
             yield return null;
         }
-        ((UnityEngine.Component)((UnityEngine.Component)this).transform).renderer.enabled = false;
+        transform.renderer.enabled = false;
     }
 }

@@ -21,14 +21,14 @@ public class Menu_StartArrowSc : UnityEngine.MonoBehaviour
 
     public virtual void Start()
     {
-        this.myBtn = (Menu_BtnSc)((UnityEngine.Component)((UnityEngine.Component)this).transform).GetComponent(typeof(Menu_BtnSc));
+        this.myBtn = (Menu_BtnSc)transform.GetComponent(typeof(Menu_BtnSc));
         this.MainMenu = (Menu_MainSc)UnityEngine.GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc));
-        this.GlowMat = ((UnityEngine.Component)((UnityEngine.Component)this).transform.FindChild("StartBtnGlow")).renderer.material;
-        this.ArrowMat = ((UnityEngine.Component)((UnityEngine.Component)this).transform.FindChild("ArrowPlane")).renderer.material;
+        this.GlowMat = transform.FindChild("StartBtnGlow").renderer.material;
+        this.ArrowMat = transform.FindChild("ArrowPlane").renderer.material;
         this.MySoulsIndicator =
-            (UnityEngine.TextMesh)((UnityEngine.Component)((UnityEngine.Component)this).transform.FindChild("Price")).
+            (UnityEngine.TextMesh)transform.FindChild("Price").
             GetComponent(typeof(UnityEngine.TextMesh));
-        this.LockIndi = ((UnityEngine.Component)this).transform.FindChild("LockPrice");
+        this.LockIndi = transform.FindChild("LockPrice");
     }
 
     public virtual void Update()
@@ -41,53 +41,53 @@ public class Menu_StartArrowSc : UnityEngine.MonoBehaviour
     {
         if (type == 0)
         {
-            ((UnityEngine.Component)this.PriceElements[0]).renderer.enabled = false;
-            ((UnityEngine.Component)this.PriceElements[1]).renderer.enabled = false;
-            ((UnityEngine.Component)this.PriceElements[2]).renderer.enabled = false;
-            ((UnityEngine.Component)this.PriceElements[3]).renderer.enabled = false;
+            this.PriceElements[0].renderer.enabled = false;
+            this.PriceElements[1].renderer.enabled = false;
+            this.PriceElements[2].renderer.enabled = false;
+            this.PriceElements[3].renderer.enabled = false;
         }
         if (type == 1)
         {
-            ((UnityEngine.Component)this.PriceElements[0]).renderer.enabled = true;
-            ((UnityEngine.Component)this.PriceElements[1]).renderer.enabled = true;
-            ((UnityEngine.Component)this.PriceElements[2]).renderer.enabled = false;
-            ((UnityEngine.Component)this.PriceElements[3]).renderer.enabled = false;
+            this.PriceElements[0].renderer.enabled = true;
+            this.PriceElements[1].renderer.enabled = true;
+            this.PriceElements[2].renderer.enabled = false;
+            this.PriceElements[3].renderer.enabled = false;
             this.PriceElements[0].localPosition = new UnityEngine.Vector3(0.0642575f, 0.05f, -0.038251f);
             this.PriceElements[1].localPosition = new UnityEngine.Vector3(0.0443838f, 0.05f, -0.038425f);
-            ((UnityEngine.TextMesh)((UnityEngine.Component)this.PriceElements[0]).GetComponent(typeof(UnityEngine.TextMesh)))
+            ((UnityEngine.TextMesh)this.PriceElements[0].GetComponent(typeof(UnityEngine.TextMesh)))
                 .text = (-Soul).ToString("n0");
         }
         if (type == 2)
         {
-            ((UnityEngine.Component)this.PriceElements[0]).renderer.enabled = false;
-            ((UnityEngine.Component)this.PriceElements[1]).renderer.enabled = false;
-            ((UnityEngine.Component)this.PriceElements[2]).renderer.enabled = true;
-            ((UnityEngine.Component)this.PriceElements[3]).renderer.enabled = true;
+            this.PriceElements[0].renderer.enabled = false;
+            this.PriceElements[1].renderer.enabled = false;
+            this.PriceElements[2].renderer.enabled = true;
+            this.PriceElements[3].renderer.enabled = true;
             this.PriceElements[2].localPosition = new UnityEngine.Vector3(0.0642575f, 0.05f, -0.038251f);
             this.PriceElements[3].localPosition = new UnityEngine.Vector3(0.0443838f, 0.05f, -0.038425f);
-            ((UnityEngine.TextMesh)((UnityEngine.Component)this.PriceElements[2]).GetComponent(typeof(UnityEngine.TextMesh)))
+            ((UnityEngine.TextMesh)this.PriceElements[2].GetComponent(typeof(UnityEngine.TextMesh)))
                 .text = (-Gem).ToString("n0");
         }
         if (type == 3)
         {
-            ((UnityEngine.Component)this.PriceElements[0]).renderer.enabled = true;
-            ((UnityEngine.Component)this.PriceElements[1]).renderer.enabled = true;
-            ((UnityEngine.Component)this.PriceElements[2]).renderer.enabled = true;
-            ((UnityEngine.Component)this.PriceElements[3]).renderer.enabled = true;
+            this.PriceElements[0].renderer.enabled = true;
+            this.PriceElements[1].renderer.enabled = true;
+            this.PriceElements[2].renderer.enabled = true;
+            this.PriceElements[3].renderer.enabled = true;
             this.PriceElements[0].localPosition = new UnityEngine.Vector3(0.0642574f, 0.05f, -0.021992f);
             this.PriceElements[1].localPosition = new UnityEngine.Vector3(0.0443837f, 0.05f, -0.022169f);
             this.PriceElements[2].localPosition = new UnityEngine.Vector3(0.064258f, 0.05f, -0.05607f);
             this.PriceElements[3].localPosition = new UnityEngine.Vector3(0.0443838f, 0.05f, -0.056246f);
-            ((UnityEngine.TextMesh)((UnityEngine.Component)this.PriceElements[0]).GetComponent(typeof(UnityEngine.TextMesh)))
+            ((UnityEngine.TextMesh)this.PriceElements[0].GetComponent(typeof(UnityEngine.TextMesh)))
                 .text = (-Soul).ToString("n0");
-            ((UnityEngine.TextMesh)((UnityEngine.Component)this.PriceElements[2]).GetComponent(typeof(UnityEngine.TextMesh)))
+            ((UnityEngine.TextMesh)this.PriceElements[2].GetComponent(typeof(UnityEngine.TextMesh)))
                 .text = (-Gem).ToString("n0");
         }
     }
 
     public virtual System.Collections.IEnumerator AnimatrSoulConsume()
     {
-        if (((string)this.MySoulsIndicator.text).Length > 1)
+        if (this.MySoulsIndicator.text.Length > 1)
         {
             int CurrentSlous = default(int);
             if (((string)this.MySoulsIndicator.text) != ((string)null) &&
@@ -95,7 +95,7 @@ public class Menu_StartArrowSc : UnityEngine.MonoBehaviour
             {
                 try
                 {
-                    CurrentSlous = int.Parse(((string)this.MySoulsIndicator.text));
+                    CurrentSlous = int.Parse(this.MySoulsIndicator.text);
                 }
                 catch (System.Exception)
                 {
@@ -107,7 +107,7 @@ public class Menu_StartArrowSc : UnityEngine.MonoBehaviour
             while (ConsumeAnim < 1)
             {
                 ConsumeAnim += UnityEngine.Time.deltaTime;
-                SoulsAnim = (float)UnityEngine.Mathf.FloorToInt(UnityEngine.Mathf.Lerp((float)CurrentSlous, (float)0,
+                SoulsAnim = (float)UnityEngine.Mathf.FloorToInt(UnityEngine.Mathf.Lerp((float)CurrentSlous, 0f,
                     ConsumeAnim));
                 this.MySoulsIndicator.text = SoulsAnim.ToString();
                 yield return null;
@@ -125,38 +125,38 @@ public class Menu_StartArrowSc : UnityEngine.MonoBehaviour
         this.FormatPrice(0, 0, 0);
         if (priceType == lockPriceType.Souls)
         {
-            ((UnityEngine.Component)this.LockIndi.FindChild("SoulIcon")).renderer.enabled = true;
-            ((UnityEngine.Component)this.LockIndi.FindChild("GemIcon")).renderer.enabled = false;
-            ((UnityEngine.TextMesh)((UnityEngine.Component)this.LockIndi).GetComponent(typeof(UnityEngine.TextMesh)))
+            this.LockIndi.FindChild("SoulIcon").renderer.enabled = true;
+            this.LockIndi.FindChild("GemIcon").renderer.enabled = false;
+            ((UnityEngine.TextMesh)this.LockIndi.GetComponent(typeof(UnityEngine.TextMesh)))
                 .color = new UnityEngine.Color32(66, 220, 247, 255);
             this.AnimateTo(3);
         }
         else if (priceType == lockPriceType.Gems)
         {
-            ((UnityEngine.Component)this.LockIndi.FindChild("SoulIcon")).renderer.enabled = false;
-            ((UnityEngine.Component)this.LockIndi.FindChild("GemIcon")).renderer.enabled = true;
-            ((UnityEngine.TextMesh)((UnityEngine.Component)this.LockIndi).GetComponent(typeof(UnityEngine.TextMesh)))
+            this.LockIndi.FindChild("SoulIcon").renderer.enabled = false;
+            this.LockIndi.FindChild("GemIcon").renderer.enabled = true;
+            ((UnityEngine.TextMesh)this.LockIndi.GetComponent(typeof(UnityEngine.TextMesh)))
                 .color = new UnityEngine.Color32(254, 96, 135, 255);
             this.AnimateTo(3);
         }
         else if (priceType == lockPriceType.InApp)
         {
-            ((UnityEngine.Component)this.LockIndi.FindChild("SoulIcon")).renderer.enabled = false;
-            ((UnityEngine.Component)this.LockIndi.FindChild("GemIcon")).renderer.enabled = false;
-            ((UnityEngine.TextMesh)((UnityEngine.Component)this.LockIndi).GetComponent(typeof(UnityEngine.TextMesh)))
+            this.LockIndi.FindChild("SoulIcon").renderer.enabled = false;
+            this.LockIndi.FindChild("GemIcon").renderer.enabled = false;
+            ((UnityEngine.TextMesh)this.LockIndi.GetComponent(typeof(UnityEngine.TextMesh)))
                 .color = new UnityEngine.Color32(66, 220, 247, 255);
             this.AnimateTo(3);
         }
         else if (priceType == lockPriceType.Promo)
         {
-            ((UnityEngine.Component)this.LockIndi.FindChild("SoulIcon")).renderer.enabled = false;
-            ((UnityEngine.Component)this.LockIndi.FindChild("GemIcon")).renderer.enabled = false;
-            ((UnityEngine.TextMesh)((UnityEngine.Component)this.LockIndi).GetComponent(typeof(UnityEngine.TextMesh)))
+            this.LockIndi.FindChild("SoulIcon").renderer.enabled = false;
+            this.LockIndi.FindChild("GemIcon").renderer.enabled = false;
+            ((UnityEngine.TextMesh)this.LockIndi.GetComponent(typeof(UnityEngine.TextMesh)))
                 .color = new UnityEngine.Color32(66, 220, 247, 255);
             this.AnimateTo(4);
         }
-        ((UnityEngine.Component)this.LockIndi).gameObject.SetActive(true);
-        ((UnityEngine.TextMesh)((UnityEngine.Component)this.LockIndi).GetComponent(typeof(UnityEngine.TextMesh))).text =
+        this.LockIndi.gameObject.SetActive(true);
+        ((UnityEngine.TextMesh)this.LockIndi.GetComponent(typeof(UnityEngine.TextMesh))).text =
             price;
     }
 
@@ -171,7 +171,7 @@ public class Menu_StartArrowSc : UnityEngine.MonoBehaviour
         this.trgTex = colorIndex;
         this.ArrowMat.SetTexture("_BlendTex", this.Textures[this.trgTex]);
         this.ActiveAnim = true;
-        ((UnityEngine.Component)this.LockIndi).gameObject.SetActive(false);
+        this.LockIndi.gameObject.SetActive(false);
     }
 
     public virtual void ChangeTo(int colorIndex)
@@ -180,7 +180,7 @@ public class Menu_StartArrowSc : UnityEngine.MonoBehaviour
         this.Blend = 0;
         this.ActiveAnim = false;
         this.ArrowMat.SetTexture("_MainTex", this.Textures[colorIndex]);
-        ((UnityEngine.Component)this.LockIndi).gameObject.SetActive(false);
+        this.LockIndi.gameObject.SetActive(false);
     }
 
     public virtual void UpdateAnimation()

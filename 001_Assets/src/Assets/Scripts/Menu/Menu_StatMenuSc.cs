@@ -56,11 +56,11 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
             (Core_CharacterControllerSc)
             UnityEngine.GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
         this.BM =
-            (Menu_BackPlateConfigSc)((UnityEngine.Component)((UnityEngine.Component)this).transform).GetComponent(typeof(Menu_BackPlateConfigSc));
+            (Menu_BackPlateConfigSc)transform.GetComponent(typeof(Menu_BackPlateConfigSc));
         this.GuiCam = UnityEngine.GameObject.Find("Menu Camera").camera;
         this.Btn.Clear();
         this.MenuTrans = new UnityEngine.GameObject().transform;
-        this.MenuTrans.parent = ((UnityEngine.Component)this).transform;
+        this.MenuTrans.parent = transform;
         this.MenuTrans.position = UnityEngine.Vector3.zero;
         this.CharIcon =
             (UnityEngine.Transform)
@@ -72,7 +72,7 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
         this.CharIcon.localPosition = UnityEngine.Vector3.zero;
         this.CharIcon.localEulerAngles = new UnityEngine.Vector3(90, 180, 0);
         this.CharIcon.parent = this.MenuTrans;
-        ((UnityEngine.Object)this.CharIcon).name = "Char Icon";
+        this.CharIcon.name = "Char Icon";
         this.CharIcon.position = this.BM.BackPlateSlide[0].FindChild("WidthPoint").position;
         this.CharacterName =
             (UnityEngine.Transform)
@@ -91,13 +91,13 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
                     .ToString()), typeof(UnityEngine.Transform)));
         this.StartBtn.localEulerAngles = new UnityEngine.Vector3(90, 180, 0);
         this.StartBtn.parent = this.MenuTrans;
-        ((UnityEngine.Object)this.StartBtn).name = "StartBtn";
+        this.StartBtn.name = "StartBtn";
         this.StartBtn.position = this.GuiCam.ViewportToWorldPoint(new UnityEngine.Vector3(1, 0, 0.5f));
-        this.Btn.Add((Menu_BtnSc)((UnityEngine.Component)this.StartBtn).GetComponent(typeof(Menu_BtnSc)));
+        this.Btn.Add((Menu_BtnSc)this.StartBtn.GetComponent(typeof(Menu_BtnSc)));
         UnityEngine.Vector3 vp = this.GuiCam.WorldToViewportPoint(this.CharIcon.FindChild("AnchorPoint").position);
         vp.x = (1 + vp.x) * 0.5f;
         this.CharacterName.position = this.GuiCam.ViewportToWorldPoint(vp);
-        ((UnityEngine.TextMesh)((UnityEngine.Component)this.CharacterName).GetComponent(typeof(UnityEngine.TextMesh))).text =
+        ((UnityEngine.TextMesh)this.CharacterName.GetComponent(typeof(UnityEngine.TextMesh))).text =
             Singleton<LocalizationController>.Instance.GetStr("WOLF_RIDER");
         this.AbilAcions = new UnityEngine.Transform[9];
         for (int i = 0; i < 9; i++)
@@ -112,7 +112,7 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
             this.AbilAcions[i].localPosition = UnityEngine.Vector3.zero;
             this.AbilAcions[i].localEulerAngles = new UnityEngine.Vector3(90, 180, 0);
             this.AbilAcions[i].parent = this.MenuTrans;
-            ((UnityEngine.Object)this.AbilAcions[i]).name = "IconBackplate";
+            this.AbilAcions[i].name = "IconBackplate";
             this.AbilAcions[i].localScale = new UnityEngine.Vector3(this.AbilIconsScale, this.AbilIconsScale,
                 this.AbilIconsScale);
         }
@@ -129,10 +129,10 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
                     this.AbilIconsScale, this.AbilIconsScale) * 1.1f;
                 Xpos = Pos.x + this.AbilIconsDist * 1.1f * i;
                 Ypos = Pos.y + this.AbilIconsDist * 1.1f * j;
-                this.Btn.Add((Menu_BtnSc)((UnityEngine.Component)this.AbilAcions[Counter]).GetComponent(
+                this.Btn.Add((Menu_BtnSc)this.AbilAcions[Counter].GetComponent(
                     typeof(Menu_BtnSc)));
             }
-            else UnityEngine.Object.Destroy(((UnityEngine.Component)this.AbilAcions[Counter]).gameObject);
+            else UnityEngine.Object.Destroy(this.AbilAcions[Counter].gameObject);
             this.AbilAcions[Counter].position = new UnityEngine.Vector3(Xpos, Ypos, 1);
             Counter++;
         }
@@ -147,13 +147,13 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
                     "StatCounter").ToString()), typeof(UnityEngine.Transform)));
         StatCounterHolder.localPosition = UnityEngine.Vector3.zero;
         StatCounterHolder.parent = this.MenuTrans;
-        ((UnityEngine.Object)StatCounterHolder).name = "Counters";
+        StatCounterHolder.name = "Counters";
         StatCounterHolder.position = this.GuiCam.ViewportToWorldPoint(new UnityEngine.Vector3(1, 1, 0.5f));
         this.SoulText =
-            (UnityEngine.TextMesh)((UnityEngine.Component)StatCounterHolder.FindChild("SoulText")).GetComponent(
+            (UnityEngine.TextMesh)StatCounterHolder.FindChild("SoulText").GetComponent(
                 typeof(UnityEngine.TextMesh));
         this.GemText =
-            (UnityEngine.TextMesh)((UnityEngine.Component)StatCounterHolder.FindChild("GemText")).GetComponent(
+            (UnityEngine.TextMesh)StatCounterHolder.FindChild("GemText").GetComponent(
                 typeof(UnityEngine.TextMesh));
         this.SoulText.text = this.SSC.Cur_Souls.ToString();
         this.GemText.text = this.SSC.Cur_Gems.ToString();
@@ -161,7 +161,7 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
 
     public virtual void DeactivateStatMenu()
     {
-        UnityEngine.Object.Destroy(((UnityEngine.Component)this.MenuTrans).gameObject);
+        UnityEngine.Object.Destroy(this.MenuTrans.gameObject);
     }
 
     public virtual void UpdateBoostBuild()
@@ -170,41 +170,41 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
         int price = default(int);
         for (int i = 0; i < 3; i++)
         {
-            UnityEngine.TextMesh name = null;
-            UnityEngine.TextMesh gprice = null;
+            UnityEngine.TextMesh nameText = null;
+            UnityEngine.TextMesh priceText = null;
             if (i == 0)
             {
-                name =
-                    (UnityEngine.TextMesh)((UnityEngine.Component)this.AbilAcions[2].FindChild("Text")).
+                nameText =
+                    (UnityEngine.TextMesh)this.AbilAcions[2].FindChild("Text").
                     GetComponent(typeof(UnityEngine.TextMesh));
-                gprice =
-                    (UnityEngine.TextMesh)((UnityEngine.Component)this.AbilAcions[2].FindChild("Price")).
+                priceText =
+                    (UnityEngine.TextMesh)this.AbilAcions[2].FindChild("Price").
                     GetComponent(typeof(UnityEngine.TextMesh));
             }
             if (i == 1)
             {
-                name =
-                    (UnityEngine.TextMesh)((UnityEngine.Component)this.AbilAcions[5].FindChild("Text")).
+                nameText =
+                    (UnityEngine.TextMesh)this.AbilAcions[5].FindChild("Text").
                     GetComponent(typeof(UnityEngine.TextMesh));
-                gprice =
-                    (UnityEngine.TextMesh)((UnityEngine.Component)this.AbilAcions[5].FindChild("Price")).
+                priceText =
+                    (UnityEngine.TextMesh)this.AbilAcions[5].FindChild("Price").
                     GetComponent(typeof(UnityEngine.TextMesh));
             }
             if (i == 2)
             {
-                name =
-                    (UnityEngine.TextMesh)((UnityEngine.Component)this.AbilAcions[8].FindChild("Text")).
+                nameText =
+                    (UnityEngine.TextMesh)this.AbilAcions[8].FindChild("Text").
                     GetComponent(typeof(UnityEngine.TextMesh));
-                gprice =
-                    (UnityEngine.TextMesh)((UnityEngine.Component)this.AbilAcions[8].FindChild("Price")).
+                priceText =
+                    (UnityEngine.TextMesh)this.AbilAcions[8].FindChild("Price").
                     GetComponent(typeof(UnityEngine.TextMesh));
             }
             int j = (int)this.ActiveBoostPowers[i];
-            name.text = this.BoostPowerData[j].Name;
-            gprice.text = this.BoostPowerData[j].SoulPrice.ToString();
+            nameText.text = this.BoostPowerData[j].Name;
+            priceText.text = this.BoostPowerData[j].SoulPrice.ToString();
             price -= this.BoostPowerData[j].SoulPrice;
         }
-        ((UnityEngine.TextMesh)((UnityEngine.Component)this.StartBtn.FindChild("Price")).GetComponent(
+        ((UnityEngine.TextMesh)this.StartBtn.FindChild("Price").GetComponent(
             typeof(UnityEngine.TextMesh))).text = ((string)new System.Text.StringBuilder().Append("").Append(
             price).ToString());
     }
@@ -226,7 +226,7 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
     public virtual void BuildBoostMenu(int TrgS)
     {
         this.BoostMenuHolder = new UnityEngine.GameObject().transform;
-        this.BoostMenuHolder.parent = ((UnityEngine.Component)this).transform;
+        this.BoostMenuHolder.parent = transform;
         this.BoostMenuHolder.localPosition = UnityEngine.Vector3.zero;
         this.BoostMenuActive = true;
         this.TrgSlot = TrgS;
@@ -243,19 +243,19 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
                         "TempBoostBackplate").ToString()), typeof(UnityEngine.Transform)));
             BtnHolder.localPosition = pos + new UnityEngine.Vector3(0, -0.11f, 0) * i;
             BtnHolder.parent = this.BoostMenuHolder;
-            ((UnityEngine.Object)BtnHolder).name = "BoostMenu";
-            ((UnityEngine.TextMesh)((UnityEngine.Component)BtnHolder.FindChild("Text")).GetComponent(
+            BtnHolder.name = "BoostMenu";
+            ((UnityEngine.TextMesh)BtnHolder.FindChild("Text").GetComponent(
                 typeof(UnityEngine.TextMesh))).text = this.BoostPowerData[i].Name;
-            ((UnityEngine.TextMesh)((UnityEngine.Component)BtnHolder.FindChild("Price")).GetComponent(
+            ((UnityEngine.TextMesh)BtnHolder.FindChild("Price").GetComponent(
                 typeof(UnityEngine.TextMesh))).text = this.BoostPowerData[i].SoulPrice.ToString();
-            this.BoostBtns.Add((Menu_BtnSc)((UnityEngine.Component)BtnHolder).GetComponent(typeof(Menu_BtnSc)));
+            this.BoostBtns.Add((Menu_BtnSc)BtnHolder.GetComponent(typeof(Menu_BtnSc)));
         }
     }
 
     public virtual void DestroyBoostMenu()
     {
         this.BoostBtns.Clear();
-        UnityEngine.Object.Destroy(((UnityEngine.Component)this.BoostMenuHolder).gameObject);
+        UnityEngine.Object.Destroy(this.BoostMenuHolder.gameObject);
         this.BoostMenuActive = false;
     }
 
@@ -263,25 +263,25 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
     {
         if (!this.BoostMenuActive)
         {
-            if (((Menu_BtnSc)this.Btn[0]).Active)
+            if (this.Btn[0].Active)
             {
-                ((Menu_BtnSc)this.Btn[0]).Active = false;
+                this.Btn[0].Active = false;
                 this.CalculateBoostPrice();
                 this.StartCoroutine_Auto(this.SC.ActivateGameSession());
                 this.DeactivateStatMenu();
             }
             for (int i = 1; i < 4; i++)
-                if (((Menu_BtnSc)this.Btn[i]).Active)
+                if (this.Btn[i].Active)
                 {
-                    ((Menu_BtnSc)this.Btn[i]).Active = false;
+                    this.Btn[i].Active = false;
                     this.BuildBoostMenu(i - 1);
                 }
         }
         if (this.BoostMenuActive)
             for (int i = 0; i < this.BoostBtns.Count; i++)
-                if (((Menu_BtnSc)this.BoostBtns[i]).Active)
+                if (this.BoostBtns[i].Active)
                 {
-                    ((Menu_BtnSc)this.BoostBtns[i]).Active = false;
+                    this.BoostBtns[i].Active = false;
                     this.ActiveBoostPowers[this.TrgSlot] = this.BoostPowerData[i].Power;
                     this.DestroyBoostMenu();
                     this.UpdateBoostBuild();

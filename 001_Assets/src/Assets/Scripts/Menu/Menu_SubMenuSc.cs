@@ -56,11 +56,11 @@ public class Menu_SubMenuSc : MonoBehaviour
 
     public virtual void Start ()
     {
-        MenuCam = ((Camera)GameObject.Find("Menu Camera").camera);
-        BD = ((Core_BoostDataSc)GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc)));
-        MM = ((Menu_MainSc)transform.GetComponent(typeof(Menu_MainSc)));
-        DM = ((Menu_DimondIndiSc)GameObject.Find("DinondIndi").GetComponent(typeof(Menu_DimondIndiSc)));
-        LC = ((Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc)));
+        MenuCam = GameObject.Find("Menu Camera").camera;
+        BD = (Core_BoostDataSc)GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc));
+        MM = (Menu_MainSc)transform.GetComponent(typeof(Menu_MainSc));
+        DM = (Menu_DimondIndiSc)GameObject.Find("DinondIndi").GetComponent(typeof(Menu_DimondIndiSc));
+        LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
          soul_bunch = new[]
         {
             string.Empty,
@@ -495,14 +495,14 @@ public class Menu_SubMenuSc : MonoBehaviour
         float lowPoint = GameObject.Find("ArrayLowPoint").transform.position.y;
         if(!CC)
         {
-            CC = ((Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc)));
+            CC = (Core_CharacterControllerSc)GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
         }
         if(TempArray.Count == 0)
         {
             ActiveBoostarray = BD.GetAvailableBoost(LC.PlayerLevel);
             for ( int i = 1 ; i < ActiveBoostarray.Count ; i ++  )
             {
-                Transform BDS = ((Transform)Instantiate(BoostDataSlotP));
+                Transform BDS = (Transform)Instantiate(BoostDataSlotP);
                 BDS.parent = ArrayRoot;
                 BDS.localPosition = Vector3.zero;
                 float slotZ = ( i - 1 ) * 0.16f;
@@ -510,38 +510,38 @@ public class Menu_SubMenuSc : MonoBehaviour
                 slotPos.z = slotZ;
                 BDS.localPosition = slotPos;
 
-                ((TextMesh)((Transform)BDS.FindChild("BoostName")).GetComponent(typeof(TextMesh))).font = LocalizationController.Instance.GetLocalFont(((TextMesh)((Transform)BDS.FindChild("BoostName")).GetComponent(typeof(TextMesh))).font);
-                ((TextMesh)((Transform)BDS.FindChild("BoostDiscription")).GetComponent(typeof(TextMesh))).font = Singleton<LocalizationController>.Instance.GetLocalFont(((TextMesh)((Transform)BDS.FindChild("BoostDiscription")).GetComponent(typeof(TextMesh))).font);
-                ((TextMesh)((Transform)BDS.FindChild("BoostName")).GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(ActiveBoostarray[i].Name);
-                ((TextMesh)((Transform)BDS.FindChild("BoostDiscription")).GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(ActiveBoostarray[i].Discrition);
-                Texture icon = ((Texture)Resources.Load(RuntimeServices.op_Addition("Menu/BoostIcons/", ActiveBoostarray[i].BoostTexture)));
+                ((TextMesh)BDS.FindChild("BoostName").GetComponent(typeof(TextMesh))).font = LocalizationController.Instance.GetLocalFont(((TextMesh)BDS.FindChild("BoostName").GetComponent(typeof(TextMesh))).font);
+                ((TextMesh)BDS.FindChild("BoostDiscription").GetComponent(typeof(TextMesh))).font = Singleton<LocalizationController>.Instance.GetLocalFont(((TextMesh)BDS.FindChild("BoostDiscription").GetComponent(typeof(TextMesh))).font);
+                ((TextMesh)BDS.FindChild("BoostName").GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(ActiveBoostarray[i].Name);
+                ((TextMesh)BDS.FindChild("BoostDiscription").GetComponent(typeof(TextMesh))).text = Singleton<LocalizationController>.Instance.GetStr(ActiveBoostarray[i].Discrition);
+                Texture icon = (Texture)Resources.Load(RuntimeServices.op_Addition("Menu/BoostIcons/", ActiveBoostarray[i].BoostTexture));
                 if(icon)
                 {
-                    ((Transform)BDS.FindChild("BoostPlate")).renderer.material.SetTexture("_MainTex", icon);
+                    BDS.FindChild("BoostPlate").renderer.material.SetTexture("_MainTex", icon);
                 }
                 else
                 {
-                    ((Transform)BDS.FindChild("BoostPlate")).renderer.material.SetTexture("_MainTex", ((Texture)null));
+                    BDS.FindChild("BoostPlate").renderer.material.SetTexture("_MainTex", ((Texture)null));
                 }
                 if(!ActiveBoostarray[i].GemPrice)
                 {
-                     ((TextMesh)((Transform)BDS.FindChild("BoostCost")).GetComponent(typeof(TextMesh))).text = ActiveBoostarray[i].Price.ToString();
+                     ((TextMesh)BDS.FindChild("BoostCost").GetComponent(typeof(TextMesh))).text = ActiveBoostarray[i].Price.ToString();
                 }
                 else
                 {
-                    ((Transform)BDS.FindChild("BoostCost")).renderer.enabled = false;
-                    ((Transform)BDS.FindChild("SoulIcon_2")).renderer.enabled = false;
-                    ((Transform)BDS.FindChild("GemIcon")).renderer.enabled = true;
-                    ((Transform)BDS.FindChild("BoostCostGem")).renderer.enabled = true;
-                    ((TextMesh)((Transform)BDS.FindChild("BoostCostGem")).GetComponent(typeof(TextMesh))).text = ActiveBoostarray[i].Price.ToString();
+                    BDS.FindChild("BoostCost").renderer.enabled = false;
+                    BDS.FindChild("SoulIcon_2").renderer.enabled = false;
+                    BDS.FindChild("GemIcon").renderer.enabled = true;
+                    BDS.FindChild("BoostCostGem").renderer.enabled = true;
+                    ((TextMesh)BDS.FindChild("BoostCostGem").GetComponent(typeof(TextMesh))).text = ActiveBoostarray[i].Price.ToString();
                 }
                 ArrayMaxClampP = ArrayRootStartPoint + ((float) (lowPoint - BDS.position.y));
                 if(!(ArrayMaxClampP >= ArrayRootStartPoint))
                 {
                     ArrayMaxClampP = ArrayRootStartPoint;
                 }
-                Menu_BtnSc btn2 = ((Menu_BtnSc)((Transform)BDS.FindChild("SlideM_Btn2")).GetComponent(typeof(Menu_BtnSc)));
-                Menu_BtnSc btn = ((Menu_BtnSc)((Transform)BDS.FindChild("SlideM_Btn")).GetComponent(typeof(Menu_BtnSc)));
+                Menu_BtnSc btn2 = (Menu_BtnSc)BDS.FindChild("SlideM_Btn2").GetComponent(typeof(Menu_BtnSc));
+                Menu_BtnSc btn = (Menu_BtnSc)BDS.FindChild("SlideM_Btn").GetComponent(typeof(Menu_BtnSc));
                 float btnX = MenuCam.ViewportToWorldPoint(new Vector3(0.82f, 0, 0)).x;
                 Vector3 btnPos = btn.transform.position;
                 btnPos.x = btnX;
@@ -562,7 +562,7 @@ public class Menu_SubMenuSc : MonoBehaviour
                 }
             }
             
-            Transform AddBtnTrn = (Transform)TempArray[i - 1].FindChild("SlideM_Btn");
+            Transform AddBtnTrn = TempArray[i - 1].FindChild("SlideM_Btn");
             int z =LastTrgSlot;
             
             if(CC.ActiveBoostPowers[z] == ActiveBoostarray[i].BoostPower)
@@ -589,7 +589,7 @@ public class Menu_SubMenuSc : MonoBehaviour
         {
             for ( int i = 0 ; i < TempArray.Count ; i ++  )
             {
-                UnityEngine.Object.Destroy(((Transform)TempArray[i]).gameObject);
+                UnityEngine.Object.Destroy(TempArray[i].gameObject);
             }
             TempArray.Clear();
             BtnsArray.Clear();
@@ -615,37 +615,37 @@ public class Menu_SubMenuSc : MonoBehaviour
     {
         for ( int i = 0 ; i < BtnsArray.Count ; i ++  )
         {
-            if(((Behaviour)BtnsArray[i]).enabled)
+            if(BtnsArray[i].enabled)
             {
                 if(!(Mathf.Abs(BtnsArray[i].transform.position.y + ArrayBounds.x) <= Mathf.Abs(ArrayBounds.y)))
                 {
-                    ((Behaviour)BtnsArray[i]).enabled = false;
-                    ((Behaviour)BtnsArray2[i]).enabled = false;
+                    BtnsArray[i].enabled = false;
+                    BtnsArray2[i].enabled = false;
                 }
             }
-            if(!((Behaviour)BtnsArray[i]).enabled)
+            if(!BtnsArray[i].enabled)
             {
                 if(!(Mathf.Abs(BtnsArray[i].transform.position.y + ArrayBounds.x) >= Mathf.Abs(ArrayBounds.y)))
                 {
-                    ((Behaviour)BtnsArray[i]).enabled = true;
-                    ((Behaviour)BtnsArray2[i]).enabled = true;
+                    BtnsArray[i].enabled = true;
+                    BtnsArray2[i].enabled = true;
                 }
             }
         }
         for ( int i = 0 ; i < InAppBtnsArray.Count ; i ++  )
         {
-            if(((Behaviour)InAppBtnsArray[i]).enabled)
+            if(InAppBtnsArray[i].enabled)
             {
                 if(!(Mathf.Abs(InAppBtnsArray[i].transform.position.y + ArrayBounds.x) <= Mathf.Abs(ArrayBounds.y)))
                 {
-                    ((Behaviour)InAppBtnsArray[i]).enabled = false;
+                    InAppBtnsArray[i].enabled = false;
                 }
             }
-            if(!((Behaviour)InAppBtnsArray[i]).enabled)
+            if(!InAppBtnsArray[i].enabled)
             {
                 if(!(Mathf.Abs(InAppBtnsArray[i].transform.position.y + ArrayBounds.x) >= Mathf.Abs(ArrayBounds.y)))
                 {
-                    ((Behaviour)InAppBtnsArray[i]).enabled = true;
+                    InAppBtnsArray[i].enabled = true;
                 }
             }
         }
@@ -720,29 +720,29 @@ public class Menu_SubMenuSc : MonoBehaviour
         ArrayRoot.localPosition = rootLocal;
         for ( int i = 0 ; i < BtnsArray.Count ; i ++  )
         {
-            if(((Menu_BtnSc)BtnsArray[i]).Active || ((Menu_BtnSc)BtnsArray2[i]).Active)
+            if(BtnsArray[i].Active || BtnsArray2[i].Active)
             {
-                ((Menu_BtnSc)BtnsArray[i]).Active = false;
-                ((Menu_BtnSc)BtnsArray2[i]).Active = false;
+                BtnsArray[i].Active = false;
+                BtnsArray2[i].Active = false;
                 bool alreadyActive = false;
                 for ( int slot = 0 ; slot < 4 ; slot ++  )
                 {
-                    if(CC.ActiveBoostPowers[slot] == ((BoostData)ActiveBoostarray[i + 1]).BoostPower)
+                    if(CC.ActiveBoostPowers[slot] == ActiveBoostarray[i + 1].BoostPower)
                     {
                         alreadyActive = true;
                     }
                 }
 
-                if(CC.ActiveBoostPowers[LastTrgSlot] == ((BoostData)ActiveBoostarray[i + 1]).BoostPower)
+                if(CC.ActiveBoostPowers[LastTrgSlot] == ActiveBoostarray[i + 1].BoostPower)
                 {
                     CC.ActiveBoostPowers[LastTrgSlot] = BoostPower.None;
-                    this.SetBtn(((Menu_BtnSc)BtnsArray[i]).transform,0);
+                    this.SetBtn(BtnsArray[i].transform,0);
                 }
                 else
                 {
                     if(!alreadyActive)
                     {
-                        CC.ActiveBoostPowers[LastTrgSlot] = ((BoostData)ActiveBoostarray[i + 1]).BoostPower;
+                        CC.ActiveBoostPowers[LastTrgSlot] = ActiveBoostarray[i + 1].BoostPower;
                         this.DeactivateAll();
                     }
                 }
@@ -769,30 +769,30 @@ public class Menu_SubMenuSc : MonoBehaviour
     public virtual void SetBtn ( Transform btnTrn, int btnType )
     {
         
-        TextMesh boostName = ((TextMesh)((Transform)btnTrn.FindChild("BoostName")).GetComponent(typeof(TextMesh)));
+        TextMesh boostName = (TextMesh)btnTrn.FindChild("BoostName").GetComponent(typeof(TextMesh));
         boostName.font = LocalizationController.Instance.GetLocalFont(boostName.font);
         if (btnType == 0)
         {
-            ((TextMesh)((Transform)btnTrn.FindChild("BoostName")).GetComponent(typeof(TextMesh))).text = LocalizationController.Instance.GetStr("USE_ID");
+            ((TextMesh)btnTrn.FindChild("BoostName").GetComponent(typeof(TextMesh))).text = LocalizationController.Instance.GetStr("USE_ID");
             btnTrn.renderer.material.SetTexture("_MainTex", this.BtnMats[0]);
-            ((Transform)btnTrn.FindChild("BoostName")).transform.localScale = new Vector3(0.07f, 0.2f, 0.11f);
+            btnTrn.FindChild("BoostName").transform.localScale = new Vector3(0.07f, 0.2f, 0.11f);
         }
         if (btnType == 1)
         {
-            ((TextMesh)((Transform)btnTrn.FindChild("BoostName")).GetComponent(typeof(TextMesh))).text = LocalizationController.Instance.GetStr ("REMOVE_ID");
+            ((TextMesh)btnTrn.FindChild("BoostName").GetComponent(typeof(TextMesh))).text = LocalizationController.Instance.GetStr ("REMOVE_ID");
             btnTrn.renderer.material.SetTexture("_MainTex", this.BtnMats[1]);
-            ((Transform)btnTrn.FindChild("BoostName")).transform.localScale = new Vector3(0.055f, 0.174f, 0.009f);
+            btnTrn.FindChild("BoostName").transform.localScale = new Vector3(0.055f, 0.174f, 0.009f);
         }
         if (btnType == 2)
         {
              boostName.text = LocalizationController.Instance.GetStr ("ACTIVE_ID");
             btnTrn.renderer.material.SetTexture("_MainTex", this.BtnMats[2]);
-            ((Transform)btnTrn.FindChild("BoostName")).transform.localScale = new Vector3(0.064f, 0.2f, 0.011f);
+            btnTrn.FindChild("BoostName").transform.localScale = new Vector3(0.064f, 0.2f, 0.011f);
         }
         if (btnType == 4)
         {
             btnTrn.renderer.material.SetTexture("_MainTex", this.BtnMats[0]);
-            ((Transform)btnTrn.FindChild("BoostName")).transform.localScale = new Vector3(0.06f, 0.188f, 0.103f);
+            btnTrn.FindChild("BoostName").transform.localScale = new Vector3(0.06f, 0.188f, 0.103f);
         }
     }
     
@@ -801,11 +801,11 @@ public class Menu_SubMenuSc : MonoBehaviour
     {
         SubBaseActive = true;
         SlideM.gameObject.SetActive(true);
-        Arrow = ((Transform)GameObject.Find("SlideM_BorderArrow").transform);
+        Arrow = GameObject.Find("SlideM_BorderArrow").transform;
         if(!ArrayRoot)
         {
-            ArrayRoot = ((Transform)GameObject.Find("ArrayRoot").transform);
-            ArrayRootStartPoint = ((Transform)ArrayRoot).position.y;
+            ArrayRoot = GameObject.Find("ArrayRoot").transform;
+            ArrayRootStartPoint = ArrayRoot.position.y;
             ArrayRootActivePoint = ArrayRootStartPoint;
         }
         Vector3 rootPos = ArrayRoot.position;
@@ -841,7 +841,7 @@ public class Menu_SubMenuSc : MonoBehaviour
             Vector3 upAngles = Arrow.localEulerAngles;
             upAngles.y = 0;
             Arrow.localEulerAngles = upAngles;
-            float scalePointY = ((Transform)Arrow.parent.FindChild("ScalePoint")).position.y;
+            float scalePointY = Arrow.parent.FindChild("ScalePoint").position.y;
             Vector3 upPos = Arrow.position;
             upPos.y = scalePointY;
             Arrow.position = upPos;

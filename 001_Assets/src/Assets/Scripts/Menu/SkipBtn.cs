@@ -24,9 +24,9 @@ public class SkipBtn : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		PopC = (((PopUpControlSc)(GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)))));
+		PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
 		SSC = (((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))));
-		mMenu = (((Menu_MainSc)(GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc)))));
+		mMenu = (Menu_MainSc)GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc));
 		if (!(Singleton<ChallengeController>.Instance.challenge == null))
 		{
 			gemsCost = 1 + (Singleton<ChallengeController>.Instance.challenge.difficulty / 40);
@@ -34,17 +34,17 @@ public class SkipBtn : MonoBehaviour
 	}
 	public virtual void OnEnable ()
 	{
-		if (!(PopC))
+		if (!PopC)
 		{
-			PopC = (((PopUpControlSc)(GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)))));
+			PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
 		}
 		if (!(SSC))
 		{
 			SSC = (((Core_SesStatControlSc)(GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc)))));
 		}
-		if (!(mMenu))
+		if (!mMenu)
 		{
-			mMenu = (((Menu_MainSc)(GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc)))));
+			mMenu = (Menu_MainSc)GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc));
 		}
 		if (!(Singleton<ChallengeController>.Instance.challenge == null))
 		{
@@ -63,7 +63,7 @@ public class SkipBtn : MonoBehaviour
 			Btns[1].transform.localPosition = tmpLocapos;
 		}
 		tmpLocapos = Btns[2].transform.localPosition;
-		tmpLocapos.y = ((Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded)) ? ((-0.005f)) : ((-0.2f));
+		tmpLocapos.y = Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded ? -0.005f : -0.2f;
 		Btns[2].transform.localPosition = tmpLocapos;
 	}
 	public virtual void Update ()
@@ -73,7 +73,7 @@ public class SkipBtn : MonoBehaviour
 	public virtual void BtnUpdate ()
 	{
 		tmpLocapos = Btns[2].transform.localPosition;
-		tmpLocapos.y = ((Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded)) ? ((-0.005f)) : ((-0.2f));
+		tmpLocapos.y = Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded ? -0.005f : -0.2f;
 		Btns[2].transform.localPosition = tmpLocapos;
 		gemsCostTextmesh.text = string.Empty+(gemsCost);
 		if (this.transform.parent.childCount > 1)
@@ -112,7 +112,7 @@ public class SkipBtn : MonoBehaviour
 				{
 					Btns[2].Active = false;
 					Debug.Log("+++ free revive");
-					if ((Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded))
+					if (Singleton<CommercialController>.Instance.isRewardedVideoAdvertisementLoaded)
 					{
 						if (tempPauseBtn == null)
 						{
@@ -144,8 +144,8 @@ public class SkipBtn : MonoBehaviour
 	}
 	public virtual void MakeCloseCurrentWindow ()
 	{
-		PopC = (((PopUpControlSc)(GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc)))));
-		if ((tempPauseBtn == null && PopC != null))
+		PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
+		if (tempPauseBtn == null && PopC != null)
 		{
 			StartCoroutine_Auto(PopC.ClosePopUp());
 		}

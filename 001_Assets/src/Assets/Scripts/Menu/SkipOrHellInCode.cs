@@ -16,10 +16,10 @@ public class SkipOrHellInCode : MonoBehaviour
 	{
 		showUpTimer = 0;
 		showUp = false;
-		float sin = Mathf.Lerp(this.transform.localPosition.y, -0.786f, 0.075f);
-		Vector3 tmpstr = this.transform.localPosition;
-		tmpstr.y = sin;
-		this.transform.localPosition = tmpstr;
+		float newY = Mathf.Lerp(this.transform.localPosition.y, -0.786f, 0.075f);
+		Vector3 position = this.transform.localPosition;
+		position.y = newY;
+		this.transform.localPosition = position;
 	}
 	public virtual void Restart ()
 	{
@@ -60,17 +60,17 @@ public class SkipOrHellInCode : MonoBehaviour
 			showUpTimer += Time.deltaTime;
 			if (!(showUpTimer <= 9))
 			{
-				float sin = Mathf.Lerp(this.transform.localPosition.z, -0.786f, 0.075f);
-				Vector3 tmpstr = this.transform.localPosition;
-				tmpstr.z = sin;
-				this.transform.localPosition = tmpstr;
+				float newZ = Mathf.Lerp(this.transform.localPosition.z, -0.786f, 0.075f);
+				Vector3 position = this.transform.localPosition;
+				position.z = newZ;
+				this.transform.localPosition = position;
 			}
 			else
 			{
-				float cost = Mathf.Lerp(this.transform.localPosition.z, -0.567f, 0.075f);
-				Vector3 tmpstr = this.transform.localPosition;
-				tmpstr.z = cost;
-				this.transform.localPosition = tmpstr;
+				float newZ = Mathf.Lerp(this.transform.localPosition.z, -0.567f, 0.075f);
+				Vector3 position = this.transform.localPosition;
+				position.z = newZ;
+				this.transform.localPosition = position;
 			}
 			if (!(showUpTimer <= 15))
 			{

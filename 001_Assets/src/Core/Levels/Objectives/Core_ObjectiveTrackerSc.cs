@@ -15,11 +15,11 @@ public class Core_ObjectiveTrackerSc : MonoBehaviour
 
     public virtual bool GetSoulShardsMod()
     {
-        if (!(bool)SSC)
+        if (!SSC)
         {
             SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
         }
-        if (!(bool)LC)
+        if (!LC)
         {
             LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
         }
@@ -41,7 +41,7 @@ public class Core_ObjectiveTrackerSc : MonoBehaviour
 
     public virtual MainTask GetCurrentObjective(int index)
     {
-        if (!(bool)LC)
+        if (!LC)
         {
             LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
         }
@@ -51,7 +51,7 @@ public class Core_ObjectiveTrackerSc : MonoBehaviour
     public virtual bool GetObjectiveStatus(int index)
     {
         float taskProgress;
-        if (!(bool)LC)
+        if (!LC)
         {
             LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
         }
@@ -61,7 +61,7 @@ public class Core_ObjectiveTrackerSc : MonoBehaviour
 
     public virtual bool GetObjectiveAlreadyCompleted(int index)
     {
-        if (!(bool)LC)
+        if (!LC)
         {
             LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
         }
@@ -71,45 +71,45 @@ public class Core_ObjectiveTrackerSc : MonoBehaviour
 
     public virtual int GetProgress()
     {
-        int num;
-        if (!(bool)SSC)
+        int completed;
+        if (!SSC)
         {
             SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
         }
-        if (!(bool)LC)
+        if (!LC)
         {
             LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
         }
-        num = default(int);
+        completed = default(int);
         if (GetObjectiveStatus(0))
         {
             PlayerPrefs.SetInt("Obj_1", 1);
-            num++;
+            completed++;
             Debug.Log((object)"Objective 1 is Completed");
         }
         if (GetObjectiveStatus(1))
         {
             PlayerPrefs.SetInt("Obj_2", 1);
-            num++;
+            completed++;
             Debug.Log((object)"Objective 2 is Completed");
         }
         if (GetObjectiveStatus(2))
         {
             PlayerPrefs.SetInt("Obj_3", 1);
-            num++;
+            completed++;
             Debug.Log((object)"Objective 3 is Completed");
         }
-        return num;
+        return completed;
     }
 
     public virtual void UpdateProgress()
     {
         int progress = GetProgress();
-        ((ChallengeController)Singleton<ChallengeController>.Instance).UpdateAndClearData(LC.PlayerLevel + 1);
+        Singleton<ChallengeController>.Instance.UpdateAndClearData(LC.PlayerLevel + 1);
         if (progress == 3)
         {
             LC.NextLevel();
-            ((ChallengeController)Singleton<ChallengeController>.Instance).ClearTmpData();
+            Singleton<ChallengeController>.Instance.ClearTmpData();
         }
     }
 

@@ -20,10 +20,10 @@ public class FpsTemp : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if (!((Component)this).guiText)
+		if (!this.guiText)
 		{
 			print("FramesPerSecond needs a GUIText component!");
-			((Behaviour)this).enabled = false;
+			this.enabled = false;
 		}
 		else
 		{
@@ -38,7 +38,7 @@ public class FpsTemp : MonoBehaviour
 		this.frames++;
 		if (!(this.timeleft > 0))
 		{
-			((Component)this).guiText.text = string.Empty + (this.accum / (float)this.frames).ToString("f2");
+			this.guiText.text = string.Empty + (this.accum / (float)this.frames).ToString("f2");
 			this.timeleft = this.updateInterval;
 			this.accum = 0;
 			this.frames = 0;

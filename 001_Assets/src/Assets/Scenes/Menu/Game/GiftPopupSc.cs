@@ -30,8 +30,8 @@ public class GiftPopupSc : MonoBehaviour
 
 	public virtual void Start (  )
 	{
-		PopC = ((PopUpControlSc)((GameObject)GameObject.Find("PopupControl")).GetComponent(typeof(PopUpControlSc)));
-		SSC = ((Core_SesStatControlSc)((GameObject)GameObject.Find("SceneControl")).GetComponent(typeof(Core_SesStatControlSc)));
+		PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
+		SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
 		ChangeGiftType(2);
 	}
 
@@ -77,12 +77,12 @@ public class GiftPopupSc : MonoBehaviour
 			Btns[3].Active = false;
 			if ( TrgGem == 1 )
 			{
-				TrgValue+=(-1);
+				TrgValue-=1;
 				TrgValue = Mathf.Clamp(TrgValue, 0, SSC.Cur_Gems.GetValue());
 			}
 			if ( TrgGem == 2 )
 			{
-				TrgValue+=(-100);
+				TrgValue-=100;
 				TrgValue = Mathf.Clamp(TrgValue, 0, SSC.Cur_Souls.GetValue());
 			}
 			UpdateValue();
@@ -99,30 +99,30 @@ public class GiftPopupSc : MonoBehaviour
 		}
 	}
 
-	public virtual void ChangeGiftType ( int trg )
+	public virtual void ChangeGiftType ( int giftType )
 	{
-		if ( TrgGem != trg )
+		if ( TrgGem != giftType )
 		{
-			TrgGem = trg;
-			if ( trg == 1 )
+			TrgGem = giftType;
+			if ( giftType == 1 )
 			{
 				Headettext.text = Singleton<LocalizationController>.Instance.GetStr("SEND_GEMS");
 				TrgValue = 1;
 				TrgValue = Mathf.Clamp(TrgValue, 0, SSC.Cur_Gems.GetValue());
 				trans[0].renderer.material.SetFloat("_Blend", 0.5f);
-				trans[1].renderer.material.SetFloat("_Blend", (float)1);
-				trans[0].localScale = new Vector3((float)0.006, (float)0.006, (float)0.006);
-				trans[1].localScale = new Vector3((float)0.008, (float)0.008, (float)0.008);
+				trans[1].renderer.material.SetFloat("_Blend", 1f);
+				trans[0].localScale = new Vector3(0.006f, 0.006f, 0.006f);
+				trans[1].localScale = new Vector3(0.008f, 0.008f, 0.008f);
 			}
-			if ( trg == 2 )
+			if ( giftType == 2 )
 			{
 				Headettext.text = Singleton<LocalizationController>.Instance.GetStr("SEND_SOULS");
 				TrgValue = 500;
 				TrgValue = Mathf.Clamp(TrgValue, 0, SSC.Cur_Souls.GetValue());
-				trans[0].renderer.material.SetFloat("_Blend", (float)1);
+				trans[0].renderer.material.SetFloat("_Blend", 1f);
 				trans[1].renderer.material.SetFloat("_Blend", 0.5f);
-				trans[1].localScale = new Vector3((float)0.006, (float)0.006, (float)0.006);
-				trans[0].localScale = new Vector3((float)0.008, (float)0.008, (float)0.008);
+				trans[1].localScale = new Vector3(0.006f, 0.006f, 0.006f);
+				trans[0].localScale = new Vector3(0.008f, 0.008f, 0.008f);
 			}
 			UpdateValue();
 		}

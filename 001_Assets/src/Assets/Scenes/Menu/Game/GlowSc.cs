@@ -26,9 +26,9 @@ public class GlowSc : MonoBehaviour
 	{
 		if ( !SpecificCam ) transform.LookAt(TrgT);
 		else transform.LookAt(SpecificCam);
-		float X = transform.eulerAngles.x+90;
+		float pitch = transform.eulerAngles.x+90;
 		Vector3 angles = transform.eulerAngles;
-		angles.x = X;
+		angles.x = pitch;
 		transform.eulerAngles = angles;
 	}
 

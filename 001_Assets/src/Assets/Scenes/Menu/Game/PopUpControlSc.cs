@@ -105,18 +105,18 @@ public class PopUpControlSc : MonoBehaviour
 		if ( PopUpArray.Length-1 < index ) Debug.LogError("PopUp: Nonexistent index call!");
 		pop_activeTr = (Transform)UnityEngine.Object.Instantiate(PopUpArray[index]);
 		pop_activeTr.parent = transform;
-		pop_activeTr.position = menuCameraTr.TransformPoint((float)0, (float)0, menuCamera.nearClipPlane+0.05f);
+		pop_activeTr.position = menuCameraTr.TransformPoint(0f, 0f, menuCamera.nearClipPlane+0.05f);
 		pop_Materials = new List<Material>();
-		if ( pop_activeTr.FindChild("Pop_Btn") ) pop_btn = ((Menu_BtnPopSc)pop_activeTr.FindChild("Pop_Btn").GetComponent(typeof(Menu_BtnPopSc)));
+		if ( pop_activeTr.FindChild("Pop_Btn") ) pop_btn = (Menu_BtnPopSc)pop_activeTr.FindChild("Pop_Btn").GetComponent(typeof(Menu_BtnPopSc));
 		pop_Materials.Clear();
 		pop_Materials.Add(pop_activeTr.renderer.material);
 		if ( pop_activeTr.FindChild("Pop_Btn") ) pop_Materials.Add(pop_activeTr.FindChild("Pop_Btn").renderer.material);
 		if ( pop_activeTr.FindChild("Pop_Image") ) pop_Materials.Add(pop_activeTr.FindChild("Pop_Image").renderer.material);
-		pop_Text = ((TextMesh)pop_activeTr.FindChild("Pop_Text").GetComponent(typeof(TextMesh)));
-		if ( pop_activeTr.FindChild("Pop_Text2") ) pop_Text2 = ((TextMesh)pop_activeTr.FindChild("Pop_Text2").GetComponent(typeof(TextMesh)));
+		pop_Text = (TextMesh)pop_activeTr.FindChild("Pop_Text").GetComponent(typeof(TextMesh));
+		if ( pop_activeTr.FindChild("Pop_Text2") ) pop_Text2 = (TextMesh)pop_activeTr.FindChild("Pop_Text2").GetComponent(typeof(TextMesh));
 		Sound.PlayPopUp();
 		PopUpActive = true;
-		pop_amin = (float)0;
+		pop_amin = 0f;
 		int Counter = 0;
 		foreach ( Material matforanim in pop_Materials )
 		{
@@ -129,7 +129,7 @@ public class PopUpControlSc : MonoBehaviour
 			textColor.a = pop_amin;
 			pop_Text.color = textColor;
 		}
-		while ( pop_amin < (float)1 )
+		while ( pop_amin < 1f )
 		{
 			pop_amin+=Time.deltaTime*3;
 			Counter = 0;
@@ -184,8 +184,8 @@ public class PopUpControlSc : MonoBehaviour
 				yield return null;
 			}
 			PopUpActive = false;
-			pop_amin = (float)0;
-			pop_amin2 = (float)1;
+			pop_amin = 0f;
+			pop_amin2 = 1f;
 			GameInfo.BtnBlock = false;
 			if ( pop_activeTr ) UnityEngine.Object.Destroy(pop_activeTr.gameObject);
 			pop_activeTr = null;
@@ -220,17 +220,17 @@ public class PopUpControlSc : MonoBehaviour
 	public virtual void UpdateBackplate (  )
 	{
 		if ( PopUpActive ) blackplateAnim = Mathf.Lerp(blackplateAnim, backplateMaxDark, Time.deltaTime*2.5f);
-		else blackplateAnim = Mathf.Lerp(blackplateAnim, (float)0, Time.deltaTime*4);
-		if ( (float)0.01f < blackplateAnim && !BlackPlateRen.enabled ) BlackPlateRen.enabled = true;
-		if ( blackplateAnim < (float)0.01f && BlackPlateRen.enabled ) BlackPlateRen.enabled = false;
-		if ( (float)0.01f < blackplateAnim && blackplateAnim < backplateMaxDark )
+		else blackplateAnim = Mathf.Lerp(blackplateAnim, 0f, Time.deltaTime*4);
+		if ( 0.01f < blackplateAnim && !BlackPlateRen.enabled ) BlackPlateRen.enabled = true;
+		if ( blackplateAnim < 0.01f && BlackPlateRen.enabled ) BlackPlateRen.enabled = false;
+		if ( 0.01f < blackplateAnim && blackplateAnim < backplateMaxDark )
 		{
 			BlackPlate.rotation = menuCameraTr.rotation;
-			float ABC = BlackPlate.eulerAngles.x-180;
+			float pitch = BlackPlate.eulerAngles.x-180;
 			Vector3 plateAngles = BlackPlate.eulerAngles;
-			plateAngles.x = ABC;
+			plateAngles.x = pitch;
 			BlackPlate.eulerAngles = plateAngles;
-			BlackPlate.position = menuCameraTr.TransformPoint((float)0, (float)0, menuCamera.nearClipPlane+0.1f);
+			BlackPlate.position = menuCameraTr.TransformPoint(0f, 0f, menuCamera.nearClipPlane+0.1f);
 			BlackPlateMat.SetFloat("_Blend", blackplateAnim);
 		}
 	}

@@ -18,8 +18,8 @@ public class RatePopupSc : MonoBehaviour
 
 	public virtual void Start (  )
 	{
-		PopC = ((PopUpControlSc)((GameObject)GameObject.Find("PopupControl")).GetComponent(typeof(PopUpControlSc)));
-		SSC = ((Core_SesStatControlSc)((GameObject)GameObject.Find("SceneControl")).GetComponent(typeof(Core_SesStatControlSc)));
+		PopC = (PopUpControlSc)GameObject.Find("PopupControl").GetComponent(typeof(PopUpControlSc));
+		SSC = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
 	}
 
 	public virtual void Update (  )

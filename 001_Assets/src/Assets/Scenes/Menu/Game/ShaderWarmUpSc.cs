@@ -26,12 +26,12 @@ public class ShaderWarmUpSc : MonoBehaviour
 	public virtual IEnumerator WarmUp (  )
 	{
 		Start();
-		warmPlane.position = trgCam.ViewportToWorldPoint(new Vector3((float)0.5, (float)0.5, (float)0.5));
+		warmPlane.position = trgCam.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0.5f));
 		warmPlane.LookAt(trgCam.transform);
-		float a = warmPlane.eulerAngles.x+90;
-		Vector3 rt = warmPlane.eulerAngles;
-		rt.x = a;
-		warmPlane.eulerAngles = rt;
+		float pitch = warmPlane.eulerAngles.x+90;
+		Vector3 angles = warmPlane.eulerAngles;
+		angles.x = pitch;
+		warmPlane.eulerAngles = angles;
 		int i = 0;
 		Shader[] shaderList = Shaders;
 		int shaderCount = shaderList.Length;

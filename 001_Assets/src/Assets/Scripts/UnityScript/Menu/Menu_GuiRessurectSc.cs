@@ -168,20 +168,19 @@ public partial class Menu_GuiRessurectSc : MonoBehaviour
 
 	public virtual void ShowInterstitial(float delay)
 	{
-		bool flag = false;
+		bool hasUnfinishedTask = false;
 		MainTask[] tasks = Singleton<ChallengeController>.Instance.challenge.tasks;
 		for (int i = 0; i < 3; i++)
 		{
 			if (RuntimeServices.EqualityOperator(tasks[i], null) || tasks[i].GetTaskProgress() < 1)
 			{
-				flag = true;
+				hasUnfinishedTask = true;
 				break;
 			}
 		}
 		shows++;
-		bool flag2 = false;
-		flag2 = ((LC.PlayerLevel < 5) ? (shows >= 2 + deathMinMax) : ((LC.PlayerLevel < 7) ? (shows >= 1 + deathMinMax) : true));
-		if ((flag || deathMinMax < 0) && flag2)
+		bool enoughShows = (LC.PlayerLevel < 5) ? (shows >= 2 + deathMinMax) : ((LC.PlayerLevel < 7) ? (shows >= 1 + deathMinMax) : true);
+		if ((hasUnfinishedTask || deathMinMax < 0) && enoughShows)
 		{
 			shows = 0;
 			deathMinMax = UnityEngine.Random.Range(0, 2);
@@ -238,10 +237,9 @@ public partial class Menu_GuiRessurectSc : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator CallRessurectionGui()
 	{
-		int num = fixVar;
-		int num2 = fixVar + 1;
-		fixVar = num2;
-		if (num > 0)
+		int previousCalls = fixVar;
+		fixVar = fixVar + 1;
+		if (previousCalls > 0)
 		{
 			yield break;
 		}
@@ -303,21 +301,20 @@ public partial class Menu_GuiRessurectSc : MonoBehaviour
 
 	public virtual int GetLineCount(string input, int lineLength)
 	{
-		string[] array = input.Split(" "[0]);
-		string text = string.Empty;
+		string[] words = input.Split(" "[0]);
+		string line = string.Empty;
 		int result = 1;
-		string[] array2 = array;
-		foreach (string text2 in array2)
+		foreach (string word in words)
 		{
-			string text3 = text + " " + text2;
-			if (text3.Length > lineLength)
+			string extendedLine = line + " " + word;
+			if (extendedLine.Length > lineLength)
 			{
-				text = text2;
+				line = word;
 				result++;
 			}
 			else
 			{
-				text = text3;
+				line = extendedLine;
 			}
 		}
 		return result;
@@ -330,8 +327,8 @@ public partial class Menu_GuiRessurectSc : MonoBehaviour
 		if (!OT.GetObjectiveStatus(0))
 		{
 			MainTask currentObjective = OT.GetCurrentObjective(0);
-			float num = Mathf.Clamp01(currentObjective.counter / currentObjective.limmit);
-			if (!(num <= 0.45f) && !(num >= 0.999f))
+			float progress = Mathf.Clamp01(currentObjective.counter / currentObjective.limmit);
+			if (!(progress <= 0.45f) && !(progress >= 0.999f))
 			{
 				AlmostThereNote almostThereNote = new AlmostThereNote();
 				almostThereNote.Icon = note_objectiveIcon;
@@ -344,8 +341,8 @@ public partial class Menu_GuiRessurectSc : MonoBehaviour
 		if (!OT.GetObjectiveStatus(1))
 		{
 			MainTask currentObjective2 = OT.GetCurrentObjective(1);
-			float num2 = Mathf.Clamp01(currentObjective2.counter / currentObjective2.limmit);
-			if (!(num2 <= 0.45f) && !(num2 >= 0.999f))
+			float progress2 = Mathf.Clamp01(currentObjective2.counter / currentObjective2.limmit);
+			if (!(progress2 <= 0.45f) && !(progress2 >= 0.999f))
 			{
 				AlmostThereNote almostThereNote2 = new AlmostThereNote();
 				almostThereNote2.Icon = note_objectiveIcon;
@@ -358,8 +355,8 @@ public partial class Menu_GuiRessurectSc : MonoBehaviour
 		if (!OT.GetObjectiveStatus(2))
 		{
 			MainTask currentObjective3 = OT.GetCurrentObjective(2);
-			float num3 = Mathf.Clamp01(currentObjective3.counter / currentObjective3.limmit);
-			if (!(num3 <= 0.45f) && !(num3 >= 0.999f))
+			float progress3 = Mathf.Clamp01(currentObjective3.counter / currentObjective3.limmit);
+			if (!(progress3 <= 0.45f) && !(progress3 >= 0.999f))
 			{
 				AlmostThereNote almostThereNote3 = new AlmostThereNote();
 				almostThereNote3.Icon = note_objectiveIcon;
@@ -394,10 +391,10 @@ public partial class Menu_GuiRessurectSc : MonoBehaviour
 		if (notr_animSwitch)
 		{
 			notr_anim += Time.deltaTime;
-			float a = Mathf.Clamp01(notr_anim);
-			note_headerText[0].color = new Color(note_headerText[0].color.r, note_headerText[0].color.g, note_headerText[0].color.b, a);
-			float a2 = Mathf.Clamp01(notr_anim) * 0.75f;
-			note_headerText[1].color = new Color(note_headerText[1].color.r, note_headerText[1].color.g, note_headerText[1].color.b, a2);
+			float alpha = Mathf.Clamp01(notr_anim);
+			note_headerText[0].color = new Color(note_headerText[0].color.r, note_headerText[0].color.g, note_headerText[0].color.b, alpha);
+			float dimmedAlpha = Mathf.Clamp01(notr_anim) * 0.75f;
+			note_headerText[1].color = new Color(note_headerText[1].color.r, note_headerText[1].color.g, note_headerText[1].color.b, dimmedAlpha);
 		}
 	}
 
