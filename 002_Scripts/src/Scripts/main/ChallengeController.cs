@@ -84,19 +84,19 @@ public class ChallengeController : Singleton<ChallengeController>
     private void TestNotify()
     {
         Singleton<Notification>.Instance.ClearNotification();
-        int num = PlayerPrefs.GetInt("SessionCount", 0);
-        if (num >= 2)
+        int sessionCount = PlayerPrefs.GetInt("SessionCount", 0);
+        if (sessionCount >= 2)
         {
             Singleton<Notification>.Instance.RequestForLocalNotify();
         }
-        List<string> list = new List<string>();
+        List<string> notifyTexts = new List<string>();
         int lockNotifyCount = int.Parse(Singleton<LocalizationController>.Instance.GetStr("NOTIFY_COUNT"));
         for (int i = 1; i <= lockNotifyCount; i++)
         {
             string str = Singleton<LocalizationController>.Instance.GetStr("NOTIFY_" + i);
-            list.Add(str);
+            notifyTexts.Add(str);
         }
-        Singleton<Notification>.Instance.SetLockRandomStr(list.ToArray());
+        Singleton<Notification>.Instance.SetLockRandomStr(notifyTexts.ToArray());
         Singleton<Notification>.Instance.SetLockNotifyDelay(172800000L);
         Singleton<Notification>.Instance.SheduleOnLockNotification("Spirit Run", "Spirit Run", "Spirit Run", 7000, 10);
     }
@@ -106,10 +106,10 @@ public class ChallengeController : Singleton<ChallengeController>
         challengeData = EmptyCheckerData;
         foreach (KeyValuePair<SubTask.Type, CheckerData[]> subDatum in subHelper.subData)
         {
-            CheckerData[] value = subDatum.Value;
-            for (int i = 0; i < value.Length; i++)
+            CheckerData[] cellData = subDatum.Value;
+            for (int i = 0; i < cellData.Length; i++)
             {
-                value[i] = EmptyCheckerData;
+                cellData[i] = EmptyCheckerData;
             }
         }
         BuildNextChallenge(difficulty);
@@ -120,10 +120,10 @@ public class ChallengeController : Singleton<ChallengeController>
     {
         if (isOk)
         {
-            int num = Mathf.Clamp(currentChallengeSkipID, 0, 2);
-            challenge.tasks[num].counter = challenge.tasks[num].limmit;
-            challenge.tasks[num].isCompleted = true;
-            challenge.isSkiped[num] = 1;
+            int taskIndex = Mathf.Clamp(currentChallengeSkipID, 0, 2);
+            challenge.tasks[taskIndex].counter = challenge.tasks[taskIndex].limmit;
+            challenge.tasks[taskIndex].isCompleted = true;
+            challenge.isSkiped[taskIndex] = 1;
             if (!TempPauseBtn)
             {
                 TempPauseBtn = GameObject.Find("GameGui");
@@ -150,61 +150,61 @@ public class ChallengeController : Singleton<ChallengeController>
     public Challenge BuildNextChallenge(int diff)
     {
         diff -= 2;
-        Challenge value = null;
-        if (savedChallenges.TryGetValue(diff, out value))
+        Challenge nextChallenge = null;
+        if (savedChallenges.TryGetValue(diff, out nextChallenge))
         {
-            return value;
+            return nextChallenge;
         }
-        bool flag = false;
+        bool isPredefined = false;
         MainTask mainTask = null;
         MainTask mainTask2 = null;
         MainTask mainTask3 = null;
-        PredefChallange value2;
-        if (predefChallenge.TryGetValue(diff, out value2))
+        PredefChallange predef;
+        if (predefChallenge.TryGetValue(diff, out predef))
         {
-            value = value2.challange;
-            mainTask = ((value.task1 != null) ? new MainTask(value.task1) : null);
-            mainTask2 = ((value.task2 != null) ? new MainTask(value.task2) : null);
-            mainTask3 = ((value.task3 != null) ? new MainTask(value.task3) : null);
-            value.difficulty = diff;
+            nextChallenge = predef.challange;
+            mainTask = (nextChallenge.task1 != null) ? new MainTask(nextChallenge.task1) : null;
+            mainTask2 = (nextChallenge.task2 != null) ? new MainTask(nextChallenge.task2) : null;
+            mainTask3 = (nextChallenge.task3 != null) ? new MainTask(nextChallenge.task3) : null;
+            nextChallenge.difficulty = diff;
             if (mainTask != null)
             {
                 mainTask.ClearTmpData();
                 mainTask.cell = 0;
-                mainTask.limmit = value2.task1Limit;
+                mainTask.limmit = predef.task1Limit;
                 mainTask.isLimmitBuilded = true;
-                mainTask.isPerSession = value2.isperSession1;
+                mainTask.isPerSession = predef.isperSession1;
             }
             if (mainTask2 != null)
             {
                 mainTask2.ClearTmpData();
                 mainTask2.cell = 1;
-                mainTask2.limmit = value2.task2Limit;
+                mainTask2.limmit = predef.task2Limit;
                 mainTask2.isLimmitBuilded = true;
-                mainTask2.isPerSession = value2.isperSession2;
+                mainTask2.isPerSession = predef.isperSession2;
             }
             if (mainTask3 != null)
             {
                 mainTask3.ClearTmpData();
                 mainTask3.cell = 2;
-                mainTask3.limmit = value2.task3Limit;
+                mainTask3.limmit = predef.task3Limit;
                 mainTask3.isLimmitBuilded = true;
-                mainTask3.isPerSession = value2.isperSession3;
+                mainTask3.isPerSession = predef.isperSession3;
             }
             if (mainTask != null && mainTask2 != null && mainTask3 != null)
             {
-                flag = true;
-                value.task1 = mainTask;
-                value.task2 = mainTask2;
-                value.task3 = mainTask3;
-                MainTask[] array = new MainTask[3];
-                array[0] = mainTask;
-                array[1] = mainTask2;
-                array[2] = mainTask3;
-                value.tasks = array;
+                isPredefined = true;
+                nextChallenge.task1 = mainTask;
+                nextChallenge.task2 = mainTask2;
+                nextChallenge.task3 = mainTask3;
+                MainTask[] predefTasks = new MainTask[3];
+                predefTasks[0] = mainTask;
+                predefTasks[1] = mainTask2;
+                predefTasks[2] = mainTask3;
+                nextChallenge.tasks = predefTasks;
             }
         }
-        if (!flag)
+        if (!isPredefined)
         {
             chanceToGetSubTask = subTaskChanceFactor.Evaluate((float)diff / Challenge.LVL_TO_GROWFACTOR);
             chanceToBeGlobalTask = globalTaskChanceFactor.Evaluate((float)diff / Challenge.LVL_TO_GROWFACTOR);
@@ -221,135 +221,135 @@ public class ChallengeController : Singleton<ChallengeController>
                 mainTask3 = MakeMainTasks(diff);
             }
             RewardInfo[] rewards = MakeReward(diff);
-            value = new Challenge(diff, mainTask, mainTask2, mainTask3, rewards);
+            nextChallenge = new Challenge(diff, mainTask, mainTask2, mainTask3, rewards);
         }
-        if (challenge == null || challenge.difficulty < value.difficulty)
+        if (challenge == null || challenge.difficulty < nextChallenge.difficulty)
         {
-            challenge = value;
+            challenge = nextChallenge;
             Serrialize();
         }
-        savedChallenges.Add(diff, value);
-        return value;
+        savedChallenges.Add(diff, nextChallenge);
+        return nextChallenge;
     }
 
     private MainTask MakeMainTasks(int diff)
     {
-        float num = UnityEngine.Random.Range(0f, 1f);
+        float roll = UnityEngine.Random.Range(0f, 1f);
         int index = UnityEngine.Random.Range(0, tasks.Count);
-        MainTask y = tasks[index];
+        MainTask task = tasks[index];
         for (int i = 0; i < 3; i++)
         {
-            if (y.chance >= num)
+            if (task.chance >= roll)
             {
                 break;
             }
             index = UnityEngine.Random.Range(0, tasks.Count);
-            y = tasks[index];
+            task = tasks[index];
         }
-        int num2 = 0;
+        int attempts = 0;
         while (true)
         {
-            if (++num2 > 10)
+            if (++attempts > 10)
             {
                 break;
             }
-            bool flag = true;
+            bool isRepeatFree = true;
             for (int j = prevTasks.Count - 1; j > prevTasks.Count - 1 - 3 && j >= 0; j--)
             {
                 PrevTaskInfo prevTaskInfo = prevTasks[j];
-                if (y.type == prevTaskInfo.taskType)
+                if (task.type == prevTaskInfo.taskType)
                 {
-                    flag = false;
+                    isRepeatFree = false;
                     if (++index >= tasks.Count)
                     {
                         index = 0;
                     }
-                    y = tasks[index];
+                    task = tasks[index];
                 }
             }
-            if (flag)
+            if (isRepeatFree)
             {
                 break;
             }
         }
-        y = new MainTask(y);
-        List<SubTask> list = subTasksFormainTask[y.index];
-        int num3 = UnityEngine.Random.Range(0, list.Count + 1);
-        y.isPerSession = (!y.isAlwaysTotal && !(UnityEngine.Random.Range(0f, 1f) <= chanceToBeGlobalTask));
+        task = new MainTask(task);
+        List<SubTask> candidateSubTasks = subTasksFormainTask[task.index];
+        int subTaskIndex = UnityEngine.Random.Range(0, candidateSubTasks.Count + 1);
+        task.isPerSession = !task.isAlwaysTotal && !(UnityEngine.Random.Range(0f, 1f) <= chanceToBeGlobalTask);
         if (UnityEngine.Random.Range(0f, 1f) <= chanceToGetSubTask)
         {
-            if (list.Count > 0)
+            if (candidateSubTasks.Count > 0)
             {
-                y.subTask = ((num3 != list.Count) ? list[num3] : null);
+                task.subTask = (subTaskIndex != candidateSubTasks.Count) ? candidateSubTasks[subTaskIndex] : null;
             }
-            int num4 = -1;
-            int num5 = -1;
-            if (y.subTask != null)
+            int minDifficulty = -1;
+            int maxDifficulty = -1;
+            if (task.subTask != null)
             {
-                num4 = y.subTask.minDifficulty;
-                num5 = y.subTask.maxDifficulty;
+                minDifficulty = task.subTask.minDifficulty;
+                maxDifficulty = task.subTask.maxDifficulty;
             }
-            if ((num4 > -1 && diff <= num4) || (num5 > -1 && diff >= num5))
+            if ((minDifficulty > -1 && diff <= minDifficulty) || (maxDifficulty > -1 && diff >= maxDifficulty))
             {
-                y.subTask = null;
+                task.subTask = null;
             }
         }
-        int num6 = 0;
+        int subAttempts = 0;
         while (true)
         {
-            if (++num6 > 10)
+            if (++subAttempts > 10)
             {
                 break;
             }
-            bool flag2 = true;
+            bool isSubRepeatFree = true;
             for (int k = 0; k < prevTasks.Count - 1 && prevTasks.Count > 3; k++)
             {
-                PrevTaskInfo prevTaskInfo2 = prevTasks[k];
-                if (y.type == prevTaskInfo2.taskType)
+                PrevTaskInfo prevTaskInfo = prevTasks[k];
+                if (task.type == prevTaskInfo.taskType)
                 {
-                    SubTask.Type type = (y.subTask == null) ? SubTask.Type.TYPE_SUB_INVALID : y.subTask.type;
-                    int num7 = -1;
-                    int num8 = -1;
-                    if (y.subTask != null)
+                    SubTask.Type subType = (task.subTask == null) ? SubTask.Type.TYPE_SUB_INVALID : task.subTask.type;
+                    int minDifficulty = -1;
+                    int maxDifficulty = -1;
+                    if (task.subTask != null)
                     {
-                        num7 = y.subTask.minDifficulty;
-                        num8 = y.subTask.maxDifficulty;
+                        minDifficulty = task.subTask.minDifficulty;
+                        maxDifficulty = task.subTask.maxDifficulty;
                     }
-                    if ((type == prevTaskInfo2.subType && list.Count > 0) || (num7 > -1 && diff <= num7) || (num8 > -1 && diff >= num8))
+                    if ((subType == prevTaskInfo.subType && candidateSubTasks.Count > 0) || (minDifficulty > -1 && diff <= minDifficulty) || (maxDifficulty > -1 && diff >= maxDifficulty))
                     {
-                        flag2 = false;
-                        if (++num3 > list.Count)
+                        isSubRepeatFree = false;
+                        if (++subTaskIndex > candidateSubTasks.Count)
                         {
-                            num3 = 0;
+                            subTaskIndex = 0;
                         }
-                        y.subTask = ((num3 != list.Count) ? list[num3] : null);
+                        task.subTask = (subTaskIndex != candidateSubTasks.Count) ? candidateSubTasks[subTaskIndex] : null;
                     }
-                    if (UnityEngine.Random.Range(0f, 1f) <= ((y.subTask == null) ? 0.5f : 1f) && y.isPerSession == prevTaskInfo2.isPerSession)
+                    if (UnityEngine.Random.Range(0f, 1f) <= ((task.subTask == null) ? 0.5f : 1f) && task.isPerSession == prevTaskInfo.isPerSession)
                     {
-                        y.isPerSession = !prevTaskInfo2.isPerSession;
+                        task.isPerSession = !prevTaskInfo.isPerSession;
                     }
                 }
             }
-            if (flag2)
+            if (isSubRepeatFree)
             {
                 break;
             }
         }
-        if (y.isAlwaysTotal)
+        if (task.isAlwaysTotal)
         {
-            y.isPerSession = false;
+            task.isPerSession = false;
         }
-        if (y.subTask != null)
+        if (task.subTask != null)
         {
-            y.subTask = y.subTask.Copy();
-            y.subTask.MakeRandomValue(diff);
+            task.subTask = task.subTask.Copy();
+            task.subTask.MakeRandomValue(diff);
         }
-        prevTasks.Add(new PrevTaskInfo(y.type, (y.subTask == null) ? SubTask.Type.TYPE_SUB_INVALID : y.subTask.type, y.isPerSession));
+        prevTasks.Add(new PrevTaskInfo(task.type, (task.subTask == null) ? SubTask.Type.TYPE_SUB_INVALID : task.subTask.type, task.isPerSession));
         if (prevTasks.Count > 6)
         {
             prevTasks.RemoveAt(0);
         }
-        return y;
+        return task;
     }
 
     private RewardInfo[] MakeReward(int diff)
@@ -561,19 +561,19 @@ public class ChallengeController : Singleton<ChallengeController>
 
     public void DeSerialize()
     {
-        int @int = SPlayerPrefs.GetInt("challengeDiff", 0);
-        MainTask[] preDefTasks = GetPreDefTasks(@int);
-        int int2 = SPlayerPrefs.GetInt("ri_Size", 0);
-        RewardInfo[] array = new RewardInfo[int2];
-        for (int i = 0; i < array.Length; i++)
+        int difficulty = SPlayerPrefs.GetInt("challengeDiff", 0);
+        MainTask[] preDefTasks = GetPreDefTasks(difficulty);
+        int rewardCount = SPlayerPrefs.GetInt("ri_Size", 0);
+        RewardInfo[] rewards = new RewardInfo[rewardCount];
+        for (int i = 0; i < rewards.Length; i++)
         {
-            array[i] = new RewardInfo((RewardInfo.Type)SPlayerPrefs.GetInt("ri_type" + i, 0), SPlayerPrefs.GetInt("ri_value" + i, 0), SPlayerPrefs.GetInt("ri_power" + i, 0));
+            rewards[i] = new RewardInfo((RewardInfo.Type)SPlayerPrefs.GetInt("ri_type" + i, 0), SPlayerPrefs.GetInt("ri_value" + i, 0), SPlayerPrefs.GetInt("ri_power" + i, 0));
         }
-        MainTask[] array2 = new MainTask[3];
+        MainTask[] loadedTasks = new MainTask[3];
         for (int j = 0; j < 3; j++)
         {
-            int @int3 = SPlayerPrefs.GetInt("ri_listID" + j, 0);
-            MainTask mainTask = array2[j] = ((preDefTasks[j] != null) ? preDefTasks[j] : new MainTask(tasks[@int3]));
+            int listID = SPlayerPrefs.GetInt("ri_listID" + j, 0);
+            MainTask mainTask = loadedTasks[j] = (preDefTasks[j] != null) ? preDefTasks[j] : new MainTask(tasks[listID]);
             mainTask.counter = SPlayerPrefs.GetFloat("ri_counter" + j);
             mainTask.limmit = SPlayerPrefs.GetFloat("ri_limmit" + j);
             mainTask.isPerSession = (SPlayerPrefs.GetInt("ri_isperSession" + j, 0) == 1);
@@ -582,10 +582,10 @@ public class ChallengeController : Singleton<ChallengeController>
             mainTask.cell = j;
             if (preDefTasks[j] == null)
             {
-                int int4 = SPlayerPrefs.GetInt("ri_subID" + j, 0);
-                if (int4 >= 0)
+                int subID = SPlayerPrefs.GetInt("ri_subID" + j, 0);
+                if (subID >= 0)
                 {
-                    SubTask subTask = subTasks[int4].Copy();
+                    SubTask subTask = subTasks[subID].Copy();
                     subTask.value = SPlayerPrefs.GetInt("ri_subValue" + j, 0);
                     mainTask.subTask = subTask;
                 }
@@ -595,32 +595,32 @@ public class ChallengeController : Singleton<ChallengeController>
                 }
             }
         }
-        int int5 = PlayerPrefs.GetInt("prevTasks");
-        for (int k = 0; k < int5; k++)
+        int prevTaskCount = PlayerPrefs.GetInt("prevTasks");
+        for (int k = 0; k < prevTaskCount; k++)
         {
-            PrevTaskInfo item = new PrevTaskInfo((MainTask.Type)PlayerPrefs.GetInt("prevTask_tt" + k), (SubTask.Type)PlayerPrefs.GetInt("prevTask_st" + k), PlayerPrefs.GetInt("prevTask_ps" + k) == 1);
-            prevTasks.Add(item);
+            PrevTaskInfo prevTask = new PrevTaskInfo((MainTask.Type)PlayerPrefs.GetInt("prevTask_tt" + k), (SubTask.Type)PlayerPrefs.GetInt("prevTask_st" + k), PlayerPrefs.GetInt("prevTask_ps" + k) == 1);
+            prevTasks.Add(prevTask);
         }
-        challenge = new Challenge(@int, array);
-        challenge.task1 = array2[0];
-        challenge.task2 = array2[1];
-        challenge.task3 = array2[2];
-        MainTask[] array3 = new MainTask[3];
-        array3[0] = challenge.task1;
-        array3[1] = challenge.task2;
-        array3[2] = challenge.task3;
-        challenge.tasks = array3;
-        for (int l = 1; l < @int; l++)
+        challenge = new Challenge(difficulty, rewards);
+        challenge.task1 = loadedTasks[0];
+        challenge.task2 = loadedTasks[1];
+        challenge.task3 = loadedTasks[2];
+        MainTask[] challengeTasks = new MainTask[3];
+        challengeTasks[0] = challenge.task1;
+        challengeTasks[1] = challenge.task2;
+        challengeTasks[2] = challenge.task3;
+        challenge.tasks = challengeTasks;
+        for (int l = 1; l < difficulty; l++)
         {
             BuildEmptyChallengeWithReward(l);
         }
-        if (savedChallenges.ContainsKey(@int))
+        if (savedChallenges.ContainsKey(difficulty))
         {
-            savedChallenges[@int] = challenge;
+            savedChallenges[difficulty] = challenge;
         }
         else
         {
-            savedChallenges.Add(@int, challenge);
+            savedChallenges.Add(difficulty, challenge);
         }
         challenge.isSkiped[0] = PlayerPrefs.GetInt("isSkip0", 0);
         challenge.isSkiped[1] = PlayerPrefs.GetInt("isSkip1", 0);
@@ -639,16 +639,16 @@ public class ChallengeController : Singleton<ChallengeController>
     {
         foreach (MainTask task in tasks)
         {
-            List<SubTask> list = new List<SubTask>();
+            List<SubTask> allowedSubTasks = new List<SubTask>();
             foreach (SubTask subTask in subTasks)
             {
-                int num = task.ignoredSubTask.FindIndex((SubTask.Type x) => x == subTask.type);
-                if (num < 0)
+                int ignoredIndex = task.ignoredSubTask.FindIndex((SubTask.Type x) => x == subTask.type);
+                if (ignoredIndex < 0)
                 {
-                    list.Add(subTask);
+                    allowedSubTasks.Add(subTask);
                 }
             }
-            subTasksFormainTask.Add(task.index, list);
+            subTasksFormainTask.Add(task.index, allowedSubTasks);
         }
     }
 
@@ -700,24 +700,24 @@ public class ChallengeController : Singleton<ChallengeController>
     {
         tutorCurve.AddKey(new Keyframe(0f, 1f));
         tutorCurve.AddKey(new Keyframe(1f, 1f));
-        MainTask mainTask = new MainTask(tasks, "ScoreMore", Singleton<LocalizationController>.Instance.GetStr("Score {0} Points"), 16000f, challengeGrovFactors[0], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SCORE, new SubTask.Type[2]
+        MainTask scoreTask = new MainTask(tasks, "ScoreMore", Singleton<LocalizationController>.Instance.GetStr("Score {0} Points"), 16000f, challengeGrovFactors[0], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SCORE, new SubTask.Type[2]
         {
             SubTask.Type.TYPE_SUB_RUN,
             SubTask.Type.TYPE_SUB_TURN
         });
-        MainTask mainTask2 = new MainTask(tasks, "DistanceMore", Singleton<LocalizationController>.Instance.GetStr("Run {0} Meters"), 4500f, challengeGrovFactors[1], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_DISTANCE, new SubTask.Type[4]
+        MainTask distanceTask = new MainTask(tasks, "DistanceMore", Singleton<LocalizationController>.Instance.GetStr("Run {0} Meters"), 4500f, challengeGrovFactors[1], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_DISTANCE, new SubTask.Type[4]
         {
             SubTask.Type.TYPE_SUB_RUN,
             SubTask.Type.TYPE_SUB_SLIDE,
             SubTask.Type.TYPE_SUB_JUMP,
             SubTask.Type.TYPE_SUB_TURN
         });
-        MainTask mainTask3 = new MainTask(tasks, "SoulMore", Singleton<LocalizationController>.Instance.GetStr("Collect {0} Souls"), 2800f, challengeGrovFactors[2], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SOUL, new SubTask.Type[2]
+        MainTask soulTask = new MainTask(tasks, "SoulMore", Singleton<LocalizationController>.Instance.GetStr("Collect {0} Souls"), 2800f, challengeGrovFactors[2], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SOUL, new SubTask.Type[2]
         {
             SubTask.Type.TYPE_SUB_RUN,
             SubTask.Type.TYPE_SUB_TURN
         });
-        MainTask mainTask4 = new MainTask(tasks, "PickUpMore", Singleton<LocalizationController>.Instance.GetStr("Gather {0} Pick-ups"), 15f, challengeGrovFactors[3], 0.4f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_PICK_UP, new SubTask.Type[5]
+        MainTask pickUpTask = new MainTask(tasks, "PickUpMore", Singleton<LocalizationController>.Instance.GetStr("Gather {0} Pick-ups"), 15f, challengeGrovFactors[3], 0.4f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_PICK_UP, new SubTask.Type[5]
         {
             SubTask.Type.TYPE_SUB_RUN,
             SubTask.Type.TYPE_SUB_JUMP,
@@ -725,7 +725,7 @@ public class ChallengeController : Singleton<ChallengeController>
             SubTask.Type.TYPE_SUB_TURN,
             SubTask.Type.TYPE_SUB_WHILE_RUN_BY_SIDE
         });
-        MainTask mainTask5 = new MainTask(tasks, "SpendSoulMore", Singleton<LocalizationController>.Instance.GetStr("Spend {0} Souls on Boost"), 6000f, challengeGrovFactors[4], 0.6f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SPEND_SOUL, new SubTask.Type[12]
+        MainTask spendSoulTask = new MainTask(tasks, "SpendSoulMore", Singleton<LocalizationController>.Instance.GetStr("Spend {0} Souls on Boost"), 6000f, challengeGrovFactors[4], 0.6f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SPEND_SOUL, new SubTask.Type[12]
         {
             SubTask.Type.TYPE_SUB_RUN,
             SubTask.Type.TYPE_SUB_JUMP,
@@ -740,7 +740,7 @@ public class ChallengeController : Singleton<ChallengeController>
             SubTask.Type.TYPE_SUB_WHILE_CHARACTER,
             SubTask.Type.TYPE_SUB_ANIM_FORM
         });
-        MainTask mainTask6 = new MainTask(tasks, "ShardMore", Singleton<LocalizationController>.Instance.GetStr("Pick Up {0} Shards"), 20f, challengeGrovFactors[5], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SHARDS, new SubTask.Type[5]
+        MainTask shardTask = new MainTask(tasks, "ShardMore", Singleton<LocalizationController>.Instance.GetStr("Pick Up {0} Shards"), 20f, challengeGrovFactors[5], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SHARDS, new SubTask.Type[5]
         {
             SubTask.Type.TYPE_SUB_RUN,
             SubTask.Type.TYPE_SUB_JUMP,
@@ -748,7 +748,7 @@ public class ChallengeController : Singleton<ChallengeController>
             SubTask.Type.TYPE_SUB_TURN,
             SubTask.Type.TYPE_SUB_WHILE_RUN_BY_SIDE
         });
-        MainTask mainTask7 = new MainTask(tasks, "JumpMore", Singleton<LocalizationController>.Instance.GetStr("Jump {0} Times"), 150f, challengeGrovFactors[5], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_JUMP, new SubTask.Type[6]
+        MainTask jumpTask = new MainTask(tasks, "JumpMore", Singleton<LocalizationController>.Instance.GetStr("Jump {0} Times"), 150f, challengeGrovFactors[5], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_JUMP, new SubTask.Type[6]
         {
             SubTask.Type.TYPE_SUB_RUN,
             SubTask.Type.TYPE_SUB_JUMP,
@@ -757,7 +757,7 @@ public class ChallengeController : Singleton<ChallengeController>
             SubTask.Type.TYPE_SUB_WHILE_RUN_BY_SIDE,
             SubTask.Type.TYPE_SUB_WHILE_CHARACTER
         });
-        MainTask mainTask8 = new MainTask(tasks, "SlideMore", Singleton<LocalizationController>.Instance.GetStr("Slide {0} Times"), 200f, challengeGrovFactors[5], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SLIDE, new SubTask.Type[6]
+        MainTask slideTask = new MainTask(tasks, "SlideMore", Singleton<LocalizationController>.Instance.GetStr("Slide {0} Times"), 200f, challengeGrovFactors[5], 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_SLIDE, new SubTask.Type[6]
         {
             SubTask.Type.TYPE_SUB_RUN,
             SubTask.Type.TYPE_SUB_JUMP,
@@ -766,11 +766,11 @@ public class ChallengeController : Singleton<ChallengeController>
             SubTask.Type.TYPE_SUB_WHILE_RUN_BY_SIDE,
             SubTask.Type.TYPE_SUB_ANIM_FORM
         });
-        mainTask4.isAlwaysTotal = true;
-        mainTask5.isAlwaysTotal = true;
-        mainTask6.subTaskFactor = 0.15f;
-        mainTask4.subTaskFactor = 0.15f;
-        mainTask.isGrowByMultiplier = true;
+        pickUpTask.isAlwaysTotal = true;
+        spendSoulTask.isAlwaysTotal = true;
+        shardTask.subTaskFactor = 0.15f;
+        pickUpTask.subTaskFactor = 0.15f;
+        scoreTask.isGrowByMultiplier = true;
 
         tutors[0] = new MainTask(null, "Tutor1", Singleton<LocalizationController>.Instance.GetStr("Learn dodge moves"), 1f, tutorCurve, 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_TUTOR1, new SubTask.Type[0]);
         tutors[1] = new MainTask(null, "Tutor2", Singleton<LocalizationController>.Instance.GetStr("Learn how to collect souls"), 1f, tutorCurve, 1f, ChallengeCheckers.CompareType.COMPARE_GREATER, MainTask.Type.TASK_TUTOR2, new SubTask.Type[0]);
@@ -779,19 +779,19 @@ public class ChallengeController : Singleton<ChallengeController>
         tutors[1].isAlwaysTotal = true;
         tutors[2].isAlwaysTotal = true;
         new SubTask(subTasks, "RunSubTask", Singleton<LocalizationController>.Instance.GetStr("while running"), SubTask.Type.TYPE_SUB_RUN, 1f, false, 0);
-        SubTask subTask = new SubTask(subTasks, "JumpSubTask", Singleton<LocalizationController>.Instance.GetStr("while jumping"), SubTask.Type.TYPE_SUB_JUMP, 0.1f, false, 0);
+        SubTask jumpSubTask = new SubTask(subTasks, "JumpSubTask", Singleton<LocalizationController>.Instance.GetStr("while jumping"), SubTask.Type.TYPE_SUB_JUMP, 0.1f, false, 0);
         new SubTask(subTasks, "SlideSubTask", Singleton<LocalizationController>.Instance.GetStr("while sliding"), SubTask.Type.TYPE_SUB_SLIDE, 0.35f, false, 0);
         new SubTask(subTasks, "TurnSubTask", Singleton<LocalizationController>.Instance.GetStr("while turn"), SubTask.Type.TYPE_SUB_TURN, 1f, false, 0);
         new SubTask(subTasks, "MagnetSubTask", Singleton<LocalizationController>.Instance.GetStr("with magnet active"), SubTask.Type.TYPE_SUB_WHILE_GEM_MAGNET, 0.1f, false, 0);
         new SubTask(subTasks, "ShildSubTask", Singleton<LocalizationController>.Instance.GetStr("with shield active"), SubTask.Type.TYPE_SUB_WHILE_GEM_SHILD, 0.1f, false, 0);
         new SubTask(subTasks, "RunNoLimitSubTask", Singleton<LocalizationController>.Instance.GetStr("being immortal"), SubTask.Type.TYPE_SUB_WHILE_GEM_RUN_NO_LIMIT, 0.2f, false, 0);
-        SubTask subTask2 = new SubTask(subTasks, "MonsterSubTask", Singleton<LocalizationController>.Instance.GetStr("with monster behind"), SubTask.Type.TYPE_SUB_WHILE_MONSTER, 0.1f, false, 0);
+        SubTask monsterSubTask = new SubTask(subTasks, "MonsterSubTask", Singleton<LocalizationController>.Instance.GetStr("with monster behind"), SubTask.Type.TYPE_SUB_WHILE_MONSTER, 0.1f, false, 0);
         SubTaskWhileSide subTaskWhileSide = new SubTaskWhileSide(subTasks, "SideSubTask", Singleton<LocalizationController>.Instance.GetStr("close to {0} side"), SubTask.Type.TYPE_SUB_WHILE_RUN_BY_SIDE, 0.2f, true, 0);
         new SubTaskLand(subTasks, "LocationSubTask", Singleton<LocalizationController>.Instance.GetStr("being on {0} land"), SubTask.Type.TYPE_SUB_WHYLE_LOCATION, 0.2f, true, 0);
         SubTaskCharacter subTaskCharacter = new SubTaskCharacter(subTasks, "CharacterSubTask", Singleton<LocalizationController>.Instance.GetStr("with character {0}"), SubTask.Type.TYPE_SUB_WHILE_CHARACTER, 1f, true, 0);
         new SubTaskAnimal(subTasks, "AnimFormSubTask", Singleton<LocalizationController>.Instance.GetStr("in {0} beast form"), SubTask.Type.TYPE_SUB_ANIM_FORM, 0.25f, true, 0);
-        subTask2.minDifficulty = 14;
-        subTask.minDifficulty = 25;
+        monsterSubTask.minDifficulty = 14;
+        jumpSubTask.minDifficulty = 25;
         subTaskCharacter.minDifficulty = 15;
         subTaskWhileSide.maxDifficulty = 70;
         rewardInfo.Add(new RewardInfo[1]
@@ -920,14 +920,14 @@ public class ChallengeController : Singleton<ChallengeController>
         });
         MakeSubTasksForMainTaks();
         predefChallenge[0] = new PredefChallange(new Challenge(0, tutors[0], tutors[1], tutors[2], rewardInfo[0]), 1, 1, 1, false, false, false);
-        predefChallenge[1] = new PredefChallange(new Challenge(1, MakeRitchLandForm("REACH_MOUNT", 2), mainTask, mainTask3, rewardInfo[1]), 1, 6000, 100, false, false, false);
-        predefChallenge[2] = new PredefChallange(new Challenge(2, mainTask6, mainTask3, mainTask2, rewardInfo[2]), 5, 500, 1000, false, false, false);
-        predefChallenge[3] = new PredefChallange(new Challenge(3, mainTask5, mainTask, mainTask3, rewardInfo[3]), 500, 60000, 350, false, false, true);
-        predefChallenge[4] = new PredefChallange(new Challenge(4, MakeKeepAnimForm(20, true), mainTask2, mainTask, rewardInfo[4]), 20, 800, 40000, true, true, true);
-        predefChallenge[5] = new PredefChallange(new Challenge(5, mainTask5, mainTask3, mainTask2, rewardInfo[5]), 500, 750, 1000, false, false, false);
-        predefChallenge[6] = new PredefChallange(new Challenge(6, mainTask6, mainTask, mainTask3, rewardInfo[6]), 7, 75000, 400, false, false, true);
-        predefChallenge[7] = new PredefChallange(new Challenge(7, mainTask5, MakeRitchLandForm("REACH_LAVA", 3), mainTask3, rewardInfo[7]), 750, 1, 900, false, false, false);
-        predefChallenge[8] = new PredefChallange(new Challenge(8, MakeKeepAnimForm(40, true), mainTask2, MakeRitchLandForm("REACH_SNOW", 4), rewardInfo[8]), 40, 1500, 1, false, true, false);
+        predefChallenge[1] = new PredefChallange(new Challenge(1, MakeRitchLandForm("REACH_MOUNT", 2), scoreTask, soulTask, rewardInfo[1]), 1, 6000, 100, false, false, false);
+        predefChallenge[2] = new PredefChallange(new Challenge(2, shardTask, soulTask, distanceTask, rewardInfo[2]), 5, 500, 1000, false, false, false);
+        predefChallenge[3] = new PredefChallange(new Challenge(3, spendSoulTask, scoreTask, soulTask, rewardInfo[3]), 500, 60000, 350, false, false, true);
+        predefChallenge[4] = new PredefChallange(new Challenge(4, MakeKeepAnimForm(20, true), distanceTask, scoreTask, rewardInfo[4]), 20, 800, 40000, true, true, true);
+        predefChallenge[5] = new PredefChallange(new Challenge(5, spendSoulTask, soulTask, distanceTask, rewardInfo[5]), 500, 750, 1000, false, false, false);
+        predefChallenge[6] = new PredefChallange(new Challenge(6, shardTask, scoreTask, soulTask, rewardInfo[6]), 7, 75000, 400, false, false, true);
+        predefChallenge[7] = new PredefChallange(new Challenge(7, spendSoulTask, MakeRitchLandForm("REACH_LAVA", 3), soulTask, rewardInfo[7]), 750, 1, 900, false, false, false);
+        predefChallenge[8] = new PredefChallange(new Challenge(8, MakeKeepAnimForm(40, true), distanceTask, MakeRitchLandForm("REACH_SNOW", 4), rewardInfo[8]), 40, 1500, 1, false, true, false);
         predefChallenge[14] = new PredefChallange(new Challenge(14, MakeSoulWhileDead(), null, null, rewardInfo[0]), 10, 0, 0, false, false, false);
         predefChallenge[22] = new PredefChallange(new Challenge(22, MakeSoulWhileDead(), null, null, rewardInfo[0]), 10, 0, 0, true, true, true);
         predefChallenge[39] = new PredefChallange(new Challenge(39, MakeSoulWhileDead(), null, null, rewardInfo[0]), 200, 0, 0, false, false, false);
