@@ -1025,7 +1025,7 @@ public class Core_CharacterControllerSc
 			&& !JumpSwitch )
 		{
 			JumpSwitch = true;
-			JumpSwitch2 = true;
+			JumpRising = true;
 			SC.Jumps = SC.Jumps + 1;
 			DubleJumpSwitch = true;
 			JumpAgain = false;
@@ -1048,7 +1048,7 @@ public class Core_CharacterControllerSc
 				&& Input.GetKeyDown(KeyCode.W)) )
 			{
 				DubleJumpSwitch = false;
-				JumpSwitch2 = true;
+				JumpRising = true;
 				CS.transform.rigidbody.velocity = new Vector3(0, 1.1f, 0);
 			}
 			else
@@ -1062,7 +1062,7 @@ public class Core_CharacterControllerSc
 				else
 				{
 					if ( (JumpSwitch
-						&& !JumpSwitch2
+						&& !JumpRising
 						&& CC.JumpInput) )
 					{
 						JumpAgain = true;
@@ -1073,26 +1073,26 @@ public class Core_CharacterControllerSc
 		}
 		if ( JumpSwitch )
 		{
-			if ( JumpSwitch2 )
+			if ( JumpRising )
 			{
 				if ( !(CS.transform.rigidbody.velocity.y >= -0.1f) )
 				{
-					JumpSwitch2 = false;
+					JumpRising = false;
 				}
 			}
 		}
 		if ( (JumpSwitch
-			&& JumpSwitch2
+			&& JumpRising
 			&& !(Time.time - JumpTime <= 0.25f)) )
 		{
 			if ( !(Mathf.Abs(CS.transform.position.y - transform.position.y) >= 0.02f) )
 			{
-				JumpSwitch2 = false;
+				JumpRising = false;
 			}
 		}
 		if ( JumpSwitch )
 		{
-			if ( !JumpSwitch2 )
+			if ( !JumpRising )
 			{
 				if ( !(CS.transform.rigidbody.velocity.y <= -0.1f) )
 				{
@@ -1300,7 +1300,7 @@ public class Core_CharacterControllerSc
 	[NonSerialized]
 	public bool JumpSwitch;
 	
-	private bool JumpSwitch2;
+	private bool JumpRising;
 	
 	private float JumpLastYVel;
 	

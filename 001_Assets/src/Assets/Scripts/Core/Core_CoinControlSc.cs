@@ -184,11 +184,11 @@ public class Core_CoinControlSc : MonoBehaviour
 	public virtual int GetCoinLevel()
 	{
 		int currentLevel = this.BD.PickUpData[4].CurrentLevel;
-		int num = 0;
+		int pattern = 0;
 		int result = 0;
 		if (currentLevel == 0)
 		{
-			num = 1;
+			pattern = 1;
 		}
 		else
 		{
@@ -196,11 +196,11 @@ public class Core_CoinControlSc : MonoBehaviour
 			{
 				if (this.SSC.Distance > 2000f)
 				{
-					num = 2;
+					pattern = 2;
 				}
 				else
 				{
-					num = 1;
+					pattern = 1;
 				}
 			}
 			else
@@ -209,11 +209,11 @@ public class Core_CoinControlSc : MonoBehaviour
 				{
 					if (this.SSC.Distance > 1500f)
 					{
-						num = 2;
+						pattern = 2;
 					}
 					else
 					{
-						num = 1;
+						pattern = 1;
 					}
 				}
 				else
@@ -222,11 +222,11 @@ public class Core_CoinControlSc : MonoBehaviour
 					{
 						if (this.SSC.Distance > 1000f)
 						{
-							num = 2;
+							pattern = 2;
 						}
 						else
 						{
-							num = 1;
+							pattern = 1;
 						}
 					}
 					else
@@ -235,17 +235,17 @@ public class Core_CoinControlSc : MonoBehaviour
 						{
 							if (this.SSC.Distance > 2000f)
 							{
-								num = 3;
+								pattern = 3;
 							}
 							else
 							{
 								if (this.SSC.Distance > 1000f)
 								{
-									num = 2;
+									pattern = 2;
 								}
 								else
 								{
-									num = 1;
+									pattern = 1;
 								}
 							}
 						}
@@ -255,17 +255,17 @@ public class Core_CoinControlSc : MonoBehaviour
 							{
 								if (this.SSC.Distance > 1500f)
 								{
-									num = 3;
+									pattern = 3;
 								}
 								else
 								{
 									if (this.SSC.Distance > 1000f)
 									{
-										num = 2;
+										pattern = 2;
 									}
 									else
 									{
-										num = 1;
+										pattern = 1;
 									}
 								}
 							}
@@ -274,13 +274,13 @@ public class Core_CoinControlSc : MonoBehaviour
 				}
 			}
 		}
-		if (num == 1)
+		if (pattern == 1)
 		{
 			result = 1;
 		}
 		else
 		{
-			if (num == 2)
+			if (pattern == 2)
 			{
 				result = this.c_PatternLevel1[this.c_level_1Counter];
 				this.c_level_1Counter++;
@@ -291,7 +291,7 @@ public class Core_CoinControlSc : MonoBehaviour
 			}
 			else
 			{
-				if (num == 3)
+				if (pattern == 3)
 				{
 					result = this.c_PatternLevel2[this.c_level_2Counter];
 					this.c_level_2Counter++;

@@ -489,37 +489,30 @@ public class Menu_MainSc : MonoBehaviour
 		}
 		if (!(MenuElAnim >= 0.99999f) && !(MenuElAnim <= 1E-05f))
 		{
-			float num = Mathf.Lerp(MenuElRootPos[0].y - 0.5f, MenuElRootPos[0].y, MenuElAnim);
-			Vector3 position = MenuRootEl[0].position;
-			position.y = num;
-			MenuRootEl[0].position = position;
-			float num2 = Mathf.Lerp(MenuElRootPos[2].y - 0.5f, MenuElRootPos[2].y, MenuElAnim);
-			Vector3 position2 = MenuRootEl[2].position;
-			position2.y = num2;
-			MenuRootEl[2].position = position2;
-			float num3 = Mathf.Lerp(MenuElRootPos[3].y + 0.5f, MenuElRootPos[3].y, MenuElAnim);
-			Vector3 position3 = MenuRootEl[3].position;
-			position3.y = num3;
-			MenuRootEl[3].position = position3;
-			float num4 = Mathf.Lerp(MenuElRootPos[4].y + 0.5f, MenuElRootPos[4].y, MenuElAnim);
-			Vector3 position4 = MenuRootEl[4].position;
-			position4.y = num4;
-			MenuRootEl[4].position = position4;
-			float num5 = Mathf.Lerp(MenuElRootPos[5].x - 0.3f, MenuElRootPos[5].x, MenuElAnim);
-			Vector3 position5 = MenuRootEl[5].position;
-			position5.x = num5;
-			MenuRootEl[5].position = position5;
-			float num6 = Mathf.Lerp(MenuElRootPos[6].x + 0.3f, MenuElRootPos[6].x, MenuElAnim);
-			Vector3 position6 = MenuRootEl[6].position;
-			position6.x = num6;
-			MenuRootEl[6].position = position6;
+			Vector3 rootPos = MenuRootEl[0].position;
+			rootPos.y = Mathf.Lerp(MenuElRootPos[0].y - 0.5f, MenuElRootPos[0].y, MenuElAnim);
+			MenuRootEl[0].position = rootPos;
+			rootPos = MenuRootEl[2].position;
+			rootPos.y = Mathf.Lerp(MenuElRootPos[2].y - 0.5f, MenuElRootPos[2].y, MenuElAnim);
+			MenuRootEl[2].position = rootPos;
+			rootPos = MenuRootEl[3].position;
+			rootPos.y = Mathf.Lerp(MenuElRootPos[3].y + 0.5f, MenuElRootPos[3].y, MenuElAnim);
+			MenuRootEl[3].position = rootPos;
+			rootPos = MenuRootEl[4].position;
+			rootPos.y = Mathf.Lerp(MenuElRootPos[4].y + 0.5f, MenuElRootPos[4].y, MenuElAnim);
+			MenuRootEl[4].position = rootPos;
+			rootPos = MenuRootEl[5].position;
+			rootPos.x = Mathf.Lerp(MenuElRootPos[5].x - 0.3f, MenuElRootPos[5].x, MenuElAnim);
+			MenuRootEl[5].position = rootPos;
+			rootPos = MenuRootEl[6].position;
+			rootPos.x = Mathf.Lerp(MenuElRootPos[6].x + 0.3f, MenuElRootPos[6].x, MenuElAnim);
+			MenuRootEl[6].position = rootPos;
 		}
 		if (!(MenuUpperAnim >= 0.99999f) && !(MenuUpperAnim <= 1E-05f))
 		{
-			float num7 = Mathf.Lerp(MenuElRootPos[1].y - 0.5f, MenuElRootPos[1].y, MenuUpperAnim);
-			Vector3 position7 = MenuRootEl[1].position;
-			position7.y = num7;
-			MenuRootEl[1].position = position7;
+			Vector3 rootPos = MenuRootEl[1].position;
+			rootPos.y = Mathf.Lerp(MenuElRootPos[1].y - 0.5f, MenuElRootPos[1].y, MenuUpperAnim);
+			MenuRootEl[1].position = rootPos;
 		}
 	}
 
