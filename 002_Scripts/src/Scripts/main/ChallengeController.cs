@@ -45,7 +45,7 @@ public class ChallengeController : Singleton<ChallengeController>
 
     private AnimationCurve tutorCurve = new AnimationCurve();
 
-    private GameObject TempPauseBtn;
+    private GameObject gameGui;
 
     private bool isJumping;
 
@@ -124,11 +124,11 @@ public class ChallengeController : Singleton<ChallengeController>
             challenge.tasks[taskIndex].counter = challenge.tasks[taskIndex].limmit;
             challenge.tasks[taskIndex].isCompleted = true;
             challenge.isSkiped[taskIndex] = 1;
-            if (!TempPauseBtn)
+            if (!gameGui)
             {
-                TempPauseBtn = GameObject.Find("GameGui");
+                gameGui = GameObject.Find("GameGui");
             }
-            TempPauseBtn.SendMessage("EndRewardedCallback");
+            gameGui.SendMessage("EndRewardedCallback");
             Singleton<ChallengeController>.Instance.Serrialize();
         }
     }
@@ -525,37 +525,37 @@ public class ChallengeController : Singleton<ChallengeController>
         PlayerPrefs.SetInt("isSkip0", challenge.isSkiped[0]);
         PlayerPrefs.SetInt("isSkip1", challenge.isSkiped[1]);
         PlayerPrefs.SetInt("isSkip2", challenge.isSkiped[2]);
-        int num = 0;
+        int index = 0;
         RewardInfo[] rewards = challenge.rewards;
         foreach (RewardInfo rewardInfo in rewards)
         {
-            SPlayerPrefs.SetInt("ri_type" + num, (int)rewardInfo.type);
-            SPlayerPrefs.SetInt("ri_power" + num, rewardInfo.power);
-            SPlayerPrefs.SetInt("ri_value" + num, rewardInfo.value);
-            num++;
+            SPlayerPrefs.SetInt("ri_type" + index, (int)rewardInfo.type);
+            SPlayerPrefs.SetInt("ri_power" + index, rewardInfo.power);
+            SPlayerPrefs.SetInt("ri_value" + index, rewardInfo.value);
+            index++;
         }
-        num = 0;
+        index = 0;
         MainTask[] tasks = challenge.tasks;
         foreach (MainTask mainTask in tasks)
         {
-            SPlayerPrefs.SetInt("ri_listID" + num, mainTask.index);
-            SPlayerPrefs.SetFloat("ri_counter" + num, mainTask.counter);
-            SPlayerPrefs.SetFloat("ri_limmit" + num, mainTask.limmit);
-            SPlayerPrefs.SetInt("ri_completed" + num, mainTask.isCompleted ? 1 : 0);
-            SPlayerPrefs.SetInt("ri_isperSession" + num, (mainTask.isPerSession) ? 1 : 0);
-            SPlayerPrefs.SetFloat("ri_globTmp" + num, mainTask.globTmpCounter);
-            SPlayerPrefs.SetInt("ri_subID" + num, (mainTask.subTask == null) ? (-1) : mainTask.subTask.index);
-            SPlayerPrefs.SetInt("ri_subValue" + num, (mainTask.subTask == null) ? (-1) : mainTask.subTask.value);
-            num++;
+            SPlayerPrefs.SetInt("ri_listID" + index, mainTask.index);
+            SPlayerPrefs.SetFloat("ri_counter" + index, mainTask.counter);
+            SPlayerPrefs.SetFloat("ri_limmit" + index, mainTask.limmit);
+            SPlayerPrefs.SetInt("ri_completed" + index, mainTask.isCompleted ? 1 : 0);
+            SPlayerPrefs.SetInt("ri_isperSession" + index, (mainTask.isPerSession) ? 1 : 0);
+            SPlayerPrefs.SetFloat("ri_globTmp" + index, mainTask.globTmpCounter);
+            SPlayerPrefs.SetInt("ri_subID" + index, (mainTask.subTask == null) ? (-1) : mainTask.subTask.index);
+            SPlayerPrefs.SetInt("ri_subValue" + index, (mainTask.subTask == null) ? (-1) : mainTask.subTask.value);
+            index++;
         }
-        num = 0;
+        index = 0;
         PlayerPrefs.SetInt("prevTasks", prevTasks.Count);
         foreach (PrevTaskInfo prevTask in prevTasks)
         {
-            PlayerPrefs.SetInt("prevTask_ps" + num, (prevTask.isPerSession) ? 1 : 0);
-            PlayerPrefs.SetInt("prevTask_tt" + num, (int)prevTask.taskType);
-            PlayerPrefs.SetInt("prevTask_st" + num, (int)prevTask.subType);
-            num++;
+            PlayerPrefs.SetInt("prevTask_ps" + index, (prevTask.isPerSession) ? 1 : 0);
+            PlayerPrefs.SetInt("prevTask_tt" + index, (int)prevTask.taskType);
+            PlayerPrefs.SetInt("prevTask_st" + index, (int)prevTask.subType);
+            index++;
         }
     }
 
@@ -689,11 +689,11 @@ public class ChallengeController : Singleton<ChallengeController>
                 mainTask3.isPerSession = value.isperSession3;
             }
         }
-        MainTask[] array = new MainTask[3];
-        array[0] = mainTask;
-        array[1] = mainTask2;
-        array[2] = mainTask3;
-        return array;
+        MainTask[] preDefTasks = new MainTask[3];
+        preDefTasks[0] = mainTask;
+        preDefTasks[1] = mainTask2;
+        preDefTasks[2] = mainTask3;
+        return preDefTasks;
     }
 
     public void LoadTasks()

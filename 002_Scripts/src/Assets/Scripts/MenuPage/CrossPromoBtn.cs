@@ -9,10 +9,10 @@ public class CrossPromoBtn : MonoBehaviour {
 
 	public CountryTest countryTest;
 
-	private Image cI;
-	private Button cb;
+	private Image promoImage;
+	private Button promoButton;
 
-	private ParticleSystem cPS;
+	private ParticleSystem promoParticles;
 
     public MeshRenderer offerwallMeshRenderer;
     public BoxCollider offerwallBoxCollider;
@@ -21,15 +21,15 @@ public class CrossPromoBtn : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		Invoke ("ShowWithDelay", 1);
-		cI = gameObject.GetComponent<Image> ();
-		cb = gameObject.GetComponent<Button> ();
-		cPS = gameObject.GetComponentInChildren<ParticleSystem>();
+		promoImage = gameObject.GetComponent<Image> ();
+		promoButton = gameObject.GetComponent<Button> ();
+		promoParticles = gameObject.GetComponentInChildren<ParticleSystem>();
 		myAnimation = GetComponent<Animation> ();
 		if(PlayerPrefs.GetInt ("cp" + bundle) == 1)
         {
-			cI.enabled = false;
-			cb.enabled = false;
-			cPS.Stop();
+			promoImage.enabled = false;
+			promoButton.enabled = false;
+			promoParticles.Stop();
             offerwallMeshRenderer.transform.localPosition = new Vector3(offerwallMeshRenderer.transform.localPosition.x,offerwallMeshRenderer.transform.localPosition.y,-0.2825f);
 		}
 		InvokeRepeating ("Check", 1, 1);
@@ -39,9 +39,9 @@ public class CrossPromoBtn : MonoBehaviour {
     {
 		if (PlayerPrefs.GetInt ("cp" + bundle, 0) == 1 || !countryTest.isCountryAwailable)
         {
-            cI.enabled = false;
-			cb.enabled = false;
-			cPS.Stop(); 
+            promoImage.enabled = false;
+			promoButton.enabled = false;
+			promoParticles.Stop(); 
             offerwallMeshRenderer.transform.localPosition = new Vector3(offerwallMeshRenderer.transform.localPosition.x, offerwallMeshRenderer.transform.localPosition.y, -0.2825f);
             isShow = false;
 		}
@@ -49,9 +49,9 @@ public class CrossPromoBtn : MonoBehaviour {
         {
             isShow = true;
 
-            cI.enabled = true;
-            cb.enabled = true;
-            cPS.Play();
+            promoImage.enabled = true;
+            promoButton.enabled = true;
+            promoParticles.Play();
             myAnimation.enabled = true;
             myAnimation.Play(PlayMode.StopAll);
 		}
