@@ -23,26 +23,22 @@ public class Menu_BackPlateConfigSc : UnityEngine.MonoBehaviour
         {
             this.BackPlateSlide[i] = (UnityEngine.Transform)UnityEngine.Object.Instantiate((UnityEngine.Transform)UnityEngine.Resources.Load("Menu/" + "BackPlate_Slide", typeof(UnityEngine.Transform)));
             this.BackPlateSlide[i].localPosition = UnityEngine.Vector3.zero;
-            int Z = 1;
-            UnityEngine.Vector3 P = this.BackPlateSlide[i].localPosition;
-            P.z = Z;
-            this.BackPlateSlide[i].localPosition = P;
-            int RotX = 270;
-            UnityEngine.Vector3 R = this.BackPlateSlide[i].localEulerAngles;
-            R.x = RotX;
-            this.BackPlateSlide[i].localEulerAngles = R;
-            int XdirOne = -1;
-            UnityEngine.Vector3 S = this.BackPlateSlide[i].localScale;
-            S.x = XdirOne;
-            this.BackPlateSlide[i].localScale = S;
+            UnityEngine.Vector3 position = this.BackPlateSlide[i].localPosition;
+            position.z = 1;
+            this.BackPlateSlide[i].localPosition = position;
+            UnityEngine.Vector3 angles = this.BackPlateSlide[i].localEulerAngles;
+            angles.x = 270;
+            this.BackPlateSlide[i].localEulerAngles = angles;
+            UnityEngine.Vector3 scale = this.BackPlateSlide[i].localScale;
+            scale.x = -1;
+            this.BackPlateSlide[i].localScale = scale;
             this.BackPlateSlide[i].parent = this.MenuTrans;
             this.BackPlateSlide[i].name = "Menu BackSlide";
             this.BackPlateSlide[i].localScale *= this.BackSlideScale;
         }
-        float Zdir = -1 * this.BackSlideScale;
-        UnityEngine.Vector3 O = this.BackPlateSlide[1].localScale;
-        O.z = Zdir;
-        this.BackPlateSlide[1].localScale = O;
+        UnityEngine.Vector3 lowerScale = this.BackPlateSlide[1].localScale;
+        lowerScale.z = -1 * this.BackSlideScale;
+        this.BackPlateSlide[1].localScale = lowerScale;
         this.BackPlateSlide[1].position = this.GuiCam.ViewportToWorldPoint(new UnityEngine.Vector3(0, 0, 1));
         this.BackPlateSlide[0].position = this.GuiCam.ViewportToWorldPoint(new UnityEngine.Vector3(0, 1, 1));
         this.BackPlateSlide[0].Translate(UnityEngine.Vector3.forward * this.BackSlideMoveUp);

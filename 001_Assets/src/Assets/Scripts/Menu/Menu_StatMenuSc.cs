@@ -67,8 +67,7 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
             UnityEngine.Object.Instantiate(
                 (UnityEngine.Object)
                 (UnityEngine.Transform)
-                UnityEngine.Resources.Load(((string)new System.Text.StringBuilder().Append("Menu/").Append(
-                    "CharacterIconBackplate").ToString()), typeof(UnityEngine.Transform)));
+                UnityEngine.Resources.Load("Menu/" + "CharacterIconBackplate", typeof(UnityEngine.Transform)));
         this.CharIcon.localPosition = UnityEngine.Vector3.zero;
         this.CharIcon.localEulerAngles = new UnityEngine.Vector3(90, 180, 0);
         this.CharIcon.parent = this.MenuTrans;
@@ -79,16 +78,14 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
             UnityEngine.Object.Instantiate(
                 (UnityEngine.Object)
                 (UnityEngine.Transform)
-                UnityEngine.Resources.Load(((string)new System.Text.StringBuilder().Append("Menu/").Append(
-                    "BasicMenuText").ToString()), typeof(UnityEngine.Transform)));
+                UnityEngine.Resources.Load("Menu/" + "BasicMenuText", typeof(UnityEngine.Transform)));
         this.CharacterName.parent = this.MenuTrans;
         this.StartBtn =
             (UnityEngine.Transform)
             UnityEngine.Object.Instantiate(
                 (UnityEngine.Object)
                 (UnityEngine.Transform)
-                UnityEngine.Resources.Load(((string)new System.Text.StringBuilder().Append("Menu/").Append("StartBtn")
-                    .ToString()), typeof(UnityEngine.Transform)));
+                UnityEngine.Resources.Load("Menu/" + "StartBtn", typeof(UnityEngine.Transform)));
         this.StartBtn.localEulerAngles = new UnityEngine.Vector3(90, 180, 0);
         this.StartBtn.parent = this.MenuTrans;
         this.StartBtn.name = "StartBtn";
@@ -107,8 +104,7 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
                 UnityEngine.Object.Instantiate(
                     (UnityEngine.Object)
                     (UnityEngine.Transform)
-                    UnityEngine.Resources.Load(((string)new System.Text.StringBuilder().Append("Menu/").Append(
-                        "IconBackplate").ToString()), typeof(UnityEngine.Transform)));
+                    UnityEngine.Resources.Load("Menu/" + "IconBackplate", typeof(UnityEngine.Transform)));
             this.AbilAcions[i].localPosition = UnityEngine.Vector3.zero;
             this.AbilAcions[i].localEulerAngles = new UnityEngine.Vector3(90, 180, 0);
             this.AbilAcions[i].parent = this.MenuTrans;
@@ -143,8 +139,7 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
             UnityEngine.Object.Instantiate(
                 (UnityEngine.Object)
                 (UnityEngine.Transform)
-                UnityEngine.Resources.Load(((string)new System.Text.StringBuilder().Append("Menu/").Append(
-                    "StatCounter").ToString()), typeof(UnityEngine.Transform)));
+                UnityEngine.Resources.Load("Menu/" + "StatCounter", typeof(UnityEngine.Transform)));
         StatCounterHolder.localPosition = UnityEngine.Vector3.zero;
         StatCounterHolder.parent = this.MenuTrans;
         StatCounterHolder.name = "Counters";
@@ -205,8 +200,7 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
             price -= this.BoostPowerData[j].SoulPrice;
         }
         ((UnityEngine.TextMesh)this.StartBtn.FindChild("Price").GetComponent(
-            typeof(UnityEngine.TextMesh))).text = ((string)new System.Text.StringBuilder().Append("").Append(
-            price).ToString());
+            typeof(UnityEngine.TextMesh))).text = price.ToString();
     }
 
     public virtual void CalculateBoostPrice()
@@ -239,8 +233,7 @@ public class Menu_StatMenuSc : UnityEngine.MonoBehaviour
                 UnityEngine.Object.Instantiate(
                     (UnityEngine.Object)
                     (UnityEngine.Transform)
-                    UnityEngine.Resources.Load(((string)new System.Text.StringBuilder().Append("Menu/").Append(
-                        "TempBoostBackplate").ToString()), typeof(UnityEngine.Transform)));
+                    UnityEngine.Resources.Load("Menu/" + "TempBoostBackplate", typeof(UnityEngine.Transform)));
             BtnHolder.localPosition = pos + new UnityEngine.Vector3(0, -0.11f, 0) * i;
             BtnHolder.parent = this.BoostMenuHolder;
             BtnHolder.name = "BoostMenu";
